@@ -1,0 +1,3227 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Json;
+using System.Text;
+using System.Text.RegularExpressions;
+using ralrifen_GestionStock.Metier;
+using ralrifen_GestionStock.Metier.BaseSetup;
+using ralrifen_GestionStock.Metier.Mouvement;
+using mellaNia.Common;
+using ralrifen_Systeme.Utilitaire;
+using IOLicence;
+using logger;
+using TemplateObjet;
+using LoadResources;
+using TemplateObjet.API;
+using RepCommon;
+using RepCommon.Constantes;
+using RepGestionBase;
+using RepGestionBase.ExtendedSetup;
+using RepGestionBase.Replication;
+using TemplateObjet.ParamsControl;
+using TemplateObjet.ParamsControl.TypeParametre;
+using RepGestionSQL;
+using RepMetier;
+using mellaNia.EDI;
+using mellaNia.Utilitaire;
+
+
+namespace mellaNia.Importateur
+{
+	public class IModeleNew : Utilitaire.Extracteur
+	{
+		private long _No_Saison;
+		private List<long> _ListMagasin;
+		private long _No_Marque;
+		#region Proprietes
+		public Dictionary<string, StuctureModele> DicListeModele
+		{
+			get
+			{
+				return this._DicListeModele;
+			}
+		}
+		readonly private Dictionary<string, GroupRef> _DicPays = new Dictionary<string, GroupRef>();
+		readonly private Dictionary<string, long?> _CacheCollection = new Dictionary<string, long?>();
+		readonly private Dictionary<string, string> _CacheCategorie1 = new Dictionary<string, string>();
+		readonly private Dictionary<string, string> _CacheCategorie2 = new Dictionary<string, string>();
+		readonly private Dictionary<string, string> _CacheCategorie3 = new Dictionary<string, string>();
+		readonly private Dictionary<string, string> _CacheCategorie4 = new Dictionary<string, string>();
+		readonly private Dictionary<string, string> _CacheNiveau1 = new Dictionary<string, string>();
+		readonly private Dictionary<string, string> _CacheNiveau2 = new Dictionary<string, string>();
+		readonly private Dictionary<string, string> _CacheNiveau3 = new Dictionary<string, string>();
+		readonly private Dictionary<string, string> _CacheNiveau4 = new Dictionary<string, string>();
+		readonly private RModele _RModele;
+		readonly private Dictionary<string, StuctureModele> _DicListeModele = new Dictionary<string, StuctureModele>();
+		readonly private Dictionary<string, StuctureGrille> _DicGrille = new Dictionary<string, StuctureGrille>();
+		readonly private Dictionary<string, string> _DiclibelleGrille = new Dictionary<string, string>();
+		readonly private string _Chemindetravail = "";
+		private int _CptNomTaille;
+		readonly private Dictionary<string, InstInsertToUpdateMagic> _DicInstruction = new Dictionary<string, InstInsertToUpdateMagic>();
+		readonly private GroupRef Fournisseur = new GroupRef();
+		readonly private Dictionary<string, List<MetierGrilleTaille>> DicGroupMetierGT = new Dictionary<string, List<MetierGrilleTaille>>();
+
+		public bool OpenSous_Famille
+		{
+			get
+			{
+				return this._OpenSous_Famille;
+			}
+			set
+			{
+				this._OpenSous_Famille = value;
+			}
+		}
+		public bool OpenCollection
+		{
+			get
+			{
+				return this._OpenCollection;
+			}
+			set
+			{
+				this._OpenCollection = value;
+			}
+		}
+		public bool OpenMagasin
+		{
+			get
+			{
+				return this._OpenMagasin;
+			}
+			set
+			{
+				this._OpenMagasin = value;
+			}
+		}
+		public bool OpenSaison
+		{
+			get
+			{
+				return this._OpenSaison;
+			}
+			set
+			{
+				this._OpenSaison = value;
+			}
+		}
+		public bool OpenMarque
+		{
+			get
+			{
+				return this._OpenMarque;
+			}
+			set
+			{
+				this._OpenMarque = value;
+			}
+		}
+		public bool OpenCategorie1
+		{
+			get
+			{
+				return this._OpenCategorie1;
+			}
+			set
+			{
+				this._OpenCategorie1 = value;
+			}
+		}
+		public bool OpenCategorie2
+		{
+			get
+			{
+				return this._OpenCategorie2;
+			}
+			set
+			{
+				this._OpenCategorie2 = value;
+			}
+		}
+		public bool OpenCategorie3
+		{
+			get
+			{
+				return this._OpenCategorie3;
+			}
+			set
+			{
+				this._OpenCategorie3 = value;
+			}
+		}
+		public bool OpenCategorie4
+		{
+			get
+			{
+				return this._OpenCategorie4;
+			}
+			set
+			{
+				this._OpenCategorie4 = value;
+			}
+		}
+		public bool OpenNiveau1
+		{
+			get
+			{
+				return this._OpenNiveau1;
+			}
+			set
+			{
+				this._OpenNiveau1 = value;
+			}
+		}
+		public bool OpenNiveau2
+		{
+			get
+			{
+				return this._OpenNiveau2;
+			}
+			set
+			{
+				this._OpenNiveau2 = value;
+			}
+		}
+		public bool OpenNiveau3
+		{
+			get
+			{
+				return this._OpenNiveau3;
+			}
+			set
+			{
+				this._OpenNiveau3 = value;
+			}
+		}
+		public bool OpenNiveau4
+		{
+			get
+			{
+				return this._OpenNiveau4;
+			}
+			set
+			{
+				this._OpenNiveau4 = value;
+			}
+		}
+		public string No_Param_Referencier
+		{
+			get
+			{
+				return this._No_Param_Referencier;
+			}
+		}
+		#endregion
+		public IModeleNew(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque, string No_Saison, List<string> ListMagasin, bool ForcerMonnaies, string No_Monnaies) : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_Collection, ForcerMonnaies, No_Monnaies)
+		{
+			this._No_Saison = Convert.ToInt64(No_Saison);
+			this._ListMagasin = ListMagasin.Select(x => Convert.ToInt64(x)).ToList();
+			this._No_Marque = Convert.ToInt64(No_Marque);
+			this._RModele = new RModele(this, No_Marque);
+			this._Chemindetravail = IExtracteur.TmpPath + "import-photo";
+			if (!Directory.Exists(this._Chemindetravail))
+			{
+				Directory.CreateDirectory(this._Chemindetravail);
+			}
+		}
+		public override TImp TypeImport
+		{
+			get
+			{
+				return TImp.Modele;
+			}
+		}
+		protected override void Import(ProgressTraitment Source, int Cpt, string Ligne)
+		{
+			int coeffarrondi = 100;
+			ContexteMetier contextemetier = this._IExtracteur.CreateContexteMetier(Source);
+			StuctureModele stModele = new StuctureModele();
+			string key = "";
+			string keyphoto = null;
+			InfoTable infomagasin = this._IExtracteur.InfoTables.ReturnObject("ref_magasin");
+			InfoTable infocollec = this._IExtracteur.InfoTables.ReturnObject("ref_collection");
+			InfoTable infosaison = this._IExtracteur.InfoTables.ReturnObject("ref_saison");
+			InfoTable infofam = this._IExtracteur.InfoTables.ReturnObject("ref_sous_famille");
+			InfoTable infomar = this._IExtracteur.InfoTables.ReturnObject("ref_marque");
+			InfoTable infocat1 = this._IExtracteur.InfoTables.ReturnObject("ref_categorie1");
+			InfoTable infocat2 = this._IExtracteur.InfoTables.ReturnObject("ref_categorie2");
+			InfoTable infocat3 = this._IExtracteur.InfoTables.ReturnObject("ref_categorie3");
+			InfoTable infocat4 = this._IExtracteur.InfoTables.ReturnObject("ref_categorie4");
+			InfoTable infomod = this._IExtracteur.InfoTables.ReturnObject("modele");
+			InfoTable infocrit = this._IExtracteur.InfoTables.ReturnObject("critmod");
+			InfoTable inforniv1 = this._IExtracteur.InfoTables.ReturnObject("niveau1");
+			InfoTable inforniv2 = this._IExtracteur.InfoTables.ReturnObject("niveau2");
+			InfoTable inforniv3 = this._IExtracteur.InfoTables.ReturnObject("niveau3");
+			InfoTable inforniv4 = this._IExtracteur.InfoTables.ReturnObject("niveau4");
+			InfoTable infolibtaille = this._IExtracteur.InfoTables.ReturnObject("libtaille");
+			DescriptionChamp descrmag = infomagasin.Champs.ReturnObject("code_magasin");
+			DescriptionChamp descrcollec = infocollec.Champs.ReturnObject("code_collection");
+			DescriptionChamp descrsaison = infosaison.Champs.ReturnObject("code_saison");
+			DescriptionChamp descrfam = infofam.Champs.ReturnObject("code_sous_famille");
+			DescriptionChamp descrmar = infomar.Champs.ReturnObject("code_marque");
+			DescriptionChamp descrcat1 = infocat1.Champs.ReturnObject("code_categorie1");
+			DescriptionChamp descrcat2 = infocat2.Champs.ReturnObject("code_categorie2");
+			DescriptionChamp descrcat3 = infocat3.Champs.ReturnObject("code_categorie3");
+			DescriptionChamp descrcat4 = infocat4.Champs.ReturnObject("code_categorie4");
+			DescriptionChamp descrmod = infomod.Champs.ReturnObject("code_modele");
+			DescriptionChamp descrzonemod = infomod.Champs.ReturnObject("zonage");
+			DescriptionChamp descrlibmod = infomod.Champs.ReturnObject("libelle");
+			DescriptionChamp descrcd = infomod.Champs.ReturnObject("codedouane");
+			DescriptionChamp descrpm = infocrit.Champs.ReturnObject("libelle");
+			DescriptionChamp descrtag = infocrit.Champs.ReturnObject("tag");
+			DescriptionChamp descrzonac = infocrit.Champs.ReturnObject("zonage");
+			DescriptionChamp descrnivea1 = inforniv1.Champs.ReturnObject("libelle");
+			DescriptionChamp descrnivea2 = inforniv2.Champs.ReturnObject("libelle");
+			DescriptionChamp descrnivea3 = inforniv3.Champs.ReturnObject("libelle");
+			DescriptionChamp descrnivea4 = inforniv4.Champs.ReturnObject("libelle");
+			DescriptionChamp descrt = infolibtaille.Champs.ReturnObject("libelle");
+			string value;
+			value = this.Gencod(Ligne, false);
+			string value2 = this.GencodBis(Ligne);
+			if (value == "")
+			{
+				value = value2;
+				value2 = "";
+			}
+			InfoChamp value3 = this._InfoImportation[ChampDImportation.Code_modele];
+			if (value3.Actif)
+			{
+				stModele.Code_Modele = this.ALaBonneTaille(value3.Champ, descrmod);
+				key += stModele.Code_Modele;
+			}
+			else
+			{
+				throw new UEG_Exception(16777319, new object[]
+				{
+					LoadPack.Translate("Modèles")
+				});
+			}
+			string text = "";
+			InfoChamp value4 = this._InfoImportation[ChampDImportation.libelleRFS];
+			if (value4.Actif)
+			{
+				text = value4.Champ;
+			}
+			InfoChamp value5 = this._InfoImportation[ChampDImportation.libelleRFS2];
+			if (value5.Actif)
+			{
+				text = text + ";" + value5.Champ;
+			}
+			InfoChamp value6 = this._InfoImportation[ChampDImportation.libelleRFS3];
+			if (value6.Actif)
+			{
+				text = text + ";" + value6.Champ;
+			}
+			InfoChamp value7 = this._InfoImportation[ChampDImportation.libelleRFS4];
+			if (value7.Actif)
+			{
+				text = text + ";" + value7.Champ;
+			}
+			stModele.LibelleRFS = text;
+			if (this._InfoImportation[OptionImportion.RFSPolaris].TBool == TBool.True)
+			{
+				InfoChamp value8 = this._InfoImportation[ChampDImportation.Groupe3];
+				if (value8.Actif)
+				{
+					int num = 0;
+					string text2 = this.GroupeRFS(ref num, descrfam.Taille);
+					value8.Champ = text2;
+					if (this._InfoImportation[OptionImportion.AutoCreateRFS].TBool == TBool.True)
+					{
+                        value8.Champ = MetierClassification.CreateClassification(contextemetier, this._InfoImportation[OptionImportion.ChaineRFS].String, this._InfoImportation[OptionImportion.ChaineLibelleRFS].String, text2, text, this._InfoImportation[OptionImportion.ConstructionLibelleRFS].String);
+					}
+					stModele.Classification.LibelleFourn = value8.Champ.Trim().ToLower();
+					stModele.Classification.No = this._CalculNo(contextemetier, value8.Champ, this._ErrNoSous_Famille, this._RSousFamilleNormal, ref this._OpenSous_Famille, ref stModele.Classification.LibellePolaris, "ref_sous_famille", "code_sous_famille", LoadPack.Translate("Le code RFS fournisseur ({0}) n'est pas défini"), ref key, null);
+				}
+				else
+				{
+					throw new UEG_Exception(16777319, new object[]
+					{
+						LoadPack.Translate("Sous-Famille")
+					});
+				}
+			}
+			else
+			{
+				int count = 0;
+				string text3 = this.GroupeRFS(ref count, descrfam.Taille);
+				stModele.RFS_Original = text3.Trim().ToLower();
+				if (text3 != "")
+				{
+					stModele.Classification.No = this._CalculNo(contextemetier, text3, this._ErrNoSous_Famille, this._RSousFamille, ref this._OpenSous_Famille, ref stModele.Classification.LibellePolaris, "ref_sous_famille", "code_sous_famille", LoadPack.Translate("Le code RFS fournisseur ({0}) n'est pas défini"), ref key, this._DicInstruction);
+					if (this._InfoImportation[OptionImportion.AutoRFS].TBool == TBool.True && !stModele.Classification.No.HasValue)
+					{
+						string text4 = "";
+						if (this._InfoImportation[OptionImportion.RechercheModele].TBool == TBool.True)
+						{
+							string str = "";
+							text4 = string.Format("SELECT distinct m.no_sous_famille FROM article AS a LEFT JOIN critmod AS cm ON(cm.no_critmod = a.no_critmod) LEFT JOIN modele AS m ON(m.no_modele = cm.no_modele) LEFT JOIN libtaille AS lt ON(lt.no_libtaille = a.no_libtaille) LEFT JOIN niveau1 AS n1 ON(cm.no_niveau1 = n1.no_niveau1) LEFT JOIN niveau2 AS n2 ON(cm.no_niveau2 = n2.no_niveau2) LEFT JOIN niveau3 AS n3 ON(cm.no_niveau3 = n3.no_niveau3) LEFT JOIN niveau4 AS n4 ON(cm.no_niveau4 = n4.no_niveau4) WHERE {0}", this._RModele.RetourWhere(Source, Cpt, Ligne, ref str, true));
+						}
+						else
+						{
+							text4 = string.Format("SELECT distinct m.no_sous_famille FROM code AS c LEFT JOIN critcode AS cc ON(cc.no_code = c.no_code) LEFT JOIN article AS a ON(a.no_critmod = cc.no_critmod AND a.no_libtaille = cc.no_libtaille ) LEFT JOIN critmod AS cm ON(cm.no_critmod = cc.no_critmod) LEFT JOIN modele AS m ON(m.no_modele = cm.no_modele) WHERE c.code = '{0}' AND {1}", StringSQL.AddSlash(value), RepCommon.ConditionCode.RetourWhereArticle("c"));
+						}
+						long? num2 = (long?)contextemetier.SQLReader(text4);
+						if (num2 != null && num2 != 16384L && this._DicInstruction.ContainsKey(text3))
+						{
+							Field field = this._DicInstruction[text3].Fields.ReturnObject("no_sous_famille");
+							if (field != null)
+							{
+								if (field.Value != string.Format("{0}", num2))
+								{
+									this._IExtracteur.Warning(string.Format("AutoMappage différent pour Rfs : {0}", text3));
+								}
+							}
+							else
+							{
+								this._DicInstruction[text3].Fields.Add(new Field("no_sous_famille", num2));
+								this._IExtracteur.Message(string.Format("AutoMappage Rfs : {0}", text3));
+							}
+						}
+					}
+				}
+				else if (count != 0)
+				{
+					throw new UEG_Exception(16777319, new object[]
+					{
+						LoadPack.Translate("Sous-Famille")
+					});
+				}
+			}
+			InfoChamp value9 = this._InfoImportation[ChampDImportation.Marque];
+			if (value9.Actif)
+			{
+				stModele.Marque.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value9.Champ, descrmar), this._ErrNoMarque, this._RMarque, ref this._OpenMarque, ref stModele.Marque.LibellePolaris, "ref_marque", "code_marque", LoadPack.Translate("Le code marque ({0}) n'est pas défini"), ref key, null);
+			}
+			else
+			{
+				stModele.Marque.No = new long?(this._No_Marque);
+			}
+			InfoChamp value10 = this._InfoImportation[ChampDImportation.Collection];
+			if (value10.Actif)
+			{
+				bool flag = true;
+				if (this._InfoImportation[OptionImportion.CreationCollection].TBool == TBool.True)
+				{
+					long? num3 = MetierCollection.AutoCreateCollection(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCollection].String, value10.Champ, this._InfoImportation[OptionImportion.ConstructionCollectionDateDebut].String, this._CacheCollection);
+					if (num3.HasValue)
+					{
+						stModele.Collection.No = new long?(num3.Value);
+						flag = false;
+					}
+				}
+				if (flag)
+				{
+					stModele.Collection.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value10.Champ, descrcollec), this._ErrNoCollection, this._RCollection, ref this._OpenCollection, ref stModele.Collection.LibellePolaris, "ref_collection", "code_collection", LoadPack.Translate("Le code collection ({0}) n'est pas défini"), ref keyphoto, null);
+				}
+			}
+			else
+			{
+				stModele.Collection.No = new long?(Convert.ToInt64(this._No_Collection));
+			}
+			InfoChamp value11 = this._InfoImportation[ChampDImportation.Saison];
+			if (value11.Actif)
+			{
+				stModele.Saison.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value11.Champ, descrsaison), this._ErrNoSaison, this._RSaison, ref this._OpenSaison, ref stModele.Saison.LibellePolaris, "ref_saison", "code_saison", LoadPack.Translate("Le code saison ({0}) n'est pas défini"), ref keyphoto, null);
+			}
+			else
+			{
+				stModele.Saison.No = new long?(this._No_Saison);
+			}
+			InfoChamp value12 = this._InfoImportation[ChampDImportation.Categorie1];
+			if (value12.Actif && value12.Champ != "")
+			{
+				if (this._InfoImportation[OptionImportion.CreationCategorie1].TBool == TBool.True)
+				{
+					string text5 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie1].String, value10.Champ, this._InfoImportation[OptionImportion.Constructioncategorie1DateDebut].String, this._CacheCategorie1);
+					if (text5 != null)
+					{
+						value12.Champ = text5.ToString();
+					}
+				}
+				stModele.Categorie1.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value12.Champ, descrcat1), this._ErrNoCategorie1, this._RCat1, ref this._OpenCategorie1, ref stModele.Categorie1.LibellePolaris, "ref_categorie1", "code_categorie1", LoadPack.Translate("Le code categorie1 ({0}) n'est pas défini"), ref key, null);
+			}
+			else
+			{
+				stModele.Categorie1.No = new long?(16384L);
+			}
+			InfoChamp value13 = this._InfoImportation[ChampDImportation.Categorie2];
+			if (value13.Actif && value13.Champ != "")
+			{
+				if (this._InfoImportation[OptionImportion.CreationCategorie2].TBool == TBool.True)
+				{
+					string text6 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie2].String, value10.Champ, this._InfoImportation[OptionImportion.Constructioncategorie2DateDebut].String, this._CacheCategorie2);
+					if (text6 != null)
+					{
+						value13.Champ = text6.ToString();
+					}
+				}
+				stModele.Categorie2.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value13.Champ, descrcat2), this._ErrNoCategorie2, this._RCat2, ref this._OpenCategorie2, ref stModele.Categorie2.LibellePolaris, "ref_categorie2", "code_categorie2", LoadPack.Translate("Le code categorie2 ({0}) n'est pas défini"), ref key, null);
+			}
+			else
+			{
+				stModele.Categorie2.No = new long?(16384L);
+			}
+			InfoChamp value14 = this._InfoImportation[ChampDImportation.Categorie3];
+			if (value14.Actif && value14.Champ != "")
+			{
+				if (this._InfoImportation[OptionImportion.CreationCategorie3].TBool == TBool.True)
+				{
+					string text7 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie3].String, value10.Champ, this._InfoImportation[OptionImportion.Constructioncategorie3DateDebut].String, this._CacheCategorie3);
+					if (text7 != null)
+					{
+						value14.Champ = text7.ToString();
+					}
+				}
+				stModele.Categorie3.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value14.Champ, descrcat3), this._ErrNoCategorie3, this._RCat3, ref this._OpenCategorie3, ref stModele.Categorie3.LibellePolaris, "ref_categorie3", "code_categorie3", LoadPack.Translate("Le code categorie3 ({0}) n'est pas défini"), ref key, null);
+			}
+			else
+			{
+				stModele.Categorie3.No = new long?(16384L);
+			}
+			InfoChamp value15 = this._InfoImportation[ChampDImportation.Categorie4];
+			if (value15.Actif && value15.Champ != "")
+			{
+				if (this._InfoImportation[OptionImportion.CreationCategorie4].TBool == TBool.True)
+				{
+					string text8 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie4].String, value10.Champ, this._InfoImportation[OptionImportion.Constructioncategorie4DateDebut].String, this._CacheCategorie4);
+					if (text8 != null)
+					{
+						value15.Champ = text8.ToString();
+					}
+				}
+				stModele.Categorie4.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value15.Champ, descrcat4), this._ErrNoCategorie4, this._RCat4, ref this._OpenCategorie4, ref stModele.Categorie4.LibellePolaris, "ref_categorie4", "code_categorie4", LoadPack.Translate("Le code categorie4 ({0}) n'est pas défini"), ref key, null);
+			}
+			else
+			{
+				stModele.Categorie4.No = new long?(16384L);
+			}
+			InfoChamp value16 = this._InfoImportation[ChampDImportation.Magasin];
+			if (value16.Actif)
+			{
+				if (this._InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
+				{
+					stModele.Magasin.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value16.Champ, descrmag), this._ErrNoMagasin, this._RMagasin, ref this._OpenMagasin, ref stModele.Magasin.LibellePolaris, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref key, null);
+				}
+				else
+				{
+					stModele.Magasin.No = this.NoMagasin(contextemetier, this.ALaBonneTaille(value16.Champ, descrmag));
+					if (!stModele.Magasin.No.HasValue)
+					{
+						return;
+					}
+				}
+				key = key + "-" + stModele.Magasin.No.Value;
+			}
+			InfoChamp value17 = this._InfoImportation[ChampDImportation.LibModele];
+			if (value17.Actif)
+			{
+				stModele.LibelleModele = this.ALaBonneTaille(FormatString.SansChaineVide(value17.Champ.Split(new char[]
+				{
+					' '
+				})), descrlibmod);
+			}
+			InfoChamp value18 = this._InfoImportation[ChampDImportation.CodeDouane];
+			if (value18.Actif)
+			{
+				stModele.CodeDouane = this.ALaBonneTaille(FormatString.SansChaineVide(value18.Champ.Split(new char[]
+				{
+					' '
+				})), descrcd);
+			}
+			InfoChamp value19 = this._InfoImportation[ChampDImportation.PaysOrigine];
+			if (value19.Actif)
+			{
+				stModele.Pays = this._Pays(contextemetier, value19.Champ);
+			}
+			InfoChamp value20 = this._InfoImportation[ChampDImportation.LibCrit];
+			if (value20.Actif)
+			{
+				stModele.LibelleCritere = this.ALaBonneTaille(FormatString.SansChaineVide(value20.Champ.Split(new char[]
+				{
+					' '
+				})), descrpm);
+			}
+			InfoChamp value21 = this._InfoImportation[ChampDImportation.ZoneModele];
+			if (value21.Actif)
+			{
+				stModele.ZoneModele = this.ALaBonneTaille(value21.Champ, descrzonemod);
+			}
+			InfoChamp value22 = this._InfoImportation[ChampDImportation.ZoneCritmod];
+			if (value22.Actif)
+			{
+				stModele.ZoneCritmod = this.ALaBonneTaille(value22.Champ, descrzonac);
+			}
+			InfoChamp value23 = this._InfoImportation[ChampDImportation.TagCritMod];
+			if (value23.Actif)
+			{
+				stModele.TagCritere = this.ALaBonneTaille(value23.Champ, descrtag);
+			}
+			InfoChamp value24 = this._InfoImportation[ChampDImportation.Niveau1];
+			if (value24.Actif)
+			{
+				if (this._InfoImportation[OptionImportion.CreationNiveau1].TBool == TBool.True)
+				{
+					string text9 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau1].String, value10.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau1DateDebut].String, this._CacheNiveau1);
+					if (text9 != null)
+					{
+						value24.Champ = text9.ToString();
+					}
+				}
+				if (this._InfoImportation[OptionImportion.CodeNiv1].TBool == TBool.False)
+				{
+					stModele.Niveau1.LibelleFourn = this.ALaBonneTaille(value24.Champ, descrnivea1);
+					key = key + "-" + stModele.Niveau1.LibelleFourn;
+				}
+				else if (value24.Champ != "")
+				{
+					stModele.Niveau1.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value24.Champ, descrnivea1), this._ErrNiveau1, this._RNiv1, ref this._OpenNiveau1, ref stModele.Niveau1.LibellePolaris, "ref_niveau1", "code_niveau1", LoadPack.Translate("Le code niveau1 ({0}) n'est pas défini"), ref key, null);
+				}
+			}
+			InfoChamp value25 = this._InfoImportation[ChampDImportation.Niveau2];
+			if (value25.Actif)
+			{
+				if (this._InfoImportation[OptionImportion.CreationNiveau2].TBool == TBool.True)
+				{
+					string text10 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau2].String, value10.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau2DateDebut].String, this._CacheNiveau2);
+					if (text10 != null)
+					{
+						value25.Champ = text10.ToString();
+					}
+				}
+				if (this._InfoImportation[OptionImportion.CodeNiv2].TBool == TBool.False)
+				{
+					stModele.Niveau2.LibelleFourn = this.ALaBonneTaille(value25.Champ, descrnivea2);
+					key = key + "-" + stModele.Niveau2.LibelleFourn;
+				}
+				else if (value25.Champ != "")
+				{
+					stModele.Niveau2.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value25.Champ, descrnivea2), this._ErrNiveau2, this._RNiv2, ref this._OpenNiveau2, ref stModele.Niveau2.LibellePolaris, "ref_niveau2", "code_niveau2", LoadPack.Translate("Le code niveau2 ({0}) n'est pas défini"), ref key, null);
+				}
+			}
+			InfoChamp value26 = this._InfoImportation[ChampDImportation.Niveau3];
+			if (value26.Actif)
+			{
+				if (this._InfoImportation[OptionImportion.CreationNiveau3].TBool == TBool.True)
+				{
+					string text11 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau3].String, value10.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau3DateDebut].String, this._CacheNiveau3);
+					if (text11 != null)
+					{
+						value26.Champ = text11.ToString();
+					}
+				}
+				if (this._InfoImportation[OptionImportion.CodeNiv3].TBool == TBool.False)
+				{
+					stModele.Niveau3.LibelleFourn = this.ALaBonneTaille(value26.Champ, descrnivea3);
+					key = key + "-" + stModele.Niveau3.LibelleFourn;
+				}
+				else if (value26.Champ != "")
+				{
+					stModele.Niveau3.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value26.Champ, descrnivea3), this._ErrNiveau3, this._RNiv3, ref this._OpenNiveau3, ref stModele.Niveau3.LibellePolaris, "ref_niveau3", "code_niveau3", LoadPack.Translate("Le code niveau3 ({0}) n'est pas défini"), ref key, null);
+				}
+			}
+			InfoChamp value27 = this._InfoImportation[ChampDImportation.Niveau4];
+			if (value27.Actif)
+			{
+				if (this._InfoImportation[OptionImportion.CreationNiveau4].TBool == TBool.True)
+				{
+					string text12 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau4].String, value10.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau4DateDebut].String, this._CacheNiveau4);
+					if (text12 != null)
+					{
+						value27.Champ = text12.ToString();
+					}
+				}
+				if (this._InfoImportation[OptionImportion.CodeNiv4].TBool == TBool.False)
+				{
+					stModele.Niveau4.LibelleFourn = this.ALaBonneTaille(value27.Champ, descrnivea4);
+					key = key + "-" + stModele.Niveau4.LibelleFourn;
+				}
+				else if (value27.Champ != "")
+				{
+					stModele.Niveau4.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value27.Champ, descrnivea4), this._ErrNiveau4, this._RNiv4, ref this._OpenNiveau4, ref stModele.Niveau4.LibellePolaris, "ref_niveau4", "code_niveau4", LoadPack.Translate("Le code niveau4 ({0}) n'est pas défini"), ref key, null);
+				}
+			}
+			InfoChamp value28 = this._InfoImportation[ChampDImportation.NomGrille];
+			if (value28.Actif)
+			{
+				stModele.GrilleCollis.LibelleFourn = value28.Champ;
+			}
+			InfoChamp value29 = this._InfoImportation[ChampDImportation.Vrac];
+			if (value29.Actif)
+			{
+				stModele.Vrac = value29.ChampBool;
+			}
+			InfoChamp value30 = this._InfoImportation[ChampDImportation.Indice];
+			if (value30.Actif)
+			{
+				stModele.Indices = value30.Champ;
+			}
+			InfoChamp value31 = this._InfoImportation[ChampDImportation.Poids];
+			if (value31.Actif)
+			{
+				stModele.Poids = value31.Champ;
+			}
+			InfoChamp value32 = this._InfoImportation[ChampDImportation.Largeur];
+			if (value32.Actif)
+			{
+				stModele.Largeurs = value32.Champ;
+			}
+			InfoChamp value33 = this._InfoImportation[ChampDImportation.Hauteur];
+			if (value33.Actif)
+			{
+				stModele.Hauteurs = value33.Champ;
+			}
+			InfoChamp value34 = this._InfoImportation[ChampDImportation.Longueur];
+			if (value34.Actif)
+			{
+				stModele.Longueurs = value34.Champ;
+			}
+			InfoChamp value35 = this._InfoImportation[ChampDImportation.ecotaxe];
+			if (value35.Actif)
+			{
+				stModele.Ecotaxe = value35.ChampNumeric;
+			}
+			InfoChamp value36 = this._InfoImportation[ChampDImportation.MCodeRef];
+			if (value36.Actif)
+			{
+				stModele.MCodeReg = new int?(value36.ChampInt);
+			}
+			InfoChamp value37 = this._InfoImportation[ChampDImportation.CCodeRef];
+			if (value37.Actif)
+			{
+				stModele.CCodeReg = new int?(value37.ChampInt);
+			}
+			if ((TBool)this._InfoImportation[OptionImportion.TypeDePrix].Donnee == TBool.True)
+			{
+				stModele.Ecotaxe /= 100m;
+			}
+			stModele.ProprieteCritmod = new string[20];
+			for (int i = 1; i <= 20; i++)
+			{
+				DescriptionChamp descrpcrit = infocrit.Champs.ReturnObject("propriete" + i.ToString());
+				InfoChamp value38 = this._InfoImportation[(ChampDImportation)Enum.Parse(typeof(ChampDImportation), "CritPropriete" + i.ToString())];
+				if (value38.Actif)
+				{
+					stModele.ProprieteCritmod[i - 1] = this.ALaBonneTaille(FormatString.SansChaineVide(value38.Champ.Split(new char[]
+					{
+						' '
+					})), descrpcrit);
+				}
+			}
+			stModele.ProprieteModele = new string[40];
+			for (int j = 1; j <= 40; j++)
+			{
+				DescriptionChamp descrpmod = infomod.Champs.ReturnObject("propriete" + j.ToString());
+				InfoChamp value39 = this._InfoImportation[(ChampDImportation)Enum.Parse(typeof(ChampDImportation), "ModPropriete" + j.ToString())];
+				if (value39.Actif)
+				{
+					stModele.ProprieteModele[j - 1] = this.ALaBonneTaille(FormatString.SansChaineVide(value39.Champ.Split(new char[]
+					{
+						' '
+					})), descrpmod);
+				}
+			}
+			InfoChamp value40 = this._InfoImportation[ChampDImportation.Photo];
+			if (value40.Actif)
+			{
+				stModele.CheminDeLaPhoto = value40.Champ;
+			}
+			if (!this._DicListeModele.ContainsKey(key))
+			{
+				this._DicListeModele.Add(key, stModele);
+			}
+			else
+			{
+				stModele = this._DicListeModele[key];
+			}
+			string text13 = stModele.Code_Modele.Replace("'", "''");
+			if (this._InfoImportation[OptionImportion.CrontroleMarque].TBool == TBool.False)
+			{
+				text13 = text13 + "-" + stModele.Marque.LibelleFourn;
+			}
+			if (this._InfoImportation[OptionImportion.CrontroleCat1].TBool == TBool.False)
+			{
+				text13 = text13 + "-" + stModele.Categorie1.LibelleFourn;
+			}
+			if (this._InfoImportation[OptionImportion.CrontroleCat2].TBool == TBool.False)
+			{
+				text13 = text13 + "-" + stModele.Categorie2.LibelleFourn;
+			}
+			if (this._InfoImportation[OptionImportion.CrontroleCat3].TBool == TBool.False)
+			{
+				text13 = text13 + "-" + stModele.Categorie3.LibelleFourn;
+			}
+			if (this._InfoImportation[OptionImportion.CrontroleCat4].TBool == TBool.False)
+			{
+				text13 = text13 + "-" + stModele.Categorie4.LibelleFourn;
+			}
+			if (this._InfoImportation[OptionImportion.CrontroleRFS].TBool == TBool.False)
+			{
+				text13 = text13 + "-" + stModele.RFS_Original;
+			}
+			stModele.clegrille = text13.ToLower();
+			if (!this._DicGrille.ContainsKey(text13))
+			{
+				this._DicGrille.Add(text13, new StuctureGrille());
+				this._DicGrille[text13].clegrille = text13;
+				this._DicGrille[text13].RFS_Original = stModele.RFS_Original;
+				this._DicGrille[text13].LibelleRFS = stModele.LibelleRFS;
+				this._DicGrille[text13].Count = 1;
+				if (this._AModifier(stModele.Classification.No))
+				{
+					this._DicGrille[text13].no_rfs = new long?(stModele.Classification.No.Value);
+				}
+			}
+			else
+			{
+				this._DicGrille[text13].Count++;
+			}
+			string text14 = value;
+			Arrondi pvarrondi = this.GetArrondi();
+			structureTaille structureTaille = new structureTaille();
+			InfoChamp value41 = this._InfoImportation[ChampDImportation.Taille];
+			if (value41.Actif)
+			{
+				string textarticle = "";
+				if (this._InfoImportation[OptionImportion.CodeTaille].TBool == TBool.False)
+				{
+					structureTaille.Taille = this.ALaBonneTaille(value41.Champ, descrt);
+				}
+				else if (value41.Champ != "")
+				{
+					string value42 = "";
+					InfoChamp value43 = this._InfoImportation[ChampDImportation.Code_Grille];
+					if (value43.Actif)
+					{
+						value42 = value43.Champ + "-" + value41.Champ;
+					}
+					else
+					{
+						value42 = value41.Champ;
+					}
+					structureTaille.Taille = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value42, descrt), this._ErrTaille, this._RTaille, ref this._OpenTaille, ref structureTaille.Taille, "ref_taille", "code_taille", LoadPack.Translate("Le code taille ({0}) n'est pas défini"), ref textarticle, null);
+				}
+				if (structureTaille.Taille == "")
+				{
+					structureTaille.Taille = this.ALaBonneTaille(LoadPack.Translate("tu"), descrt);
+				}
+			}
+			else
+			{
+				structureTaille.Taille = this.ALaBonneTaille(LoadPack.Translate("tu"), descrt);
+			}
+			InfoChamp value44 = this._InfoImportation[ChampDImportation.Libellefour];
+			if (value44.Actif)
+			{
+				structureTaille.TailleFour = this.ALaBonneTaille(value44.Champ, descrt);
+			}
+			if (!this._InfoImportation[ChampDImportation.Gencod].Actif && this._InfoImportation[OptionImportion.RechercheModele].TBool == TBool.True)
+			{
+				text14 = structureTaille.Taille;
+			}
+			if (text14 != "")
+			{
+				if (!stModele._Tailles.ContainsKey(text14))
+				{
+					this._DicGrille[text13].AddTaille(structureTaille.Taille);
+					structureTaille.Gencod = value;
+					structureTaille.GencodBis = value2;
+					InfoChamp value45 = this._InfoImportation[ChampDImportation.PA];
+					if (value45.Actif)
+					{
+						try
+						{
+							structureTaille.PCF = new decimal?(value45.ChampNumeric);
+						}
+						catch
+						{
+							structureTaille.PCF = new decimal?(0m);
+							this.MessageErr(LoadPack.StringFormat("Pas de prix d'achats catalogue pour le modèle : {0}", new object[]
+							{
+								stModele.Code_Modele
+							}));
+						}
+					}
+					InfoChamp value46 = this._InfoImportation[ChampDImportation.PA_Reel];
+					if (value46.Actif)
+					{
+						try
+						{
+							structureTaille.PA_Reel = new decimal?(value46.ChampNumeric);
+						}
+						catch
+						{
+							structureTaille.PA_Reel = new decimal?(0m);
+							this.MessageErr(LoadPack.StringFormat("Pas de prix d'achats réel pour le modèle : {0}", new object[]
+							{
+								stModele.Code_Modele
+							}));
+						}
+					}
+					else
+					{
+						structureTaille.PA_Reel = structureTaille.PCF;
+					}
+					InfoChamp value47 = this._InfoImportation[ChampDImportation.PV];
+					if (value47.Actif)
+					{
+						try
+						{
+							structureTaille.Pv = new decimal?(value47.ChampNumeric);
+						}
+						catch
+						{
+							structureTaille.Pv = new decimal?(0m);
+							this.MessageErr(LoadPack.StringFormat("Pas de prix de ventes pour le modèle : {0}", new object[]
+							{
+								stModele.Code_Modele
+							}));
+						}
+					}
+					InfoChamp value48 = this._InfoImportation[ChampDImportation.PVHT];
+					if (value48.Actif)
+					{
+						try
+						{
+							structureTaille.PvHT = new decimal?(value48.ChampNumeric);
+						}
+						catch
+						{
+							structureTaille.PvHT = new decimal?(0m);
+							this.MessageErr(LoadPack.StringFormat("Pas de prix de ventes HT pour le modèle : {0}", new object[]
+							{
+								stModele.Code_Modele
+							}));
+						}
+					}
+					if ((TBool)this._InfoImportation[OptionImportion.TypeDePrix].Donnee == TBool.True)
+					{
+						structureTaille.PCF = structureTaille.PCF / (decimal)coeffarrondi;
+						structureTaille.PA_Reel = structureTaille.PA_Reel / (decimal)coeffarrondi;
+						structureTaille.Pv = structureTaille.Pv / (decimal)coeffarrondi;
+						structureTaille.PvHT = structureTaille.PvHT / (decimal)coeffarrondi;
+					}
+					structureTaille.Pv = new decimal?(this.GetPV(structureTaille.Pv.Value, pvarrondi));
+					structureTaille.PvHT = new decimal?(this.GetPV(structureTaille.PvHT.Value, pvarrondi));
+					if (structureTaille.Pv == 0m && structureTaille.PvHT != 0m)
+					{
+						structureTaille.Pv = structureTaille.PvHT;
+					}
+					else if (structureTaille.PvHT == 0m && structureTaille.Pv != 0m)
+					{
+						structureTaille.PvHT = structureTaille.Pv;
+					}
+					InfoChamp value49 = this._InfoImportation[ChampDImportation.StockAlert];
+					if (value49.Actif)
+					{
+						try
+						{
+							structureTaille.StockA = new int?(value49.ChampInt);
+						}
+						catch
+						{
+							structureTaille.StockA = new int?(0);
+						}
+					}
+					InfoChamp value50 = this._InfoImportation[ChampDImportation.TypeDispo];
+					InfoChamp value51 = this._InfoImportation[ChampDImportation.StockFounisseur];
+					InfoChamp value52 = this._InfoImportation[ChampDImportation.DateDispo];
+					InfoChamp value53 = this._InfoImportation[ChampDImportation.TypeDispoPack];
+					InfoChamp value54 = this._InfoImportation[ChampDImportation.DateDispoPack];
+					InfoChamp value55 = this._InfoImportation[ChampDImportation.DateMEP];
+					if (this._InfoImportation[ChampDImportation.VracTaille].Actif)
+					{
+						structureTaille.VracTaille = this._InfoImportation[ChampDImportation.VracTaille].ChampBool;
+					}
+					else
+					{
+						structureTaille.VracTaille = true;
+					}
+					if (value50.Actif)
+					{
+						structureTaille.TypeDispo = (MetierDisponibilite.TypeDispo)value50.ChampInt;
+					}
+					else
+					{
+						structureTaille.TypeDispo = (MetierDisponibilite.TypeDispo)(-1);
+					}
+					if (value53.Actif)
+					{
+						structureTaille.TypeDispoPack = (MetierDisponibilite.TypeDispo)value53.ChampInt;
+					}
+					else
+					{
+						structureTaille.TypeDispoPack = (MetierDisponibilite.TypeDispo)(-1);
+					}
+					if (value51.Actif)
+					{
+						structureTaille.StockFourn = new int?(value51.ChampInt);
+					}
+					if (value52.Actif && value52.Champ != "")
+					{
+						structureTaille.DateDispo = new DateTime?(this.DeFormatDate(value52.Champ, OptionImportion.TypeDate));
+					}
+					if (value54.Actif && value54.Champ != "")
+					{
+						structureTaille.DateDispoPack = new DateTime?(this.DeFormatDate(value54.Champ, OptionImportion.TypeDate));
+					}
+					if (value55.Actif && value55.Champ != "")
+					{
+						structureTaille.DateMEP = new DateTime?(this.DeFormatDate(value55.Champ, OptionImportion.TypeDate));
+					}
+					stModele._Tailles.Add(text14, structureTaille);
+				}
+				else if ((TBool)this._InfoImportation[OptionImportion.DoubleLigne].Donnee == TBool.True)
+				{
+					structureTaille = stModele._Tailles[text14];
+					switch (Cpt)
+					{
+						case 0:
+							{
+								InfoChamp value56 = this._InfoImportation[ChampDImportation.PA];
+								if (value56.Actif)
+								{
+									structureTaille.PCF = new decimal?(value56.ChampNumeric);
+									structureTaille.PA_Reel = new decimal?(value56.ChampNumeric);
+								}
+								if ((TBool)this._InfoImportation[OptionImportion.TypeDePrix].Donnee == TBool.True)
+								{
+									structureTaille.PCF = structureTaille.PCF / (decimal)coeffarrondi;
+									structureTaille.PA_Reel = structureTaille.PA_Reel / (decimal)coeffarrondi;
+								}
+								break;
+							}
+						case 1:
+							{
+								InfoChamp value57 = this._InfoImportation[ChampDImportation.PV];
+								if (value57.Actif)
+								{
+									structureTaille.Pv = new decimal?(value57.ChampNumeric);
+								}
+								InfoChamp value58 = this._InfoImportation[ChampDImportation.PVHT];
+								if (value58.Actif)
+								{
+									structureTaille.PvHT = new decimal?(value58.ChampNumeric);
+								}
+								if ((TBool)this._InfoImportation[OptionImportion.TypeDePrix].Donnee == TBool.True)
+								{
+									structureTaille.Pv = structureTaille.Pv / (decimal)coeffarrondi;
+									structureTaille.PvHT = structureTaille.PvHT / (decimal)coeffarrondi;
+								}
+								structureTaille.Pv = new decimal?(this.GetPV(structureTaille.Pv.Value, pvarrondi));
+								structureTaille.PvHT = new decimal?(this.GetPV(structureTaille.PvHT.Value, pvarrondi));
+								if (structureTaille.Pv == 0m && structureTaille.PvHT != 0m)
+								{
+									structureTaille.Pv = structureTaille.PvHT;
+								}
+								else if (structureTaille.PvHT == 0m && structureTaille.Pv != 0m)
+								{
+									structureTaille.PvHT = structureTaille.Pv;
+								}
+								break;
+							}
+					}
+				}
+				else
+				{
+					this.MessageDebug(LoadPack.StringFormat("Seconde entrée pour le gencod/taille ({0})", new object[]
+					{
+						text14
+					}));
+				}
+				if (stModele.PCF == 0m)
+				{
+					stModele.PCF = structureTaille.PCF;
+				}
+				if (stModele.PA_Reel == 0m)
+				{
+					stModele.PA_Reel = structureTaille.PA_Reel;
+				}
+				if (stModele.Pv == 0m)
+				{
+					stModele.Pv = structureTaille.Pv;
+				}
+				if (stModele.PvHT == 0m)
+				{
+					stModele.PvHT = structureTaille.PvHT;
+				}
+			}
+		}
+		public override void Enregistrement(ProgressTraitment Source)
+		{
+			ContexteMetier contextemetier = this.IExtracteur.CreateContexteMetier(Source);
+			Source.Stats.ClearSteps();
+			Source.Stats.AddStep(new ProgressStep(LoadPack.Translate("Importation des modèles"), LoadPack.Translate("Ecriture dans la base"), true));
+			Source.Stats.ChangeToStep(0, this._DicListeModele.Values.Count);
+			Source.Stats.Invalidate();
+			this.IExtracteur.Message(LoadPack.Translate("Vérification et importation des modèles"));
+			contextemetier.SQLReader(string.Format("SELECT no_fournisseur, fournisseur.nom FROM param_referencier LEFT JOIN fournisseur USING(no_fournisseur) where no_param_referencier = {0}", this.No_Param_Referencier), delegate(SQLReaderResult data)
+			{
+				this.Fournisseur.No = new long?(data.DataReader.GetInt64(0));
+				this.Fournisseur.LibelleFourn = data.DataReader.GetString(1);
+			}
+			);
+			InfoChamp value = this._InfoImportation[ChampDImportation.Magasin];
+			InfoChamp value2 = this._InfoImportation[ChampDImportation.Collection];
+			InfoChamp value3 = this._InfoImportation[ChampDImportation.Saison];
+			InfoChamp value4 = this._InfoImportation[ChampDImportation.Marque];
+			InfoChamp value5 = this._InfoImportation[ChampDImportation.Categorie1];
+			InfoChamp value6 = this._InfoImportation[ChampDImportation.Categorie2];
+			InfoChamp value7 = this._InfoImportation[ChampDImportation.Categorie3];
+			InfoChamp value8 = this._InfoImportation[ChampDImportation.Categorie4];
+			Dictionary<string, long> dictionary = new Dictionary<string, long>();
+			Dictionary<string, long> dictionary2 = new Dictionary<string, long>();
+			foreach (StuctureGrille current in this._DicGrille.Values)
+			{
+				if (!current.no_rfs.HasValue)
+				{
+					if (dictionary.ContainsKey(current.RFS_Original))
+					{
+						current.no_rfs = new long?(dictionary[current.RFS_Original]);
+					}
+					else
+					{
+						long? no_rfs = default(long?);
+						if (this._InfoImportation[OptionImportion.RFSPolaris].TBool == TBool.False && current.RFS_Original != "")
+						{
+							no_rfs = (long?)contextemetier.SQLReader(string.Format(this._RSousFamille, StringSQL.AddSlash(current.RFS_Original), this._No_Param_Referencier));
+						}
+						if (!this._AModifier(no_rfs))
+						{
+							current.no_rfs = new long?(16384L);
+						}
+						else
+						{
+                            current.no_rfs = no_rfs;
+						}
+						dictionary.Add(current.RFS_Original, current.no_rfs.Value);
+					}
+				}
+			}
+			if (this._InfoImportation[OptionImportion.GroupeTaille].String != "" || this._InfoImportation[OptionImportion.GroupPays].String != "")
+			{
+				List<StuctureGrille> list = new List<StuctureGrille>();
+				list.AddRange(this._DicGrille.Values);
+				list.Sort((StuctureGrille x, StuctureGrille y) => -x.Tailles.Count.CompareTo(y.Tailles.Count));
+				Dictionary<long, string> dictionary3 = new Dictionary<long, string>();
+				foreach (StuctureGrille structureGrille in list)
+				{
+					if (!structureGrille.no_rfs.HasValue)
+					{
+						structureGrille.no_rfs = new long?(16384L);
+					}
+					if (!dictionary3.ContainsKey(structureGrille.no_rfs.Value))
+					{
+						string text = (string)contextemetier.SQLReader(string.Format("SELECT t_coderef FROM classification where no_classification = {0}", structureGrille.no_rfs));
+						dictionary3.Add(structureGrille.no_rfs.Value, text);
+					}
+					string coderef = dictionary3[structureGrille.no_rfs.Value];
+					string groupeTaille = this.getGroupeTaille(coderef);
+					structureGrille.groupeclassification = groupeTaille;
+					if (groupeTaille != "" && !this._DiclibelleGrille.ContainsKey(groupeTaille))
+					{
+						this._DiclibelleGrille.Add(groupeTaille, this.getLibelleGrilleRFS(structureGrille.LibelleRFS));
+					}
+				}
+			}
+			List<StuctureModele> list2 = new List<StuctureModele>();
+			foreach (StuctureModele current2 in this._DicListeModele.Values)
+			{
+				Source.CancelCheck();
+				bool flag = false;
+				if (!this._AModifier(current2.Classification.No))
+				{
+					current2.Classification.LibelleFourn = current2.Classification.LibelleFourn.Trim();
+					if (dictionary.ContainsKey(current2.Classification.LibelleFourn))
+					{
+						current2.Classification.No = new long?(dictionary[current2.Classification.LibelleFourn]);
+						long? no = current2.Classification.No;
+						long num = 16384L;
+						if (no.GetValueOrDefault() == num && no.HasValue)
+						{
+							this.ReadNo_Ref_Sous_Famille(contextemetier, dictionary2, current2);
+						}
+					}
+					else
+					{
+						if (this._InfoImportation[OptionImportion.RFSPolaris].TBool == TBool.False && current2.Classification.LibelleFourn != "")
+						{
+							current2.Classification.No = (long?)contextemetier.SQLReader(string.Format(this._RSousFamille, StringSQL.AddSlash(current2.Classification.LibelleFourn), this._No_Param_Referencier));
+						}
+						if (!this._AModifier(current2.Classification.No))
+						{
+							current2.Classification.No = new long?(16384L);
+							this.ReadNo_Ref_Sous_Famille(contextemetier, dictionary2, current2);
+						}
+						dictionary.Add(current2.Classification.LibelleFourn, current2.Classification.No.Value);
+					}
+				}
+				if (!this._AModifier(current2.Magasin.No) && value.Actif)
+				{
+					current2.Magasin.No = this.NoMagasin(contextemetier, current2.Magasin.LibelleFourn);
+					if (!this._AModifier(current2.Magasin.No))
+					{
+						this.MessageErr(LoadPack.StringFormat("Le code magasin ({0}) n'est pas défini pour le modèle {1}", new object[]
+						{
+							current2.Magasin.LibelleFourn,
+							this.CodageModele(current2)
+						}));
+						flag = true;
+					}
+				}
+				if (!this._AModifier(current2.Collection.No) && value2.Actif)
+				{
+					current2.Collection.No = (long?)contextemetier.SQLReader(string.Format(this._RCollection, StringSQL.AddSlash(current2.Collection.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(current2.Collection.No))
+					{
+						this.MessageErr(LoadPack.StringFormat("Le code collection ({0}) n'est pas défini pour le modèle {1}", new object[]
+						{
+							current2.Collection.LibelleFourn,
+							this.CodageModele(current2)
+						}));
+						flag = true;
+					}
+				}
+				if (!this._AModifier(current2.Saison.No) && value3.Actif)
+				{
+					current2.Saison.No = (long?)contextemetier.SQLReader(string.Format(this._RSaison, StringSQL.AddSlash(current2.Saison.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(current2.Saison.No))
+					{
+						this.MessageErr(LoadPack.StringFormat("Le code saison ({0}) n'est pas défini pour le modèle {1}", new object[]
+						{
+							current2.Saison.LibelleFourn,
+							this.CodageModele(current2)
+						}));
+						flag = true;
+					}
+				}
+				if (!this._AModifier(current2.Marque.No) && value4.Actif)
+				{
+					current2.Marque.No = (long?)contextemetier.SQLReader(string.Format(this._RMarque, StringSQL.AddSlash(current2.Marque.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(current2.Marque.No))
+					{
+						this.MessageErr(LoadPack.StringFormat("Le code marque ({0}) n'est pas défini pour le modèle {1}", new object[]
+						{
+							current2.Marque.LibelleFourn,
+							this.CodageModele(current2)
+						}));
+						flag = true;
+					}
+				}
+				if (!this._AModifier(current2.Categorie1.No) && value5.Actif)
+				{
+					current2.Categorie1.No = (long?)contextemetier.SQLReader(string.Format(this._RCat1, StringSQL.AddSlash(current2.Categorie1.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(current2.Categorie1.No))
+					{
+						this.MessageErr(LoadPack.StringFormat("Le code categorie1 ({0}) n'est pas défini pour le modèle {1}", new object[]
+						{
+							current2.Categorie1.LibelleFourn,
+							this.CodageModele(current2)
+						}));
+						flag = true;
+					}
+				}
+				if (!this._AModifier(current2.Categorie2.No) && value6.Actif)
+				{
+					current2.Categorie2.No = (long?)contextemetier.SQLReader(string.Format(this._RCat2, StringSQL.AddSlash(current2.Categorie2.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(current2.Categorie2.No))
+					{
+						this.MessageErr(LoadPack.StringFormat("Le code categorie2 ({0}) n'est pas défini pour le modèle {1}", new object[]
+						{
+							current2.Categorie2.LibelleFourn,
+							this.CodageModele(current2)
+						}));
+						flag = true;
+					}
+				}
+				if (!this._AModifier(current2.Categorie3.No) && value7.Actif)
+				{
+					current2.Categorie3.No = (long?)contextemetier.SQLReader(string.Format(this._RCat3, StringSQL.AddSlash(current2.Categorie3.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(current2.Categorie3.No))
+					{
+						this.MessageErr(LoadPack.StringFormat("Le code categorie3 ({0}) n'est pas défini pour le modèle {1}", new object[]
+						{
+							current2.Categorie3.LibelleFourn,
+							this.CodageModele(current2)
+						}));
+						flag = true;
+					}
+				}
+				if (!this._AModifier(current2.Categorie4.No) && value8.Actif)
+				{
+					current2.Categorie4.No = (long?)contextemetier.SQLReader(string.Format(this._RCat4, StringSQL.AddSlash(current2.Categorie4.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(current2.Categorie4.No))
+					{
+						this.MessageErr(LoadPack.StringFormat("Le code categorie4 ({0}) n'est pas défini pour le modèle {1}", new object[]
+						{
+							current2.Categorie4.LibelleFourn,
+							this.CodageModele(current2)
+						}));
+						flag = true;
+					}
+				}
+				if (!flag)
+				{
+					list2.Add(current2);
+				}
+			}
+			list2.Sort((StuctureModele x, StuctureModele y) => -x._Tailles.Count.CompareTo(y._Tailles.Count));
+			foreach (StuctureModele current3 in list2)
+			{
+				Source.Stats.CurrentNbMade++;
+				this.RechercheExistant(contextemetier, current3, false);
+			}
+			if (this.IExtracteur.Graphique)
+			{
+				List<string> list3 = new List<string>();
+				foreach (KeyValuePair<string, StuctureModele> current4 in this._DicListeModele)
+				{
+					if (current4.Value.DejaImporter)
+					{
+						list3.Add(current4.Key);
+					}
+				}
+				foreach (string current5 in list3)
+				{
+					this._DicListeModele.Remove(current5);
+				}
+			}
+			this._IExtracteur.SendToReplicateur(Source, AddControlFile());
+			this.IExtracteur.Message(LoadPack.Translate("Traitement des modèles en automatique terminé"));
+		}
+		private string getGroupeTaille(string coderef)
+		{
+			string text = this._InfoImportation[OptionImportion.GroupPays].String.Trim().ToLower();
+			Regex regex = new Regex(this._InfoImportation[OptionImportion.GroupeTaille].String);
+			if (regex.IsMatch(coderef))
+			{
+				foreach (Match match in regex.Matches(coderef))
+				{
+					GroupCollection groups = match.Groups;
+					string text2 = "groupeclassification";
+					if (groups[text2].Value != "")
+					{
+						if (text != "")
+						{
+							text += "-";
+						}
+						text += groups[text2].Value;
+						break;
+					}
+				}
+			}
+			return text;
+		}
+		private string getLibelleGrilleRFS(string libelleRFS)
+		{
+			string text = this._InfoImportation[OptionImportion.GroupPays].String.Trim().ToLower();
+			Regex regex = new Regex(this._InfoImportation[OptionImportion.ConstructionLibelleGrille].String);
+			if (regex.IsMatch(libelleRFS))
+			{
+				foreach (Match match in regex.Matches(libelleRFS))
+				{
+					GroupCollection groups = match.Groups;
+					string text2 = "libellegrille";
+					if (groups[text2].Value != "")
+					{
+						if (text != "")
+						{
+							text += "-";
+						}
+						text += groups[text2].Value;
+						break;
+					}
+				}
+			}
+			return text;
+		}
+		private void ReadNo_Ref_Sous_Famille(ContexteMetier contextemetier, Dictionary<string, long> cacherefrfs, StuctureModele stModele)
+		{
+			this.MessageErr(LoadPack.StringFormat("Le code sous-famille ({0}) n'est pas défini pour le modèle {1}, il sera donc importé dans la sous-famille par défaut", new object[]
+			{
+				stModele.Classification.LibelleFourn,
+				this.CodageModele(stModele)
+			}));
+			if (cacherefrfs.ContainsKey(stModele.Classification.LibelleFourn))
+			{
+				stModele.No_Ref_Sous_Famille = new long?(cacherefrfs[stModele.Classification.LibelleFourn]);
+				return;
+			}
+			stModele.No_Ref_Sous_Famille = (long?)contextemetier.SQLReader(string.Format(this._RefSousFamille, StringSQL.AddSlash(stModele.Classification.LibelleFourn), this._No_Param_Referencier));
+			if (stModele.No_Ref_Sous_Famille.HasValue)
+			{
+				cacherefrfs.Add(stModele.Classification.LibelleFourn, stModele.No_Ref_Sous_Famille.Value);
+			}
+		}
+		public void RechercheExistant(ContexteMetier contextemetier, StuctureModele stModele, bool Force = false)
+		{
+			List<string> list = new List<string>();
+			foreach (structureTaille structureTaille in stModele._Tailles.Values)
+			{
+				if (list.IndexOf(structureTaille.Gencod) < 1)
+				{
+					list.Add(structureTaille.Gencod);
+				}
+				if (structureTaille.GencodBis != "" && list.IndexOf(structureTaille.GencodBis) < 1)
+				{
+					list.Add(structureTaille.GencodBis);
+				}
+			}
+			List<long> list2 = null;
+			if (this._InfoImportation[OptionImportion.RechercheModele].TBool == TBool.False)
+			{
+				TTypeDeCode tTypeDeCode = TTypeDeCode.Feed;
+				if (this._InfoImportation[OptionImportion.CodePolaris].TBool == TBool.True)
+				{
+					tTypeDeCode = TTypeDeCode.Polaris;
+				}
+				else if (this._InfoImportation[OptionImportion.CodeBizarre].TBool == TBool.True)
+				{
+					tTypeDeCode = TTypeDeCode.WeirdEanOrDun;
+				}
+				list2 = contextemetier.SqlList<long>(string.Format("SELECT DISTINCT cc.no_critmod FROM code AS co LEFT JOIN critcode AS cc ON(cc.no_code = co.no_code) LEFT JOIN critmod AS c ON(c.no_critmod = cc.no_critmod) LEFT JOIN modele AS m ON(m.no_modele = c.no_modele) WHERE co.code IN({0}) AND co.type = '{1}'", StringSQL.GenerationINCote(list), (int)tTypeDeCode), new object[0]);
+			}
+			else
+			{
+				list2 = new List<long>();
+			}
+			bool flag = false;
+			InfoChamp value = this._InfoImportation[ChampDImportation.StockAlert];
+			if (list2.Count == 1)
+			{
+				flag = this._ControleModification(contextemetier, list2[0], stModele);
+			}
+			else
+			{
+				if (list2.Count > 1)
+				{
+					this.MessageErr(LoadPack.StringFormat("Critère en double sur la lecture par gencod : ({0}) ", new object[]
+					{
+						this.CodageModele(stModele)
+					}));
+					return;
+				}
+				string str = string.Format("m.code_modele = '{0}'", stModele.Code_Modele.Replace("'", "''"));
+				if (this._AModifier(stModele.Marque.No) && this._InfoImportation[OptionImportion.CrontroleMarque].TBool == TBool.False)
+				{
+					str += string.Format(" AND m.No_Marque = '{0}'", stModele.Marque.No);
+				}
+				if (this._AModifier(stModele.Categorie1.No) && this._InfoImportation[OptionImportion.CrontroleCat1].TBool == TBool.False)
+				{
+					str += string.Format(" AND m.no_categorie1 = '{0}'", stModele.Categorie1.No);
+				}
+				if (this._AModifier(stModele.Categorie2.No) && this._InfoImportation[OptionImportion.CrontroleCat2].TBool == TBool.False)
+				{
+					str += string.Format(" AND m.no_categorie2 = '{0}'", stModele.Categorie2.No);
+				}
+				if (this._AModifier(stModele.Categorie3.No) && this._InfoImportation[OptionImportion.CrontroleCat3].TBool == TBool.False)
+				{
+					str += string.Format(" AND m.no_categorie3 = '{0}'", stModele.Categorie3.No);
+				}
+				if (this._AModifier(stModele.Categorie4.No) && this._InfoImportation[OptionImportion.CrontroleCat4].TBool == TBool.False)
+				{
+					str += string.Format(" AND m.no_categorie4 = '{0}'", stModele.Categorie4.No);
+				}
+				if (this._AModifier(stModele.Classification.No) && this._InfoImportation[OptionImportion.CrontroleRFS].TBool == TBool.False)
+				{
+					str += string.Format(" AND m.no_sous_famille = '{0}'", stModele.Classification.No);
+				}
+				int numberModele = 0;
+				StringBuilder stringBuilder = new StringBuilder();
+				for (int i = 1; i <= 40; i++)
+				{
+					stringBuilder.Append(", propriete" + i.ToString());
+				}
+				long? no_Categorie = default(long?);
+				long? no_Categorie2 = default(long?);
+				long? no_Categorie3 = default(long?);
+				long? no_Categorie4 = default(long?);
+				long? no_Sous_Famille = default(long?);
+				long? no_Modele = default(long?);
+				string libelle = "";
+				long? no_grille_taille = default(long?);
+				string[] ProprieteModele = new string[40];
+				contextemetier.SQLReader(string.Format("SELECT m.no_categorie1, m.no_categorie2, m.no_categorie3, m.no_categorie4, m.no_sous_famille, m.no_modele, m.libelle, m.no_grille_taille{1} FROM modele AS m WHERE {0}", str, stringBuilder.ToString()), delegate(SQLReaderResult data)
+				{
+					numberModele++;
+					if (numberModele == 1)
+					{
+						no_Categorie = new long?(data.DataReader.GetInt64(0));
+						no_Categorie2 = new long?(data.DataReader.GetInt64(1));
+						no_Categorie3 = new long?(data.DataReader.GetInt64(2));
+						no_Categorie4 = new long?(data.DataReader.GetInt64(3));
+						no_Sous_Famille = new long?(data.DataReader.GetInt64(4));
+						no_Modele = new long?(data.DataReader.GetInt64(5));
+						libelle = data.DataReader.GetString(6);
+						no_grille_taille = new long?(data.DataReader.GetInt64(7));
+						for (int j = 1; j <= 40; j++)
+						{
+							ProprieteModele[j - 1] = data.DataReader.GetString(7 + j);
+						}
+					}
+				}
+				);
+				if (numberModele == 1)
+				{
+					if (this._InfoImportation[OptionImportion.ForceModele].TBool == TBool.False)
+					{
+						stModele.Categorie1.No = no_Categorie;
+						stModele.Categorie2.No = no_Categorie2;
+						stModele.Categorie3.No = no_Categorie3;
+						stModele.Categorie4.No = no_Categorie4;
+						stModele.Classification.No = no_Sous_Famille;
+						stModele.LibelleModele = libelle;
+						stModele.ProprieteModele = ProprieteModele;
+					}
+					stModele.No_Modele = no_Modele;
+					stModele.No_Grille_Taille = no_grille_taille;
+					StringBuilder stringBuilder2 = new StringBuilder();
+					StringBuilder stringBuilder3 = new StringBuilder();
+					for (int k = 1; k <= 20; k++)
+					{
+						stringBuilder3.Append(", c.propriete" + k.ToString());
+					}
+					stringBuilder2.AppendFormat("SELECT c.no_critmod, c.no_saison, c.no_collection, c.libelle, c.tag, c.zonage{1} FROM critmod AS c LEFT JOIN niveau1 AS n1 USING(no_niveau1) LEFT JOIN niveau2 AS n2 USING(no_niveau2) LEFT JOIN niveau3 AS n3 USING(no_niveau3) LEFT JOIN niveau4 AS n4 USING(no_niveau4) WHERE c.no_modele = '{0}'", stModele.No_Modele, stringBuilder3.ToString());
+					if (this._InfoImportation[OptionImportion.CrontroleNiv1].TBool == TBool.False)
+					{
+						stringBuilder2.AppendFormat(" AND n1.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau1.LibelleFourn));
+					}
+					if (this._InfoImportation[OptionImportion.CrontroleNiv2].TBool == TBool.False)
+					{
+						stringBuilder2.AppendFormat(" AND n2.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau2.LibelleFourn));
+					}
+					if (this._InfoImportation[OptionImportion.CrontroleNiv3].TBool == TBool.False)
+					{
+						stringBuilder2.AppendFormat(" AND n3.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau3.LibelleFourn));
+					}
+					if (this._InfoImportation[OptionImportion.CrontroleNiv4].TBool == TBool.False)
+					{
+						stringBuilder2.AppendFormat(" AND n4.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau4.LibelleFourn));
+					}
+					int numberCritere = 0;
+					contextemetier.SQLReader(stringBuilder2.ToString(), delegate(SQLReaderResult data)
+					{
+						numberCritere++;
+						stModele.No_CritMod = new long?(data.DataReader.GetInt64(0));
+						if (this._InfoImportation[OptionImportion.ForceModele].TBool == TBool.False)
+						{
+							stModele.Saison.No = new long?(data.DataReader.GetInt64(1));
+							stModele.Collection.No = new long?(data.DataReader.GetInt64(2));
+							stModele.LibelleCritere = data.DataReader.GetString(3);
+							stModele.TagCritere = data.DataReader.GetString(4);
+							stModele.ZoneCritmod = data.DataReader.GetString(5);
+							string[] array = new string[20];
+							for (int l = 1; l <= 20; l++)
+							{
+								array[l - 1] = data.DataReader.GetString(5 + l);
+							}
+							stModele.ProprieteCritmod = array;
+						}
+					});
+					if (numberCritere > 1)
+					{
+						throw new UEG_Exception(16777325, new object[0]);
+					}
+					if (numberCritere == 1)
+					{
+						flag = this._ControleModification(contextemetier, stModele.No_CritMod.Value, stModele);
+						if (this._ControlGencod(contextemetier, list, stModele) && !flag && !value.Actif)
+						{
+							return;
+						}
+					}
+					else if (numberCritere > 1)
+					{
+						this.MessageErr(LoadPack.StringFormat("Des modèles de type : ({0}) existent déjà mais il est impossible de déterminer le bon", new object[]
+						{
+							this.CodageModele(stModele)
+						}));
+						return;
+					}
+				}
+				else if (numberModele > 1)
+				{
+					this.MessageErr(LoadPack.StringFormat("Des modèles de type : ({0}) existent déjà mais il est impossible de déterminer le bon", new object[]
+					{
+						this.CodageModele(stModele)
+					}));
+					return;
+				}
+			}
+			int num2 = 0;
+			if (contextemetier.UserParams.LocalComportement.USous_Famille == 1 && !this._AModifier(stModele.Classification.No))
+			{
+				num2++;
+			}
+			if (contextemetier.UserParams.LocalComportement.UCategorie1 == 1 && !this._AModifier(stModele.Categorie1.No))
+			{
+				num2++;
+			}
+			if (contextemetier.UserParams.LocalComportement.UCategorie2 == 1 && !this._AModifier(stModele.Categorie2.No))
+			{
+				num2++;
+			}
+			if (contextemetier.UserParams.LocalComportement.UCategorie3 == 1 && !this._AModifier(stModele.Categorie3.No))
+			{
+				num2++;
+			}
+			if (contextemetier.UserParams.LocalComportement.UCategorie4 == 1 && !this._AModifier(stModele.Categorie4.No))
+			{
+				num2++;
+			}
+			this._CalculPhoto(contextemetier, stModele);
+			long? no = stModele.Classification.No;
+			long num = 16384L;
+			if (no.GetValueOrDefault() == num && no.HasValue && stModele.No_Modele.HasValue)
+			{
+				string code_rfs = "";
+				contextemetier.SQLReader(string.Format("SELECT code_sous_famille\r\nFROM  ref_rfs_modele \r\nLEFT JOIN ref_sous_famille USING(no_ref_sous_famille)\r\nWHERE no_modele = '{0}' and code_sous_famille is not null", stModele.No_Modele), delegate(SQLReaderResult data)
+				{
+					code_rfs = data.DataReader.GetString(0).Trim();
+				});
+				if (code_rfs != "" && code_rfs != stModele.Classification.LibelleFourn)
+				{
+					this.MessageErr(LoadPack.StringFormat("Le modèle {0} n'est pas dans la même sous-famille. Il ne peut être recréé", this.CodageModele(stModele)));
+					return;
+				}
+			}
+			if (stModele.No_CritMod.HasValue)
+			{
+				contextemetier.SendToReplicateur(this.InstTempModele(stModele, Path.GetFileNameWithoutExtension(this._FileName) + ":" + DateTime.Now.ToString("yyyy-MMM-dd")), RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+				stModele.DejaImporter = true;
+				return;
+			}
+			if (num2 == 0 && (this._InfoImportation[OptionImportion.SaisieManuel].TBool == TBool.False | Force))
+			{
+				contextemetier.SendToReplicateur(this.InstTempModele(stModele, Path.GetFileNameWithoutExtension(this._FileName) + ":" + DateTime.Now.ToString("yyyy-MMM-dd")), RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+			}
+		}
+		private Instruction InstTempModele(StuctureModele StuctureModele, string groupe)
+		{
+			StuctureModele.Fournisseur = this.Fournisseur;
+			long? no = StuctureModele.Classification.No;
+			long? no2 = StuctureModele.Fournisseur.No;
+			List<Field> list = new List<Field>
+			{
+				new Field("modele", StuctureModele.ToJSON()),
+				new Field("dateinsert", DateTime.Now),
+				new Field("dateModification", DateTime.Now),
+				new Field("groupinsert", groupe),
+				new Field("no_fournisseur", no2.HasValue ? new long?(no2.Value) : null),
+				new Field("no_classification", no.HasValue ? new long?(no.Value) : null),
+			};
+			if (StuctureModele.No_CritMod.HasValue)
+			{
+				list.Add(new Field("no_critmod", StuctureModele.No_CritMod));
+			}
+			return new InsInsertMagic("tmpmodele", list.ToArray());
+		}
+		private bool _ControleModification(ContexteMetier contextemetier, long no_critmod, StuctureModele stModele)
+		{
+			StringBuilder stringBuilder = new StringBuilder();
+			for (int i = 1; i <= 40; i++)
+			{
+				stringBuilder.Append(", m.propriete" + i.ToString());
+			}
+			StringBuilder stringBuilder2 = new StringBuilder();
+			for (int j = 1; j <= 20; j++)
+			{
+				stringBuilder2.Append(", c.propriete" + j.ToString());
+			}
+			bool isnull = false;
+			long? no_colisgrille = default(long?);
+			contextemetier.SQLReader(string.Format("SELECT c.no_collection, c.no_saison, c.libelle, m.code_modele, m.libelle, m.no_sous_famille, m.no_categorie1, m.no_categorie2, m.no_categorie3, m.no_categorie4, n1.libelle, n2.libelle, n3.libelle, n4.libelle, m.no_grille_taille, c.pm, m.no_modele, c.no_critmod, c.no_sequencephoto, c.tag, c.vrac, c.no_colisgrille, m.encombrement, m.poids, m.volume, m.ecotaxeht, c.zonage, m.zonage, m.codedouane, m.no_pays, polaris_unaccent(COALESCE(p.pays, '')), n1.no_niveau1, n2.no_niveau2, n3.no_niveau3, n4.no_niveau4{1}{2}  FROM critmod AS c LEFT JOIN modele AS m ON(m.no_modele = c.no_modele) LEFT JOIN pays as p USING(no_pays) LEFT JOIN niveau1 AS n1 ON(n1.no_niveau1 = c.no_niveau1) LEFT JOIN niveau2 AS n2 ON(n2.no_niveau2 = c.no_niveau2) LEFT JOIN niveau3 AS n3 ON(n3.no_niveau3 = c.no_niveau3) LEFT JOIN niveau4 AS n4 ON(n4.no_niveau4 = c.no_niveau4) WHERE c.no_critmod = '{0}'", no_critmod, stringBuilder.ToString(), stringBuilder2.ToString()), delegate(SQLReaderResult data)
+			{
+				if (this._InfoImportation[OptionImportion.ForceModele].TBool == TBool.False)
+				{
+					stModele.Collection.No = new long?(data.DataReader.GetInt64(0));
+					stModele.Saison.No = new long?(data.DataReader.GetInt64(1));
+					stModele.LibelleCritere = data.DataReader.GetString(2);
+					stModele.TagCritere = data.DataReader.GetString(19);
+					stModele.Code_Modele = data.DataReader.GetString(3);
+					stModele.LibelleModele = data.DataReader.GetString(4);
+					stModele.Classification.No = new long?(data.DataReader.GetInt64(5));
+					stModele.Categorie1.No = new long?(data.DataReader.GetInt64(6));
+					stModele.Categorie2.No = new long?(data.DataReader.GetInt64(7));
+					stModele.Categorie3.No = new long?(data.DataReader.GetInt64(8));
+					stModele.Categorie4.No = new long?(data.DataReader.GetInt64(9));
+					stModele.Niveau1.LibellePolaris = data.DataReader.GetString(10);
+					stModele.Niveau2.LibellePolaris = data.DataReader.GetString(11);
+					stModele.Niveau3.LibellePolaris = data.DataReader.GetString(12);
+					stModele.Niveau4.LibellePolaris = data.DataReader.GetString(13);
+					stModele.Niveau1.No = new long?(data.DataReader.GetInt64(31));
+					stModele.Niveau2.No = new long?(data.DataReader.GetInt64(32));
+					stModele.Niveau3.No = new long?(data.DataReader.GetInt64(33));
+					stModele.Niveau4.No = new long?(data.DataReader.GetInt64(34));
+					stModele.Vrac = data.DataReader.GetBoolean(20);
+					stModele.Indices = data.DataReader.GetString(22);
+					stModele.Poids = data.DataReader.GetString(23);
+					int[] array = null;
+					if (!data.DataReader.IsDBNull(24))
+					{
+						array = (int[])data.DataReader.GetValue(24);
+					}
+					if (array != null)
+					{
+						stModele.Longueurs = Convert.ToString(array[0]);
+						stModele.Largeurs = Convert.ToString(array[1]);
+						stModele.Hauteurs = Convert.ToString(array[2]);
+					}
+					else
+					{
+						stModele.Longueurs = "";
+						stModele.Largeurs = "";
+						stModele.Hauteurs = "";
+					}
+					if (!data.DataReader.IsDBNull(25))
+					{
+						stModele.Ecotaxe = data.DataReader.GetDecimal(25);
+					}
+					else
+					{
+						stModele.Ecotaxe = default(decimal);
+					}
+					if (!data.DataReader.IsDBNull(18))
+					{
+						stModele.CheminDeLaPhoto = "";
+					}
+					stModele.ZoneCritmod = data.DataReader.GetString(26);
+					stModele.ZoneModele = data.DataReader.GetString(27);
+					stModele.CodeDouane = data.DataReader.GetString(28);
+					if (!data.DataReader.IsDBNull(29))
+					{
+						stModele.Pays.No = new long?(data.DataReader.GetInt64(29));
+						stModele.Pays.LibellePolaris = data.DataReader.GetString(30);
+					}
+					stModele.ProprieteModele = new string[40];
+					for (int k = 1; k <= 40; k++)
+					{
+						stModele.ProprieteModele[k - 1] = data.DataReader.GetString(34 + k);
+					}
+					stModele.ProprieteCritmod = new string[20];
+					for (int l = 1; l <= 20; l++)
+					{
+						stModele.ProprieteCritmod[l - 1] = data.DataReader.GetString(74 + l);
+					}
+				}
+				else
+				{
+					stModele.ModifModele = (stModele.Code_Modele != data.DataReader.GetString(3) || stModele.LibelleModele != data.DataReader.GetString(4) || stModele.Classification.No != data.DataReader.GetInt64(5) || stModele.Categorie1.No != data.DataReader.GetInt64(6) || stModele.Categorie2.No != data.DataReader.GetInt64(7) || stModele.Categorie3.No != data.DataReader.GetInt64(8) || stModele.Categorie4.No != data.DataReader.GetInt64(9) || stModele.ZoneModele != data.DataReader.GetString(27) || stModele.CodeDouane.ToLower() != data.DataReader.GetString(28).ToLower());
+					for (int m = 1; m <= 40; m++)
+					{
+						stModele.ModifModele |= (stModele.ProprieteModele[m - 1] != data.DataReader.GetString(34 + m));
+					}
+					if (!data.DataReader.IsDBNull(29) && stModele.Pays.No != data.DataReader.GetInt64(29))
+					{
+						stModele.ModifModele = true;
+					}
+					int[] array2 = null;
+					if (!data.DataReader.IsDBNull(24))
+					{
+						array2 = (int[])data.DataReader.GetValue(24);
+					}
+					else
+					{
+						array2 = new int[3];
+					}
+					if (stModele.Niveau1.LibellePolaris == data.DataReader.GetString(10))
+					{
+						stModele.Niveau1.No = new long?(data.DataReader.GetInt64(31));
+					}
+					if (stModele.Niveau2.LibellePolaris == data.DataReader.GetString(11))
+					{
+						stModele.Niveau2.No = new long?(data.DataReader.GetInt64(32));
+					}
+					if (stModele.Niveau3.LibellePolaris == data.DataReader.GetString(12))
+					{
+						stModele.Niveau3.No = new long?(data.DataReader.GetInt64(33));
+					}
+					if (stModele.Niveau4.LibellePolaris == data.DataReader.GetString(13))
+					{
+						stModele.Niveau4.No = new long?(data.DataReader.GetInt64(34));
+					}
+					stModele.ModifCritmod = (stModele.LibelleCritere != data.DataReader.GetString(2) || stModele.TagCritere != data.DataReader.GetString(19) || stModele.Collection.No != data.DataReader.GetInt64(0) || stModele.Saison.No != data.DataReader.GetInt64(1) || stModele.Niveau1.LibellePolaris != data.DataReader.GetString(10) || stModele.Niveau2.LibellePolaris != data.DataReader.GetString(11) || stModele.Niveau3.LibellePolaris != data.DataReader.GetString(12) || stModele.Niveau4.LibellePolaris != data.DataReader.GetString(13) || stModele.Vrac != data.DataReader.GetBoolean(20) || stModele.Indices != data.DataReader.GetString(22) || stModele.Poids != data.DataReader.GetString(23) || stModele.ZoneCritmod != data.DataReader.GetString(26));
+					if (array2 != null)
+					{
+						stModele.ModifCritmod = (stModele.ModifCritmod || stModele.Longueurs != Convert.ToString(array2[0]) || stModele.Largeurs != Convert.ToString(array2[1]) || stModele.Hauteurs != Convert.ToString(array2[2]));
+					}
+					for (int n = 1; n <= 20; n++)
+					{
+						stModele.ModifCritmod |= (stModele.ProprieteCritmod[n - 1] != data.DataReader.GetString(74 + n));
+					}
+					if (this._InfoImportation[ChampDImportation.ecotaxe].Actif)
+					{
+						decimal result = 0m;
+						if (!data.DataReader.IsDBNull(25))
+						{
+							result = data.DataReader.GetDecimal(25);
+						}
+						stModele.ModifModele = (stModele.ModifModele || result != stModele.Ecotaxe);
+					}
+					else
+					{
+						decimal ecotaxe = 0m;
+						if (!data.DataReader.IsDBNull(25))
+						{
+							ecotaxe = data.DataReader.GetDecimal(25);
+						}
+						stModele.Ecotaxe = ecotaxe;
+					}
+				}
+				isnull = data.DataReader.IsDBNull(21);
+				no_colisgrille = new long?(data.DataReader.GetInt64(21));
+				stModele.No_Grille_Taille = new long?(data.DataReader.GetInt64(14));
+				stModele.Pm = data.DataReader.GetBoolean(15);
+				stModele.No_Modele = new long?(data.DataReader.GetInt64(16));
+				stModele.No_CritMod = new long?(data.DataReader.GetInt64(17));
+				if (!data.DataReader.IsDBNull(18))
+				{
+					stModele.No_SequencePhoto = new long?(data.DataReader.GetInt64(18));
+					return;
+				}
+				stModele.No_SequencePhoto = default(long?);
+			}
+			);
+			if (stModele.GrilleCollis.LibelleFourn != null && stModele.GrilleCollis.LibelleFourn != "")
+			{
+				MetierColis metierColis = MetierColis.LoadFromColisGrilleLibelle(contextemetier, stModele.GrilleCollis.LibelleFourn);
+				stModele.GrilleCollis.No = metierColis.GetColisGrilleNoColisGrille();
+			}
+			bool modifCritmod;
+			if (!stModele.ModifCritmod)
+			{
+				if (!isnull)
+				{
+					long? no = stModele.GrilleCollis.No;
+					long? no2 = no_colisgrille;
+					modifCritmod = !(no.GetValueOrDefault() == no2.GetValueOrDefault() && no.HasValue == no2.HasValue);
+				}
+				else
+				{
+					modifCritmod = stModele.GrilleCollis.No.HasValue;
+				}
+			}
+			else
+			{
+				modifCritmod = true;
+			}
+			stModele.ModifCritmod = modifCritmod;
+			if (!isnull)
+			{
+				stModele.GrilleCollis.No = no_colisgrille;
+			}
+			else
+			{
+				stModele.GrilleCollis.No = default(long?);
+			}
+			this._CalculPhoto(contextemetier, stModele);
+			return stModele.ModifModele || stModele.ModifPhoto || stModele.ModifCritmod;
+		}
+		private void _CalculPhoto(ContexteMetier contextemetier, StuctureModele stModele)
+		{
+			if (!stModele.No_SequencePhoto.HasValue && stModele.Photos.Count == 0)
+			{
+				try
+				{
+					if (stModele.CheminDeLaPhoto == "")
+					{
+						if (this._InfoImportation[OptionImportion.PhotoGarant].TBool == TBool.False)
+						{
+							return;
+						}
+					}
+					string text = this._InfoImportation[OptionImportion.CheminPhotos].String.TrimEnd(new char[]
+					{
+						'\\',
+						'/'
+					}) + "/";
+					if (text == "/")
+					{
+						text = "";
+					}
+					List<string> list = LecteurFile.AvSplit(stModele.CheminDeLaPhoto, (TSeparateur)this._InfoImportation[OptionImportion.SeparateurPhoto].Donnee);
+					if (this._InfoImportation[OptionImportion.PhotoGarant].TBool == TBool.True)
+					{
+						foreach (KeyValuePair<string, structureTaille> current in stModele._Tailles)
+						{
+							string text2 = this._InfoImportation[OptionImportion.CheminPhotos].String.Trim();
+							if (stModele.CheminDeLaPhoto == "")
+							{
+								text2 += current.Value.Gencod;
+							}
+							else
+							{
+								text2 += stModele.CheminDeLaPhoto;
+							}
+							try
+							{
+								WebClient webClient = new WebClient();
+								using (Stream stream = webClient.OpenRead(text2))
+								{
+									RecherPhotoWeb recherPhotoWeb = new DataContractJsonSerializer(typeof(RecherPhotoWeb)).ReadObject(stream) as RecherPhotoWeb;
+									if (recherPhotoWeb != null)
+									{
+										list.Clear();
+										this.AddPhoto(recherPhotoWeb.result.P1, list);
+										this.AddPhoto(recherPhotoWeb.result.P2, list);
+										this.AddPhoto(recherPhotoWeb.result.P3, list);
+										this.AddPhoto(recherPhotoWeb.result.P4, list);
+										this.AddPhoto(recherPhotoWeb.result.P5, list);
+										this.AddPhoto(recherPhotoWeb.result.P6, list);
+										this.AddPhoto(recherPhotoWeb.result.P7, list);
+										this.AddPhoto(recherPhotoWeb.result.P8, list);
+										this.AddPhoto(recherPhotoWeb.result.P9, list);
+									}
+								}
+								if (list.Count == 1)
+								{
+									string text3 = list[0];
+									int num = text3.IndexOf("-");
+									if (num >= 0)
+									{
+										string text4 = text3.Substring(0, num + 1);
+										string text5 = text3.Substring(num + 3, text3.Length - num - 3);
+										int num2 = Convert.ToInt32(text3.Substring(num + 1, 2));
+										list.Clear();
+										for (int i = num2; i < 31; i++)
+										{
+											list.Add(string.Format("{0}{1:d02}{2}", text4, i, text5));
+										}
+										for (int j = 1; j < num2; j++)
+										{
+											list.Add(string.Format("{0}{1:d02}{2}", text4, j, text5));
+										}
+									}
+								}
+							}
+							catch (Exception ex)
+							{
+								this.MessageErr("Erreur de lecture de web : " + ex.ToString());
+							}
+							if (list.Count > 0 || stModele.CheminDeLaPhoto != "")
+							{
+								break;
+							}
+						}
+					}
+					foreach (string current2 in list)
+					{
+						Image image = null;
+						string text6 = text + current2;
+						if (current2.IndexOf("http://") == 0 || current2.IndexOf("https://") == 0 || current2.IndexOf("ftp://") == 0 || current2.IndexOf("ftps://") == 0)
+						{
+							Uri uri = new Uri(current2);
+							text6 = this._Chemindetravail + "/" + this.NomFichierLocal(stModele.Code_Modele + "-" + new FileInfo(uri.LocalPath).Name);
+							if (File.Exists(text6))
+							{
+								try
+								{
+									image = Image.FromFile(text6, true);
+								}
+								catch
+								{
+									image = null;
+									File.Delete(text6);
+								}
+							}
+							if (image == null)
+							{
+								HttpWebRequest httpWebRequest = WebRequest.Create(current2) as HttpWebRequest;
+								httpWebRequest.AllowAutoRedirect = false;
+								using (HttpWebResponse httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse)
+								{
+									if (httpWebResponse.StatusCode != HttpStatusCode.OK)
+									{
+										continue;
+									}
+								}
+								WebClient webClient2 = new WebClient();
+								try
+								{
+									webClient2.DownloadFile(current2, text6);
+								}
+								catch
+								{
+									continue;
+								}
+								if (!File.Exists(text6))
+								{
+									continue;
+								}
+								try
+								{
+									image = Image.FromFile(text6);
+								}
+								catch
+								{
+									continue;
+								}
+							}
+						}
+						if (image == null)
+						{
+							if (!File.Exists(text6))
+							{
+								continue;
+							}
+							try
+							{
+								image = Image.FromFile(text6);
+							}
+							catch
+							{
+								continue;
+							}
+						}
+						LoadPack.RetailImg(image, contextemetier.UserParams.LocalComportement.DiaporamaInsertClientPhotoMaxSize);
+						_Photo item = new _Photo
+						{
+							NamePhoto = text6,
+							PhotoBytes = LoadPack.HiResSaveImg(image, MetierSequencePhoto.GetImageFormat(text6), null)
+						};
+						item.Md5 = Md5Hash.HexaHash(item.PhotoBytes);
+						stModele.Photos.Add(item);
+					}
+					if (stModele.No_CritMod.HasValue)
+					{
+						StringBuilder stringBuilder = new StringBuilder();
+						stringBuilder.Append("SELECT p.md5, p.size, lsp.index ");
+						stringBuilder.Append("FROM sequencephoto AS sp ");
+						stringBuilder.Append("LEFT JOIN listesequencephoto AS lsp ON(lsp.no_sequencephoto = sp.no_sequencephoto) ");
+						stringBuilder.Append("LEFT JOIN photo AS p ON(lsp.no_photo = p.no_photo) ");
+						stringBuilder.AppendFormat("WHERE sp.no_sequencephoto IN(SELECT no_sequencephoto FROM critmod WHERE no_critmod = '{0}') ", stModele.No_CritMod);
+						stringBuilder.Append("ORDER BY lsp.index");
+						bool test = true;
+						contextemetier.SQLReader(stringBuilder.ToString(), delegate(SQLReaderResult data)
+						{
+							if (stModele.ModifPhoto)
+							{
+								return;
+							}
+							test = false;
+							string md5 = data.DataReader.GetString(0);
+							int size = data.DataReader.GetInt32(1);
+							int index = data.DataReader.GetInt32(2);
+							if (index >= stModele.Photos.Count)
+							{
+								stModele.ModifPhoto = true;
+								return;
+							}
+							if (stModele.Photos[index].Md5 != md5 || stModele.Photos[index].PhotoBytes.Length != size)
+							{
+								stModele.ModifPhoto = true;
+								return;
+							}
+						}
+						);
+						if (test)
+						{
+							stModele.ModifPhoto = true;
+						}
+					}
+					else
+					{
+						stModele.ModifPhoto = true;
+					}
+				}
+				catch (Exception ex2)
+				{
+					this.MessageErr("Erreur de lecture de photo : " + ex2.ToString());
+				}
+			}
+		}
+		private string NomFichierLocal(string nom)
+		{
+			char[] invalides = Path.GetInvalidFileNameChars();
+			StringBuilder stringBuilder = new StringBuilder(nom.Length);
+			foreach (char c in nom)
+			{
+				stringBuilder.Append(Array.IndexOf(invalides, c) >= 0 ? '_' : c);
+			}
+			return stringBuilder.ToString();
+		}
+		private void AddPhoto(IModeleNew.PhotoWeb p1, List<string> list)
+		{
+			if (p1 != null)
+			{
+				list.Add("http://" + p1.img_preview_zoom.Replace("\\", ""));
+			}
+		}
+		private bool _ControlGencod(ContexteMetier contextemetier, List<string> listegencod, StuctureModele stModele)
+		{
+			string text = "";
+			if (stModele.Magasin.No.HasValue)
+			{
+				text = stModele.Magasin.No.Value.ToString();
+			}
+			else
+			{
+				text = StringSQL.GenerationIN(this._ListMagasin);
+			}
+			if (text == "")
+			{
+				throw new UEG_Exception(16777326, new object[0]);
+			}
+			TTypeDeCode tTypeDeCode = TTypeDeCode.Feed;
+			if (this._InfoImportation[OptionImportion.CodePolaris].TBool == TBool.True)
+			{
+				tTypeDeCode = TTypeDeCode.Polaris;
+			}
+			else if (this._InfoImportation[OptionImportion.CodeBizarre].TBool == TBool.True)
+			{
+				tTypeDeCode = TTypeDeCode.WeirdEanOrDun;
+			}
+			else if (this._InfoImportation[OptionImportion.CodeDoublon].TBool == TBool.True)
+			{
+				tTypeDeCode = TTypeDeCode.DoublonsAutorises;
+			}
+			bool doublonSupport = this._InfoImportation[OptionImportion.CodeDoublon].TBool == TBool.True;
+			Dictionary<string, int> enregistrement = new Dictionary<string, int>();
+			int nberreur = 0;
+			contextemetier.SQLReader(string.Format("SELECT co.code, cc.no_libtaille, lt.libelle, a.no_article, cc.no_critmod FROM code AS co LEFT JOIN critcode AS cc ON(cc.no_code = co.no_code) LEFT JOIN libtaille AS lt ON(lt.no_libtaille = cc.no_libtaille) LEFT JOIN article AS a ON(a.no_critmod = cc.no_critmod AND a.no_libtaille = cc.no_libtaille AND a.no_magasin IN({2})) WHERE co.code IN({0}) AND co.type = '{1}'", StringSQL.GenerationINCote(listegencod), (int)tTypeDeCode, text), delegate(SQLReaderResult data)
+			{
+				string text2 = data.DataReader.GetString(0).Trim();
+				if (stModele._Tailles.ContainsKey(text2))
+				{
+					if (!enregistrement.ContainsKey(text2))
+					{
+						enregistrement.Add(text2, 0);
+					}
+					enregistrement[text2]++;
+					if (data.DataReader.IsDBNull(3))
+					{
+						nberreur++;
+					}
+					if (data.DataReader.GetString(2) != stModele._Tailles[data.DataReader.GetString(0).Trim()].Taille)
+					{
+						nberreur++;
+					}
+					if (data.DataReader.GetInt64(4) != stModele.No_CritMod)
+					{
+						if (doublonSupport)
+						{
+							return;
+						}
+						nberreur++;
+					}
+				}
+			}
+			);
+			foreach (int current in enregistrement.Values)
+			{
+				if (current != this._ListMagasin.Count)
+				{
+					nberreur++;
+				}
+			}
+			stModele.DejaImporter = (enregistrement.Count == listegencod.Count && nberreur == 0);
+			return stModele.DejaImporter;
+		}
+		private long? GestionTaille(ContexteMetier contextemetier, long? No_Grille_Taille, List<string> listetaille, string codeagemodele, string codagegrille, string groupedetaille, long? no_rfs, long no_marque)
+		{
+			if (listetaille.Count == 0)
+			{
+				this.MessageErr(LoadPack.StringFormat("Aucune taille de trouvée : {0} : {1}", new object[]
+				{
+					codeagemodele,
+					codagegrille
+				}));
+				return null;
+			}
+			if (listetaille.Count > contextemetier.UserParams.LocalComportement.NombreMaxTaille)
+			{
+				this.MessageErr(LoadPack.StringFormat("Grille trop grande : {0} : {1}", new object[]
+				{
+					codeagemodele,
+					codagegrille
+				}));
+				return null;
+			}
+			groupedetaille = groupedetaille.Trim().ToLower();
+			if (No_Grille_Taille.HasValue)
+			{
+				long cpt = 0L;
+				long maxtaille = 0L;
+				contextemetier.SQLReader(string.Format("SELECT count(*), (SELECT count(*) FROM libtaille as lt LEFT JOIN grille_taille as gt USING(no_grille_taille) WHERE lt.no_grille_taille = {0} AND lt.libelle <> '.'  AND lt.libelle <> '?' AND lt.libelle <> '' AND lt.quarantaine = 0 and COALESCE(gt.groupeclassification, '') = '{2}') FROM libtaille as lt1 LEFT JOIN grille_taille as gt1 USING(no_grille_taille) WHERE lt1.no_grille_taille = {0} and lt1.libelle IN({1}) and COALESCE(gt1.groupeclassification, '') = '{2}'", No_Grille_Taille, StringSQL.GenerationINCote(listetaille), groupedetaille), delegate(SQLReaderResult data)
+				{
+					cpt = data.DataReader.GetInt64(0);
+					maxtaille = data.DataReader.GetInt64(1);
+				}
+				);
+				if (cpt != listetaille.Count)
+				{
+					if (this._InfoImportation[OptionImportion.CreerGrille].TBool != TBool.False)
+					{
+						this.MessageErr(LoadPack.StringFormat("Grille incomplète : {0} : {1}", new object[]
+						{
+							codeagemodele,
+							codagegrille
+						}));
+						return null;
+					}
+					if (maxtaille >= (long)contextemetier.UserParams.LocalComportement.NombreMaxTaille)
+					{
+						this.MessageErr(LoadPack.StringFormat("Erreur grille impossible de la compléter : {0} : {1}", new object[]
+						{
+							codeagemodele,
+							codagegrille
+						}));
+						return null;
+					}
+					MetierGrilleTaille metierGrilleTaille = MetierGrilleTaille.LoadFromGrilleTaille(contextemetier, No_Grille_Taille.Value.ToString());
+					decimal num = metierGrilleTaille.IndiceCompatibilite(contextemetier, listetaille, false, new List<long>(), true);
+					if (num < 0.45m)
+					{
+						this.MessageErr(string.Format("Indice de compatibilité de grille de taille trop faible sur {0} : {2} :\n {1:n2}. La grille ne sera pas complétée", codeagemodele, num, codagegrille));
+						return null;
+					}
+					if (metierGrilleTaille.GetGrilleTailleLibelle() == "")
+					{
+						metierGrilleTaille.SetGrilleTailleLibelle("Grille " + DateTime.Now.ToString() + " " + (this._CptNomTaille++).ToString());
+					}
+					try
+					{
+						metierGrilleTaille.CompleteGrille(contextemetier, listetaille, this.IExtracteur.GetLog());
+						this.DicGroupMetierGT.Clear();
+						return No_Grille_Taille;
+					}
+					catch (Exception ex)
+					{
+						this.MessageErr(string.Format("Erreur sur {0} : {2} :\n {1}", codeagemodele, ex.ToString(), codagegrille));
+						return null;
+					}
+				}
+			}
+			else
+			{
+				if (no_rfs.HasValue && no_rfs != 16384L)
+				{
+					long no_gt = 0L;
+					long cpttaille = 0L;
+					contextemetier.SQLReader(string.Format("SELECT count(*), libtaille.no_grille_taille FROM libtaille LEFT JOIN classification USING(no_grille_taille) LEFT JOIN grille_taille as gt1 on(gt1.no_grille_taille = libtaille.no_grille_taille) WHERE no_classification = {0} AND libtaille.quarantaine = 0 and libtaille.libelle IN({1}) and COALESCE(gt1.groupeclassification, '') = '{2}' GROUP BY libtaille.no_grille_taille", no_rfs, StringSQL.GenerationINCote(listetaille), groupedetaille), delegate(SQLReaderResult data)
+					{
+						no_gt = data.DataReader.GetInt64(1);
+						cpttaille = data.DataReader.GetInt64(0);
+					}
+					);
+					if (cpttaille >= (long)listetaille.Count)
+					{
+						No_Grille_Taille = new long?(no_gt);
+					}
+				}
+				if (!No_Grille_Taille.HasValue)
+				{
+					if (!this.DicGroupMetierGT.ContainsKey(groupedetaille))
+					{
+						List<MetierGrilleTaille> list = new List<MetierGrilleTaille>();
+						foreach (long current in contextemetier.SqlList<long>(string.Format("SELECT no_grille_taille FROM grille_taille as gt1 WHERE COALESCE(gt1.groupeclassification, '') = '{0}' and gt1.quarantaine = 0", groupedetaille), new object[0]))
+						{
+							list.Add(MetierGrilleTaille.LoadFromGrilleTaille(contextemetier, current));
+						}
+						this.DicGroupMetierGT.Add(groupedetaille, list);
+					}
+					List<long> prioritegrille = new List<long>();
+					if (no_rfs.HasValue && no_rfs != 16384L)
+					{
+						contextemetier.SQLReader(string.Format("SELECT count(*), m.no_grille_taille FROM  modele as m  WHERE m.no_sous_famille = {0} and m.no_marque = {1} GROUP BY m.no_grille_taille order by count(*)  desc", no_rfs, no_marque), delegate(SQLReaderResult data)
+						{
+							prioritegrille.Add(data.DataReader.GetInt64(1));
+						}
+						);
+						contextemetier.SQLReader(string.Format("SELECT count(*), m.no_grille_taille FROM  modele as m  WHERE m.no_sous_famille = {0}  GROUP BY m.no_grille_taille order by count(*)  desc", no_rfs), delegate(SQLReaderResult data)
+						{
+							if (!prioritegrille.Contains(data.DataReader.GetInt64(1)))
+							{
+								prioritegrille.Add(data.DataReader.GetInt64(1));
+							}
+						}
+						);
+					}
+					decimal num2 = -1000m;
+					MetierGrilleTaille metierGrilleTaille2 = null;
+					foreach (MetierGrilleTaille current2 in this.DicGroupMetierGT[groupedetaille])
+					{
+						decimal num3 = current2.IndiceCompatibilite(contextemetier, listetaille, this._InfoImportation[OptionImportion.CreerGrille].TBool == TBool.True, prioritegrille, false);
+						if (num2 < num3)
+						{
+							num2 = num3;
+							metierGrilleTaille2 = current2;
+						}
+					}
+					if (this._InfoImportation[OptionImportion.CreerGrille].TBool == TBool.False)
+					{
+						if (num2 < 0.45m && (listetaille.Count > 5 || num2 <= 0m))
+						{
+							MetierGrilleTaille metierGrilleTaille3 = new MetierGrilleTaille(contextemetier.UserParams);
+							metierGrilleTaille3.SetGrilleTailleLibelle(this.GetNomGrille(contextemetier, groupedetaille, ref this._CptNomTaille));
+							metierGrilleTaille3.SetGrilleTailleGroupeClassification(groupedetaille);
+							try
+							{
+								metierGrilleTaille3.CompleteGrille(contextemetier, listetaille, this.IExtracteur.GetLog());
+								metierGrilleTaille2 = metierGrilleTaille3;
+								this.DicGroupMetierGT.Clear();
+							}
+							catch (Exception ex2)
+							{
+								this.MessageErr(string.Format("Erreur sur {0} : {2} :\n {1}", codeagemodele, ex2.ToString(), codagegrille));
+							}
+						}
+						else
+						{
+							if (listetaille.Count > contextemetier.UserParams.LocalComportement.NombreMaxTaille)
+							{
+								this.MessageErr(LoadPack.StringFormat("Grille trop grande : {0} : {1}", new object[]
+								{
+									codeagemodele,
+									codagegrille
+								}));
+								return null;
+							}
+							MetierGrilleTaille metierGrilleTaille4 = metierGrilleTaille2;
+							if (metierGrilleTaille4.GetGrilleTailleLibelle() == "")
+							{
+								metierGrilleTaille4.SetGrilleTailleLibelle(this.GetNomGrille(contextemetier, groupedetaille, ref this._CptNomTaille));
+							}
+							try
+							{
+								metierGrilleTaille4.CompleteGrille(contextemetier, listetaille, this.IExtracteur.GetLog());
+							}
+							catch (Exception ex3)
+							{
+								this.MessageErr(string.Format("Erreur sur {0} : {2} :\n {1}", codeagemodele, ex3.ToString(), codagegrille));
+							}
+						}
+					}
+					else
+					{
+						if (num2 < 0.45m)
+						{
+							this.MessageErr(string.Format("Indice de compatibilité de grille de taille est trop faible sur {0} : {2} :\n {1:n2}. L'utilisation de cette grille de taille est hasardeuse.", codeagemodele, num2, codagegrille));
+						}
+						if (num2 <= 0m)
+						{
+							this.MessageErr(LoadPack.StringFormat("Grille introuvable : {0} : {1}", new object[]
+							{
+								codeagemodele,
+								codagegrille
+							}));
+							return null;
+						}
+					}
+					No_Grille_Taille = new long?(metierGrilleTaille2.GetGrilleTailleNoGrilleTaille());
+				}
+			}
+			return No_Grille_Taille;
+		}
+		private string GetNomGrille(ContexteMetier ContexteMetier, string GroupeClassification, ref int cptNomTaille)
+		{
+			if (GroupeClassification == "")
+			{
+				return "Grille " + DateTime.Now.ToString() + " " + cptNomTaille++;
+			}
+			if (this._DiclibelleGrille.ContainsKey(GroupeClassification) && this._DiclibelleGrille[GroupeClassification] != "")
+			{
+				return this._DiclibelleGrille[GroupeClassification] + " " + DateTime.Now.ToString() + " " + cptNomTaille++;
+			}
+			return string.Concat(new string[]
+			{
+				"Groupe ",
+				GroupeClassification,
+				" ",
+				DateTime.Now.ToString(),
+				" ",
+				cptNomTaille++.ToString()
+			});
+		}
+		private Dictionary<long?, Dictionary<string, IModeleNew._ITaille>> GetGrilles(ContexteMetier contextemetier)
+		{
+			Dictionary<long?, Dictionary<string, IModeleNew._ITaille>> listGrille = new Dictionary<long?, Dictionary<string, IModeleNew._ITaille>>();
+			contextemetier.SQLReader(string.Format("SELECT lt.libelle, lt.ordre, lt.no_grille_taille, lt.no_libtaille, g.libelle \r\nFROM libtaille AS lt\r\nLEFT JOIN grille_taille AS g ON(g.no_grille_taille = lt.no_grille_taille)\r\nWHERE g.quarantaine = 0 and lt.quarantaine = 0 AND lt.libelle <> '.' AND lt.libelle <> '?'\r\nORDER BY lt.no_grille_taille, lt.ordre", new object[0]), delegate(SQLReaderResult data)
+			{
+				Dictionary<string, IModeleNew._ITaille> dictionary = null;
+				long i = data.DataReader.GetInt64(2);
+				if (listGrille.ContainsKey(i))
+				{
+					dictionary = listGrille[i];
+				}
+				else
+				{
+					dictionary = new Dictionary<string, IModeleNew._ITaille>();
+					listGrille.Add(i, dictionary);
+				}
+				string text = data.DataReader.GetString(0).Trim().ToLower();
+				if (!dictionary.ContainsKey(text))
+				{
+					IModeleNew._ITaille item = new IModeleNew._ITaille
+					{
+						Libelle = text,
+						Ordre = data.DataReader.GetInt32(1),
+						No_LibTaille = data.DataReader.GetString(3),
+						LibelleGrille = data.DataReader.GetString(4)
+					};
+					dictionary.Add(text, item);
+				}
+			}
+			);
+			return listGrille;
+		}
+		public void CreationModele(ContexteMetier contextemetier, StuctureModele stModele, bool ModifModele)
+		{
+			Instructions instructions = new Instructions();
+			this.ForceChampsDefaut(ref stModele.Classification.No);
+			this.ForceChampsDefaut(ref stModele.Categorie1.No);
+			this.ForceChampsDefaut(ref stModele.Categorie2.No);
+			this.ForceChampsDefaut(ref stModele.Categorie3.No);
+			this.ForceChampsDefaut(ref stModele.Categorie4.No);
+			HashSet<string> hashSet = new HashSet<string>();
+			List<string> list = new List<string>();
+			foreach (string current in this._DicGrille[stModele.clegrille].Tailles)
+			{
+				if (!hashSet.Contains(current.Trim().ToLower()))
+				{
+					list.Add(current.Trim().ToLower());
+					hashSet.Add(current.Trim().ToLower());
+				}
+			}
+			stModele.No_Grille_Taille = this.GestionTaille(contextemetier, stModele.No_Grille_Taille, list, this.CodageModele(stModele), this.CodageGrille(stModele), this._DicGrille[stModele.clegrille].groupeclassification, this._DicGrille[stModele.clegrille].no_rfs, Convert.ToInt64(stModele.Marque.No));
+			if (stModele.No_Grille_Taille == null)
+			{
+				return;
+			}
+			Dictionary<long?, Dictionary<string, IModeleNew._ITaille>> grilles = this.GetGrilles(contextemetier);
+			if (grilles == null)
+			{
+				return;
+			}
+			if (!stModele.Classification.No.HasValue)
+			{
+				throw new UEG_Exception(16777319, new object[]
+				{
+					LoadPack.Translate("Sous-Famille")
+				});
+			}
+			string no_etiquette = "";
+			string no_taxe = "";
+			long? no = stModele.Classification.No;
+			long value = 16384L;
+			if (no.GetValueOrDefault() != value || !no.HasValue)
+			{
+				contextemetier.SQLReader(string.Format("SELECT no_groupe_taxe, no_etiquette FROM sous_famille WHERE no_sous_famille = '{0}'", stModele.Classification.No), delegate(SQLReaderResult data)
+				{
+					no_taxe = data.DataReader.GetString(0);
+					no_etiquette = data.DataReader.GetString(1);
+				}
+				);
+			}
+			if (no_taxe == "")
+			{
+				no_taxe = contextemetier.UserParams.LocalComportement.TaxeDefault;
+				if (no_taxe == "")
+				{
+					no_taxe = (contextemetier.SQLReader(string.Format("SELECT no_groupe_taxe FROM (SELECT no_groupe_taxe,  count(*) as cpt FROM sous_famille WHERE no_groupe_taxe is not null GROUP BY no_groupe_taxe) As t ORDER BY cpt  desc LIMIT 1", new object[0]))?.ToString());
+				}
+			}
+			if (no_etiquette == "")
+			{
+				no_etiquette = contextemetier.UserParams.LocalComportement.EtiquetteDefault;
+				if (no_etiquette == "")
+				{
+					no_etiquette = (contextemetier.SQLReader(string.Format("SELECT no_etiquette FROM (SELECT no_etiquette,  count(*) as cpt FROM sous_famille WHERE no_etiquette is not null GROUP BY no_etiquette) As t ORDER BY cpt  desc LIMIT 1", new object[0]))?.ToString());
+				}
+			}
+			if (contextemetier.UserParams.LocalComportement.ForceEtiquette)
+			{
+				no_etiquette = contextemetier.UserParams.LocalComportement.EtiquetteDefault;
+			}
+			if (contextemetier.UserParams.LocalComportement.ForceTaxe)
+			{
+				no_taxe = contextemetier.UserParams.LocalComportement.TaxeDefault;
+			}
+			Arrondi arrondi = this.GetArrondi();
+			MetierModele modele;
+			MetierModele.CritMod critmod;
+			if (stModele.No_CritMod.HasValue)
+			{
+				modele = MetierModele.LoadFromCritMod(contextemetier, Convert.ToInt64(stModele.No_CritMod), null);
+				critmod = modele.GetCritMod(Convert.ToInt64(stModele.No_CritMod));
+			}
+			else
+			{
+				if (stModele.No_Modele.HasValue)
+				{
+					modele = MetierModele.LoadFromModeleOnly(contextemetier, Convert.ToInt64(stModele.No_Modele), false, null);
+				}
+				else
+				{
+					modele = new MetierModele();
+				}
+				critmod = modele.GetCritMod(modele.AddCritMod());
+			}
+			modele.SetModeleGrilleTaille(new long?(Convert.ToInt64(stModele.No_Grille_Taille)));
+			modele.SetModeleSous_Famille(new long?(stModele.Classification.No.Value));
+			modele.SetModeleCategorie(1, new long?(stModele.Categorie1.No.Value), "");
+			modele.SetModeleCategorie(2, new long?(stModele.Categorie2.No.Value), "");
+			modele.SetModeleCategorie(3, new long?(stModele.Categorie3.No.Value), "");
+			modele.SetModeleCategorie(4, new long?(stModele.Categorie4.No.Value), "");
+			modele.SetModeleMarque(new long?(Convert.ToInt64(stModele.Marque.No)));
+			modele.SetModeleLibelle(stModele.LibelleModele);
+			modele.SetModeleCode_Modele(stModele.Code_Modele);
+			modele.SetModeleGroupeTaxe(new long?(Convert.ToInt64(no_taxe)));
+			modele.SetModeleEtiquette(new long?(Convert.ToInt64(no_etiquette)));
+			modele.SetModeleEcoTaxe(stModele.Ecotaxe);
+			modele.SetModeleCodeRef(stModele.MCodeReg);
+			if (stModele.ZoneModele != "" && modele.GetModeleZonage() != stModele.ZoneModele)
+			{
+				modele.SetModeleZonage(stModele.ZoneModele);
+			}
+			modele.SetModeleCodeDouane(stModele.CodeDouane);
+			modele.SetModelePays(stModele.Pays.No);
+			if (stModele.Indices != "")
+			{
+				modele.SetModeleEncombrement(Convert.ToInt32(stModele.Indices));
+			}
+			if (stModele.Poids != "")
+			{
+				modele.SetModelePoids(Convert.ToInt32(stModele.Poids), UnitePoid.GR);
+			}
+			if (stModele.Longueurs != "" && stModele.Largeurs != "" && stModele.Hauteurs != "")
+			{
+				modele.SetModeleHauteur(Convert.ToInt32(stModele.Hauteurs), UniteMettre.CM);
+				modele.SetModeleLargeur(Convert.ToInt32(stModele.Largeurs), UniteMettre.CM);
+				modele.SetModeleLongueur(Convert.ToInt32(stModele.Longueurs), UniteMettre.CM);
+			}
+			for (int i = 1; i <= 40; i++)
+			{
+				modele.SetModelePropriete((byte)i, stModele.ProprieteModele[i - 1]);
+			}
+			if (this._InfoImportation[OptionImportion.PASurTTC].TBool == TBool.True)
+			{
+				decimal d = (decimal)contextemetier.SQLReader(string.Format("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = {0} AND date_debut >= '{1}' AND date_fin <= '{1}' and ordre = 1 LIMIT 1", no_taxe, StringSQL.FormatSQLDate(DateTime.UtcNow)));
+				foreach (structureTaille taillePrix in stModele._Tailles.Values)
+				{
+					decimal value2 = Math.Round(taillePrix.PCF.Value * d / (d + decimal.One), 2);
+					decimal value3 = Math.Round((taillePrix.PCF.Value - value2) * (decimal)Convert.ToInt32(this._InfoImportation[OptionImportion.P100Pa].Donnee) / 100m, 2);
+					taillePrix.PA_Reel = new decimal?(value3);
+					taillePrix.PCF = new decimal?(value3);
+				}
+			}
+			if (stModele.ZoneCritmod != "" && critmod.Zonage != stModele.ZoneCritmod)
+			{
+				critmod.SetZonage(stModele.ZoneCritmod);
+			}
+			critmod.SetNiveau(1, stModele.Niveau1.No, stModele.Niveau1.LibellePolaris);
+			critmod.SetNiveau(2, stModele.Niveau2.No, stModele.Niveau2.LibellePolaris);
+			critmod.SetNiveau(3, stModele.Niveau3.No, stModele.Niveau3.LibellePolaris);
+			critmod.SetNiveau(4, stModele.Niveau4.No, stModele.Niveau4.LibellePolaris);
+			critmod.SetLibelle(stModele.LibelleCritere);
+			critmod.SetTag(stModele.TagCritere);
+			critmod.SetCollection(new long?(Convert.ToInt64(stModele.Collection.No)), "");
+			critmod.SetSaison(new long?(Convert.ToInt64(stModele.Saison.No)), "");
+			critmod.SetPrixDif(stModele.Pm);
+			critmod.SetVrac(stModele.Vrac);
+			critmod.CodeRef = stModele.CCodeReg;
+			for (int j = 1; j <= 20; j++)
+			{
+				critmod.SetPropriete((byte)j, stModele.ProprieteCritmod[j - 1]);
+			}
+			if (stModele.GrilleCollis.LibelleFourn != "")
+			{
+				MetierColis metierColis = MetierColis.LoadFromColisGrilleLibelle(contextemetier, stModele.GrilleCollis.LibelleFourn);
+				critmod.SetNoColisGrille(metierColis.GetColisGrilleNoColisGrille());
+			}
+			else
+			{
+				critmod.SetNoColisGrille(default(long?));
+			}
+			if (this._InfoImportation[OptionImportion.ForceModele].TBool == TBool.False && stModele.No_CritMod.HasValue)
+			{
+				modele.ForceNonModification();
+			}
+			TypeMedia typeMedia = (TypeMedia)this._InfoImportation[OptionImportion.TypeMedia].Donnee;
+			if (stModele.ModifPhoto)
+			{
+				if (stModele.Photos.Count == 0)
+				{
+					critmod.SetNoSequencePhoto(default(long?));
+				}
+				else
+				{
+					MetierSequencePhoto metierSequencePhoto = new MetierSequencePhoto(contextemetier.UserParams);
+					metierSequencePhoto.SetOldNoSequencePhoto(stModele.No_SequencePhoto);
+					foreach (_Photo current in stModele.Photos)
+					{
+						metierSequencePhoto.AddPhoto(current.NamePhoto, typeMedia);
+					}
+					try
+					{
+						metierSequencePhoto.Sauvegarde(contextemetier, true);
+						critmod.SetNoSequencePhoto(new long?(metierSequencePhoto.GetSequencePhotoNoSequencePhoto()));
+						this._IExtracteur.Message(LoadPack.StringFormat("Importation photo de : {0}", new object[]
+						{
+							stModele.CheminDeLaPhoto
+						}));
+					}
+					catch (Exception ex)
+					{
+						this.MessageErr(LoadPack.StringFormat("Erreur d'importation photo de : {0}", new object[]
+						{
+							stModele.CheminDeLaPhoto
+						}));
+						this.IExtracteur.WriteException(ex);
+					}
+				}
+			}
+			decimal d2 = -1m;
+			decimal d3 = -1m;
+			decimal d4 = -1m;
+			decimal d5 = -1m;
+			TTypeDeCode tTypeDeCode = TTypeDeCode.Feed;
+			if (this._InfoImportation[OptionImportion.CodePolaris].TBool == TBool.True)
+			{
+				tTypeDeCode = TTypeDeCode.Polaris;
+			}
+			else if (this._InfoImportation[OptionImportion.CodeBizarre].TBool == TBool.True)
+			{
+				tTypeDeCode = TTypeDeCode.WeirdEanOrDun;
+			}
+			else if (this._InfoImportation[OptionImportion.CodeDoublon].TBool == TBool.True)
+			{
+				tTypeDeCode = TTypeDeCode.DoublonsAutorises;
+			}
+			bool noCode;
+			if (tTypeDeCode == TTypeDeCode.Polaris)
+			{
+				noCode = false;
+			}
+			else
+			{
+				noCode = (this._InfoImportation[OptionImportion.NotCodeMove].TBool == TBool.False);
+			}
+			MetierGencod metierGencod = modele.AddGencod(contextemetier, true, noCode, tTypeDeCode);
+			if (!grilles.ContainsKey(stModele.No_Grille_Taille))
+			{
+				this.MessageErr(LoadPack.StringFormat("La grille de taille du modèle est en quarantaine : {0}", new object[]
+				{
+					this.CodageModele(stModele)
+				}));
+				return;
+			}
+			Dictionary<string, IModeleNew._ITaille> dictionary = grilles[stModele.No_Grille_Taille];
+			foreach (structureTaille current2 in stModele._Tailles.Values)
+			{
+				if (dictionary.ContainsKey(current2.Taille))
+				{
+					if (current2.Gencod.IndexOf("_auto_") >= 0)
+					{
+						long num = 0L;
+						if (dictionary[current2.Taille].No_LibTaille != "" && stModele.No_CritMod.HasValue)
+						{
+							num = Convert.ToInt64(contextemetier.SQLReader(string.Format("SELECT count(*) FROM code AS c LEFT JOIN critcode AS cc ON(cc.no_code = c.no_code) WHERE cc.no_libtaille = {0} and cc.no_critmod = {1} AND c.type = {2}", dictionary[current2.Taille].No_LibTaille, stModele.No_CritMod, 1)));
+						}
+						if (num == 0L)
+						{
+							string text = this._InfoImportation[OptionImportion.DebutGencod].String;
+							text = text.PadRight(12, '_') + "<key>";
+							metierGencod.AddGencodAutoCalcul(critmod, modele.GetTaille(Convert.ToInt64(dictionary[current2.Taille].No_LibTaille)), text);
+							ModifModele = true;
+						}
+					}
+					else if (current2.Gencod != "")
+					{
+						long? no_Code = metierGencod.AddGencod(critmod, modele.GetTaille(Convert.ToInt64(dictionary[current2.Taille].No_LibTaille)), current2.Gencod).No_Code;
+						if (!no_Code.HasValue)
+						{
+							ModifModele = true;
+						}
+					}
+					if (current2.GencodBis != "")
+					{
+						long? no_Code = metierGencod.AddGencod(critmod, modele.GetTaille(Convert.ToInt64(dictionary[current2.Taille].No_LibTaille)), current2.GencodBis).No_Code;
+						if (!no_Code.HasValue)
+						{
+							ModifModele = true;
+						}
+					}
+				}
+				if (d2 != -1m)
+				{
+					if (!(current2.PCF == d2 && current2.Pv == d3 && current2.PA_Reel == d5 && current2.PvHT == d4))
+					{
+						if (!stModele.No_CritMod.HasValue)
+						{
+							stModele.Pm = true;
+							critmod.SetPrixDif(true);
+						}
+						else if (!critmod.Pm)
+						{
+							critmod.SetPrixDif(true);
+							ModifModele = true;
+							stModele.Pm = true;
+						}
+					}
+				}
+				d2 = current2.PCF.Value;
+				d3 = current2.Pv.Value;
+				d4 = current2.PvHT.Value;
+				d5 = current2.PA_Reel.Value;
+			}
+			List<long> listMagasins;
+			if (stModele.Magasin.No.HasValue)
+			{
+				listMagasins = new List<long>();
+				listMagasins.Add(stModele.Magasin.No.Value);
+			}
+			else
+			{
+				listMagasins = this._ListMagasin;
+			}
+			bool flag = false;
+			foreach (long current3 in listMagasins)
+			{
+				Dictionary<string, int> dictailleexiste = new Dictionary<string, int>();
+				decimal pa = default(decimal);
+				decimal pa_mp = default(decimal);
+				decimal pv = default(decimal);
+				decimal pvht = default(decimal);
+				decimal pa_hc = default(decimal);
+				bool test = false;
+				if (stModele.No_CritMod.HasValue)
+				{
+					if (!stModele.Pm)
+					{
+						decimal r_pcf = default(decimal);
+						decimal r_pa = default(decimal);
+						decimal r_pv = default(decimal);
+						decimal r_pamp = default(decimal);
+						decimal r_pvht = default(decimal);
+						contextemetier.SQLReader(string.Format("SELECT a.pa_hc, a.pa, a.pva, a.pamp, a.pvaht FROM article AS a WHERE a.no_critmod = '{0}' AND a.no_magasin = '{1}' LIMIT 1", stModele.No_CritMod, current3), delegate(SQLReaderResult data)
+						{
+							test = true;
+							r_pcf = data.DataReader.GetDecimal(0);
+							r_pa = data.DataReader.GetDecimal(1);
+							r_pv = data.DataReader.GetDecimal(2);
+							r_pamp = data.DataReader.GetDecimal(3);
+							r_pvht = data.DataReader.GetDecimal(4);
+						}
+						);
+						if (test)
+						{
+							pa_hc = r_pcf;
+							pa = r_pa;
+							pv = r_pv;
+							pvht = r_pvht;
+							pa_mp = r_pamp;
+						}
+					}
+					contextemetier.SQLReader(string.Format("SELECT DISTINCT a.no_libtaille, a.qsm FROM article AS a WHERE a.no_critmod = '{0}' AND a.no_magasin = '{1}'", stModele.No_CritMod, current3), delegate(SQLReaderResult data)
+					{
+						dictailleexiste.Add(data.DataReader.GetString(0), data.DataReader.GetInt32(1));
+					}
+					);
+				}
+				foreach (structureTaille taille in stModele._Tailles.Values)
+				{
+					if (!test)
+					{
+						pa = taille.PA_Reel.Value;
+						pa_hc = taille.PCF.Value;
+						pv = taille.Pv.Value;
+						pvht = taille.PvHT.Value;
+						pa_mp = taille.PA_Reel.Value;
+					}
+					if (dictionary.ContainsKey(taille.Taille))
+					{
+						if (dictailleexiste.ContainsKey(dictionary[taille.Taille].No_LibTaille))
+						{
+							if (this._InfoImportation[ChampDImportation.StockAlert].Actif)
+							{
+								int num4 = dictailleexiste[dictionary[taille.Taille].No_LibTaille];
+								int? stockA = taille.StockA;
+								if (!(num4 == stockA.GetValueOrDefault() && stockA.HasValue))
+								{
+									Instruction item = new InstructionUpdateWithCondition("article", new Field[]
+									{
+										new Field("qsm", stockA.HasValue ? new long?((long)stockA.Value) : null)
+									}, "no_critmod = {0} AND no_libtaille = {1} AND no_magasin = {2}", new Field[]
+									{
+										new Field("no_critmod", stModele.No_CritMod),
+										new Field("no_libtaille", dictionary[taille.Taille].No_LibTaille),
+										new Field("no_magasin", current3)
+									});
+									instructions.Add(item);
+								}
+							}
+							if (stModele.Pm || !ModifModele)
+							{
+								continue;
+							}
+						}
+						if (this._ForcerMonnaies && !test)
+						{
+							MetierMonnaiesParites metierMonnaiesParites;
+							MetierMonnaiesParites metierMonnaiesParites2;
+							if ((TBool)this._InfoImportation[OptionImportion.Inversermonnaies].Donnee == TBool.False)
+							{
+								metierMonnaiesParites = this.RetourMonnaiesMagasin(contextemetier, current3);
+								metierMonnaiesParites2 = this._MetierMonnaiesParites;
+							}
+							else
+							{
+								metierMonnaiesParites2 = this.RetourMonnaiesMagasin(contextemetier, current3);
+								metierMonnaiesParites = this._MetierMonnaiesParites;
+							}
+							pa_hc = metierMonnaiesParites.ToConvert(pa_hc, metierMonnaiesParites2, this._UserParams.LocalComportement.TailleDecimal);
+							pa = metierMonnaiesParites.ToConvert(pa, metierMonnaiesParites2, this._UserParams.LocalComportement.TailleDecimal);
+							if ((TBool)this._InfoImportation[OptionImportion.ChangementMonnaisPA].Donnee == TBool.False)
+							{
+								pv = arrondi.Round(metierMonnaiesParites.ToConvert(pv, metierMonnaiesParites2, this._UserParams.LocalComportement.TailleDecimal), this._UserParams.LocalComportement.TailleDecimal);
+								pvht = arrondi.Round(metierMonnaiesParites.ToConvert(pvht, metierMonnaiesParites2, this._UserParams.LocalComportement.TailleDecimal), this._UserParams.LocalComportement.TailleDecimal);
+							}
+							pa_mp = metierMonnaiesParites.ToConvert(pa_mp, metierMonnaiesParites2, this._UserParams.LocalComportement.TailleDecimal);
+						}
+						TClassTable rClassTable = critmod.AddArticle(contextemetier, Convert.ToInt64(current3), Convert.ToInt64(dictionary[taille.Taille].No_LibTaille), new decimal?(pa_hc), new decimal?(pa), new decimal?(pv), new decimal?(pvht));
+						if (this._InfoImportation[ChampDImportation.StockAlert].Actif)
+						{
+							rClassTable["qsm"] = taille.StockA;
+						}
+						flag = true;
+						if (pv == 0m && pvht == 0m)
+						{
+							this.MessageErr(LoadPack.StringFormat("La taille ({0}) pour le modèle ({1}) a un prix de vente à 0", taille.Taille, this.CodageModele(stModele)));
+						}
+					}
+					else
+					{
+						this.MessageErr(LoadPack.StringFormat("La taille ({0}) n'existe pas pour le modèle ({1})", taille.Taille, this.CodageModele(stModele)));
+					}
+				}
+			}
+			EventHandler<ContexteMetier.ContextEventCommitArgs> value4 = delegate(object sender, ContexteMetier.ContextEventCommitArgs e)
+			{
+				stModele.No_CritMod = critmod.No_CritMod;
+				stModele.No_Modele = modele.GetModeleNoModele();
+				stModele.DejaImporter = true;
+				if (stModele.No_CritMod.HasValue)
+				{
+					this.DispoModele(contextemetier, stModele, grilles);
+				}
+			};
+			contextemetier.Transaction(true).EvCloture += value4;
+			try
+			{
+				Instructions instructions2 = new Instructions();
+				if (ModifModele | flag)
+				{
+					this._IExtracteur.Message(LoadPack.StringFormat("{1} de : {0}", this.CodageModele(stModele), flag ? "Importation" : "Modification"));
+					modele.Sauvegarde(contextemetier, true);
+					if (modele.GetPrincipalMagicField("no_modele") != null && stModele.Classification.No.HasValue)
+					{
+						InstInsertLienMagic item2 = new InstInsertLienMagic("ref_rfs_modele", new Field[]
+						{
+							new Field("no_ref_sous_famille", stModele.No_Ref_Sous_Famille),
+							modele.GetPrincipalMagicField("no_modele")
+						}, false);
+						instructions2.Add(item2);
+					}
+				}
+				instructions2.Add(instructions);
+				if (instructions2.Count > 0)
+				{
+					contextemetier.SendToReplicateur(instructions2, RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+				}
+				contextemetier.Commit();
+			}
+			catch (CancelException)
+			{
+				contextemetier.RollBack();
+			}
+			catch (Exception ex2)
+			{
+				this.MessageErr(LoadPack.StringFormat("Erreur d'importation de : {0}", new object[]
+				{
+					this.CodageModele(stModele)
+				}));
+				this.IExtracteur.WriteException(ex2);
+				contextemetier.RollBack();
+			}
+		}
+		private void DispoModele(ContexteMetier contextemetier, StuctureModele stModele, Dictionary<long?, Dictionary<string, IModeleNew._ITaille>> ListGrille)
+		{
+			if (ListGrille != null && ListGrille.ContainsKey(stModele.No_Grille_Taille.Value))
+			{
+				Dictionary<string, IModeleNew._ITaille> dictionary = ListGrille[stModele.No_Grille_Taille.Value];
+				MetierDisponibilite metierDisponibilite = MetierDisponibilite.LoadFromCritmod(contextemetier, stModele.No_CritMod.Value, true);
+				foreach (structureTaille current in stModele._Tailles.Values)
+				{
+					if (dictionary.ContainsKey(current.Taille))
+					{
+						metierDisponibilite.AddDispo(Convert.ToInt64(dictionary[current.Taille].No_LibTaille), current.TypeDispo, current.DateDispo, current.StockFourn.Value, current.TypeDispoPack, current.DateDispoPack, current.DateMEP, current.VracTaille, current.TailleFour);
+					}
+				}
+				metierDisponibilite.Sauvegarde(contextemetier, true);
+			}
+		}
+		private void ForceChampsDefaut(ref long? No_Interne)
+		{
+			if (!No_Interne.HasValue)
+			{
+				No_Interne = new long?(16384L);
+			}
+		}
+		protected override void Init(ProgressTraitment Source)
+		{
+			Source.Stats.ClearSteps();
+			Source.Stats.AddStep(new ProgressStep(LoadPack.Translate("Importation des modèles"), LoadPack.Translate("Traitement du fichier"), false));
+			Source.Stats.Invalidate();
+			this.IExtracteur.Message(LoadPack.Translate("Traitement des modèles"));
+			this._DicListeModele.Clear();
+		}
+		protected override void Fin(ProgressTraitment Source)
+		{
+			if (this._Instructions.Count > 0)
+			{
+				this.IExtracteur.Message(LoadPack.Translate("Création des nouveaux mappages"));
+			}
+			this.IExtracteur.CreateContexteMetier().SendToReplicateur(20, this._Instructions, RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+		}
+		private string CodageModele(StuctureModele StuctureModele)
+		{
+			return string.Format("{0}-{1}", StuctureModele.Code_Modele.ToUpper(), FormatString.SansChaineVide(new string[]
+			{
+				StuctureModele.Niveau1.LibellePolaris,
+				StuctureModele.Niveau2.LibellePolaris,
+				StuctureModele.Niveau3.LibellePolaris,
+				StuctureModele.Niveau4.LibellePolaris
+			}));
+		}
+		private string CodageGrille(StuctureModele StuctureModele)
+		{
+			StringBuilder stringBuilder = new StringBuilder();
+			int num = 0;
+			foreach (structureTaille current in StuctureModele._Tailles.Values)
+			{
+				if (num > 0)
+				{
+					stringBuilder.Append(", ");
+				}
+				stringBuilder.Append(current.Taille.ToUpper());
+				num++;
+			}
+			return stringBuilder.ToString();
+		}
+		private GroupRef _Pays(ContexteMetier ContexteMetier, string pays)
+		{
+			pays = StringSQL.AddSlash(pays).ToLower();
+			if (this._DicPays.ContainsKey(pays))
+			{
+				return this._DicPays[pays];
+			}
+			ContexteMetier.SQLReader(string.Format("SELECT DISTINCT polaris_unaccent(pays), no_pays FROM pays WHERE polaris_unaccent(pays) = polaris_unaccent('{0}') ", pays), delegate(SQLReaderResult data)
+			{
+				this._DicPays.Add(pays, new GroupRef
+				{
+					LibelleFourn = pays,
+					No = new long?(data.DataReader.GetInt64(1)),
+					LibellePolaris = data.DataReader.GetString(0)
+				});
+			}
+			);
+			if (this._DicPays.ContainsKey(pays))
+			{
+				return this._DicPays[pays];
+			}
+			return null;
+		}
+		public class StuctureGrille
+		{
+			public long? no_rfs;
+			public List<string> Tailles = new List<string>();
+			public int Count;
+			public void AddTaille(string libtaille)
+			{
+				libtaille = libtaille.ToLower().Trim();
+				if (libtaille != "" && !this.Tailles.Contains(libtaille))
+				{
+					this.Tailles.Add(libtaille);
+				}
+			}
+			public string clegrille = "";
+			public string RFS_Original = "";
+			public string groupeclassification = "";
+			public string LibelleRFS = "";
+		}
+		public class groupegrilles
+		{
+			public List<string> Tailles = new List<string>();
+			public string No_Grille_Taille = "";
+			public float Compare(List<string> tailles)
+			{
+				int num = 0;
+				bool value = this.IsPaire(tailles);
+				bool value2 = this.IsPaire(this.Tailles);
+				if (value != value2)
+				{
+					return 0f;
+				}
+				foreach (string current in tailles)
+				{
+					if (this.Tailles.Contains(current))
+					{
+						num++;
+					}
+				}
+				return (float)num / (float)tailles.Count;
+			}
+			private bool IsPaire(List<string> tailles)
+			{
+				int num = 0;
+				if (tailles.Count == 1)
+				{
+					return false;
+				}
+				foreach (string current in tailles)
+				{
+					if (!FormatString.IsEntier(current))
+					{
+						num++;
+						if (num > 1)
+						{
+							return false;
+						}
+					}
+					else if ((Convert.ToInt32(current) & 1) == 1)
+					{
+						return false;
+					}
+				}
+				return true;
+			}
+			public void Add(List<string> tailles)
+			{
+				foreach (string current in tailles)
+				{
+					if (!this.Tailles.Contains(current))
+					{
+						this.Tailles.Add(current);
+					}
+				}
+			}
+		}
+		public class GroupRef
+		{
+			public long? No;
+			public string LibelleFourn;
+			public string LibellePolaris;
+		}
+		public class StuctureModele : SerializableJSON<StuctureModele>
+		{
+			public string Code_Modele = "";
+			public string LibelleModele = "";
+			public long? No_Ref_Sous_Famille;
+			public string CodeDouane = "";
+			public GroupRef Fournisseur = new GroupRef();
+			public GroupRef Classification = new GroupRef();
+			public GroupRef Marque = new GroupRef();
+			public GroupRef Magasin = new GroupRef();
+			public GroupRef Pays = new GroupRef();
+			public GroupRef Saison = new GroupRef();
+			public GroupRef Collection = new GroupRef();
+			public GroupRef Niveau1 = new GroupRef();
+			public GroupRef Niveau2 = new GroupRef();
+			public GroupRef Niveau3 = new GroupRef();
+			public GroupRef Niveau4 = new GroupRef();
+			public GroupRef Categorie1 = new GroupRef();
+			public GroupRef Categorie2 = new GroupRef();
+			public GroupRef Categorie3 = new GroupRef();
+			public GroupRef Categorie4 = new GroupRef();
+			public GroupRef GrilleCollis = new GroupRef();
+			public GroupRef GrilleTaille = new GroupRef();
+			public string LibelleCritere = "";
+			public string TagCritere = "";
+			public structureTaille[] Tailles
+			{
+				get
+				{
+					return this._Tailles.Values.ToArray<structureTaille>();
+				}
+				set
+				{
+					this._Tailles.Clear();
+					int num = 0;
+					foreach (structureTaille current in value)
+					{
+						if (current.Gencod == "" || current.Gencod == null)
+						{
+							this._Tailles.Add("_auto_" + (num++).ToString(), current);
+						}
+						else if (!this._Tailles.ContainsKey(current.Gencod))
+						{
+							this._Tailles.Add(current.Gencod, current);
+						}
+					}
+				}
+			}
+			public string ZoneModele = "";
+			public string ZoneCritmod = "";
+			public decimal Ecotaxe;
+			public bool ModifModele;
+			public bool ModifCritmod;
+			public bool Pm;
+			internal Dictionary<string, structureTaille> _Tailles = new Dictionary<string, structureTaille>();
+			public long? No_Modele;
+			public long? No_CritMod;
+			public long? No_Grille_Taille;
+			public bool DejaImporter;
+			public long? No_SequencePhoto;
+			public string CheminDeLaPhoto = "";
+			public bool ModifPhoto;
+			internal List<_Photo> Photos = new List<_Photo>();
+			public bool Vrac = true;
+			public string Indices = "";
+			public string Poids = "";
+			public string Longueurs = "";
+			public string Largeurs = "";
+			public string Hauteurs = "";
+			public int? MCodeReg;
+			public int? CCodeReg;
+			public string RFS_Original = "";
+			public string LibelleRFS = "";
+			public string clegrille = "";
+			public string[] ProprieteCritmod;
+			public string[] ProprieteModele;
+			public decimal? PCF = new decimal?(0m);
+			public decimal? PA_Reel = new decimal?(0m);
+			public decimal? Pv = new decimal?(0m);
+			public decimal? PvHT = new decimal?(0m);
+			public int StockA;
+		}
+		public class structureTaille
+		{
+			public string idTaille = "";
+			public string Taille = "";
+			public string TailleFour = "";
+			public string Gencod = "";
+			public string GencodBis = "";
+			public decimal? PCF = new decimal?(0m);
+			public decimal? PA_Reel = new decimal?(0m);
+			public decimal? Pv = new decimal?(0m);
+			public decimal? PvHT = new decimal?(0m);
+			public int? StockA = new int?(0);
+			public MetierDisponibilite.TypeDispo TypeDispo = (MetierDisponibilite.TypeDispo)(-1);
+			public MetierDisponibilite.TypeDispo TypeDispoPack = (MetierDisponibilite.TypeDispo)(-1);
+			public int? StockFourn = new int?(0);
+			public DateTime? DateDispo;
+			public DateTime? DateDispoPack;
+			public DateTime? DateMEP;
+			public bool VracTaille = true;
+			private Dictionary<string, IModeleNew.CdeMagasin> _CdeMagasins = new Dictionary<string, CdeMagasin>();
+			public IModeleNew.CdeMagasin[] CdeMagasins
+			{
+				get
+				{
+					return this._CdeMagasins.Values.ToArray<IModeleNew.CdeMagasin>();
+				}
+				set
+				{
+					this._CdeMagasins.Clear();
+					foreach (IModeleNew.CdeMagasin current in value)
+					{
+						if (!this._CdeMagasins.ContainsKey(current.CodeMagasin.ToString()))
+						{
+							this._CdeMagasins.Add(current.CodeMagasin.ToString(), current);
+						}
+					}
+				}
+			}
+		}
+		public class CdeMagasin
+		{
+			public int CodeMagasin;
+			public int Qte;
+			public decimal? PCF;
+			public decimal? PA_Reel;
+			public decimal? Pv;
+			public decimal? PvHT;
+		}
+		internal class _Photo
+		{
+			public string NamePhoto = "";
+			public byte[] PhotoBytes;
+			public string Md5 = "";
+		}
+		private class _ITaille
+		{
+			public string No_LibTaille = "";
+			public string Libelle = "";
+			public int Ordre;
+			public string LibelleGrille = "";
+		}
+		[DataContract]
+		public class RecherPhotoWeb
+		{
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string cTime;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string ErrMsg;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string error;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string numResults;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public IModeleNew.Result result = new Result();
+		}
+		[DataContract]
+		public class Result
+		{
+			[DataMember(EmitDefaultValue = false, IsRequired = false, Name = "1")]
+			public IModeleNew.PhotoWeb P1;
+			[DataMember(EmitDefaultValue = false, IsRequired = false, Name = "2")]
+			public IModeleNew.PhotoWeb P2;
+			[DataMember(EmitDefaultValue = false, IsRequired = false, Name = "3")]
+			public IModeleNew.PhotoWeb P3;
+			[DataMember(EmitDefaultValue = false, IsRequired = false, Name = "4")]
+			public IModeleNew.PhotoWeb P4;
+			[DataMember(EmitDefaultValue = false, IsRequired = false, Name = "5")]
+			public IModeleNew.PhotoWeb P5;
+			[DataMember(EmitDefaultValue = false, IsRequired = false, Name = "6")]
+			public IModeleNew.PhotoWeb P6;
+			[DataMember(EmitDefaultValue = false, IsRequired = false, Name = "7")]
+			public IModeleNew.PhotoWeb P7;
+			[DataMember(EmitDefaultValue = false, IsRequired = false, Name = "8")]
+			public IModeleNew.PhotoWeb P8;
+			[DataMember(EmitDefaultValue = false, IsRequired = false, Name = "9")]
+			public IModeleNew.PhotoWeb P9;
+		}
+		[DataContract]
+		public class PhotoWeb
+		{
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string ID;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string dateCreated;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string str_mandant;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string gtin;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string cc_gtin;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string img_cache;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string img_cache_detail;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string img_cache_list;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string img_cache_info;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string img_preview;
+			[DataMember(EmitDefaultValue = false, IsRequired = false)]
+			public string img_preview_zoom;
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using LoadResources;
+using System.Windows.Forms;
+using Referencier.TableRef;
+using Parametre;
+using Browse;
+using Listes;
+using AvTextBox;
+
+namespace Referencier.TableRef
+{
+    public class RefCategorie3 : RefMappage
+    {
+        protected override void SetHandledCategorySpecifics()
+        {
+            this.Text = LoadResources.LoadPack.Translate("Mappage des catégories");
+            this.Intro = LoadResources.LoadPack.StringFormat("Gérer ici les mappages des catégories '{0}'.",
+               Parametre.CurrentUser.Params.LocalComportement.Categorie3
+              );
+            this.browse.SqlAddTable = "ref_categorie3 AS r LEFT JOIN param_referencier AS pr ON(r.no_param_referencier = pr.no_param_referencier) LEFT JOIN fournisseur AS f ON(f.no_fournisseur = pr.no_fournisseur) LEFT JOIN categorie3 AS c ON(r.no_categorie3 = c.no_categorie3)";
+            this.browse.SqlChampDeReference = "no_ref_categorie3";
+            this.bChamp.ChampSQL = "r.code_categorie3";
+            AutoFormat.ForceFormat((BColumnHeader)this.bRef, FormatHeaderType.Cat3, "c");
+            this._DataRef.Code = "code_categorie3";
+            this._DataRef.Table = "ref_categorie3";
+            this._DataRef.TableRecherche = AvTextBox.AvRechFile.table.categorie3;
+            this._DataRef.IdTable = "no_ref_categorie3";
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using LoadResources;
+using System.Windows.Forms;
+using Referencier.TableRef;
+using Parametre;
+using Browse;
+using Listes;
+using AvTextBox;
+
+
+namespace Referencier.TableRef
+{
+    public class RefNiveau3 : RefMappage
+    {
+        protected override void SetHandledCategorySpecifics()
+        {
+            this.Text = LoadResources.LoadPack.Translate("Mappage des niveaux");
+            this.Intro = LoadResources.LoadPack.StringFormat("Gérer ici les mappages des niveaux '{0}'.",
+               Parametre.CurrentUser.Params.LocalComportement.Niveau3
+              );
+            this.browse.SqlAddTable = "ref_niveau3 AS r LEFT JOIN param_referencier AS pr ON(r.no_param_referencier = pr.no_param_referencier) LEFT JOIN fournisseur AS f ON(f.no_fournisseur = pr.no_fournisseur) LEFT JOIN niveau3 AS c ON(r.no_niveau3 = c.no_niveau3)";
+            this.browse.SqlChampDeReference = "no_ref_niveau3";
+            this.bChamp.ChampSQL = "r.code_niveau3";
+            AutoFormat.ForceFormat((BColumnHeader)this.bRef, FormatHeaderType.Niv3, "c");
+            this._DataRef.Code = "code_niveau3";
+            this._DataRef.Table = "ref_niveau3";
+            this._DataRef.TableRecherche = AvTextBox.AvRechFile.table.niveau3;
+            this._DataRef.IdTable = "no_ref_niveau3";
+        }
+    }
+}
