@@ -99,6 +99,7 @@ namespace NetworkLayer.Utilitaires {
                 } else if (CpyLen > 0) {
                     Array.Copy(_ReadBuffer, SeqDecPosition, OutBuffer, offset, CpyLen);
                     DecodedPos += CpyLen;
+                    SeqDecPosition += CpyLen;
                 }
             }
 

@@ -1,0 +1,25 @@
+using System;
+
+namespace LoadResources
+{
+    /// <summary>
+    /// Textes de l'interface : le français est la langue des sources, la traduction rend le texte tel quel
+    /// </summary>
+    public static class LoadPack
+    {
+        public static string Translate(this string Texte)
+        {
+            return Texte;
+        }
+
+        public static string StringFormat(this string Format, params object[] Args)
+        {
+            return string.Format(Translate(Format), Args);
+        }
+
+        public static string StringFormat(IFormatProvider Provider, string Format, params object[] Args)
+        {
+            return string.Format(Provider, Translate(Format), Args);
+        }
+    }
+}

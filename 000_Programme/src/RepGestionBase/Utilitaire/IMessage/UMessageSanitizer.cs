@@ -1,0 +1,9 @@
+namespace RepGestionBase.Utilitaire.IMessage
+{
+    /// <summary>
+    /// Générateur d'un message de la messagerie interne
+    /// </summary>
+    public class UMessageSanitizer
+    {
+    }
+}

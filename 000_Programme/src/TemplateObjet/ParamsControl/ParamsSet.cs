@@ -1,0 +1,9 @@
+namespace TemplateObjet.ParamsControl
+{
+    /// <summary>
+    /// Liste des paramètres du programme remise aux modules au chargement
+    /// </summary>
+    public class ParamsSet
+    {
+    }
+}

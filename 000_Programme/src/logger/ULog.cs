@@ -1,0 +1,15 @@
+using TemplateObjet.API;
+
+namespace logger
+{
+    /// <summary>
+    /// Journal de l'application
+    /// </summary>
+    public class ULog : SUlog
+    {
+        /// <summary>
+        /// Journal général du programme
+        /// </summary>
+        public static readonly ULog AppLog = new ULog();
+    }
+}
