@@ -1,3 +1,4 @@
+using System;
 using TemplateObjet.API;
 
 namespace logger
@@ -11,5 +12,9 @@ namespace logger
         /// Journal général du programme
         /// </summary>
         public static readonly ULog AppLog = new ULog();
+
+        public void Error(Exception e) { Error("{0}", e); }
+
+        public void Warning(Exception e) { Warning("{0}", e); }
     }
 }
