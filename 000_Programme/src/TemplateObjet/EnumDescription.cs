@@ -1,0 +1,19 @@
+using System;
+using System.ComponentModel;
+using System.Reflection;
+
+namespace TemplateObjet
+{
+    /// <summary>
+    /// Libellé d'une valeur d'énumération : son attribut [Description], sinon son nom
+    /// </summary>
+    public static class EnumDescription
+    {
+        public static string ReturnDescription(this Enum Valeur)
+        {
+            FieldInfo champ = Valeur.GetType().GetField(Valeur.ToString());
+            DescriptionAttribute attribut = champ == null ? null : champ.GetCustomAttribute<DescriptionAttribute>();
+            return attribut == null ? Valeur.ToString() : attribut.Description;
+        }
+    }
+}
