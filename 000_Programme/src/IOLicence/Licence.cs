@@ -13,5 +13,10 @@ namespace IOLicence
         {
             return Specifiques == null || Specifiques.Length == 0;
         }
+
+        /// <summary>
+        /// Nombre de magasins de la licence
+        /// </summary>
+        public int Magasins { get { return 0; } }
     }
 }

@@ -10,6 +10,7 @@ using LoadResources;
 using IOLicence.LicenceSGBD.RepNavi;
 using Parametre;
 using mellaNia;
+using ExportationEDI = mellaNia.ExportationEDI;
 
 namespace Referencier.Utilitaires
 {
@@ -115,7 +116,7 @@ namespace Referencier.Utilitaires
                         break;
                 }
             }
-            if (Test)
+            if (!Test)
             {
                 _VCtrlHotSpot1 = new VCtrlHotSpot(this, 150994945);
             }

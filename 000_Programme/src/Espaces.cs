@@ -1,0 +1,4 @@
+// Espaces de noms importés par les fichiers des parties sans qu'aucun de leurs types n'y soit encore appelé.
+namespace AvForm.VirtualForms { }
+namespace TemplateObjet.FormObjets { }
+namespace IOLicence.LicenceSGBD.RepNavi { }

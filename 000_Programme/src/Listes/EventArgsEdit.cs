@@ -1,0 +1,14 @@
+using System;
+
+namespace Listes
+{
+    /// <summary>
+    /// Saisie d'une cellule : sa ligne, sa colonne et le contrôle qui porte la valeur saisie
+    /// </summary>
+    public class EventArgsEdit : EventArgs
+    {
+        public int Ligne;
+        public int Colonne;
+        public ControlSaisie ControlSaisie;
+    }
+}
