@@ -7,3 +7,134 @@ create table tachecron (
     parametres text not null default '',
     derniere_sans_erreur timestamp
 );
+
+-- 004 Exportation EDI : articles, ventes, mouvements, réceptions, compteurs de passage
+create aggregate array_accum(anycompatible) (sfunc = array_append, stype = anycompatiblearray, initcond = '{}');
+
+create table magasin (
+    no_magasin bigserial primary key,
+    code_magasin int not null default 0,
+    nom text not null default '',
+    ville text not null default '',
+    societe text not null default ''
+);
+create table marque (
+    no_marque bigserial primary key,
+    nom text not null default ''
+);
+create table lienfourmarque (
+    no_marque bigint not null,
+    no_fournisseur bigint not null
+);
+create table niveau2 (
+    no_niveau2 bigserial primary key,
+    libelle text not null default ''
+);
+create table modele (
+    no_modele bigserial primary key,
+    code_modele text not null default '',
+    libelle text not null default '',
+    no_marque bigint,
+    quarantaine int not null default 0
+);
+create table critmod (
+    no_critmod bigserial primary key,
+    no_modele bigint,
+    no_niveau2 bigint,
+    quarantaine int not null default 0
+);
+create table libtaille (
+    no_libtaille bigserial primary key,
+    libelle text not null default ''
+);
+create table code (
+    no_code bigserial primary key,
+    code text not null,
+    type int not null default 1
+);
+create table critcode (
+    no_critmod bigint not null,
+    no_libtaille bigint not null,
+    no_code bigint not null
+);
+create table article (
+    no_article bigserial primary key,
+    no_critmod bigint,
+    no_libtaille bigint,
+    no_magasin bigint,
+    stock int not null default 0,
+    pva numeric not null default 0
+);
+create table entvte (
+    no_entvte bigserial primary key,
+    no_magasin bigint,
+    date_vte date,
+    caisse int not null default 0,
+    cloture boolean not null default false,
+    flag int not null default 0
+);
+create table ligvte (
+    no_ligvte bigserial primary key,
+    no_entvte bigint,
+    t_dateinsert timestamp not null default now()
+);
+create table detvte (
+    no_detvte bigserial primary key,
+    no_ligvte bigint,
+    no_article bigint,
+    no_critmod bigint,
+    date_vte date,
+    qt_vte int not null default 0,
+    pvt numeric not null default 0,
+    taxe1 numeric not null default 0,
+    remise numeric not null default 0,
+    pv numeric not null default 0,
+    pamp numeric not null default 0,
+    n_debit int not null default 0
+);
+create table compterpassage (
+    no_magasin bigint,
+    date date,
+    sens int not null default 0,
+    passage int not null default 0
+);
+create table mvtmagasin (
+    no_mvtmagasin bigserial primary key,
+    datevaleur date
+);
+create table mvtlig (
+    no_mvtlig bigserial primary key,
+    no_mvtmagasin bigint
+);
+create table mvtdet (
+    no_mvtlig bigint,
+    no_article bigint,
+    qt_mvt int not null default 0,
+    t_sens int not null default 1
+);
+create table entcde (
+    no_entcde bigserial primary key,
+    tag text not null default '',
+    annulation boolean not null default false,
+    flag2 int not null default 0
+);
+create table entmvt (
+    no_entmvt bigserial primary key,
+    no_entcde bigint,
+    no_magasin bigint,
+    no_fournisseur bigint,
+    date_ent date,
+    annulation boolean not null default false,
+    maj int not null default 0
+);
+create table ligmvt (
+    no_ligmvt bigserial primary key,
+    no_entmvt bigint,
+    code_ligne int not null default 0
+);
+create table detmvt (
+    no_ligmvt bigint,
+    no_article bigint,
+    qt_liv int not null default 0,
+    t_flag_type int not null default 0
+);

@@ -12,6 +12,7 @@ namespace RepGestionBase
         public readonly DbConnection SqlConnection;
         public readonly ProgressTraitment ProgressTraitment;
         public readonly string TmpExePath;
+        public readonly RepEnvironment RepEnvironment = new RepEnvironment();
 
         public ContexteReplicateur(DbConnection SqlConnection, ProgressTraitment ProgressTraitment, string TmpExePath)
         {

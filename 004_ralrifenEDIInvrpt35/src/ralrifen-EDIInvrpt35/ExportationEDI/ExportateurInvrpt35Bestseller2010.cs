@@ -53,7 +53,7 @@ namespace mellaNia.ExportationEDI
 
                 if (o[0] != null && o[0] != DBNull.Value)
                 {
-                    if (CodeMagasin != Convert.ToString(o[3]))
+                    if (CodeMagasin != Convert.ToString(o[3]) || CodeMarque != Convert.ToString(o[4]))
                     {
                         CodeMagasin = Convert.ToString(o[3]);
                         CodeMarque = Convert.ToString(o[4]);

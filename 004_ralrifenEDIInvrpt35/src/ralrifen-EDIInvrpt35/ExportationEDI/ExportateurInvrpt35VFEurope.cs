@@ -156,6 +156,10 @@ namespace mellaNia.ExportationEDI
                         //Création PRI
                         PRI PRI = new PRI(UNB.UNA);
                         PRI.C509.QualifiantDuPrix = "AAB";
+                        PRI.C509.Prix = UNB.UNA.StringDecimal(Convert.ToDecimal(o[3]));
+                        PRI.C509.QualifiantDuTypeDePrix = "RTP";
+
+                        _UNH.WriteEDIs.Add(PRI);
                     }
                 }
             }
@@ -185,7 +189,7 @@ namespace mellaNia.ExportationEDI
             sb.Append("LEFT JOIN ligmvt AS l ON(d.no_ligmvt = l.no_ligmvt) ");
             sb.Append("LEFT JOIN entmvt AS e ON(e.no_entmvt = l.no_entmvt) ");
             sb.AppendFormat("WHERE d.no_article = a.no_article AND e.date_ent > '{0}' AND d.t_flag_type <= '{1}'", StringSQL.FormatSQLDate(_Date), 255);
-            sb.Append("), 0), a.no_magasin, m.no_marque ");
+            sb.Append("), 0), a.pva, a.no_magasin, m.no_marque ");
 
             sb.Append("FROM article AS a ");
             sb.Append("LEFT JOIN critmod AS c ON(c.no_critmod = a.no_critmod) ");

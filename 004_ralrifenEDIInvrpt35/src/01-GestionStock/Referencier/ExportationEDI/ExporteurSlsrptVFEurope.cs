@@ -196,7 +196,7 @@ namespace mellaNia.ExportationEDI
 
                         QTY QTY = new QTY(UNB.UNA);
                         QTY.C186.QualifiantDeQuantite = "153"; // 12: le retour en stock, 57: retour en stock non commercialisable
-                        QTY.C186.Quantite = (Qauntite / Math.Abs(Qauntite)).ToString();
+                        QTY.C186.Quantite = Qauntite.ToString();
                         QTY.C186.QualifiantDeLUniteDeMesure = "PCE";
                         _UNH.WriteEDIs.Add(QTY);
 

@@ -5,8 +5,6 @@ using System.Text;
 using RepCommon;
 using TemplateObjet;
 using IOLicence;
-using GestionBase.DataBaseRep.Propriete;
-using RepCommon.Tables;
 
 namespace mellaNia.ExportationEDI
 {
@@ -160,7 +158,7 @@ namespace mellaNia.ExportationEDI
 			StrBld.Append("LEFT JOIN article AS a ON(d.no_article = a.no_article) ");
 			StrBld.Append("LEFT JOIN critmod AS c ON(c.no_critmod = a.no_critmod) ");
 			StrBld.Append("LEFT JOIN modele AS m ON(c.no_modele = m.no_modele) ");
-			StrBld.AppendFormat("WHERE m.quarantaine = 0 AND c.quarantaine = 0 AND a.no_magasin IN({0}) AND e.no_fournisseur = '{1}' AND m.no_marque  IN({2}) AND ec.tag <> '' and ec.annulation = false and e.annulation = false and e.maj = 2 and ec.flag2 & 1 = 0 and d.qt_liv > 0  ", RepCommon.StringSQL.GenerationIN(_Magasin), Convert.ToString(_ParamExportEdi.CronArgsExportEDI.No_Fournisseur).Replace("'", "''"), RepCommon.StringSQL.GenerationIN(_Marque), RepCommon.StringSQL.FormatSQLDate(_Date), RepCommon.StringSQL.FormatSQLDate(_Date.AddDays(-_ParamExportEdi.CronArgsExportEDI.XJouDebut)));
+			StrBld.AppendFormat("WHERE m.quarantaine = 0 AND c.quarantaine = 0 AND a.no_magasin IN({0}) AND e.no_fournisseur = '{1}' AND m.no_marque  IN({2}) AND ec.tag <> '' and ec.annulation = false and e.annulation = false and e.maj = 2 and ec.flag2 & 1 = 0 and d.qt_liv > 0 AND e.date_ent <= '{3}' AND e.date_ent >= '{4}' ", RepCommon.StringSQL.GenerationIN(_Magasin), Convert.ToString(_ParamExportEdi.CronArgsExportEDI.No_Fournisseur).Replace("'", "''"), RepCommon.StringSQL.GenerationIN(_Marque), RepCommon.StringSQL.FormatSQLDate(_Date), RepCommon.StringSQL.FormatSQLDate(_Date.AddDays(-_ParamExportEdi.CronArgsExportEDI.XJouDebut)));
 			StrBld.Append("ORDER BY MAX(e.date_ent) OVER (PARTITION BY ec.no_entcde), e.no_entcde, e.no_magasin, MAX(l.code_ligne ) OVER (PARTITION BY ec.no_entcde) ");
 
 			return StrBld.ToString();

@@ -5,8 +5,6 @@ using System.Text;
 using RepCommon;
 using TemplateObjet;
 using IOLicence;
-using GestionBase.DataBaseRep.Propriete;
-using RepCommon.Tables;
 
 namespace mellaNia.ExportationEDI
 {
@@ -192,12 +190,10 @@ namespace mellaNia.ExportationEDI
         protected override string Query()
 		{
 			StringBuilder StrBld = new StringBuilder();
-			StrBld.Append("SELECT distinct d.date_vte, MAX(co.code) OVER(PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, d.no_ligvte, COALESCE(sum(c1.passage) OVER(PARTITION BY c1.no_magasin, c1.date), 0), COALESCE(sum(c2.passage) OVER(PARTITION BY c2.no_magasin, c2.date), 0), no_detvte, n_debit & 16383, n_debit >> 14, e.no_entvte ");
+			StrBld.Append("SELECT distinct d.date_vte, MAX(co.code) OVER(PARTITION BY d.no_detvte), d.pvt, d.taxe1, d.remise, d.pv, d.qt_vte, a.no_magasin, m.no_marque, d.no_ligvte, COALESCE((SELECT sum(c1.passage) FROM CompterPassage AS c1 WHERE c1.no_magasin = e.no_magasin AND c1.date = e.date_vte and (c1.sens = 0 or c1.sens = 1)), 0), COALESCE((SELECT sum(c2.passage) FROM CompterPassage AS c2 WHERE c2.no_magasin = e.no_magasin AND c2.date = e.date_vte and (c2.sens = 0 or c2.sens = 2)), 0), no_detvte, n_debit & 16383, n_debit >> 14, e.no_entvte ");
 			StrBld.Append("FROM detvte AS d ");
 			StrBld.Append("LEFT JOIN ligvte AS l USING(no_ligvte) ");
 			StrBld.Append("LEFT JOIN entvte AS e USING(no_entvte) ");
-			StrBld.Append("LEFT JOIN CompterPassage AS c1 ON(c1.no_magasin = e.no_magasin AND c1.date = e.date_vte and (c1.sens = 0 or c1.sens = 1)) ");
-			StrBld.Append("LEFT JOIN CompterPassage AS c2 ON(c2.no_magasin = e.no_magasin AND c2.date = e.date_vte and (c2.sens = 0 or c2.sens = 2)) ");
 			StrBld.Append("LEFT JOIN article AS a ON(d.no_article = a.no_article) ");
 			StrBld.Append("LEFT JOIN critmod AS c ON(c.no_critmod = a.no_critmod) ");
 			StrBld.Append("LEFT JOIN modele AS m ON(c.no_modele = m.no_modele) ");
