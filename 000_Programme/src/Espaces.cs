@@ -2,3 +2,7 @@
 namespace AvForm.VirtualForms { }
 namespace TemplateObjet.FormObjets { }
 namespace IOLicence.LicenceSGBD.RepNavi { }
+namespace RepGestionSQL { }
+namespace RepMetier.SpecificCompany { }
+namespace ralrifen_GestionStock.Metier.Gestion { }
+namespace mellaNia.Metier.Constantes { }

@@ -7,6 +7,11 @@ namespace LoadResources
     /// </summary>
     public static class LoadPack
     {
+        /// <summary>
+        /// Nom du produit dans les textes
+        /// </summary>
+        public static readonly string ProductName = "Polaris";
+
         public static string Translate(this string Texte)
         {
             return Texte;

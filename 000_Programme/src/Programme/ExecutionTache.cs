@@ -31,7 +31,7 @@ namespace Programme
                 using (NpgsqlDataReader r = cmd.ExecuteReader())
                 {
                     r.Read();
-                    DateTime derniere = r.GetFieldValue<NpgsqlTypes.NpgsqlDateTime>(2).IsInfinity ? DateTime.MinValue : r.GetDateTime(2);
+                    DateTime derniere = !r.GetFieldValue<NpgsqlTypes.NpgsqlDateTime>(2).IsFinite ? DateTime.MinValue : r.GetDateTime(2);
                     return new object[] { r.GetInt64(0), r.GetString(1), derniere };
                 }
             }

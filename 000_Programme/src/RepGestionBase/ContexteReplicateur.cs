@@ -1,4 +1,7 @@
+using System;
 using System.Data.Common;
+using RepCommon;
+using RepGestionBase.Replication;
 using TemplateObjet;
 using TemplateObjet.API;
 
@@ -22,5 +25,37 @@ namespace RepGestionBase
         }
 
         public SUlog Logs { get { return ProgressTraitment.Logs; } }
+
+        /// <summary>
+        /// Section Titre du journal : son début, et sa fin quand on la libère
+        /// </summary>
+        public IDisposable UseLog(string Titre, bool Info, bool Attention, bool Erreur, bool Debug)
+        {
+            Logs.Info("Début : {0}", Titre);
+            return new FinDeSection(() => Logs.Info("Fin : {0}", Titre));
+        }
+
+        private class FinDeSection : IDisposable
+        {
+            private readonly Action _Fin;
+            public FinDeSection(Action Fin) { _Fin = Fin; }
+            public void Dispose() { _Fin(); }
+        }
+
+        /// <summary>
+        /// Envoie les instructions au réplicateur : sa cible est la base du programme, elles y sont exécutées aussitôt,
+        /// ensemble dans une transaction (Magasins : magasins destinataires)
+        /// </summary>
+        public void SendToReplicateur(Instructions Instructions, RepPriorities Priorite, JobTypes Type, string[] Magasins, bool Attente, bool Trace)
+        {
+            using (DbTransaction t = SqlConnection.BeginTransaction())
+            using (DbCommand cmd = SqlConnection.CreateCommand())
+            {
+                cmd.Transaction = t;
+                foreach (Instruction i in Instructions)
+                    i.Executer(cmd);
+                t.Commit();
+            }
+        }
     }
 }

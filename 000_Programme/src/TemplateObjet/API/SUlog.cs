@@ -14,6 +14,11 @@ namespace TemplateObjet.API
 
         public bool HasWarning { get; private set; }
 
+        /// <summary>
+        /// Audit NF525 écrit dans ce journal
+        /// </summary>
+        public SUlogNF525 NF525 { get { return new SUlogNF525(this); } }
+
         private void Ecrire(string Niveau, string Format, object[] Args)
         {
             string texte = Args == null || Args.Length == 0 ? Format : string.Format(Format, Args);

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using TemplateObjet;
 using RepCommon;
-using RepCommon.Constantes;
 using RepGestionBase;
 
 using RepGestionBase.Replication;
@@ -19,7 +18,6 @@ using System.Collections.Generic;
 using static TemplateObjet.API.SUlog;
 using ralrifen_Systeme.IMail;
 using System.Text;
-using static RepGestionBase.Replication.Replicateur.Replication;
 using System.Data.SqlClient;
 
 namespace mellaNia.TacheCron

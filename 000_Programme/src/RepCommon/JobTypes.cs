@@ -1,0 +1,10 @@
+namespace RepCommon
+{
+    /// <summary>
+    /// Nature d'un envoi au réplicateur
+    /// </summary>
+    public enum JobTypes
+    {
+        ReferenceFormat,
+    }
+}

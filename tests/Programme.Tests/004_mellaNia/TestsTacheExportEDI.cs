@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using mellaNia.ExportationEDI;
+using mellaNia.TacheCron;
+using NetworkLayer.Utilitaires;
+using PlugIns;
+using ralrifen_Systeme.Utilitaire;
+using TemplateObjet;
+using static Programme.Tests.mellaNia.DonneesEDI;
+
+namespace Programme.Tests.mellaNia
+{
+    /// <summary>
+    /// La tâche « Exportation EDI » exécutée depuis ses paramètres comme le programme l'exécute
+    /// </summary>
+    [TestClass]
+    public class TestsTacheExportEDI
+    {
+        private static readonly PluginCronTache Tache = new PluginCronTache("Exportation EDI (essai)", typeof(TacheCronExportEDI),
+            "Referencier.Utilitaires.ArgsExportEDI, piu-Referencier", "Exportation", new IOLicence.CSTRights[0]);
+
+        [ClassInitialize]
+        public static void Initialiser(TestContext Contexte)
+        {
+            Inserer();
+        }
+
+        private static CronTache.CronTacheRunOutArgs Executer(CronArgsExportEDI Parametres, ProgressTraitment Traitment)
+        {
+            return global::Programme.ExecutionTache.Executer(Tache, Parametres.ToXml(), Traitment);
+        }
+
+        private static CronArgsExportEDI VersDossier(TypeExportEdit Type, string Dossier)
+        {
+            CronArgsExportEDI p = Parametres();
+            p.TypeExportEdit = Type;
+            p.XJouDebut = 100000;
+            p.URL = new VNWURL { Protocol = "file", Path = Dossier };
+            return p;
+        }
+
+        [TestMethod]
+        public void ZALTAZO_LivreDansLeDossier_EtMarqueLesEntetesExportees()
+        {
+            string dossier = Path.Combine(Path.GetTempPath(), "edi-tache-" + Guid.NewGuid().ToString("N"));
+            ProgressTraitment t = new ProgressTraitment();
+            CronTache.CronTacheRunOutArgs r = Executer(VersDossier(TypeExportEdit.SlsrptZALTAZO, dossier), t);
+            Assert.IsFalse(r.IsError, r.Message + "\n" + string.Join("\n", t.Logs.Lignes));
+            CollectionAssert.AreEqual(new[] { "SLSRPT_MAG1_20261201.edi" }, Directory.GetFiles(dossier).Select(Path.GetFileName).ToList());
+            StringAssert.Contains(File.ReadAllText(Path.Combine(dossier, "SLSRPT_MAG1_20261201.edi")), "LIN+1++3000000000011:EN'");
+            Assert.IsTrue(t.Logs.Lignes.Any(l => l.Contains("NF525 110 Exportation : SLSRPT ZALTAZO dans le fichier : SLSRPT_MAG1_20261201.edi")));
+            Assert.AreEqual(1, Convert.ToInt32(Lire("select flag from entvte where no_entvte = 1")));
+            Assert.AreEqual(0, Convert.ToInt32(Lire("select flag from entvte where no_entvte = 2")));
+
+            r = Executer(VersDossier(TypeExportEdit.RecadvZALTAZO, dossier), t);
+            Assert.IsFalse(r.IsError, r.Message);
+            Assert.IsTrue(File.Exists(Path.Combine(dossier, "RECADV_MAG1_TAG123456789.edi")));
+            Assert.AreEqual(1, Convert.ToInt32(Lire("select flag2 from entcde where no_entcde = 1")));
+            Assert.AreEqual(1, Convert.ToInt32(Lire("select flag2 from entcde where no_entcde = 2")));
+
+            // déjà exportés : rien de plus
+            string autre = Path.Combine(Path.GetTempPath(), "edi-tache-" + Guid.NewGuid().ToString("N"));
+            r = Executer(VersDossier(TypeExportEdit.SlsrptZALTAZO, autre), new ProgressTraitment());
+            Assert.IsFalse(r.IsError, r.Message);
+            Assert.IsFalse(Directory.Exists(autre));
+        }
+    }
+}
