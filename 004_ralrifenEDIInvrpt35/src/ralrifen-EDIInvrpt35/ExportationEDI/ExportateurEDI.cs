@@ -103,6 +103,33 @@ namespace mellaNia.ExportationEDI
         }
 
         /// <summary>
+        /// Nouveau message EANCOM : UNH+référence+Type:D:Edition:UN:EAN004
+        /// </summary>
+        protected UNH NouveauUNH(UNA UNA, string Type, string Edition)
+        {
+            UNH unh = new UNH(UNA);
+            unh.NumeroDeReferenceDuMessage = CalCulNoEdi();
+            unh.S009.IdentificationTypeDeMessage = Type;
+            unh.S009.NumeroDeLaVersionDuMessage = "D";
+            unh.S009.NumeroDEdition = Edition;
+            unh.S009.AgenceDeControle = "UN";
+            unh.S009.CodeAttribueParLAssociation = "EAN004";
+            return unh;
+        }
+
+        /// <summary>
+        /// Date au format 102 (AAAAMMJJ) avec son qualifiant
+        /// </summary>
+        protected static DTM NouveauDTM(UNA UNA, string Qualifiant, string Date)
+        {
+            DTM dtm = new DTM(UNA);
+            dtm.C507.QualifiantDeLaDateOuHeureOuPeriode = Qualifiant;
+            dtm.C507.DateOuHeureOuPeriode = Date;
+            dtm.C507.QualifiantDuFormatDeLaDateOuHeureOuPeriode = "102";
+            return dtm;
+        }
+
+        /// <summary>
         /// Nouvel interchange : émetteur, destinataire, date de préparation et référence, puis EvUNB
         /// </summary>
         protected UNB InitEDI()

@@ -53,13 +53,7 @@ namespace mellaNia.ExportationEDI
                     CodeMarque = Convert.ToString(o[4]);
 
                     //Création UNH
-                    _UNH = new UNH(UNB.UNA);
-                    _UNH.NumeroDeReferenceDuMessage = CalCulNoEdi();
-                    _UNH.S009.IdentificationTypeDeMessage = Groupe;
-                    _UNH.S009.NumeroDeLaVersionDuMessage = "D";
-                    _UNH.S009.NumeroDEdition = "96A";
-                    _UNH.S009.AgenceDeControle = "UN";
-                    _UNH.S009.CodeAttribueParLAssociation = "EAN004";
+                    _UNH = NouveauUNH(UNB.UNA, Groupe, "96A");
                     _UNG.UNHs.Add(_UNH);
 
                     //Création BGM
@@ -70,17 +64,8 @@ namespace mellaNia.ExportationEDI
                     _UNH.WriteEDIs.Add(BGM);
 
                     //Création DTM : date du document et date de l'inventaire
-                    DTM DTM = new DTM(UNB.UNA);
-                    DTM.C507.QualifiantDeLaDateOuHeureOuPeriode = "137";
-                    DTM.C507.DateOuHeureOuPeriode = string.Format("{0:yyyyMMdd}", DateTime.Now);
-                    DTM.C507.QualifiantDuFormatDeLaDateOuHeureOuPeriode = "102";
-                    _UNH.WriteEDIs.Add(DTM);
-
-                    DTM DTM2 = new DTM(UNB.UNA);
-                    DTM2.C507.QualifiantDeLaDateOuHeureOuPeriode = "366";
-                    DTM2.C507.DateOuHeureOuPeriode = string.Format("{0:yyyyMMdd}", _Date);
-                    DTM2.C507.QualifiantDuFormatDeLaDateOuHeureOuPeriode = "102";
-                    _UNH.WriteEDIs.Add(DTM2);
+                    _UNH.WriteEDIs.Add(NouveauDTM(UNB.UNA, "137", string.Format("{0:yyyyMMdd}", DateTime.Now)));
+                    _UNH.WriteEDIs.Add(NouveauDTM(UNB.UNA, "366", string.Format("{0:yyyyMMdd}", _Date)));
 
                     //Création NAD : fournisseur, acheteur, magasin
                     AjouteNAD(UNB.UNA, "SU", _DMarque[CodeMarque].IdentificationDuFournisseur);

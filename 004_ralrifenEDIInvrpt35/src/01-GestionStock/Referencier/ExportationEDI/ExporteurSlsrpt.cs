@@ -56,13 +56,7 @@ namespace mellaNia.ExportationEDI
                     NoMarque = Convert.ToString(row[6]);
                     NoMagasin = "";
 
-                    _UNH = new UNH(UNB.UNA);
-                    _UNH.NumeroDeReferenceDuMessage = CalCulNoEdi();
-                    _UNH.S009.IdentificationTypeDeMessage = Groupe;
-                    _UNH.S009.NumeroDeLaVersionDuMessage = "D";
-                    _UNH.S009.NumeroDEdition = "96A";
-                    _UNH.S009.AgenceDeControle = "UN";
-                    _UNH.S009.CodeAttribueParLAssociation = "EAN004";
+                    _UNH = NouveauUNH(UNB.UNA, Groupe, "96A");
                     _UNG.UNHs.Add(_UNH);
 
                     BGM BGM = new BGM(UNB.UNA);
@@ -71,9 +65,9 @@ namespace mellaNia.ExportationEDI
                     BGM.FonctionDuMessage = "9";
                     _UNH.WriteEDIs.Add(BGM);
 
-                    AjouteDTM(UNB.UNA, "137", string.Format("{0:yyyyMMdd}", DateTime.Now)); // Envoi du document
-                    AjouteDTM(UNB.UNA, "90", Convert.ToString(row[7])); // Date de première vente
-                    AjouteDTM(UNB.UNA, "91", Convert.ToString(row[8])); // Date de dernière vente
+                    _UNH.WriteEDIs.Add(NouveauDTM(UNB.UNA, "137", string.Format("{0:yyyyMMdd}", DateTime.Now))); // Envoi du document
+                    _UNH.WriteEDIs.Add(NouveauDTM(UNB.UNA, "90", Convert.ToString(row[7]))); // Date de première vente
+                    _UNH.WriteEDIs.Add(NouveauDTM(UNB.UNA, "91", Convert.ToString(row[8]))); // Date de dernière vente
 
                     NAD NAD = new NAD(UNB.UNA);
                     NAD.QualifiantDeLIntervenant = "SU"; // Fournisseur
@@ -101,7 +95,7 @@ namespace mellaNia.ExportationEDI
                     LOC.C517.OrganismeResponsableDeLaListeDeCodes = "9";
                     _UNH.WriteEDIs.Add(LOC);
 
-                    AjouteDTM(UNB.UNA, "356", DateVente); // Date de vente
+                    _UNH.WriteEDIs.Add(NouveauDTM(UNB.UNA, "356", DateVente)); // Date de vente
                 }
                 NoMagasin = NoMagasinDst;
                 DateP = DateVente;
@@ -133,15 +127,6 @@ namespace mellaNia.ExportationEDI
                 QTY.C186.QualifiantDeLUniteDeMesure = "PCE";
                 _UNH.WriteEDIs.Add(QTY);
             }
-        }
-
-        private void AjouteDTM(UNA UNA, string Qualifiant, string Date)
-        {
-            DTM DTM = new DTM(UNA);
-            DTM.C507.QualifiantDeLaDateOuHeureOuPeriode = Qualifiant;
-            DTM.C507.DateOuHeureOuPeriode = Date;
-            DTM.C507.QualifiantDuFormatDeLaDateOuHeureOuPeriode = "102";
-            _UNH.WriteEDIs.Add(DTM);
         }
 
         /// <summary>
