@@ -7,6 +7,7 @@ cd "$(dirname "$0")"
 installer_manquants
 demarrer_postgresql
 creer_base "${POLARIS_BASE_TEST:-polaris_test}" recreer
+. outils/demon.sh && demarrer_demon
 dotnet build -nologo -v q Programme.sln
 sortie=$(mktemp)
 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test --no-build -nologo Programme.sln | tee "$sortie"
