@@ -19,17 +19,23 @@ arreter_demon() {
 }
 
 demarrer_demon() {
-    local adresse hote port i
+    local adresse hote port pid i
     adresse=$(adresse_demon)
     hote=$(echo "$adresse" | sed 's#^[a-z]*://\([^:/]*\).*#\1#')
     port=$(echo "$adresse" | sed 's#^[a-z]*://[^:/]*:\([0-9]*\).*#\1#')
-    dotnet build -nologo -v q stubs/DaemonApi/DaemonApi.csproj >/dev/null
+    dotnet build -nologo -v q -clp:NoSummary stubs/DaemonApi/DaemonApi.csproj
     arreter_demon
+    if (exec 3<>"/dev/tcp/$hote/$port") 2>/dev/null; then
+        echo "le port $port de $hote est déjà pris : le remplaçant du démon ne peut pas démarrer" >&2
+        return 1
+    fi
     nohup dotnet "$DEMON_SORTIE/DaemonApi.dll" --urls "http://$hote:$port" --contentRoot "$PWD/$DEMON_SORTIE" \
         >stubs/DaemonApi/bin/demon.log 2>&1 &
-    echo $! >stubs/DaemonApi/bin/demon.pid
+    pid=$!
+    echo $pid >stubs/DaemonApi/bin/demon.pid
     [ -n "${DEMON_GARDER:-}" ] || trap arreter_demon EXIT
     for i in $(seq 100); do
+        kill -0 "$pid" 2>/dev/null || break
         (exec 3<>"/dev/tcp/$hote/$port") 2>/dev/null && return 0
         sleep 0.2
     done
