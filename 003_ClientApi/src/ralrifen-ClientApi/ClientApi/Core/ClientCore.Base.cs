@@ -270,7 +270,7 @@ namespace solsaVex.ClientApi.Core
         }
 
         /// <summary>
-        /// Texte de la réponse (décompressé s'il est en gzip)
+        /// Flux de la réponse (décompressé s'il est en gzip)
         /// </summary>
         private static Stream FluxReponse(HttpWebResponse response)
         {
