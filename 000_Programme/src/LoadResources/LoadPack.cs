@@ -21,5 +21,13 @@ namespace LoadResources
         {
             return string.Format(Provider, Translate(Format), Args);
         }
+
+        /// <summary>
+        /// Version du programme, en texte
+        /// </summary>
+        public static string ProductVersionToString()
+        {
+            return typeof(LoadPack).Assembly.GetName().Version.ToString();
+        }
     }
 }

@@ -1,0 +1,9 @@
+// Remplaçant de S22.Imap (bibliothèque IMAP non servie ici) : seuls les membres qu'appelle FtpClient,
+// le travail IMAP étant fait par MailKit.
+namespace S22.Imap
+{
+    public enum ContentDispositionType
+    {
+        Unknown, Inline, Attachment
+    }
+}
