@@ -6,6 +6,7 @@ cd "$(dirname "$0")"
 . outils/environnement.sh
 installer_manquants
 demarrer_postgresql
+. outils/serveurs.sh && demarrer_serveurs
 creer_base "${POLARIS_BASE_TEST:-polaris_test}" recreer
 dotnet build -nologo -v q Programme.sln
 sortie=$(mktemp)

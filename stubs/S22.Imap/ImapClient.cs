@@ -44,7 +44,10 @@ namespace S22.Imap
 
         public void DeleteMailbox(string Nom)
         {
-            Boite(Nom, false).Delete();
+            IMailFolder f = Boite(Nom, false);
+            if (f.IsOpen)
+                f.Close();
+            f.Delete();
         }
 
         public IEnumerable<string> ListMailboxes()
@@ -72,7 +75,7 @@ namespace S22.Imap
             foreach (MimePart p in m.BodyParts.OfType<MimePart>())
             {
                 MemoryStream contenu = new MemoryStream();
-                p.Content.DecodeTo(contenu);
+                p.Content?.DecodeTo(contenu);
                 contenu.Position = 0;
                 Bodypart b = new Bodypart
                 {
@@ -89,8 +92,8 @@ namespace S22.Imap
                     b.Parameters[prm.Name.ToLower()] = prm.Value;
                 if (!Choix(b))
                     continue;
-                if (p is TextPart && !p.IsAttachment && retour.Body == "")
-                    retour.Body = ((TextPart)p).Text;
+                if (p is TextPart && !p.IsAttachment && string.IsNullOrEmpty(retour.Body))
+                    retour.Body = ((TextPart)p).Text ?? "";
                 else
                     retour.Attachments.Add(new Attachment(contenu, p.FileName ?? "", p.ContentType.MimeType));
             }

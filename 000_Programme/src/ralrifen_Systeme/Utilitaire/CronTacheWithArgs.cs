@@ -44,6 +44,21 @@ namespace ralrifen_Systeme.Utilitaire
                         File.Copy(Paths[i], Path.Combine(URL.Path, Names[i]), true);
                     ctx.Logs.Info("{0} fichier(s) déposé(s) dans {1}", Paths.Length, URL.Path);
                 }
+                else if (URL.Host != "")
+                {
+                    FtpClient f = new FtpClient(null) { URL = URL, SansBuffer = SansBuffer };
+                    f.Login(ctx.ProgressTraitment);
+                    try
+                    {
+                        for (int i = 0; i < Paths.Length; i++)
+                            f.Upload(ctx.ProgressTraitment, Paths[i], Names[i]);
+                    }
+                    finally
+                    {
+                        f.Close();
+                    }
+                    ctx.Logs.Info("{0} fichier(s) envoyé(s) sur {1}://{2}/{3}", Paths.Length, URL.Protocol, URL.Host, URL.Path);
+                }
             }
             if (!string.IsNullOrWhiteSpace(Emails))
             {

@@ -522,7 +522,7 @@ namespace NetworkLayer.Utilitaires
                         return false;
                     }, true, MailingBox);
 
-                    if (bodyfile!=null && bodyfile.Name==FileName.ToLower())
+                    if (bodyfile!=null && bodyfile.Name==FileName.ToLower() && mess.Attachments.Count == 0)
                     {
                         MemoryStream mem = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(mess.Body));
                         mem.Seek(0, SeekOrigin.Begin);
@@ -908,7 +908,7 @@ namespace NetworkLayer.Utilitaires
             List<string> ListSftp = new List<string>();
             foreach (SftpFile l in _SftpClient.ListDirectory("./" + Path.TrimStart(new char[] { '.', '/' }).TrimEnd(new char[] { '*', '/' })))
             {
-                ListSftp.Add(l.ToString());
+                if (l.IsDirectory && l.Name != "." && l.Name != "..") Liste.Add(l.Name);
             }
 
             // analyser la liste des repertoires
@@ -1256,7 +1256,7 @@ namespace NetworkLayer.Utilitaires
                         lock (this)
                         {
                             ConnectSSH();
-                            DeleteFileSSH(GetUri() + FTPFDir);
+                            _SftpClient.DeleteDirectory(GetUri() + FTPFDir);
                         }
                         break;
                     }
@@ -1415,6 +1415,7 @@ namespace NetworkLayer.Utilitaires
                             {
                                 ConnectSSH();
                                 strm = _SftpClient.OpenWrite(GetUri() + TmpFileName);
+                                strm.Seek(reprendre, SeekOrigin.Begin);
                                 break;
                             }
                         case TypeServeur.IMAP:
@@ -1530,13 +1531,13 @@ namespace NetworkLayer.Utilitaires
                 folderSize += file.Length;
             }
 
-            Dictionary<string, long> lstFiles = GetFilesWithSize(Source);
             long total_bytes = 0;
             int prc = 0;
             int prcOld = 0;
             string folderName = Path.GetFileName(LocalFolderPath);
             this.MakeDirectory(Source, folderName);
-            this.RemotePath = folderName;
+            this.RemotePath = (this.RemotePath == "" ? "" : this.RemotePath + "/") + folderName;
+            Dictionary<string, long> lstFiles = GetFilesWithSize(Source);
             foreach (string LocalFileName in LocalFiles)
             {
                 string TmpFTPFileName = Path.GetFileName(LocalFileName) + ".uploading";
@@ -1551,7 +1552,7 @@ namespace NetworkLayer.Utilitaires
                 long reprendre = 0;
                 if (lstFiles.ContainsKey(Path.GetFileName(LocalFileName)))
                 {
-                    break;
+                    continue;
                 }
                 if (lstFiles.ContainsKey(TmpFTPFileName))
                 {
@@ -1571,6 +1572,7 @@ namespace NetworkLayer.Utilitaires
                                 {
                                     ConnectSSH();
                                     strm = _SftpClient.OpenWrite(GetUri() + TmpFTPFileName);
+                                    strm.Seek(reprendre, SeekOrigin.Begin);
                                     break;
                                 }
                             case TypeServeur.IMAP:
@@ -1578,7 +1580,7 @@ namespace NetworkLayer.Utilitaires
                                     ConnectIMAP();
                                     Attachment attach = CreateAttachment(fs,LocalFileName);
                                     CreateFileNonReadMessage("PolarisBot@" + _ConnectURL.Host, LocalFileName, attach);
-                                    return;
+                                    continue;
                                 }
 
                             default:
@@ -1843,6 +1845,7 @@ namespace NetworkLayer.Utilitaires
                                 case TypeServeur.SFTP:
                                     ConnectSSH();
                                     strm = _SftpClient.OpenRead(GetUri() + FTPFileName);
+                                    strm.Seek(localstreamlength, SeekOrigin.Begin);
                                     break;
                                 case TypeServeur.IMAP:
                                     ConnectIMAP();
@@ -1851,6 +1854,7 @@ namespace NetworkLayer.Utilitaires
                                     {
                                         return;
                                     }
+                                    strm.Seek(localstreamlength, SeekOrigin.Begin);
                                     break;
                                 default:
                                     responsed = GetResponse(Source, GetUri() + FTPFileName, WebRequestMethods.Ftp.DownloadFile, localstreamlength);
@@ -1949,7 +1953,7 @@ namespace NetworkLayer.Utilitaires
 
                 if (ResumePoint != null)
                 {
-                    ResumePoint.UnregisterJob(LocalFileName);
+                    ResumePoint.UnregisterJob(FTPFileName);
                 }
             }
             finally
@@ -2030,26 +2034,9 @@ namespace NetworkLayer.Utilitaires
                     }
                 default:
                     Dictionary<string, long> res = new Dictionary<string, long>();
-                    FtpWebResponse responseFTP = GetResponse(Source, GetUri(), WebRequestMethods.Ftp.ListDirectoryDetails);
-                    StreamReader strmReader = new StreamReader(responseFTP.GetResponseStream());
-                    try
+                    foreach (InfoFileFTP f in GetFileListAll(Source))
                     {
-                        string strRow;
-                        do
-                        {
-                            strRow = strmReader.ReadLine();
-                            if (strRow!=null)
-                            {
-                                string[] ss = strRow.Split(new char[] { ' ' });
-                                res.Add(ss[ss.Length - 1], long.Parse(ss[9]));
-                            }
-                        }
-                        while (strRow != null);
-                    }
-                    finally
-                    {
-                        responseFTP.Close();
-                        strmReader.Close();
+                        res.Add(f.Name, f.Size);
                     }
                     return res;
             }

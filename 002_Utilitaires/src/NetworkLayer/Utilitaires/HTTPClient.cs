@@ -467,11 +467,11 @@ namespace NetworkLayer.Utilitaires {
 
                while (count > 0) {
                   if (count == buffer.Length) {
-                     System.Text.Encoding.UTF8.GetString(this.UploadData(Url + "&_a=uf&_pos=" + pos + "&_id=" + postId, "POST", buffer));
+                     System.Text.Encoding.UTF8.GetString(this.UploadData(uri_builder.ToString() + "&_a=uf&_pos=" + pos + "&_id=" + postId, "POST", buffer));
                   } else {
                      byte[] sendBuffer = new byte[count];
                      Buffer.BlockCopy(buffer, 0, sendBuffer, 0, count);
-                     System.Text.Encoding.UTF8.GetString(this.UploadData(Url + "&_a=uf&_pos=" + pos + "&_id=" + postId, "POST", sendBuffer));
+                     System.Text.Encoding.UTF8.GetString(this.UploadData(uri_builder.ToString() + "&_a=uf&_pos=" + pos + "&_id=" + postId, "POST", sendBuffer));
                   }
 
                   pos = pos + count;

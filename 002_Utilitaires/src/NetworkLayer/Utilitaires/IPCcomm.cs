@@ -44,7 +44,9 @@ namespace NetworkLayer.Utilitaires {
                try {
                   int readLen = pipe.EndRead(objState);
                   if (readLen>0) {
-                     ReceivedMsgArgs msgArgs= new ReceivedMsgArgs(Encoding.UTF8.GetString( recvBuffer, 0, readLen ));
+                     System.IO.MemoryStream msg=new System.IO.MemoryStream();
+                     do msg.Write( recvBuffer, 0, readLen ); while ((readLen=pipe.Read( recvBuffer, 0, recvBuffer.Length ))>0);
+                     ReceivedMsgArgs msgArgs= new ReceivedMsgArgs(Encoding.UTF8.GetString( msg.ToArray() ));
                      if (this.ReceivedMsg != null)  {
                         new Thread( () => {
                            try {
