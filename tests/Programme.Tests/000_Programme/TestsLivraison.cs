@@ -1,10 +1,14 @@
 using System;
+using System.Configuration;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using NetworkLayer.Utilitaires;
 using RepGestionBase;
 using TemplateObjet;
 using ralrifen_Systeme.Utilitaire;
+using Programme.Tests.Utilitaires;
 
 namespace Programme.Tests.Livraison
 {
@@ -53,5 +57,55 @@ namespace Programme.Tests.Livraison
             Livrer(new ArgsLivraison { URL = new VNWURL { Protocol = "file", Path = dossier } }, "ligne;1", "export.csv");
             Assert.AreEqual("ligne;1", File.ReadAllText(Path.Combine(dossier, "export.csv")));
         }
-    }
+    
+        [TestMethod]
+        public void SendFiles_SurSFTP()
+        {
+            string nom = "export-" + Guid.NewGuid().ToString("N") + ".csv";
+            Livrer(new ArgsLivraison { URL = TestsFtpClient.Adresse("sftp", "ServeurSFTP") }, "ligne;2", nom);
+            FtpClient f = new FtpClient(null) { URL = TestsFtpClient.Adresse("sftp", "ServeurSFTP") };
+            ProgressTraitment pt = new ProgressTraitment();
+            try
+            {
+                string recu = Path.GetTempFileName();
+                f.Download(pt, nom, recu);
+                Assert.AreEqual("ligne;2", File.ReadAllText(recu));
+                f.DeleteRemoteFile(pt, nom);
+            }
+            finally
+            {
+                f.Close();
+            }
+        }
+
+        [TestMethod]
+        public void SendFiles_ParCourriel()
+        {
+            string nom = "export-" + Guid.NewGuid().ToString("N") + ".csv";
+            Livrer(new ArgsLivraison { EmailAddress = ConfigurationManager.AppSettings["BoiteCourriel"] + ";" }, "ligne;3", nom);
+            // le courriel est livré dans la boîte du compte des tests, lue par IMAP : la pièce jointe y est un fichier
+            ProgressTraitment pt = new ProgressTraitment();
+            for (int i = 0; i < 50; i++)
+            {
+                FtpClient f = new FtpClient(null) { URL = TestsFtpClient.Adresse("imap", "ServeurIMAP") };
+                f.Login(pt);
+                try
+                {
+                    if (f.GetFileList(pt, nom).Length == 0)
+                        continue;
+                    string recu = Path.GetTempFileName();
+                    f.Download(pt, nom, recu);
+                    f.DeleteRemoteFile(pt, nom);
+                    Assert.AreEqual("ligne;3", File.ReadAllText(recu));
+                    return;
+                }
+                finally
+                {
+                    f.Close();
+                    Thread.Sleep(200);
+                }
+            }
+            Assert.Fail("courriel non reçu");
+        }
+}
 }

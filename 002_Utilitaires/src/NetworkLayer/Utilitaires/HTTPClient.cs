@@ -449,7 +449,7 @@ namespace NetworkLayer.Utilitaires {
          while (!uploadOk) {
             try {
                StringBuilder uri_builder = new StringBuilder();
-               uri_builder.Append(src_uri.Scheme + "://" + src_uri.Host + src_uri.AbsolutePath);
+               uri_builder.Append(src_uri.Scheme + "://" + src_uri.Authority + src_uri.AbsolutePath);
                if (src_uri.Query == "") {
                   uri_builder.Append("?");
                } else {
