@@ -153,6 +153,7 @@ namespace Programme.Tests.Utilitaires
                 string nom = Nouveau() + ".csv";
                 Assert.ThrowsException<OperationCanceledException>(() => f.Upload(pt, Fichier(Contenu), nom));
                 CollectionAssert.DoesNotContain(f.GetFileList(new ProgressTraitment(), "*"), nom);
+                f.DeleteRemoteFile(new ProgressTraitment(), nom + ".uploading");
             }
             finally
             {
