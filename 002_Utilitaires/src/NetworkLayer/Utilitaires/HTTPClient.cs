@@ -306,7 +306,7 @@ namespace NetworkLayer.Utilitaires {
             if (outPath != null) {
                using (WebResponse webResponse = this.Head(url)) {
                   if (webResponse.Headers["X-Cache-Status"]== "HIT") {
-                      downloadTraitment.Logs.Debug("Le proxy a une copie en cache du %s",webResponse.Headers["X-Cache-Date"]);
+                      downloadTraitment.Logs.Debug("Le proxy a une copie en cache du {0}",webResponse.Headers["X-Cache-Date"]);
                   }
 
                   string cntFilename = GetContentFilename(webResponse);
