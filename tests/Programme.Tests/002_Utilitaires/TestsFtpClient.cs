@@ -135,6 +135,28 @@ namespace Programme.Tests.Utilitaires
         }
 
         [TestMethod]
+        public void SFTP_TelechargementRepris()
+        {
+            ProgressTraitment pt = new ProgressTraitment();
+            string nom = Nouveau() + ".csv", points = Path.GetTempFileName(), recu = Path.Combine(Path.GetTempPath(), Nouveau());
+            FtpClient f = new FtpClient(null) { URL = Adresse("sftp", "ServeurSFTP"), ResumePoint = new ResumeTransfertCapability(points) };
+            try
+            {
+                f.Upload(pt, Fichier(Contenu), nom);
+                // un premier téléchargement interrompu a laissé le début du fichier
+                f.ResumePoint.RegisterJob(nom, Fichier(Contenu.Substring(0, 5)));
+                f.Download(pt, nom, recu);
+                Assert.AreEqual(Contenu, File.ReadAllText(recu));
+                Assert.AreEqual("", File.ReadAllText(points).Trim());
+                f.DeleteRemoteFile(pt, nom);
+            }
+            finally
+            {
+                f.Close();
+            }
+        }
+
+        [TestMethod]
         public void Erreurs_MotDePasse_FichierAbsent_Annulation()
         {
             ProgressTraitment pt = new ProgressTraitment();
