@@ -6,7 +6,9 @@ cd "$(dirname "$0")"
 . outils/environnement.sh
 installer_manquants
 demarrer_postgresql
+. outils/serveurs.sh && demarrer_serveurs
 creer_base "${POLARIS_BASE_TEST:-polaris_test}" recreer
+. outils/demon.sh && demarrer_demon
 dotnet build -nologo -v q Programme.sln
 sortie=$(mktemp)
 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test --no-build -nologo Programme.sln | tee "$sortie"

@@ -306,7 +306,7 @@ namespace NetworkLayer.Utilitaires {
             if (outPath != null) {
                using (WebResponse webResponse = this.Head(url)) {
                   if (webResponse.Headers["X-Cache-Status"]== "HIT") {
-                      downloadTraitment.Logs.Debug("Le proxy a une copie en cache du %s",webResponse.Headers["X-Cache-Date"]);
+                      downloadTraitment.Logs.Debug("Le proxy a une copie en cache du {0}",webResponse.Headers["X-Cache-Date"]);
                   }
 
                   string cntFilename = GetContentFilename(webResponse);
@@ -449,7 +449,7 @@ namespace NetworkLayer.Utilitaires {
          while (!uploadOk) {
             try {
                StringBuilder uri_builder = new StringBuilder();
-               uri_builder.Append(src_uri.Scheme + "://" + src_uri.Host + src_uri.AbsolutePath);
+               uri_builder.Append(src_uri.Scheme + "://" + src_uri.Authority + src_uri.AbsolutePath);
                if (src_uri.Query == "") {
                   uri_builder.Append("?");
                } else {
@@ -467,11 +467,11 @@ namespace NetworkLayer.Utilitaires {
 
                while (count > 0) {
                   if (count == buffer.Length) {
-                     System.Text.Encoding.UTF8.GetString(this.UploadData(Url + "&_a=uf&_pos=" + pos + "&_id=" + postId, "POST", buffer));
+                     System.Text.Encoding.UTF8.GetString(this.UploadData(uri_builder.ToString() + "&_a=uf&_pos=" + pos + "&_id=" + postId, "POST", buffer));
                   } else {
                      byte[] sendBuffer = new byte[count];
                      Buffer.BlockCopy(buffer, 0, sendBuffer, 0, count);
-                     System.Text.Encoding.UTF8.GetString(this.UploadData(Url + "&_a=uf&_pos=" + pos + "&_id=" + postId, "POST", sendBuffer));
+                     System.Text.Encoding.UTF8.GetString(this.UploadData(uri_builder.ToString() + "&_a=uf&_pos=" + pos + "&_id=" + postId, "POST", sendBuffer));
                   }
 
                   pos = pos + count;
