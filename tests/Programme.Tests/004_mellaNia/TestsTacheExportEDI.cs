@@ -1,6 +1,8 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using mellaNia.ExportationEDI;
 using mellaNia.TacheCron;
@@ -65,6 +67,40 @@ namespace Programme.Tests.mellaNia
             r = Executer(VersDossier(TypeExportEdit.SlsrptZALTAZO, autre), new ProgressTraitment());
             Assert.IsFalse(r.IsError, r.Message);
             Assert.IsFalse(Directory.Exists(autre));
+        }
+
+        [TestMethod]
+        public void MessageEdi_LeFichierEstLeCorpsDuCourriel()
+        {
+            CronArgsExportEDI p = Parametres();
+            p.TypeExportEdit = TypeExportEdit.Invrpt_35_Stock;
+            p.RetourAlaLigne = false;
+            p.MessageEdi = true;
+            p.URL = new VNWURL { Protocol = "email" };
+            p.EmailAddress = ConfigurationManager.AppSettings["BoiteCourriel"] + ";";
+            p.EmailSubject = "EDI " + Guid.NewGuid().ToString("N");
+            CronTache.CronTacheRunOutArgs r = Executer(p, new ProgressTraitment());
+            Assert.IsFalse(r.IsError, r.Message);
+
+            // livré dans le Maildir du compte des tests
+            string boite = "/home/" + ConfigurationManager.AppSettings["BoiteCourriel"].Split('@')[0] + "/Maildir";
+            for (int i = 0; i < 50; i++)
+            {
+                string fichier = Directory.GetFiles(boite, "*", SearchOption.AllDirectories).FirstOrDefault(f => File.ReadAllText(f).Contains(p.EmailSubject));
+                if (fichier != null)
+                {
+                    string courriel = File.ReadAllText(fichier);
+                    File.Delete(fichier);
+                    StringAssert.Matches(courriel, new System.Text.RegularExpressions.Regex("Subject: " + p.EmailSubject + @" INVRPT_\d{8}_\d{9}\.edi"));
+                    string corps = courriel.Substring(courriel.IndexOf("\n\n") + 2).Replace("=\n", "");
+                    StringAssert.Contains(corps, "UNB+UNOA:3+EMET:14+DEST:14+");
+                    StringAssert.Contains(corps, "LIN+1++3000000000011:EN'PIA+1+MOD?+A:SA'QTY+145:5:PCE'");
+                    Assert.IsFalse(courriel.Contains("Content-Disposition: attachment"));
+                    return;
+                }
+                Thread.Sleep(200);
+            }
+            Assert.Fail("courriel non reçu");
         }
     }
 }
