@@ -9,14 +9,19 @@ create table tachecron (
 );
 
 -- 004 Exportation EDI : articles, ventes, mouvements, réceptions, compteurs de passage
+create sequence noedi maxvalue 99999999999999 cycle;
 create aggregate array_accum(anycompatible) (sfunc = array_append, stype = anycompatiblearray, initcond = '{}');
 
+create table societe (
+    no_societe bigserial primary key,
+    nom text not null default ''
+);
 create table magasin (
     no_magasin bigserial primary key,
     code_magasin int not null default 0,
     nom text not null default '',
     ville text not null default '',
-    societe text not null default ''
+    no_societe bigint
 );
 create table marque (
     no_marque bigserial primary key,

@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using mellaNia.EDI.Block;
 using mellaNia.TacheCron;
 using RepGestionBase;
@@ -36,8 +35,6 @@ namespace mellaNia.ExportationEDI
         public event EventHandler<UNBEventArgs> EvUNB;
 
         #endregion
-
-        private static long _NoEdi = long.Parse(DateTime.Now.ToString("yyMMddHHmmss")) * 100;
 
         protected ParamExportEdi _ParamExportEdi;
 
@@ -95,11 +92,15 @@ namespace mellaNia.ExportationEDI
         protected abstract string Query();
 
         /// <summary>
-        /// Numéro de référence unique (14 caractères au plus)
+        /// Numéro de référence unique (14 caractères au plus) : la séquence noedi de la base
         /// </summary>
         protected string CalCulNoEdi()
         {
-            return Interlocked.Increment(ref _NoEdi).ToString();
+            using (DbCommand cmd = _ParamExportEdi.SqlConnection.CreateCommand())
+            {
+                cmd.CommandText = "SELECT nextval('noedi')";
+                return Convert.ToString(cmd.ExecuteScalar());
+            }
         }
 
         /// <summary>
