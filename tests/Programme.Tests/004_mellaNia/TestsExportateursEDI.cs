@@ -193,6 +193,8 @@ namespace Programme.Tests.mellaNia
             StringAssert.StartsWith(s[1], "UNB+UNOC:2+");
             Suite(s, "NAD+SU+FOURNA::9'", "NAD+BY+EMET::9'", "CUX+2:EUR:10'", "LOC+150+MAG1::9'", "DTM+356:20261201:102'",
                 "LIN+1++3000000000011:EN'", "PRI+AAA:22.9166666667::RTP'", "PRI+NTP:27.5::RTP'", "QTY+160:2:PCE'");
+            // le message de la marque suivante redonne le lieu et la date de vente
+            Suite(s, "NAD+SU+FOURNB::9'", "NAD+BY+EMET::9'", "CUX+2:EUR:10'", "LOC+150+MAG1::9'", "DTM+356:20261201:102'", "LIN+2++3000000000035:EN'");
             Assert.IsTrue(s.Contains("BGM+11+" + s[2].Split('+')[1] + "'"));
         }
     }

@@ -69,6 +69,7 @@ namespace mellaNia.ExportationEDI
                     {
                         NoMarqueEdi = _DMarque[Convert.ToString(row[8])].IdentificationDuFournisseur;
                         NoMarque = Convert.ToString(row[8]);
+                        NoMagasin = "";
                         // Data header
                         _UNH = new UNH(UNB.UNA);
                         _UNH.NumeroDeReferenceDuMessage = CalCulNoEdi();

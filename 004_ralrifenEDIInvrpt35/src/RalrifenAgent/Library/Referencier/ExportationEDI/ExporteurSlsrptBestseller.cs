@@ -56,6 +56,7 @@ namespace mellaNia.ExportationEDI
 					{
 						IdMarqueActu = NewMarque;
 						MarqueActu = Convert.ToString(detail[8]);
+						IdMagasin = "";
 						_UNH = new UNH(UNB.UNA);
 						_UNH.NumeroDeReferenceDuMessage = CalCulNoEdi();
 						_UNH.S009.IdentificationTypeDeMessage = Groupe;
