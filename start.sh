@@ -8,7 +8,7 @@ demarrer_postgresql
 creer_base polaris
 exe=000_Programme/bin/Debug/net48/Programme.exe
 if [ ! -e "$exe" ] || [ -n "$(find 000_Programme 00[1-8]_* -newer "$exe" \( -name '*.cs' -o -name '*.csproj' -o -name '*.config' \) -print -quit)" ]; then
-    dotnet build -v q -nologo 000_Programme/Programme.csproj >&2
+    dotnet build -v q -nologo -clp:ErrorsOnly 000_Programme/Programme.csproj >&2
 fi
 if [ "${1:-}" = --cron ] || [ -n "${DISPLAY:-}" ]; then
     exec mono "$exe" "$@"

@@ -1,3 +1,4 @@
+using IOLicence;
 using LoadResources;
 using Parametre;
 using PlugIns;
@@ -25,6 +26,16 @@ namespace Referencier
         protected override string GetName()
         {
             return "Referencier";
+        }
+
+        /// <summary>
+        /// Entrées du module : la tâche automatisée d'exportation EDI
+        /// </summary>
+        protected override PluginEntry[] GetEntries()
+        {
+            return new PluginEntry[] {
+                new PluginCronTache(LoadPack.Translate("Exportation EDI"), typeof(mellaNia.TacheCron.TacheCronExportEDI), "Referencier.Utilitaires.ArgsExportEDI, Referencier", LoadPack.Translate("Import - Export"), new CSTRights[] { CSTRights.Auto_OnlySuper })
+            };
         }
 
         private void ReloadTitleNiv1(PluginEntry Source, out string Title)

@@ -22,7 +22,7 @@ namespace Referencier.Utilitaires
         private CronArgsExportEDI _Options;
         private VCtrlHotSpot _VCtrlHotSpot1;
 
-        private readonly ComboBox avTypeExport = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
+        private readonly ComboBox avTypeExport = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 260, FormattingEnabled = true };
         private readonly FTPConfigurator ftpConfigurator1 = new FTPConfigurator { Width = 840 };
         private readonly TextBox vEmailAddress = new TextBox { Width = 300 };
         private readonly TextBox vEmailSubject = new TextBox { Width = 300 };
@@ -134,6 +134,11 @@ namespace Referencier.Utilitaires
             if (avTypeExport.SelectedItem == null)
             {
                 _VCtrlHotSpot1 = new VCtrlHotSpot(avTypeExport, 150994945);
+                Erreur = true;
+            }
+            if (vNo_Fournisseur.Text.Trim() == "")
+            {
+                _VCtrlHotSpot1 = new VCtrlHotSpot(vNo_Fournisseur, 150994945);
                 Erreur = true;
             }
             if (!bMarque.Check())
