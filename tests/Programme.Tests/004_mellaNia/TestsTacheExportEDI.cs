@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
@@ -69,6 +70,18 @@ namespace Programme.Tests.mellaNia
             Assert.IsFalse(Directory.Exists(autre));
         }
 
+        private static KeyValuePair<string, string> LireCourriel(string Fichier)
+        {
+            try
+            {
+                return new KeyValuePair<string, string>(Fichier, File.ReadAllText(Fichier));
+            }
+            catch (IOException)
+            {
+                return new KeyValuePair<string, string>(Fichier, "");
+            }
+        }
+
         [TestMethod]
         public void MessageEdi_LeFichierEstLeCorpsDuCourriel()
         {
@@ -86,11 +99,13 @@ namespace Programme.Tests.mellaNia
             string boite = "/home/" + ConfigurationManager.AppSettings["BoiteCourriel"].Split('@')[0] + "/Maildir";
             for (int i = 0; i < 50; i++)
             {
-                string fichier = Directory.GetFiles(boite, "*", SearchOption.AllDirectories).FirstOrDefault(f => File.ReadAllText(f).Contains(p.EmailSubject));
-                if (fichier != null)
+                // un client IMAP peut déplacer un courriel de new à cur pendant la lecture
+                KeyValuePair<string, string> recu = Directory.GetFiles(boite, "*", SearchOption.AllDirectories)
+                    .Select(LireCourriel).FirstOrDefault(c => c.Value.Contains(p.EmailSubject));
+                string courriel = recu.Value;
+                if (courriel != null)
                 {
-                    string courriel = File.ReadAllText(fichier);
-                    File.Delete(fichier);
+                    try { File.Delete(recu.Key); } catch (IOException) { }
                     StringAssert.Matches(courriel, new System.Text.RegularExpressions.Regex("Subject: " + p.EmailSubject + @" INVRPT_\d{8}_\d{9}\.edi"));
                     string corps = courriel.Substring(courriel.IndexOf("\n\n") + 2).Replace("=\n", "");
                     StringAssert.Contains(corps, "UNB+UNOA:3+EMET:14+DEST:14+");
