@@ -21,8 +21,8 @@ namespace Programme.Tests.mellaNia
     [TestClass]
     public class TestsTacheExportEDI
     {
-        private static readonly PluginCronTache Tache = new PluginCronTache("Exportation EDI (essai)", typeof(TacheCronExportEDI),
-            "Referencier.Utilitaires.ArgsExportEDI, piu-Referencier", "Exportation", new IOLicence.CSTRights[0]);
+        // la tâche telle que le module Referencier l'inscrit
+        private static readonly PluginCronTache Tache = global::Programme.ExecutionTache.Trouver("Exportation EDI");
 
         [ClassInitialize]
         public static void Initialiser(TestContext Contexte)
