@@ -17,7 +17,7 @@ namespace ralrifen_Systeme.IMail
     {
         #region Propriétés
 
-        public Encoding Encoding = Encoding.UTF8;
+        public Encoding Encoding = new UTF8Encoding(false);
 
         public bool BigBodyIsHTML = true;
 
