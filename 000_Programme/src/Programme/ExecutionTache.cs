@@ -70,7 +70,15 @@ namespace Programme
                 tache.NoTache = (long)ligne[0];
                 tache.NoProfil = Programme.NoProfil;
                 tache.LastExecutionWithoutError = (DateTime)ligne[2];
-                tache.Configurer(XML);
+                try
+                {
+                    tache.Configurer(XML);
+                }
+                catch (InvalidOperationException e)
+                {
+                    Traitment.Logs.Error("Paramètres illisibles : {0}", e.InnerException?.Message ?? e.Message);
+                    return new CronTache.CronTacheRunOutArgs { IsError = true, Message = "Paramètres illisibles" };
+                }
                 CronTache.CronTacheRunOutArgs resultat = tache.Executer(new ContexteReplicateur(c, Traitment, Programme.DossierTemp));
                 if (!resultat.IsError)
                 {
