@@ -25,14 +25,13 @@ namespace Programme
         private static object[] Ligne(NpgsqlConnection c, string Titre)
         {
             using (NpgsqlCommand cmd = new NpgsqlCommand("insert into tachecron(titre) values(@t) on conflict (titre) do nothing;" +
-                "select no_tache, parametres, coalesce(derniere_sans_erreur, '-infinity') from tachecron where titre = @t", c))
+                "select no_tache, parametres, derniere_sans_erreur from tachecron where titre = @t", c))
             {
                 cmd.Parameters.AddWithValue("t", Titre);
                 using (NpgsqlDataReader r = cmd.ExecuteReader())
                 {
                     r.Read();
-                    DateTime derniere = !r.GetFieldValue<NpgsqlTypes.NpgsqlDateTime>(2).IsFinite ? DateTime.MinValue : r.GetDateTime(2);
-                    return new object[] { r.GetInt64(0), r.GetString(1), derniere };
+                    return new object[] { r.GetInt64(0), r.GetString(1), r.IsDBNull(2) ? DateTime.MinValue : r.GetDateTime(2) };
                 }
             }
         }
@@ -47,8 +46,8 @@ namespace Programme
         {
             using (NpgsqlConnection c = Programme.NouvelleConnexion())
             {
-                Ligne(c, Titre);
-                using (NpgsqlCommand cmd = new NpgsqlCommand("update tachecron set parametres = @p where titre = @t", c))
+                using (NpgsqlCommand cmd = new NpgsqlCommand("insert into tachecron(titre, parametres) values(@t, @p) " +
+                    "on conflict (titre) do update set parametres = excluded.parametres", c))
                 {
                     cmd.Parameters.AddWithValue("t", Titre);
                     cmd.Parameters.AddWithValue("p", XML);
