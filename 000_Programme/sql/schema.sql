@@ -143,3 +143,59 @@ create table detmvt (
     qt_liv int not null default 0,
     t_flag_type int not null default 0
 );
+
+-- 008 Alimentation, alertes de la caisse (HTMLAlerte) : vente en cours, carte du membre, son type, ses cadeaux, ses comptes
+alter table magasin add column if not exists exterieur boolean not null default false;
+alter table entvte add column if not exists modeecole boolean not null default false;
+alter table ligvte add column if not exists no_carte bigint;
+alter table ligvte add column if not exists encours boolean not null default false;
+alter table ligvte add column if not exists montantfid numeric not null default 0;
+alter table ligvte add column if not exists fidactive boolean not null default false;
+alter table ligvte add column if not exists boncadeaux text not null default '';
+create table if not exists modreg (no_ligvte bigint);
+alter table modreg add column if not exists rg numeric not null default 0;
+alter table modreg add column if not exists erreur text not null default '';
+create table if not exists membre (no_membre bigserial primary key);
+alter table membre add column if not exists mail text not null default '';
+alter table membre add column if not exists tel1 text not null default '';
+alter table membre add column if not exists tel2 text not null default '';
+alter table membre add column if not exists jj1 int not null default 0;
+alter table membre add column if not exists mm1 int not null default 0;
+alter table membre add column if not exists jj2 int not null default 0;
+alter table membre add column if not exists mm2 int not null default 0;
+alter table membre add column if not exists jj3 int not null default 0;
+alter table membre add column if not exists mm3 int not null default 0;
+create table if not exists typecarte (no_typecarte bigserial primary key);
+alter table typecarte add column if not exists libelle text not null default '';
+alter table typecarte add column if not exists point boolean not null default false;
+alter table typecarte add column if not exists fidelite boolean not null default false;
+alter table typecarte add column if not exists cadeau boolean not null default false;
+alter table typecarte add column if not exists minpoint int not null default 0;
+alter table typecarte add column if not exists actioncarte int not null default 0;
+create table if not exists carte (no_carte bigserial primary key);
+alter table carte add column if not exists no_membre bigint;
+alter table carte add column if not exists no_typecarte bigint;
+alter table carte add column if not exists n_point int not null default 0;
+alter table carte add column if not exists date_validite date;
+alter table carte add column if not exists quarantaine int not null default 0;
+create table typecartemagasin (
+    no_typecarte bigint not null,
+    no_magasin bigint not null
+);
+create table cadeautypecarte (
+    no_cadeautypecarte bigserial primary key,
+    no_typecarte bigint not null,
+    libelle text not null default '',
+    point int not null default 0,
+    montant numeric,
+    pourcentage numeric,
+    cheque boolean not null default false
+);
+-- comptes en cours d'un membre : type 0 crédit, 1 chèque différé ; restant : ce qui reste dû
+create table compteclient (
+    no_compteclient bigserial primary key,
+    no_membre bigint not null,
+    type int not null default 0,
+    montant numeric not null default 0,
+    restant numeric not null default 0
+);

@@ -15,6 +15,14 @@ namespace IOLicence
         }
 
         /// <summary>
+        /// Vrai si la licence contient l'option
+        /// </summary>
+        public bool ContainsOption(string Option)
+        {
+            return false;
+        }
+
+        /// <summary>
         /// Nombre de magasins de la licence
         /// </summary>
         public int Magasins { get { return 0; } }

@@ -1,7 +1,8 @@
 namespace Parametre
 {
     /// <summary>
-    /// Comportement local de l'utilisateur : noms donnés aux niveaux et aux catégories de la nomenclature
+    /// Comportement local de l'utilisateur : noms donnés aux niveaux et aux catégories de la nomenclature,
+    /// aux évènements des clients, et son thème
     /// </summary>
     public class ComportementLocal
     {
@@ -13,5 +14,8 @@ namespace Parametre
         public string Categorie2 = "Catégorie 2";
         public string Categorie3 = "Catégorie 3";
         public string Categorie4 = "Catégorie 4";
+        public string EvtClient1 = "Évènement 1";
+        public string EvtClient2 = "Évènement 2";
+        public readonly ThemeUtilisateur Theme = new ThemeUtilisateur();
     }
 }

@@ -2,17 +2,10 @@ using System;
 using System.Collections.Generic;
 using Microsoft.VisualBasic;
 using System.Data.SqlClient;
-using APIGest;
 
 using AvForm;
 using RepCommon;
-using Fonctions;
-using VBRtoCS;
-using VBRtoCS.LikeStatementNamespace;
-using VBRtoCS.StringsHelper;
-using VBRtoCS.DebugHelper;
 using RepGestionSQL;
-using PiedBase_Ventes;
 
 namespace Ventes
 {

@@ -1,5 +1,5 @@
 using LoadResources;
-using piu_Clients;
+using ralrifen_Clients;
 using piu_Ventes;
 using System;
 using System.Collections.Generic;
@@ -122,7 +122,7 @@ namespace Ventes.HtmlFormat
             {
                 nbrLien++;
                 html.Tr();
-                html.Td(eAlerte.PerimeA.ToString());
+                html.Td(eAlerte.PerimeA.ToString().ToLower());
                 html.AddBody("<blink>" + LoadPack.Translate("Attention : le client a toujours une carte active d'un type différent.") + "</blink>");
                 html.TdFin();
                 html.TrFin();
@@ -408,7 +408,7 @@ namespace Ventes.HtmlFormat
                     TimeSpan ts;
                     try
                     {
-                        ts = new DateTime(date_vte.Year, Mois, Jour, 0, 0, 0) - new DateTime(date_vte.Year, date_vte.Month, date_vte.Day, 0, 0, 0);
+                        ts = Ecart(date_vte, Mois, Jour);
                     }
                     catch
                     {
@@ -417,7 +417,7 @@ namespace Ventes.HtmlFormat
 
                         try
                         {
-                            ts = new DateTime(date_vte.Year, Mois, Jour, 0, 0, 0) - new DateTime(date_vte.Year, date_vte.Month, date_vte.Day, 0, 0, 0);
+                            ts = Ecart(date_vte, Mois, Jour);
                         }
                         catch
                         {
@@ -491,6 +491,19 @@ namespace Ventes.HtmlFormat
                 }
             }
             return result;
-        }    
+        }
+
+        /// <summary>
+        /// Écart de la date de vente à l'évènement (jour, mois) le plus proche, qui peut tomber l'année d'avant ou d'après
+        /// </summary>
+        static TimeSpan Ecart(DateTime date_vte, int Mois, int Jour)
+        {
+            DateTime evt = new DateTime(date_vte.Year, Mois, Jour);
+            if ((evt - date_vte.Date).Days > 182)
+                evt = evt.AddYears(-1);
+            else if ((date_vte.Date - evt).Days > 182)
+                evt = evt.AddYears(1);
+            return evt - date_vte.Date;
+        }
     }
 }
