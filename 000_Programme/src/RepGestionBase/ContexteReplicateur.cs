@@ -1,6 +1,7 @@
 using System;
 using System.Data.Common;
 using RepCommon;
+using static RepCommon.Constantes;
 using RepGestionBase.Replication;
 using TemplateObjet;
 using TemplateObjet.API;

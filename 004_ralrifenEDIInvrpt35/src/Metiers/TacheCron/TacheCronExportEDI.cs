@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using TemplateObjet;
 using RepCommon;
+using static RepCommon.Constantes;
 using RepGestionBase;
 
 using RepGestionBase.Replication;

@@ -19,7 +19,7 @@ using TemplateObjet;
 using LoadResources;
 using TemplateObjet.API;
 using RepCommon;
-using RepCommon.Constantes;
+using static RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.ExtendedSetup;
 using RepGestionBase.Replication;

@@ -4,7 +4,7 @@ using NetworkLayer.Utilitaires;
 using mellaNia.Utilitaire;
 using ralrifen_Systeme.Utilitaire;
 using RepCommon;
-using RepCommon.Constantes;
+using static RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;

@@ -4,7 +4,7 @@ using TemplateObjet;
 using RepClient;
 using TemplateObjet.API;
 using RepCommon;
-using RepCommon.Constantes;
+using static RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.Triggers;
 using System.Data.Common;
