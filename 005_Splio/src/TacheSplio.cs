@@ -15,7 +15,7 @@ using RepGestionBase.Replication;
 using TemplateObjet.Logs;
 
 using RepGestionSQL;
-using TemplateObjet.ProgressTraitment;
+using static TemplateObjet.ProgressTraitment;
 using RalrifenSystemInterface;
 using System.Web.UI.WebControls;
 using RepGestionBase.Replication.Schema;

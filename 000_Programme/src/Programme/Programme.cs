@@ -25,6 +25,7 @@ namespace Programme
         internal static string Utilisateur;
         internal static string NoProfil;
         internal static string DossierTemp;
+        internal static bool TLR;
         internal static List<Plugin> Plugins = new List<Plugin>();
 
         [STAThread]
@@ -56,6 +57,7 @@ namespace Programme
             NoProfil = Parametres["NoProfil"] ?? "";
             DossierTemp = Parametres["DossierTemp"] ?? Path.GetTempPath();
             Directory.CreateDirectory(DossierTemp);
+            TLR = Parametres["TLR"] == "true";
             SGBDM.Replicateur.CurrentRights = CSTRights.Parse(Parametres["Droits"]);
             using (NouvelleConnexion()) { }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace RepCommon
@@ -10,11 +11,11 @@ namespace RepCommon
     public static class StringSQL
     {
         /// <summary>
-        /// Contenu d'un IN(...) : les valeurs entre apostrophes ; NULL pour une liste vide (aucune ligne)
+        /// Contenu d'un IN(...) : les valeurs en littéraux SQL (textes entre apostrophes) ; NULL pour une liste vide (aucune ligne)
         /// </summary>
-        public static string GenerationIN(IEnumerable<string> Valeurs)
+        public static string GenerationIN<T>(this IEnumerable<T> Valeurs)
         {
-            string liste = string.Join(",", Valeurs.Select(v => "'" + v.Replace("'", "''") + "'"));
+            string liste = string.Join(",", Valeurs.Select(v => Litteral(v)));
             return liste == "" ? "NULL" : liste;
         }
 
@@ -26,6 +27,30 @@ namespace RepCommon
         public static string FormatSQLDateTime(DateTime Date)
         {
             return Date.ToString("yyyy-MM-dd HH:mm:ss.fff");
+        }
+
+        /// <summary>
+        /// Date lue d'un texte écrit par FormatSQLDateTime ou FormatSQLDate
+        /// </summary>
+        public static DateTime FromSQLDateTime(string Date)
+        {
+            return DateTime.Parse(Date, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Valeur écrite en littéral SQL : texte et date entre apostrophes, nombre à la culture invariante, NULL
+        /// </summary>
+        public static string Litteral(object Valeur)
+        {
+            if (Valeur == null || Valeur is DBNull)
+                return "NULL";
+            if (Valeur is bool)
+                return (bool)Valeur ? "true" : "false";
+            if (Valeur is DateTime)
+                return "'" + FormatSQLDateTime((DateTime)Valeur) + "'";
+            if (Valeur is string)
+                return "'" + ((string)Valeur).Replace("'", "''") + "'";
+            return Convert.ToString(Valeur, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -33,5 +33,11 @@ namespace TemplateObjet.API
         public void Warning(string Format, params object[] Args) { HasWarning = true; Ecrire("ATTENTION", Format, Args); }
 
         public void Error(string Format, params object[] Args) { HasErrors = true; Ecrire("ERREUR", Format, Args); }
+
+        public void Error(Exception Exception) { Error("{0}", Exception); }
+
+        public void Error(Exception Exception, string Message) { Error("{0} : {1}", Message, Exception); }
+
+        public void Warning(Exception Exception) { Warning("{0}", Exception.Message); }
     }
 }

@@ -22,7 +22,7 @@ using System.Threading;
 using System.Web;
 using TemplateObjet;
 using TemplateObjet.API;
-using TemplateObjet.ProgressTraitment;
+using static TemplateObjet.ProgressTraitment;
 using static NetworkLayer.Comm.VNWLicence;
 using static ralrifen_Systeme.Utilitaire.CronTache;
 

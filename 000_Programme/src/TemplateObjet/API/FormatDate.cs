@@ -1,0 +1,25 @@
+using System;
+
+namespace TemplateObjet.API
+{
+    /// <summary>
+    /// Dates et jours
+    /// </summary>
+    public static class FormatDate
+    {
+        /// <summary>
+        /// Jours de la semaine en drapeaux (jours d'ouverture d'un magasin)
+        /// </summary>
+        [Flags]
+        public enum JourBase
+        {
+            Lundi = 1,
+            Mardi = 2,
+            Mercredi = 4,
+            Jeudi = 8,
+            Vendredi = 16,
+            Samedi = 32,
+            Dimanche = 64,
+        }
+    }
+}

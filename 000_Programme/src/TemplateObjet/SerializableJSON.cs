@@ -1,0 +1,21 @@
+using System.IO;
+using System.Runtime.Serialization.Json;
+using System.Text;
+
+namespace TemplateObjet
+{
+    /// <summary>
+    /// Objet (contrat de données) écrit en JSON
+    /// </summary>
+    public class SerializableJSON<T>
+    {
+        public static string ToJSON(T Objet)
+        {
+            using (MemoryStream m = new MemoryStream())
+            {
+                new DataContractJsonSerializer(typeof(T)).WriteObject(m, Objet);
+                return Encoding.UTF8.GetString(m.ToArray());
+            }
+        }
+    }
+}
