@@ -57,6 +57,8 @@ namespace Programme
             NoProfil = Parametres["NoProfil"] ?? "";
             DossierTemp = Parametres["DossierTemp"] ?? Path.GetTempPath();
             Directory.CreateDirectory(DossierTemp);
+            // encodeur HTML/URL donné d'avance : sous Mono, le chercher dans la configuration web remplace celle du programme
+            System.Web.Util.HttpEncoder.Current = new System.Web.Util.HttpEncoder();
             TLR = Parametres["TLR"] == "true";
             SGBDM.Replicateur.CurrentRights = CSTRights.Parse(Parametres["Droits"]);
             using (NouvelleConnexion()) { }
