@@ -143,3 +143,25 @@ create table detmvt (
     qt_liv int not null default 0,
     t_flag_type int not null default 0
 );
+
+-- 001 Mailing : les mailings, les clients visés par leurs SMS (téléphone portable tel1), les monnaies des bons
+create table mailing (
+    no_mailing bigserial primary key,
+    libelle text not null default '',
+    sms_message text not null default '',
+    bons text not null default ''
+);
+create table if not exists membre (
+    no_membre bigserial primary key
+);
+alter table membre add column if not exists nom text not null default '';
+alter table membre add column if not exists prenom text not null default '';
+alter table membre add column if not exists tel1 text not null default '';
+alter table membre add column if not exists quarantaine int not null default 0;
+create table if not exists monnaies (
+    no_monnaies bigserial primary key
+);
+alter table monnaies add column if not exists code text not null default '';
+alter table monnaies add column if not exists libelle text not null default '';
+insert into monnaies (no_monnaies, code, libelle) values (1, 'EUR', 'Euro') on conflict do nothing;
+select setval(pg_get_serial_sequence('monnaies', 'no_monnaies'), (select max(no_monnaies) from monnaies));

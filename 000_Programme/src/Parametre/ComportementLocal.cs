@@ -13,5 +13,10 @@ namespace Parametre
         public string Categorie2 = "Catégorie 2";
         public string Categorie3 = "Catégorie 3";
         public string Categorie4 = "Catégorie 4";
+
+        /// <summary>
+        /// Monnaie proposée par défaut (no_monnaies)
+        /// </summary>
+        public string MonnaieDefaut = "1";
     }
 }
