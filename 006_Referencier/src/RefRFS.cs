@@ -20,7 +20,7 @@ namespace Referencier.TableRef
             AutoFormat.ForceFormat((BColumnHeader)this.bRef, FormatHeaderType.RFS, "c");
             this._DataRef.Code                  = "code_sous_famille";
             this._DataRef.Table                 = "ref_sous_famille";
-            this._DataRef.TableRecherche        = AvTextBox.AvRechFile.table.RFS; 
+            this._DataRef.TableRecherche        = AvTextBox.AvRechFile.table.sous_famille; 
             this._DataRef.IdTable               = "no_ref_sous_famille";
         }
     }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using TemplateObjet;
 
 namespace Listes
 {
@@ -10,10 +11,17 @@ namespace Listes
     {
         public delegate void TAppelLigneParLigne(List<T> Liste, T DonneeDansListe, BListViewItem Ligne);
 
+        public delegate void TControleLigneParLigne(List<T> Liste, T DonneeDansListe, ref bool AfficherLigne);
+
         /// <summary>
         /// Remplissage d'une ligne depuis son objet
         /// </summary>
         public event TAppelLigneParLigne AppelLigneParLigne;
+
+        /// <summary>
+        /// Un objet est-il affiché (AfficherLigne = false : non)
+        /// </summary>
+        public event TControleLigneParLigne ControleLigneParLigne;
 
         public List<T> Liste = new List<T>();
 
@@ -22,13 +30,31 @@ namespace Listes
         /// </summary>
         public void GeneListeNonThread()
         {
-            Items = Liste.Select(d =>
+            Items = new BListViewItemCollection(Liste.Where(d =>
+            {
+                bool afficher = true;
+                ControleLigneParLigne?.Invoke(Liste, d, ref afficher);
+                return afficher;
+            }).Select(d =>
             {
                 BListViewItem ligne = new BListViewItem(Columns.Count + 1);
+                ligne.data[Columns.Count].donnee = d;
                 AppelLigneParLigne?.Invoke(Liste, d, ligne);
                 return ligne;
-            }).ToList();
+            }).ToList());
             Afficher();
+        }
+
+        public override void Rafraichir()
+        {
+            GeneListeNonThread();
+        }
+
+        /// <summary>
+        /// Applique les réglages de l'utilisateur
+        /// </summary>
+        public virtual void UpdateIU(UserConfort UserConfort)
+        {
         }
     }
 }

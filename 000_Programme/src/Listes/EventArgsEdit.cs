@@ -9,6 +9,12 @@ namespace Listes
     {
         public int Ligne;
         public int Colonne;
+        public BColumnHeader Column;
         public ControlSaisie ControlSaisie;
+
+        /// <summary>
+        /// Faux : la saisie de la cellule est refusée
+        /// </summary>
+        public bool Valide = true;
     }
 }

@@ -12,6 +12,34 @@ namespace TemplateObjet
     {
         public readonly SUlog Logs = new SUlog();
 
+        /// <summary>
+        /// Avancement affiché du traitement
+        /// </summary>
+        public readonly ProgressStats Stats = new ProgressStats();
+
+        #region Données du traitement
+
+        /// <summary>
+        /// Données données au traitement à son lancement
+        /// </summary>
+        public object ContextDatas;
+
+        /// <summary>
+        /// Résultat rendu par le traitement
+        /// </summary>
+        public object ContextReturnData;
+
+        /// <summary>
+        /// Résultat rendu sous forme de tableau
+        /// </summary>
+        public object[] ContextReturnDatas
+        {
+            get { return ContextReturnData as object[]; }
+            set { ContextReturnData = value; }
+        }
+
+        #endregion
+
         #region Annulation
 
         public delegate void CancellingHandler(ProgressTraitment Source);

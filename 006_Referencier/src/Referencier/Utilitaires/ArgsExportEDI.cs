@@ -43,11 +43,11 @@ namespace Referencier.Utilitaires
             avTypeExport.Items.AddRange(Enum.GetValues(typeof(TypeExportEdit)).Cast<object>()
                 .Where(t => (TypeExportEdit)t != TypeExportEdit.API && (TypeExportEdit)t != TypeExportEdit.FG).ToArray());
             avTypeExport.Format += (s, e) => e.Value = ((TypeExportEdit)e.ListItem).ReturnDescription();
-            bMarque.Columns.Add(new BColumnHeader { Text = "Marque".Translate(), Width = 200 });
-            bMarque.Columns.Add(new BColumnHeader { Text = "Identification du fournisseur".Translate(), Width = 200, Editable = true });
-            bMagasin.Columns.Add(new BColumnHeader { Text = "Magasin".Translate(), Width = 250 });
+            bMarque.Columns.Add(new BColumnHeader { Text = "Marque".Translate(), Width = 200, CheckBox = true });
+            bMarque.Columns.Add(new BColumnHeader { Text = "Identification du fournisseur".Translate(), Width = 200, ColonneEdit = true });
+            bMagasin.Columns.Add(new BColumnHeader { Text = "Magasin".Translate(), Width = 250, CheckBox = true });
             foreach (string c in new[] { "Identification du magasin", "Code interne API", "Code article ZZZ", "Code vente FG", "Code X47" })
-                bMagasin.Columns.Add(new BColumnHeader { Text = c.Translate(), Width = 120, Editable = true });
+                bMagasin.Columns.Add(new BColumnHeader { Text = c.Translate(), Width = 120, ColonneEdit = true });
 
             FlowLayoutPanel haut = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 190 };
             haut.Controls.AddRange(new Control[] {

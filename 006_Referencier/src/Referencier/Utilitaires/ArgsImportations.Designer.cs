@@ -376,7 +376,7 @@ namespace Referencier.Utilitaires
             this.avMagasinR.Name = "avMagasinR";
             this.avMagasinR.Size = new Size(155, 23);
             this.avMagasinR.TabIndex = 26;
-            this.avMagasinR.TableToUse = AvRechFile.table.Magasin;
+            this.avMagasinR.TableToUse = AvRechFile.table.magasin;
             this.vTooltip1.SetToolTip(this.avMagasinR, "");
             // 
             // avMagasinE
@@ -390,7 +390,7 @@ namespace Referencier.Utilitaires
             this.avMagasinE.Name = "avMagasinE";
             this.avMagasinE.Size = new Size(155, 23);
             this.avMagasinE.TabIndex = 25;
-            this.avMagasinE.TableToUse = AvRechFile.table.Magasin;
+            this.avMagasinE.TableToUse = AvRechFile.table.magasin;
             this.vTooltip1.SetToolTip(this.avMagasinE, "");
             // 
             // vLabel3
@@ -499,7 +499,7 @@ namespace Referencier.Utilitaires
             this.avMagasinRec.Name = "avMagasinRec";
             this.avMagasinRec.Size = new Size(155, 23);
             this.avMagasinRec.TabIndex = 22;
-            this.avMagasinRec.TableToUse = AvRechFile.table.Magasin;
+            this.avMagasinRec.TableToUse = AvRechFile.table.magasin;
             this.vTooltip1.SetToolTip(this.avMagasinRec, "");
             // 
             // avSaison
@@ -513,7 +513,7 @@ namespace Referencier.Utilitaires
             this.avSaison.Name = "avSaison";
             this.avSaison.Size = new Size(155, 23);
             this.avSaison.TabIndex = 5;
-            this.avSaison.TableToUse = AvRechFile.table.Saison;
+            this.avSaison.TableToUse = AvRechFile.table.saison;
             this.vTooltip1.SetToolTip(this.avSaison, "");
             // 
             // vLabel18
@@ -579,7 +579,7 @@ namespace Referencier.Utilitaires
             this.avVendeur.Name = "avVendeur";
             this.avVendeur.Size = new Size(155, 23);
             this.avVendeur.TabIndex = 12;
-            this.avVendeur.TableToUse = AvRechFile.table.Vendeur;
+            this.avVendeur.TableToUse = AvRechFile.table.vendeur;
             this.vTooltip1.SetToolTip(this.avVendeur, "");
             // 
             // vLabel19
@@ -605,7 +605,7 @@ namespace Referencier.Utilitaires
             this.avRechSousFamille.Name = "avRechSousFamille";
             this.avRechSousFamille.Size = new Size(155, 23);
             this.avRechSousFamille.TabIndex = 9;
-            this.avRechSousFamille.TableToUse = AvRechFile.table.SousFamille;
+            this.avRechSousFamille.TableToUse = AvRechFile.table.sous_famille;
             this.vTooltip1.SetToolTip(this.avRechSousFamille, "");
             // 
             // vLabel12

@@ -264,7 +264,7 @@ namespace Referencier.Importateur
             this.avSaison.Name = "avSaison";
             this.avSaison.Size = new System.Drawing.Size(176, 23);
             this.avSaison.TabIndex = 1;
-            this.avSaison.TableToUse = AvTextBox.AvRechFile.table.saisonmp;
+            this.avSaison.TableToUse = AvTextBox.AvRechFile.table.saison;
             this.vToolTip.SetToolTip(this.avSaison, "");
             // 
             // vBModele
@@ -1229,7 +1229,7 @@ namespace Referencier.Importateur
             this.avRechSousFamille.Name = "avRechSousFamille";
             this.avRechSousFamille.Size = new System.Drawing.Size(176, 23);
             this.avRechSousFamille.TabIndex = 2;
-            this.avRechSousFamille.TableToUse = AvTextBox.AvRechFile.table.souscategorie;
+            this.avRechSousFamille.TableToUse = AvTextBox.AvRechFile.table.sous_famille;
             this.vToolTip.SetToolTip(this.avRechSousFamille, "");
             // 
             // vLabel12
@@ -1487,7 +1487,7 @@ namespace Referencier.Importateur
             this.avRechFileSite.Name = "avRechFileSite";
             this.avRechFileSite.Size = new System.Drawing.Size(444, 23);
             this.avRechFileSite.TabIndex = 3;
-            this.avRechFileSite.TableToUse = AvTextBox.AvRechFile.table.site;
+            this.avRechFileSite.TableToUse = AvTextBox.AvRechFile.table.SiteInternet;
             this.vToolTip.SetToolTip(this.avRechFileSite, "");
             // 
             // vTabPage11
@@ -1892,7 +1892,7 @@ namespace Referencier.Importateur
             this.avCollection.Name = "avCollection";
             this.avCollection.Size = new System.Drawing.Size(176, 23);
             this.avCollection.TabIndex = 6;
-            this.avCollection.TableToUse = AvTextBox.AvRechFile.table.collectionmp;
+            this.avCollection.TableToUse = AvTextBox.AvRechFile.table.collection;
             this.vToolTip.SetToolTip(this.avCollection, "");
             // 
             // avFichier1
@@ -1941,7 +1941,7 @@ namespace Referencier.Importateur
             this.avReferencier.Name = "avReferencier";
             this.avReferencier.Size = new System.Drawing.Size(176, 23);
             this.avReferencier.TabIndex = 1;
-            this.avReferencier.TableToUse = AvTextBox.AvRechFile.table.referencier;
+            this.avReferencier.TableToUse = AvTextBox.AvRechFile.table.ParamReferencier;
             this.vToolTip.SetToolTip(this.avReferencier, "");
             this.avReferencier.DataValidated += new System.EventHandler(this.avReferencier_DataValidated);
             // 
@@ -2032,7 +2032,7 @@ namespace Referencier.Importateur
             this.avRechMonnaies.Name = "avRechMonnaies";
             this.avRechMonnaies.Size = new System.Drawing.Size(153, 23);
             this.avRechMonnaies.TabIndex = 12;
-            this.avRechMonnaies.TableToUse = AvTextBox.AvRechFile.table.piu_monnaies;
+            this.avRechMonnaies.TableToUse = AvTextBox.AvRechFile.table.Monnaies;
             this.vToolTip.SetToolTip(this.avRechMonnaies, "");
             // 
             // InterfaceImportation

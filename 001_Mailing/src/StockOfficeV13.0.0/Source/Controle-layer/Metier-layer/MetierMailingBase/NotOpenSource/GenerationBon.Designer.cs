@@ -220,7 +220,7 @@ namespace Mailing
             this.avMonnaie.Name = "avMonnaie";
             this.avMonnaie.Size = new System.Drawing.Size(193, 23);
             this.avMonnaie.TabIndex = 9;
-            this.avMonnaie.TableToUse = AvTextBox.AvRechFile.table.Monnaie;
+            this.avMonnaie.TableToUse = AvTextBox.AvRechFile.table.Monnaies;
             // 
             // vLabel4
             // 

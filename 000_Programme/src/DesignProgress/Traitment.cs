@@ -1,0 +1,109 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using TemplateObjet;
+
+namespace DesignProgress
+{
+    /// <summary>
+    /// Traitement long lancé depuis une fenêtre : TraitmentProc s'exécute hors du fil de l'interface pendant qu'une
+    /// fenêtre de progression l'affiche (avec « Annuler »), puis TraitmentComplete s'exécute dans le fil de
+    /// l'interface. Sans fenêtre affichée, les deux s'exécutent à la suite dans le fil appelant.
+    /// </summary>
+    public class Traitment : ProgressTraitment
+    {
+        public delegate void TraitmentEventHandler(Traitment Source, ProgressStats Stats);
+
+        public delegate void TraitmentCompleteEventHandler(Traitment Source, Exception Error, ref bool ExceptionHandled);
+
+        /// <summary>
+        /// Le travail du traitement
+        /// </summary>
+        public event TraitmentEventHandler TraitmentProc;
+
+        /// <summary>
+        /// Fin du traitement (Error : l'exception du travail, ExceptionHandled = true : déjà traitée)
+        /// </summary>
+        public event TraitmentCompleteEventHandler TraitmentComplete;
+
+        /// <summary>
+        /// Contrôle par lequel le traitement revient dans le fil de l'interface
+        /// </summary>
+        public Control GraphicsInvokeControl { get; private set; }
+
+        /// <summary>
+        /// Lance le traitement depuis Owner avec ses données (ContextDatas)
+        /// </summary>
+        public void BeginExecute(Control Owner, params object[] Datas)
+        {
+            GraphicsInvokeControl = Owner;
+            ContextDatas = Datas;
+            if (Owner == null || !Owner.IsHandleCreated || !Owner.Visible)
+            {
+                Terminer(Travailler());
+                return;
+            }
+            FenetreProgression f = new FenetreProgression(this);
+            Thread t = new Thread(() =>
+            {
+                Exception erreur = Travailler();
+                Owner.BeginInvoke((Action)(() =>
+                {
+                    f.Close();
+                    Terminer(erreur);
+                }));
+            }) { IsBackground = true, Name = "Traitment" };
+            f.Show(Owner.FindForm());
+            t.Start();
+        }
+
+        private Exception Travailler()
+        {
+            try
+            {
+                TraitmentProc?.Invoke(this, Stats);
+                return null;
+            }
+            catch (Exception e)
+            {
+                return e;
+            }
+        }
+
+        private void Terminer(Exception Erreur)
+        {
+            bool traitee = false;
+            TraitmentComplete?.Invoke(this, Erreur, ref traitee);
+            if (Erreur != null && !traitee)
+                MessageBox.Show(GraphicsInvokeControl?.FindForm(), Erreur.Message, "Erreur", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// Fenêtre de progression : l'étape en cours et « Annuler »
+        /// </summary>
+        private class FenetreProgression : Form
+        {
+            private readonly Label _Etape = new Label { Dock = DockStyle.Top, Height = 40, TextAlign = ContentAlignment.MiddleLeft };
+            private readonly ProgressBar _Barre = new ProgressBar { Dock = DockStyle.Top, Style = ProgressBarStyle.Marquee };
+            private readonly Button _Annuler = new Button { Text = "Annuler", Dock = DockStyle.Bottom };
+
+            public FenetreProgression(Traitment Traitment)
+            {
+                Text = "Traitement en cours";
+                FormBorderStyle = FormBorderStyle.FixedDialog;
+                StartPosition = FormStartPosition.CenterParent;
+                ControlBox = false;
+                ShowInTaskbar = false;
+                ClientSize = new Size(360, 100);
+                Controls.AddRange(new Control[] { _Barre, _Etape, _Annuler });
+                _Annuler.Click += (s, e) => { Traitment.Cancel(); _Annuler.Enabled = false; };
+                Traitment.Stats.Changed += (s, e) =>
+                {
+                    if (IsHandleCreated)
+                        BeginInvoke((Action)(() => _Etape.Text = Traitment.Stats.ToString()));
+                };
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Listes
+{
+    /// <summary>
+    /// Arguments d'un EventBrowse
+    /// </summary>
+    public class EventBrowseArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace VegaControl
+{
+    /// <summary>
+    /// Onglets du programme
+    /// </summary>
+    public class VTabControl : TabControl
+    {
+    }
+}

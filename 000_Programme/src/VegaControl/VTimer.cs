@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace VegaControl
+{
+    /// <summary>
+    /// Minuterie du programme
+    /// </summary>
+    public class VTimer : Timer
+    {
+    }
+}
