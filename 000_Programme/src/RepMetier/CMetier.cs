@@ -1,12 +1,18 @@
 using System;
+using TemplateObjet;
 
 namespace RepMetier
 {
     /// <summary>
-    /// Base des objets métier : contrôle de leurs données
+    /// Objet métier : une ligne (ou un ensemble de lignes) de la base, chargée, vérifiée et sauvegardée
     /// </summary>
-    public class CMetier
+    public abstract class CMetier
     {
+        /// <summary>
+        /// Écrit l'objet dans la base
+        /// </summary>
+        public abstract void Sauvegarde(ProgressTraitment Traitement);
+
         /// <summary>
         /// Erreur trouvée par le contrôle des données d'un objet métier ; ForceValidation passe outre
         /// </summary>
