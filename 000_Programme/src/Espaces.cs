@@ -9,3 +9,4 @@ namespace Listes.ExtensionMethode { }
 namespace Listes.Geolocalisation.Utilitaires.RechGeoloc { }
 namespace Listes.NSListeGeoloc { }
 namespace Templates.ExtensionMethode { }
+namespace ExtractionWindow { }

@@ -11,7 +11,7 @@ using VegaControl.Templates;
 using piu_Systeme.Utilitaire;
 using LoadResources;
 using RepGestionBase;
-using LienSGBDM.SGBDM;
+using static LienSGBDM.SGBDM;
 using IOLicence;
 
 namespace Mailing

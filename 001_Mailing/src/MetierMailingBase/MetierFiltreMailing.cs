@@ -12,7 +12,7 @@ namespace piu_GestionStock.Metier.Client
     /// <summary>
     /// Un mailing et les clients qu'il vise : les membres qui ont un téléphone portable (tel1) valide, hors quarantaine
     /// </summary>
-    public class MetierFiltreMailing : CMetier, IMetierFiltreMailing
+    public class MetierFiltreMailing : IMetierFiltreMailing
     {
         private readonly MetierMailing _Mailing;
 
@@ -105,7 +105,7 @@ namespace piu_GestionStock.Metier.Client
             return SendSMS.SetNouvelEnvoi(Contexte, Contenu, destinataires, points);
         }
 
-        public bool CheckData(ContexteFrontEnd Contexte, EventHandler<CheckDataEventArgs> Erreur)
+        public bool CheckData(ContexteFrontEnd Contexte, EventHandler<CMetier.CheckDataEventArgs> Erreur)
         {
             MetierMailing.InfoBon bons = _Mailing.Bons;
             bool ok = true;
@@ -113,11 +113,11 @@ namespace piu_GestionStock.Metier.Client
                 return ok;
             Func<int, bool> signaler = code =>
             {
-                CheckDataEventArgs e = new CheckDataEventArgs(code);
+                CMetier.CheckDataEventArgs e = new CMetier.CheckDataEventArgs(code);
                 Erreur?.Invoke(this, e);
                 return e.ForceValidation;
             };
-            using (DbCommand cmd = Commande(Contexte, "select count(*) from monnaies where no_monnaies::text = @p0", bons.NoMonnaies ?? ""))
+            using (DbCommand cmd = Commande(Contexte, "select count(*) from monnaies where no_monnaies = @p0", bons.NoMonnaies))
                 if ((long)cmd.ExecuteScalar() == 0)
                     ok &= signaler(3);
             if (bons.Montant <= 0)

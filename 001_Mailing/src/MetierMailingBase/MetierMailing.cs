@@ -49,7 +49,7 @@ namespace piu_GestionStock.Metier.Client
             public TypeDeBon Type;
             public bool PlusCher;
             public decimal Montant;
-            public string NoMonnaies;
+            public long? NoMonnaies;
             public decimal Seuil;
             public DateTime DateDebut = DateTime.Today;
             public DateTime DateFin = DateTime.Today;
