@@ -33,6 +33,7 @@ namespace AvControl
             {
                 using (WebClient w = new WebClient { Encoding = Encoding.UTF8 })
                     _Page.Text = Rendu(w.DownloadString(_Adresse));
+                _Page.Select(0, 0);
             }
             catch (WebException ex)
             {

@@ -12,5 +12,20 @@ namespace VegaControl
         public Color BackColor_ligne2 { get; set; } = SystemColors.Window;
         public Color ForeColor_ligne1 { get; set; } = SystemColors.WindowText;
         public Color ForeColor_ligne2 { get; set; } = SystemColors.WindowText;
+
+        /// <summary>
+        /// Dessine une ligne de la liste (DrawMode OwnerDrawFixed) aux couleurs des lignes paires (1) et impaires (2)
+        /// </summary>
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            base.OnDrawItem(e);
+            if (e.Index < 0)
+                return;
+            bool choisie = (e.State & DrawItemState.Selected) != 0, paire = e.Index % 2 == 0;
+            using (Brush fond = new SolidBrush(choisie ? SystemColors.Highlight : paire ? BackColor_ligne1 : BackColor_ligne2))
+                e.Graphics.FillRectangle(fond, e.Bounds);
+            TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), e.Font, e.Bounds,
+                choisie ? SystemColors.HighlightText : paire ? ForeColor_ligne1 : ForeColor_ligne2, TextFormatFlags.VerticalCenter);
+        }
     }
 }

@@ -91,7 +91,7 @@ namespace piu_GestionStock.Metier.Client
         public SendSMS.Travail SetEnvoiPublicPostage(ContexteFrontEnd Contexte, string Contenu)
         {
             List<SendSMS.Destinataire> destinataires = new List<SendSMS.Destinataire>();
-            decimal points = 0;
+            int points = 0;
             using (DbCommand cmd = Commande(Contexte, "select * from membre where tel1 <> '' and position('?!' in tel1) = 0 and quarantaine = 0 order by no_membre"))
             using (DbDataReader r = cmd.ExecuteReader())
                 while (r.Read())

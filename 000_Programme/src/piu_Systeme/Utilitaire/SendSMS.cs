@@ -50,7 +50,7 @@ namespace piu_Systeme.Utilitaire
         /// <summary>
         /// Crée sur la plateforme le travail d'envoi des messages, en attente de confirmation
         /// </summary>
-        public Travail SetNouvelEnvoi(ContexteFrontEnd Contexte, string Texte, List<Destinataire> Destinataires, decimal Points)
+        public Travail SetNouvelEnvoi(ContexteFrontEnd Contexte, string Texte, List<Destinataire> Destinataires, int Points)
         {
             Travail t = Appel<Travail>("POST", "travaux", new { texte = Texte, destinataires = Destinataires, credit_sms_prevu = Points });
             Contexte.Logs.Info("Travail SMS {0} créé : {1} client(s), {2} point(s)", t.id_travail, t.Nb_Membre, t.credit_sms_prevu);
