@@ -1,22 +1,27 @@
+using System;
+using RepGestionBase;
 using TemplateObjet;
 
 namespace LienSGBDM
 {
     /// <summary>
-    /// Contexte d'un traitement lancé depuis une fenêtre du programme
+    /// Contexte d'un traitement lancé depuis une fenêtre : connexion à la base du programme, traitement et son journal
     /// </summary>
-    public class ContexteFrontEnd
+    public class ContexteFrontEnd : ContexteReplicateur, IDisposable
     {
-        public readonly ProgressTraitment Source;
-
-        public ContexteFrontEnd(ProgressTraitment Source)
+        public ContexteFrontEnd(ProgressTraitment ProgressTraitment)
+            : base(global::Programme.Programme.NouvelleConnexion(), ProgressTraitment ?? new ProgressTraitment(), global::Programme.Programme.DossierTemp)
         {
-            this.Source = Source;
         }
 
         /// <summary>
         /// Option de licence : ticket de caisse envoyé par courriel
         /// </summary>
         public bool OptionsTicketMail { get { return SGBDM.Replicateur.CurrentLicence.ContainsOption("TicketMail"); } }
+
+        public void Dispose()
+        {
+            SqlConnection.Dispose();
+        }
     }
 }

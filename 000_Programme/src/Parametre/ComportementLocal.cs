@@ -17,5 +17,10 @@ namespace Parametre
         public string EvtClient1 = "Évènement 1";
         public string EvtClient2 = "Évènement 2";
         public readonly ThemeUtilisateur Theme = new ThemeUtilisateur();
+
+        /// <summary>
+        /// Monnaie proposée par défaut (no_monnaies)
+        /// </summary>
+        public string MonnaieDefaut = "1";
     }
 }

@@ -73,5 +73,13 @@ namespace TemplateObjet.API
         {
             return string.IsNullOrEmpty(Texte) ? "" : Texte.Substring(0, 1).ToUpper() + Texte.Substring(1).ToLower();
         }
+
+        /// <summary>
+        /// Lignes d'un texte (fins de ligne \r\n, \n ou \r)
+        /// </summary>
+        public static string[] TransformIntoLines(string Texte)
+        {
+            return (Texte ?? "").Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
+        }
     }
 }
