@@ -26,7 +26,9 @@ insert into typecarte(no_typecarte, libelle) values (1, 'Fidélité');
 insert into membre(no_membre, mail) values (1, 'client@exemple.fr');
 insert into carte(no_carte, no_membre, no_typecarte) values (1, 1, 1);
 insert into entvte(no_entvte, no_magasin, date_vte) values (1, 1, current_date);
-insert into ligvte(no_ligvte, no_entvte, no_carte, encours) values (1, 1, 1, true);" + Sql, c))
+insert into ligvte(no_ligvte, no_entvte, no_carte, encours) values (1, 1, 1, true);" + Sql + @";
+select setval(pg_get_serial_sequence('membre', 'no_membre'), (select max(no_membre) from membre));
+select setval(pg_get_serial_sequence('carte', 'no_carte'), (select max(no_carte) from carte));", c))
                     cmd.ExecuteNonQuery();
                 return string.Join("\n", new HTMLAlerte().Generation(new MetierDebit(c, 1)));
             }
