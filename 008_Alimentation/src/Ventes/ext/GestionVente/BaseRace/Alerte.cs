@@ -271,6 +271,8 @@ namespace Ventes.HtmlFormat
                         if (MetierDebit.IsBonCadeaux() || nb > 0)
                         {
                             nbrLien++;
+                            html.Tr();
+                            html.Td();
                             html.Table();
                             html.Tr();
                             
@@ -337,6 +339,8 @@ namespace Ventes.HtmlFormat
                                 }
                             }
                             html.TableFin();
+                            html.TdFin();
+                            html.TrFin();
                         }
                     }
                 }
