@@ -18,7 +18,7 @@ namespace mellaNia.Importateur
         }
         public override TImp TypeImport
         {
-            get { return TImp.Niv4; }
+            get { return TImp.Niveau4; }
         }
 
         public override string TitreTraitement
@@ -59,7 +59,7 @@ namespace mellaNia.Importateur
         }
         public override TImp TypeImport
         {
-            get { return TImp.Niv3; }
+            get { return TImp.Niveau3; }
         }
 
         public override string TitreTraitement
@@ -101,7 +101,7 @@ namespace mellaNia.Importateur
         }
         public override TImp TypeImport
         {
-            get { return TImp.Niv2; }
+            get { return TImp.Niveau2; }
         }
 
         public override string TitreTraitement
@@ -143,7 +143,7 @@ namespace mellaNia.Importateur
         }
         public override TImp TypeImport
         {
-            get { return TImp.Niv1; }
+            get { return TImp.Niveau1; }
         }
 
         public override string TitreTraitement

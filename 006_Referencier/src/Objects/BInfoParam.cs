@@ -70,17 +70,17 @@ namespace Referencier.Objects
             switch (TypeParam)
             {
                 case Common.TypeParam.Booleen:
-                    return 2;
-                case Common.TypeParam.Numerique:
+                    return 3;
+                case Common.TypeParam.Entier:
                     return 1;
                 case Common.TypeParam.SeparateurDec:
-                    return 5;
-                case Common.TypeParam.SeparateurCol:
-                    return 3;
-                case Common.TypeParam.Encodage:
                     return 4;
-                case Common.TypeParam.Bouton:
+                case Common.TypeParam.Separateur:
+                    return 4;
+                case Common.TypeParam.Encodage:
                     return 6;
+                case Common.TypeParam.Bouton:
+                    return 5;
                 case Common.TypeParam.Date:
                     return 7;
                 case Common.TypeParam.NormEDI:
@@ -89,11 +89,11 @@ namespace Referencier.Objects
                     return 9;
                 case Common.TypeParam.BonMvt:
                     return 10;
-                case Common.TypeParam.Media:
+                case Common.TypeParam.TypeMedia:
                     return 11;
-                case Common.TypeParam.NomChemin:
+                case Common.TypeParam.Montant:
                     return 12;
-                case Common.TypeParam.Nombre:
+                case Common.TypeParam.Texte:
                     return 0;
             }
             return 0;

@@ -84,7 +84,7 @@ namespace mellaNia.Importateur
 			InfoChamp value3 = _InfoImportation[ChampDImportation.Magasin];
 			if (value3.Actif)
 			{
-				if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.No)
+				if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 				{
 					_ImportBase.No_Magasin = _CalculNo(Source, ALaBonneTaille(value3.Champ, description), _ErrMagasin, _RMagasin, ref _OpenMagasin, ref _ImportBase.Magasin, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
 					if (_ImportBase.No_Magasin == "")
@@ -159,7 +159,7 @@ namespace mellaNia.Importateur
 					if (value.Actif)
 					{
 						DescriptionChamp description = _IExtracteur.InfoTables.ReturnObject("ref_magasin").Champs.ReturnObject("code_magasin");
-						if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.No)
+						if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 						{
 							string Signature = "";
 							_No_Magasin = _CalculNo(Source, ALaBonneTaille(value.Champ, description), _ErrMagasin, _RMagasin, ref _OpenMagasin, ref value.Champ, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
@@ -182,7 +182,7 @@ namespace mellaNia.Importateur
 				if (value2.Actif)
 				{
 					DescriptionChamp description2 = _IExtracteur.InfoTables.ReturnObject("ref_magasin").Champs.ReturnObject("code_magasin");
-					if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.No)
+					if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 					{
 						string Signature2 = "";
 						_No_Magasin = _CalculNo(Source, ALaBonneTaille(value2.Champ, description2), _ErrMagasin, _RMagasin, ref _OpenMagasin, ref value2.Champ, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature2);

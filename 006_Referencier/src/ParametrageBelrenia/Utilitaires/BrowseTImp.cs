@@ -86,7 +86,7 @@ namespace Referencier.Utilitaires{
             Ligne.data[1].donnee = DonneeDansListe.TypeFile;
             Ligne.data[2].donnee = DonneeDansListe;
             if (_IndexStyleGray >= 0
-                && (long)ImportFiles.TImp.NombreDeCodesGMAPAdaptes == (long)DonneeDansListe.TImp
+                && (long)mellaNia.Common.TImp.NombreDeCodesGMAPAdaptes == (long)DonneeDansListe.TImp
                 && !SGBDM.Replicateur.CurrentLicence.HaveOption(IOLicenceOptions.OBSERVATOIRE))
             {
                 Ligne.data[0].Apparence = _IndexStyleGray;

@@ -45,7 +45,7 @@ namespace Referencier.Importateur
                         avReferencier.Choix, avCollection.Choix, avMarque.Choix, avMagasinCde.Choix, avDateCde.Date, vCoef_PaCde.Value, avDateLivPre.Date,
                         (RepCommon.TypeCde)avTypeCde.SelectedItem, vCheckMonnaies.Checked, avRechMonnaies.Choix);
                     break;
-                case TImp.Commande2:
+                case TImp.CommandeTwo:
                     extracteur = new ICommandeTwo(oEClient, Parametre.CurrentUser.Params, _OptionImp,
                         avReferencier.Choix, avCollection.Choix, avMarque.Choix, avMagasinCde.Choix, avDateCde.Date, vCoef_PaCde.Value, avDateLivPre.Date,
                         (RepCommon.TypeCde)avTypeCde.SelectedItem, vCheckMonnaies.Checked, avRechMonnaies.Choix);
@@ -138,13 +138,13 @@ namespace Referencier.Importateur
                     extracteur = new ITransfert(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix,
                         avCollection.Choix, avMarque.Choix, avMagasinE.Choix, avMagasinR.Choix, avDateRec.Date, vCoef_PaTra.Value, (piu_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt)avTypeUniversalMvt.SelectedItem);
                     break;
-                case TImp.Acquittement:
+                case TImp.AcquittementCde:
                     extracteur = new IAcquittementCde(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
                     break;
-                case TImp.ChangementModele:
+                case TImp.ChangementDeModele:
                     extracteur = new IChangementDeModele(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
                     break;
-                case TImp.Dispo:
+                case TImp.Disponibilite:
                     extracteur = new IDispo(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix, avMarque.Choix);
                     break;
                 case TImp.Colis:

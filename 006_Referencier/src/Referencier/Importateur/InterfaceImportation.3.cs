@@ -363,7 +363,7 @@ namespace Referencier.Importateur
 			if (_OptionImp != null)
 			{
 				#region Stocks
-				InfoImportation II = _OptionImp[TImp.StockCatalogue];
+				InfoImportation II = _OptionImp[TImp.Modele];
 
 				if (II[ChampDImportation.Saison].Actif)
 				{
@@ -392,7 +392,7 @@ namespace Referencier.Importateur
 					this.avMultiMagModele.Enabled = true;
 				}
 
-				InfoImportation II2 = _OptionImp[TImp.StockCommande];
+				InfoImportation II2 = _OptionImp[TImp.Commande];
 
 				if (II2[ChampDImportation.Magasin].Actif)
 				{
@@ -414,7 +414,7 @@ namespace Referencier.Importateur
 
 				#endregion
 
-				if (_OptionImp[TImp.StockReception][ChampDImportation.Magasin].Actif)
+				if (_OptionImp[TImp.Reception][ChampDImportation.Magasin].Actif)
 				{
 					this.avMagasinRec.Enabled = false;
 				}
@@ -425,7 +425,7 @@ namespace Referencier.Importateur
 
 
 				#region Transfert espace client
-				InfoImportation II3 = _OptionImp[TImp.TransfertEspaceClient];
+				InfoImportation II3 = _OptionImp[TImp.Client];
 
 				if (II3[ChampDImportation.Magasin].Actif)
 				{
@@ -447,7 +447,7 @@ namespace Referencier.Importateur
 				#endregion
 
 				#region Stock des receptions Fournisseurs
-				InfoImportation II4 = _OptionImp[TImp.DossierReceptionsFournisseur];
+				InfoImportation II4 = _OptionImp[TImp.RecCde];
 
 				if (II4[ChampDImportation.Magasin].Actif)
 				{
@@ -468,7 +468,7 @@ namespace Referencier.Importateur
 				}
 				#endregion
 
-				if (_OptionImp[TImp.DossierBonDotation][ChampDImportation.Magasin].Actif)
+				if (_OptionImp[TImp.Prix][ChampDImportation.Magasin].Actif)
 				{
 					this.avMultiMagPrix.Enabled = false;
 				}
@@ -478,7 +478,7 @@ namespace Referencier.Importateur
 				}
 
 				#region Transfert
-				InfoImportation II5 = _OptionImp[TImp.DossierTransfert];
+				InfoImportation II5 = _OptionImp[TImp.Transfert];
 
 				if (II5[ChampDImportation.DossierEmetteur].Actif)
 				{
@@ -501,7 +501,7 @@ namespace Referencier.Importateur
 
 				#region PARAM PROMO
 
-				InfoImportation II6 = _OptionImp[TImp.DossierParamPromo];
+				InfoImportation II6 = _OptionImp[TImp.Solde];
 
 				if (II6[ChampDImportation.Magasin].Actif)
 				{
@@ -548,7 +548,7 @@ namespace Referencier.Importateur
 					this.vtextCode.Enabled = true;
 				}
 
-				if (II6[ChampDImportation.DateDeb_Solde].Actif)
+				if (II6[ChampDImportation.DateDebutSolde].Actif)
 				{
 					this.avDateDebS.Enabled = false;
 				}
@@ -557,7 +557,7 @@ namespace Referencier.Importateur
 					this.avDateDebS.Enabled = true;
 				}
 
-				if (II6[ChampDImportation.DateFin_Solde].Actif)
+				if (II6[ChampDImportation.DateFinSolde].Actif)
 				{
 					this.avDateFinS.Enabled = false;
 				}
@@ -567,7 +567,7 @@ namespace Referencier.Importateur
 				}
 				#endregion
 
-				if (_OptionImp[TImp.ChgtFileSite][ChampDImportation.File_Exporter].Actif)
+				if (_OptionImp[TImp.Description][ChampDImportation.File_Exporter].Actif)
 				{
 					this.avRechFileSite.Enabled = false;
 				}
@@ -597,79 +597,79 @@ namespace Referencier.Importateur
 		#region Boutons
 		private void vBPrix_Click(object sender, EventArgs e)
 		{
-			_Importation(TImp.DossierBonDotation);
+			_Importation(TImp.Prix);
 		}
 
 		private void vRecCde_Click(object sender, EventArgs e)
 		{
-			_Importation(TImp.DossierReceptionsFournisseur);
+			_Importation(TImp.RecCde);
 		}
 
 		private void vBRec_Click(object sender, EventArgs e)
 		{
-			_Importation(TImp.StockReception);
+			_Importation(TImp.Reception);
 		}
 
 		private void vBCde_Click(object sender, EventArgs e)
 		{
 			if (this.vCheckCde2.Checked)
 			{
-				_Importation(TImp.StockCommande_Completer);
+				_Importation(TImp.CommandeTwo);
 				return;
 			}
-			_Importation(TImp.StockCommande);
+			_Importation(TImp.Commande);
 		}
 
 		private void vBVente_Click(object sender, EventArgs e)
 		{
-			_Importation(TImp.RemonteeDesVentes);
+			_Importation(TImp.Vente);
 		}
 
 		private void vAutres_Click(object sender, EventArgs e)
 		{
 			if (this.vCheckRFS.Checked)
 			{
-				_Importation(TImp.CatalogueRFS);
+				_Importation(TImp.SousFamille);
 			}
 			if (this.vCheckCat1.Checked)
 			{
-				_Importation(TImp.DossierCategorie1);
+				_Importation(TImp.Categorie1);
 			}
 			if (this.vCheckCat2.Checked)
 			{
-				_Importation(TImp.DossierCategorie2);
+				_Importation(TImp.Categorie2);
 			}
 			if (this.vCheckCat3.Checked)
 			{
-				_Importation(TImp.DossierCategorie3);
+				_Importation(TImp.Categorie3);
 			}
 			if (this.vCheckCat4.Checked)
 			{
-				_Importation(TImp.DossierCategorie4);
+				_Importation(TImp.Categorie4);
 			}
 			if (this.vCheckSaison.Checked)
 			{
-				_Importation(TImp.DossierSaison);
+				_Importation(TImp.Saison);
 			}
 			if (this.vCheckCollection.Checked)
 			{
-				_Importation(TImp.DossierCollection);
+				_Importation(TImp.Collection);
 			}
 			if (this.vCheckMagasin.Checked)
 			{
-				_Importation(TImp.DossierMagasin);
+				_Importation(TImp.Magasin);
 			}
 			if (this.vCheckMarque.Checked)
 			{
-				_Importation(TImp.DossierMarque);
+				_Importation(TImp.Marque);
 			}
 			if (this.vRadioRef.Checked)
 			{
-				_Importation(TImp.CatalogueArticle);
+				_Importation(TImp.Referencier);
 			}
 			if (vRadioCarteP.Checked)
 			{
-				_Importation(TImp.DossierCartePoints);
+				_Importation(TImp.CartePoints);
 			}
 			if (vRadioInventaire.Checked)
 			{
@@ -677,43 +677,43 @@ namespace Referencier.Importateur
 			}
 			if (vRadioChCad.Checked)
 			{
-				_Importation(TImp.DossierCadeau);
+				_Importation(TImp.Cadeaux);
 			}
 			if (this.vRadioNiveau1.Checked)
 			{
-				_Importation(TImp.ReferenceNiveau1);
+				_Importation(TImp.Niveau1);
 			}
 			if (this.vRadioNiveau2.Checked)
 			{
-				_Importation(TImp.ReferenceNiveau2);
+				_Importation(TImp.Niveau2);
 			}
 			if (this.vRadioNiveau3.Checked)
 			{
-				_Importation(TImp.ReferenceNiveau3);
+				_Importation(TImp.Niveau3);
 			}
 			if (this.vRadioNiveau4.Checked)
 			{
-				_Importation(TImp.ReferenceNiveau4);
+				_Importation(TImp.Niveau4);
 			}
 			if (this.vRadioCodeTaille.Checked)
 			{
-				_Importation(TImp.DossierCodeTaille);
+				_Importation(TImp.Taille);
 			}
 			if (this.vRadioGrilleTaille.Checked)
 			{
-				_Importation(TImp.DossierGrilleTaille);
+				_Importation(TImp.TailleGrille);
 			}
 			if (this.vRadioResa.Checked)
 			{
-				_Importation(TImp.DossierReservation_Client);
+				_Importation(TImp.Reservation);
 			}
 			if (this.vAcquit.Checked)
 			{
-				_Importation(TImp.DossierAcquitement_Client);
+				_Importation(TImp.AcquittementCde);
 			}
 			if (this.vChangementModele.Checked)
 			{
-				_Importation(TImp.DossierChangementModele);
+				_Importation(TImp.ChangementDeModele);
 			}
 			if (this.vDisponibilite.Checked)
 			{
@@ -721,7 +721,7 @@ namespace Referencier.Importateur
 			}
 			if (this.vColis.Checked)
 			{
-				_Importation(TImp.VisualisationColi);
+				_Importation(TImp.Colis);
 			}
 		}
 		#endregion
@@ -809,7 +809,7 @@ namespace Referencier.Importateur
 
 		private void vBTransfert_Click(object sender, EventArgs e)
 		{
-			_Importation(TImp.DossierTransfert);
+			_Importation(TImp.Transfert);
 		}
 	}
 }

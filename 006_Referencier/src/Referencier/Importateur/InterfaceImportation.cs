@@ -15,7 +15,7 @@ using RepClient.iCommon;
 using RepCommon;
 using RepGestionSQL.Cls;
 using NetworkLayer;
-using piu_GestionStock.Metier.Mouvement;
+using ralrifen_GestionStock.Metier.Mouvement;
 using Parametre;
 using mellaNia.Common;
 using IOLicence;
@@ -348,8 +348,8 @@ namespace Referencier.Importateur
             vCoef_PaRec.Value = 1;
             vCoef_PaRecCde.Value = 1;
             avTypeCde.Filter(TypeCde.Achat, TypeCde.VenteConsigne);
-			avTypeUniversalMvt.Enumeration = "piu_GestionStock.Metier.Mouvement.MetierMvt+TypeUniversalMvt, piu-GestionStock";
-			avTypeUniversalMvt.Filter(piu_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt.Inventaire, piu_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt.Inventaire_PrixOrigine, MetierMvt.TypeUniversalMvt.MutationPlus, MetierMvt.TypeUniversalMvt.MutationPlus_PrixOrigine, MetierMvt.TypeUniversalMvt.MutationPlusChangementCondition, MetierMvt.TypeUniversalMvt.MutationPlusChangementCondition_PrixOrigine, MetierMvt.TypeUniversalMvt.Porte);
+			avTypeUniversalMvt.Enumeration = "ralrifen_GestionStock.Metier.Mouvement.MetierMvt+TypeUniversalMvt, piu-GestionStock";
+			avTypeUniversalMvt.Filter(ralrifen_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt.Inventaire, ralrifen_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt.Inventaire_PrixOrigine, MetierMvt.TypeUniversalMvt.MutationPlus, MetierMvt.TypeUniversalMvt.MutationPlus_PrixOrigine, MetierMvt.TypeUniversalMvt.MutationPlusChangementCondition, MetierMvt.TypeUniversalMvt.MutationPlusChangementCondition_PrixOrigine, MetierMvt.TypeUniversalMvt.Porte);
 			if (!LienSGBDM.SGBDM.Replicateur.CurrentLicence.HaveOption(IOLicenceOptions.InventaireDotation))
             {
                 vRadioInventaire.CheckedChanged += vRadioInventaire_CheckedChanged;
@@ -515,7 +515,7 @@ namespace Referencier.Importateur
 
                     break;
 
-                case TImp.CommandeSurReception:
+                case TImp.RecCde:
                     if (avMagasinRecCde.Enabled)
                     {
                         if (!avMagasinRecCde.CheckMustExist(true))
@@ -573,7 +573,7 @@ namespace Referencier.Importateur
                     }
 
                     break;
-                case TImp.Soldes:
+                case TImp.Solde:
                     if (avMultiMagSolde.Enabled)
                     {
                         if (avMultiMagSolde.ControlSaisie(true))
@@ -582,7 +582,7 @@ namespace Referencier.Importateur
                         }
                     }
                     break;
-                case TImp.ParametreCategorie:
+                case TImp.Description:
                     if (avRechFileSite.Enabled)
                     {
                         if (!avRechFileSite.CheckMustExist(true))

@@ -15,7 +15,7 @@ using mellaNia.Common;
 using RepGestionSQL;
 using System.IO;
 using IOLicence;
-using piu_GestionStock.Metier.Mouvement;
+using ralrifen_GestionStock.Metier.Mouvement;
 
 namespace Referencier.Utilitaires
 {
@@ -34,10 +34,10 @@ namespace Referencier.Utilitaires
         {
             InitializeComponent();
 
-            avTypeCde.Filter(new object[] { TypeCde.CDEF, TypeCde.CDEC });
+            avTypeCde.Filter(new object[] { TypeCde.Achat, TypeCde.VenteConsigne });
             vCoef_PaCde.Value = 1;
 
-            avTypeUniversalMvt.Enumeration = "piu_GestionStock.Metier.Mouvement.MetierMvt+TypeUniversalMvt, piu-GestionStock";
+            avTypeUniversalMvt.Enumeration = "ralrifen_GestionStock.Metier.Mouvement.MetierMvt+TypeUniversalMvt, piu-GestionStock";
             avTypeUniversalMvt.Filter(new object[] {
                 MetierMvt.TypeUniversalMvt.TRANSFERT_REEL_COMMANDE,
                 MetierMvt.TypeUniversalMvt.TRANSFERT_REEL_COMMANDE_WEB,
@@ -374,7 +374,7 @@ namespace Referencier.Utilitaires
             {
                 avSaison.Enabled = false;
             }
-            if (!InfoImportsaison[ChampDImportation.No_Marque].Actif && (_NombreMarque != 1) && ((_OptionImport.TypeImportations & TImp.Commande) == TImp.Commande))
+            if (!InfoImportsaison[ChampDImportation.Marque].Actif && (_NombreMarque != 1) && ((_OptionImport.TypeImportations & TImp.Commande) == TImp.Commande))
             {
                 avMarque.Enabled = true;
             }
@@ -385,14 +385,14 @@ namespace Referencier.Utilitaires
 
             int NombreMagasin = 0;
 
-            if (!InfoImportsaison[ChampDImportation.No_Magasin].Actif && ((_OptionImport.TypeImportations & TImp.Commande) == TImp.Commande))
+            if (!InfoImportsaison[ChampDImportation.Magasin].Actif && ((_OptionImport.TypeImportations & TImp.Commande) == TImp.Commande))
             {
                 NombreMagasin++;
             }
 
             int NombreMagasin1 = 0;
 
-            if (!_OptionImp[TImp.Fai][ChampDImportation.No_Magasin].Actif && ((_OptionImport.TypeImportations & TImp.Fai) == TImp.Fai))
+            if (!_OptionImp[TImp.Fai][ChampDImportation.Magasin].Actif && ((_OptionImport.TypeImportations & TImp.Fai) == TImp.Fai))
             {
                 NombreMagasin1++;
             }
@@ -406,15 +406,15 @@ namespace Referencier.Utilitaires
                 avTypeCde.Enabled = true;
             }
 
-            if (!_OptionImp[TImp.Bl][ChampDImportation.No_Magasin].Actif && ((_OptionImport.TypeImportations & TImp.Bl) == TImp.Bl))
+            if (!_OptionImp[TImp.Bl][ChampDImportation.Magasin].Actif && ((_OptionImport.TypeImportations & TImp.Bl) == TImp.Bl))
             {
                 NombreMagasin1++;
             }
-            if (!_OptionImp[TImp.Avoir][ChampDImportation.No_Magasin].Actif && ((_OptionImport.TypeImportations & TImp.Avoir) == TImp.Avoir))
+            if (!_OptionImp[TImp.Avoir][ChampDImportation.Magasin].Actif && ((_OptionImport.TypeImportations & TImp.Avoir) == TImp.Avoir))
             {
                 NombreMagasin1++;
             }
-            if (!_OptionImp[TImp.MouvementStock][ChampDImportation.No_Magasin].Actif && ((_OptionImport.TypeImportations & TImp.MouvementStock) == TImp.MouvementStock))
+            if (!_OptionImp[TImp.MouvementStock][ChampDImportation.Magasin].Actif && ((_OptionImport.TypeImportations & TImp.MouvementStock) == TImp.MouvementStock))
             {
                 NombreMagasin1++;
             }
@@ -432,10 +432,10 @@ namespace Referencier.Utilitaires
             (_OptionImport.TypeImportations & TImp.MouvementStock) == TImp.MouvementStock ||
             (_OptionImport.TypeImportations & TImp.Bl) == TImp.Bl ||
             (_OptionImport.TypeImportations & TImp.Fai) == TImp.Fai ||
-            (_OptionImport.TypeImportations & TImp.TransfertStock) == TImp.TransfertStock;
+            (_OptionImport.TypeImportations & TImp.Transfert) == TImp.Transfert;
 
             InfoImportation InfoImportmvexterne = _OptionImp[TImp.Commande];
-            if (!InfoImportmvexterne[ChampDImportation.No_MagasinE].Actif && ((_OptionImport.TypeImportations & TImp.TransfertStock) == TImp.TransfertStock))
+            if (!InfoImportmvexterne[ChampDImportation.DossierEmetteur].Actif && ((_OptionImport.TypeImportations & TImp.Transfert) == TImp.Transfert))
             {
                 avMagasinE.Enabled = true;
             }
@@ -444,7 +444,7 @@ namespace Referencier.Utilitaires
                 avMagasinE.Enabled = false;
             }
 
-            if (!InfoImportmvexterne[ChampDImportation.No_MagasinR].Actif && ((_OptionImport.TypeImportations & TImp.TransfertStock) == TImp.TransfertStock))
+            if (!InfoImportmvexterne[ChampDImportation.DossierRecepteur].Actif && ((_OptionImport.TypeImportations & TImp.Transfert) == TImp.Transfert))
             {
                 avMagasinR.Enabled = true;
             }
@@ -453,7 +453,7 @@ namespace Referencier.Utilitaires
                 avMagasinR.Enabled = false;
             }
 
-            if ((_OptionImport.TypeImportations & TImp.TransfertStock) != TImp.TransfertStock)
+            if ((_OptionImport.TypeImportations & TImp.Transfert) != TImp.Transfert)
             {
                 avTypeUniversalMvt.Enabled = false;
             }
@@ -462,7 +462,7 @@ namespace Referencier.Utilitaires
                 avTypeUniversalMvt.Enabled = true;
             }
 
-            if (!_OptionImp[TImp.Modele][ChampDImportation.No_Magasin].Actif && ((_OptionImport.TypeImportations & TImp.Modele) == TImp.Modele))
+            if (!_OptionImp[TImp.Modele][ChampDImportation.Magasin].Actif && ((_OptionImport.TypeImportations & TImp.Modele) == TImp.Modele))
             {
                 NombreMagasin++;
             }

@@ -285,7 +285,7 @@ namespace mellaNia.EDI
                 LigneEdi LigneEdi = null;
                 bool SegmentPGI = false;
                 bool TagLIN = false;
-                TImp TypeImport1 = TImp.Aucun;
+                TImp TypeImport1 = TImp.Aucune;
                 string RefMessage = "";
                 string CodeEmetteur = "";
                 while (File.EndOfStream == false)

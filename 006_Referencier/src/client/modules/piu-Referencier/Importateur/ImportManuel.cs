@@ -161,7 +161,7 @@ namespace Referencier.Importateur
 		{
 			_IModele = IModele;
 			_OptionImp = OptionImp;
-			InfoParam infoParam = _OptionImp[TImp.Produit][OptionImportion.PrixHT_PrixVTTC];
+			InfoParam infoParam = _OptionImp[TImp.Modele][OptionImportion.PrixHT_PrixVTTC];
 			_Arrondi = (TemplateObjet.ParamsControl.TypeParametre.Arrondi)infoParam.Donnee;
 			if (!Parametre.Params.DesignMode)
 			{

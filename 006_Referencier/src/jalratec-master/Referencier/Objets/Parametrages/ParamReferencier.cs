@@ -1,7 +1,7 @@
 using Listes;
 using LoadResources;
-using piu_GestionStock;
-using piu_GestionStock.Metier.Import;
+using ralrifen_GestionStock;
+using ralrifen_GestionStock.Metier.Import;
 using mellaNia.Common;
 using RepCommon;
 using RepGestionBase;
@@ -203,13 +203,13 @@ namespace Referencier.Parametrages
                     return Convert.ToInt32(param.Donnee).ToString();
                 case TypeParam.Montant:
                     return Convert.ToDecimal(param.Donnee).ToString("n4");
-                case TypeParam.Tri:
+                case TypeParam.Booleen:
                 case TypeParam.Separateur:
-                case TypeParam.TypeDonnee:
-                case TypeParam.Type:
-                case TypeParam.Option:
-                case TypeParam.Format:
-                case TypeParam.Dedoublonnage:
+                case TypeParam.Encodage:
+                case TypeParam.TypeBon:
+                case TypeParam.Date:
+                case TypeParam.NormEDI:
+                case TypeParam.BonMvt:
                     return EnumDescription.ReturnDescription(param.Donnee);
                 case TypeParam.TypeMedia:
                     return EnumDescription.ReturnDescription((RepCommon.TypeMedia)param.Donnee);

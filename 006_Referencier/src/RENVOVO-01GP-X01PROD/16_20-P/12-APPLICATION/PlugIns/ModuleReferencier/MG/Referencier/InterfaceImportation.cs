@@ -73,7 +73,7 @@ namespace Referencier.Importateur
 
 		private void vBSolde_Click(object sender, EventArgs e)
 		{
-			_Importation(TImp.MiseAuDecompte);
+			_Importation(TImp.Solde);
 		}
 
 		#endregion
@@ -82,14 +82,14 @@ namespace Referencier.Importateur
 
 		private void vDescription_Click(object sender, EventArgs e)
 		{
-			_Importation(TImp.DescriptionRacourciValeur);
+			_Importation(TImp.Description);
 		}
 		#endregion
 
 		private void vImpClient_Click(object sender, EventArgs e)
 		{
 			if (SGBDM.Replicateur.CurrentLicence.ContainsAllSpecifics(new string[] { "ImpClient" }))
-				_Importation(TImp.ImpClient);
+				_Importation(TImp.Client);
 			else
 				MessageBox.Show(FindForm(), LoadPack.Translate("Votre licence ne vous permet pas d'importer les clients.\nContacter le service commercial."), LoadPack.Translate("Licence"));
 		}
