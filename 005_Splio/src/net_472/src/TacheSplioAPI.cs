@@ -4,7 +4,7 @@ using NetworkLayer.Utilitaires;
 using mellaNia.Utilitaire;
 using ralrifen_Systeme.Utilitaire;
 using RepCommon;
-using RepCommon.Constantes;
+using static RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepGestionSQL;
@@ -22,7 +22,7 @@ using System.Threading;
 using System.Web;
 using TemplateObjet;
 using TemplateObjet.API;
-using TemplateObjet.ProgressTraitment;
+using static TemplateObjet.ProgressTraitment;
 using static NetworkLayer.Comm.VNWLicence;
 using static ralrifen_Systeme.Utilitaire.CronTache;
 
