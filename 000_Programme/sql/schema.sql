@@ -143,3 +143,53 @@ create table detmvt (
     qt_liv int not null default 0,
     t_flag_type int not null default 0
 );
+
+-- 006 Referencier : profils d'importation (param_referencier.donneexml : XML de mellaNia.Common.OptionImp), fournisseurs,
+-- mappages des codes des fournisseurs (ref_<x> : code_<x> du fournisseur -> no_<x> local) et leurs tables locales
+create table if not exists fournisseur (no_fournisseur bigserial primary key);
+alter table fournisseur add column if not exists nom text not null default '';
+create table if not exists param_referencier (no_param_referencier bigserial primary key);
+alter table param_referencier add column if not exists libelle text not null default '';
+alter table param_referencier add column if not exists no_fournisseur bigint;
+alter table param_referencier add column if not exists donneexml text not null default '';
+create table if not exists lienfourmarque (no_marque bigint not null, no_fournisseur bigint not null);
+alter table marque add column if not exists quarantaine int not null default 0;
+create table if not exists categorie1 (no_categorie1 bigserial primary key);
+alter table categorie1 add column if not exists libelle text not null default '';
+create table if not exists categorie2 (no_categorie2 bigserial primary key);
+alter table categorie2 add column if not exists libelle text not null default '';
+create table if not exists categorie3 (no_categorie3 bigserial primary key);
+alter table categorie3 add column if not exists libelle text not null default '';
+create table if not exists categorie4 (no_categorie4 bigserial primary key);
+alter table categorie4 add column if not exists libelle text not null default '';
+create table if not exists niveau1 (no_niveau1 bigserial primary key);
+alter table niveau1 add column if not exists libelle text not null default '';
+create table if not exists niveau2 (no_niveau2 bigserial primary key);
+alter table niveau2 add column if not exists libelle text not null default '';
+create table if not exists niveau3 (no_niveau3 bigserial primary key);
+alter table niveau3 add column if not exists libelle text not null default '';
+create table if not exists niveau4 (no_niveau4 bigserial primary key);
+alter table niveau4 add column if not exists libelle text not null default '';
+create table if not exists collection (no_collection bigserial primary key);
+alter table collection add column if not exists libelle text not null default '';
+create table if not exists magasin (no_magasin bigserial primary key);
+alter table magasin add column if not exists nom text not null default '';
+create table if not exists marque (no_marque bigserial primary key);
+alter table marque add column if not exists nom text not null default '';
+create table if not exists saison (no_saison bigserial primary key);
+alter table saison add column if not exists libelle text not null default '';
+create table if not exists sous_famille (no_sous_famille bigserial primary key);
+alter table sous_famille add column if not exists libelle text not null default '';
+create table if not exists ref_categorie1 (no_ref_categorie1 bigserial primary key, no_param_referencier bigint, code_categorie1 text not null default '', no_categorie1 bigint);
+create table if not exists ref_categorie2 (no_ref_categorie2 bigserial primary key, no_param_referencier bigint, code_categorie2 text not null default '', no_categorie2 bigint);
+create table if not exists ref_categorie3 (no_ref_categorie3 bigserial primary key, no_param_referencier bigint, code_categorie3 text not null default '', no_categorie3 bigint);
+create table if not exists ref_categorie4 (no_ref_categorie4 bigserial primary key, no_param_referencier bigint, code_categorie4 text not null default '', no_categorie4 bigint);
+create table if not exists ref_niveau1 (no_ref_niveau1 bigserial primary key, no_param_referencier bigint, code_niveau1 text not null default '', no_niveau1 bigint);
+create table if not exists ref_niveau2 (no_ref_niveau2 bigserial primary key, no_param_referencier bigint, code_niveau2 text not null default '', no_niveau2 bigint);
+create table if not exists ref_niveau3 (no_ref_niveau3 bigserial primary key, no_param_referencier bigint, code_niveau3 text not null default '', no_niveau3 bigint);
+create table if not exists ref_niveau4 (no_ref_niveau4 bigserial primary key, no_param_referencier bigint, code_niveau4 text not null default '', no_niveau4 bigint);
+create table if not exists ref_collection (no_ref_collection bigserial primary key, no_param_referencier bigint, code_collection text not null default '', no_collection bigint);
+create table if not exists ref_magasin (no_ref_magasin bigserial primary key, no_param_referencier bigint, code_magasin text not null default '', no_magasin bigint);
+create table if not exists ref_marque (no_ref_marque bigserial primary key, no_param_referencier bigint, code_marque text not null default '', no_marque bigint);
+create table if not exists ref_saison (no_ref_saison bigserial primary key, no_param_referencier bigint, code_saison text not null default '', no_saison bigint);
+create table if not exists ref_sous_famille (no_ref_sous_famille bigserial primary key, no_param_referencier bigint, code_sous_famille text not null default '', no_sous_famille bigint);

@@ -8,5 +8,6 @@ namespace LienSGBDM
     public static class SGBDM
     {
         public static readonly Replicateur Replicateur = new Replicateur();
+        public static readonly ListeConnexions ListeConnexions = new ListeConnexions();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 
 namespace RepGestionSQL
@@ -9,13 +10,34 @@ namespace RepGestionSQL
     /// </summary>
     public class DataVega
     {
-        private readonly object[] _Valeurs;
+        private object[] _Valeurs;
+        private readonly IEnumerator<object[]> _Lignes;
         private readonly string[] _Noms;
 
         internal DataVega(object[] Valeurs, string[] Noms)
         {
             _Valeurs = Valeurs;
             _Noms = Noms;
+        }
+
+        /// <summary>
+        /// Lecture de plusieurs lignes (SQLDirectReader) : Read passe à la suivante
+        /// </summary>
+        internal DataVega(IEnumerable<object[]> Lignes, string[] Noms)
+        {
+            _Lignes = Lignes.GetEnumerator();
+            _Noms = Noms;
+        }
+
+        /// <summary>
+        /// Passe à la ligne suivante ; false après la dernière
+        /// </summary>
+        public bool Read()
+        {
+            if (_Lignes == null || !_Lignes.MoveNext())
+                return false;
+            _Valeurs = _Lignes.Current;
+            return true;
         }
 
         public int FieldCount { get { return _Valeurs.Length; } }
