@@ -11,6 +11,11 @@ namespace PlugIns
         public string Path;
         public CSTRights[] Rights;
 
+        public delegate void ReloadTitleHandler(PluginEntry Source, out string Title);
+
+        /// <summary>Donne le titre de l'entrée au moment de construire le menu (à la place du dernier niveau de Path)</summary>
+        public ReloadTitleHandler ReloadTitle;
+
         protected PluginEntry(string Path, CSTRights[] Rights)
         {
             this.Path = Path;

@@ -34,7 +34,10 @@ namespace Programme
                     niveau = m.DropDownItems;
                 }
                 PluginEntry e = entree;
-                niveau.Add(new ToolStripMenuItem(chemin[chemin.Length - 1], null, (s, a) => e.Ouvrir(this)));
+                string titre = chemin[chemin.Length - 1];
+                if (e.ReloadTitle != null)
+                    e.ReloadTitle(e, out titre);
+                niveau.Add(new ToolStripMenuItem(titre, null, (s, a) => e.Ouvrir(this)));
             }
         }
     }

@@ -8,9 +8,10 @@ namespace RepGestionSQL
 {
     /// <summary>
     /// Exécute une requête et remet toutes ses lignes à DatasTraitment (SqlDataResult.DataReader.Read() les parcourt),
-    /// sur une connexion prise à la liste des connexions du programme ou sur une connexion donnée
+    /// sur une connexion prise à la liste des connexions du programme ou sur une connexion donnée ; c'est un traitement
+    /// (son journal, son annulation) que l'objet métier chargé reçoit
     /// </summary>
-    public class SQLDirectReader
+    public class SQLDirectReader : ProgressTraitment
     {
         public delegate void DataTraitmentEventHandler(SQLDirectReader Reader, SQLReaderResult SqlDataResult);
 
