@@ -71,7 +71,7 @@ namespace Referencier.Parametrages
                 bErreur = true;
             }
                 
-            if (vFiltre.Checked && bFiltreSupp.Items.Count == 0)
+            if (vFiltre.Checked && bFiltreSupp.Items.Count <= 1)
             {
                 _VCtrlHotSpot2 = new VCtrlHotSpot(bFiltreSupp, 150994945);
                 bErreur = true;
@@ -141,7 +141,7 @@ namespace Referencier.Parametrages
             if (e.Ligne == bFiltreSupp.Items.Count - 1 && bFiltreSupp.Liste[e.Ligne].Filtre != "")
             {
                 bFiltreSupp.Liste.Add(new InfoFiltreSupp());
-                bFiltreSupp.Items.Add(new Listes.BListViewItem(new object[] { "", "", bFiltreSupp.Liste[bFiltreSupp.Liste.Count - 1] }));
+                bFiltreSupp.Items.Add(new Listes.BListViewItem(new object[] { "", bFiltreSupp.Liste[bFiltreSupp.Liste.Count - 1] }));
                 bFiltreSupp.Invalidate();
             }                        
         }
