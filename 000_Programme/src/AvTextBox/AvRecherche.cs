@@ -9,13 +9,13 @@ namespace AvTextBox
 {
     /// <summary>
     /// Recherche d'une ligne d'une table de la base : on tape son code ou on la choisit dans la liste des lignes
-    /// (bouton « … » ou F4) ; Choix rend sa clé, le libellé de la ligne s'affiche à côté. Requête : clé RefInterne,
+    /// (bouton « ... » ou F4) ; Choix rend sa clé, le libellé de la ligne s'affiche à côté. Requête : clé RefInterne,
     /// code et libellé Table.Champ, FROM Table SQLAddJointure, WHERE SQLAddCondition
     /// </summary>
     public class AvRecherche : UserControl
     {
         private readonly TextBox _Code = new TextBox { Dock = DockStyle.Left, Width = 90 };
-        private readonly Button _Liste = new Button { Text = "…", Dock = DockStyle.Left, Width = 24 };
+        private readonly Button _Liste = new Button { Text = "...", Dock = DockStyle.Left, Width = 24 };
         private readonly Label _Libelle = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, AutoEllipsis = true };
         private string _Choix = "";
         private VCtrlHotSpot _Erreur;
@@ -167,7 +167,7 @@ namespace AvTextBox
         /// <summary>
         /// Cherche la ligne du code tapé : trouvée, elle devient le choix (DataValidated) ; sinon le choix est vidé
         /// </summary>
-        private void Valider(string Texte)
+        internal void Valider(string Texte)
         {
             string ancien = _Choix;
             string[] ligne = Resoudre(Texte);
@@ -194,7 +194,7 @@ namespace AvTextBox
         /// </summary>
         private void Choisir()
         {
-            using (Form f = new Form { Text = Titre, Size = FormSize.IsEmpty ? new Size(420, 360) : FormSize, StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false })
+            using (Form f = new Form { Text = Titre == "" ? "Recherche" : Titre, Size = FormSize.IsEmpty ? new Size(420, 360) : FormSize, StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false })
             {
                 ListView l = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, MultiSelect = false };
                 l.Columns.Add("Code", 100);

@@ -132,6 +132,7 @@ namespace Listes
             Grille.CellClick += Grille_CellClick;
             Grille.CellMouseEnter += (s, e) => { PreSelect = LigneDe(e.RowIndex); PreColSelect = e.ColumnIndex < 0 ? -1 : _ColonnesGrille[e.ColumnIndex].Key.Index; };
             Grille.SelectionChanged += (s, e) => SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
+            Grille.Click += (s, e) => OnClick(e);
             Grille.KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.F2 && Grille.CurrentCell != null)

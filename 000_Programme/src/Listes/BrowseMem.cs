@@ -51,10 +51,17 @@ namespace Listes
         }
 
         /// <summary>
-        /// Applique les réglages de l'utilisateur
+        /// Applique les réglages de l'utilisateur (à l'ouverture)
         /// </summary>
         public virtual void UpdateIU(UserConfort UserConfort)
         {
+        }
+
+        protected override void OnLoad(System.EventArgs e)
+        {
+            base.OnLoad(e);
+            if (!DesignMode)
+                UpdateIU(new UserConfort());
         }
     }
 }

@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using AvTextBox;
+using Browse;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Npgsql;
+
+namespace Programme.Tests.Controles
+{
+    /// <summary>
+    /// Contrôles du cadre sur lesquels reposent les écrans : recherche d'un code dans une table, liste d'une table
+    /// </summary>
+    [TestClass]
+    public class TestsControles
+    {
+        private static object Executer(string Sql)
+        {
+            using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
+            using (NpgsqlCommand cmd = new NpgsqlCommand(Sql, c))
+                return cmd.ExecuteScalar();
+        }
+
+        [TestMethod]
+        public void AvRechFile_UnCodeTapeDonneLaCleDeSaLigne_UnCodeInconnuNeDonneRien()
+        {
+            Executer("delete from magasin where no_magasin = 975; insert into magasin(no_magasin, code_magasin, nom) values (975, 97531, 'Annecy')");
+            AvRechFile rech = new AvRechFile { TableToUse = AvRechFile.table.magasin };
+            int valides = 0;
+            rech.DataValidated += (s, e) => valides++;
+
+            rech.Valider("97531");
+            Assert.AreEqual("975", rech.Choix);
+            Assert.AreEqual(1, valides);
+            Assert.IsTrue(rech.CheckMustExist(false));
+
+            rech.Valider("97532");
+            Assert.AreEqual("", rech.Choix);
+            Assert.AreEqual("97532", rech.Text, "le code tapé reste affiché");
+            Assert.AreEqual(1, valides);
+            Assert.IsFalse(rech.CheckMustExist(false));
+        }
+
+        [TestMethod]
+        public void BrowseSQL_ListeLesLignesDeLaRequete_EtEffaceCellesChoisies()
+        {
+            Executer("delete from marque where nom LIKE 'Liste%'; insert into marque(no_marque, nom) values (975, 'ListeA'), (976, 'ListeB')");
+            BrowseSQL browse = new BrowseSQL { SqlAddTable = "marque AS m", SqlAddWhere = "m.nom LIKE 'Liste%'", SqlChampDeReference = "m.no_marque" };
+            browse.Columns.Add(new BrowseColumnHeader { ChampSQL = "m.nom" });
+            browse.Rafraichir();
+            CollectionAssert.AreEquivalent(new[] { "ListeA", "ListeB" }, browse.Items.Select(i => (string)i.data[0].donnee).ToArray());
+
+            browse.Effacer(new[] { browse.Items.First(i => (string)i.data[0].donnee == "ListeA").data[1].donnee });
+            browse.Rafraichir();
+            CollectionAssert.AreEqual(new[] { "ListeB" }, browse.Items.Select(i => (string)i.data[0].donnee).ToArray());
+        }
+    }
+}
