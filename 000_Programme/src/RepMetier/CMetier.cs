@@ -1,3 +1,4 @@
+using System;
 using TemplateObjet;
 
 namespace RepMetier
@@ -11,5 +12,19 @@ namespace RepMetier
         /// Écrit l'objet dans la base
         /// </summary>
         public abstract void Sauvegarde(ProgressTraitment Traitement);
+
+        /// <summary>
+        /// Erreur trouvée par le contrôle des données d'un objet métier ; ForceValidation passe outre
+        /// </summary>
+        public class CheckDataEventArgs : EventArgs
+        {
+            public int Erreur;
+            public bool ForceValidation;
+
+            public CheckDataEventArgs(int Erreur)
+            {
+                this.Erreur = Erreur;
+            }
+        }
     }
 }

@@ -9,6 +9,14 @@ namespace TemplateObjet
     /// </summary>
     public static class EnumDescription
     {
+        /// <summary>
+        /// Libellé d'une valeur quelconque : celui de l'énumération, sinon son texte
+        /// </summary>
+        public static string ReturnDescription(object Valeur)
+        {
+            return Valeur is Enum ? ReturnDescription((Enum)Valeur) : System.Convert.ToString(Valeur);
+        }
+
         public static string ReturnDescription(this Enum Valeur)
         {
             FieldInfo champ = Valeur.GetType().GetField(Valeur.ToString());

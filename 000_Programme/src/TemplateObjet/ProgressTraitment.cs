@@ -17,6 +17,17 @@ namespace TemplateObjet
         /// </summary>
         public readonly ProgressStats Stats = new ProgressStats();
 
+        public ProgressTraitment()
+        {
+        }
+
+        /// <summary>
+        /// Traitement nommé Titre, dans le traitement Parent, écrivant aussi dans Log (chacun peut être null)
+        /// </summary>
+        public ProgressTraitment(LoadResources.LString Titre, ProgressTraitment Parent, logger.ULog Log)
+        {
+        }
+
         #region Données du traitement
 
         /// <summary>

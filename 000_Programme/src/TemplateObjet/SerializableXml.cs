@@ -16,6 +16,16 @@ namespace TemplateObjet
             }
         }
 
+        public static T LoadFromXML(TextReader XML)
+        {
+            return (T)new XmlSerializer(typeof(T)).Deserialize(XML);
+        }
+
+        public void SaveToXmlFile(string Chemin)
+        {
+            File.WriteAllText(Chemin, ToXml());
+        }
+
         public string ToXml()
         {
             using (StringWriter w = new StringWriter())

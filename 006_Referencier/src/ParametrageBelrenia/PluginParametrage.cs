@@ -29,12 +29,29 @@ namespace Referencier
         }
 
         /// <summary>
-        /// Entrées du module : la tâche automatisée d'exportation EDI
+        /// Entrées du module : la tâche automatisée d'exportation EDI, la liste des référenciers et les écrans de mappage
+        /// des codes des fournisseurs (titres des catégories et des niveaux repris du comportement local)
         /// </summary>
         protected override PluginEntry[] GetEntries()
         {
+            string menu = LoadPack.Translate("&Paramétrage") + "|" + LoadPack.Translate("&Référenciers") + "|";
+            CSTRights[] mappage = new CSTRights[] { CSTRights.Create | CSTRights._Read | CSTRights.Modify | CSTRights.Delete | CSTRights.View | CSTRights.User3 | CSTRights.System };
             return new PluginEntry[] {
-                new PluginCronTache(LoadPack.Translate("Exportation EDI"), typeof(mellaNia.TacheCron.TacheCronExportEDI), "Referencier.Utilitaires.ArgsExportEDI, Referencier", LoadPack.Translate("Import - Export"), new CSTRights[] { CSTRights.Auto_OnlySuper })
+                new PluginCronTache(LoadPack.Translate("Exportation EDI"), typeof(mellaNia.TacheCron.TacheCronExportEDI), "Referencier.Utilitaires.ArgsExportEDI, Referencier", LoadPack.Translate("Import - Export"), new CSTRights[] { CSTRights.Auto_OnlySuper }),
+                new VFormPluginEntry("Referencier", menu + LoadPack.Translate("&Référenciers"), "", typeof(Parametrages.ListeReferencier), new CSTRights[] { (CSTRights)222 }),
+                new VFormPluginEntry("ParamCategorie", menu + "Mappage catégorie 1", "", typeof(TableRef.RefCategorie1), mappage) { ReloadTitle = ReloadTitleCat1 },
+                new VFormPluginEntry("ParamCategorie", menu + "Mappage catégorie 2", "", typeof(TableRef.RefCategorie2), mappage) { ReloadTitle = ReloadTitleCat2 },
+                new VFormPluginEntry("ParamCategorie", menu + "Mappage catégorie 3", "", typeof(TableRef.RefCategorie3), mappage) { ReloadTitle = ReloadTitleCat3 },
+                new VFormPluginEntry("ParamCategorie", menu + "Mappage catégorie 4", "", typeof(TableRef.RefCategorie4), mappage) { ReloadTitle = ReloadTitleCat4 },
+                new VFormPluginEntry("ParamCategorie", menu + "Mappage niveau 1", "", typeof(TableRef.RefNiveau1), mappage) { ReloadTitle = ReloadTitleNiv1 },
+                new VFormPluginEntry("ParamCategorie", menu + "Mappage niveau 2", "", typeof(TableRef.RefNiveau2), mappage) { ReloadTitle = ReloadTitleNiv2 },
+                new VFormPluginEntry("ParamCategorie", menu + "Mappage niveau 3", "", typeof(TableRef.RefNiveau3), mappage) { ReloadTitle = ReloadTitleNiv3 },
+                new VFormPluginEntry("ParamCategorie", menu + "Mappage niveau 4", "", typeof(TableRef.RefNiveau4), mappage) { ReloadTitle = ReloadTitleNiv4 },
+                new VFormPluginEntry("ParamCategorie", menu + LoadPack.Translate("Mappage des &collections"), "", typeof(TableRef.RefCollection), mappage),
+                new VFormPluginEntry("ParamCategorie", menu + LoadPack.Translate("Mappage des ma&gasins"), "", typeof(TableRef.RefMagasin), mappage),
+                new VFormPluginEntry("ParamCategorie", menu + LoadPack.Translate("Mappage des mar&ques"), "", typeof(TableRef.RefMarque), mappage),
+                new VFormPluginEntry("ParamCategorie", menu + LoadPack.Translate("Mappage des &saisons"), "", typeof(TableRef.RefSaison), mappage),
+                new VFormPluginEntry("ParamCategorie", menu + LoadPack.Translate("Mappage des sous-&familles"), "", typeof(TableRef.RefRFS), mappage)
             };
         }
 
