@@ -1,0 +1,160 @@
+using System;
+using System.ComponentModel;
+using System.Data.Common;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using AvTextBox;
+using Browse;
+using DesignProgress;
+using mellaNia.Common;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Referencier.Parametrages;
+using Referencier.TableRef;
+using VegaControl;
+
+namespace Programme.Tests.Referencier
+{
+    /// <summary>
+    /// Profils d'importation (ListeReferencier, ParamReferencier, FiltreChamp) et mappage des codes (RefMarque, SaisieRef),
+    /// menés par le code des écrans
+    /// </summary>
+    [TestClass]
+    public class TestsReferenciers
+    {
+        private static T Membre<T>(object Objet, string Nom)
+        {
+            for (Type t = Objet.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(Nom, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (f != null)
+                    return (T)f.GetValue(Objet);
+            }
+            throw new MissingFieldException(Objet.GetType().Name, Nom);
+        }
+
+        private static void Appeler(object Objet, string Methode, params object[] Args)
+        {
+            Objet.GetType().GetMethod(Methode, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Objet, Args);
+        }
+
+        private static object Sql(string Requete)
+        {
+            using (DbConnection c = global::Programme.Programme.NouvelleConnexion())
+            using (DbCommand cmd = c.CreateCommand())
+            {
+                cmd.CommandText = Requete;
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        /// <summary>Fiche d'un référencier ouverte comme la liste l'ouvre (Reference null : création)</summary>
+        private static ParamReferencier Fiche(string Reference, string Libelle = null, long? Fournisseur = null)
+        {
+            ParamReferencier f = new ParamReferencier();
+            new FenetreRecord(f);
+            f.Ouvrir(Reference, null);
+            if (Libelle != null)
+                Membre<TextBox>(f, "vTextLibelle").Text = Libelle;
+            if (Fournisseur != null)
+                Membre<AvRechFile>(f, "avFournisseur").NextGenChoix = Fournisseur;
+            Membre<AvComboBoxEnum>(f, "avTypeImport").SelectedItem = TImp.Commande;
+            return f;
+        }
+
+        private static InfoImportation Commande(ParamReferencier f)
+        {
+            return Membre<OptionImp>(f, "_OptionImp")[TImp.Commande];
+        }
+
+        [TestMethod]
+        public void Referencier_CreeModifieRelitExporteEtReimporte()
+        {
+            long fournisseur = Convert.ToInt64(Sql("INSERT INTO fournisseur (nom) VALUES ('Tissages essai') RETURNING no_fournisseur"));
+            ParamReferencier f = Fiche(null, "Profil essai", fournisseur);
+            // grilles des champs et des options du type choisi : ce sont les objets du profil
+            InfoChamp ean = Membre<global::Referencier.Objects.BInfoChamp>(f, "vBChamps").Liste.Find(c => c.TypeChamp == ChampDImportation.Ean);
+            ean.Colonne = 3;
+            Membre<global::Referencier.Objects.BInfoParam>(f, "vBOption").Liste.Find(p => p.OptionImportion == OptionImportion.TagCle).Donnee = TBool.True;
+            // filtres du champ
+            using (FiltreChamp filtre = new FiltreChamp())
+            {
+                filtre.LoadData(ean);
+                Membre<CheckBox>(filtre, "vFiltre").Checked = true;
+                var conversions = Membre<global::Referencier.Objects.BFiltres>(filtre, "bFilter").Liste;
+                conversions[0].ChampBrut = "A-12";
+                conversions[0].ChampFiltrer = "12";
+                Membre<global::Referencier.Objects.BSuppFiltre>(filtre, "bFiltreSupp").Liste[0].Filtre = "-X";
+                Membre<global::Referencier.Objects.BSuppFiltre>(filtre, "bFiltreSupp").Items.Add(new Listes.BListViewItem(new object[] { "", null }));
+                Appeler(filtre, "vOk_Click", null, EventArgs.Empty);
+            }
+            Assert.IsTrue(f.Enregistrer());
+            string no = Membre<ralrifen_GestionStock.Metier.Import.MetierReferencier>(f, "_MetierReferencier").NoParamReferencier.ToString();
+
+            ParamReferencier relu = Fiche(no);
+            Assert.AreEqual("Profil essai", Membre<TextBox>(relu, "vTextLibelle").Text);
+            Assert.AreEqual(fournisseur, Membre<AvRechFile>(relu, "avFournisseur").NextGenChoix);
+            InfoChamp eanRelu = Commande(relu)[ChampDImportation.Ean];
+            Assert.AreEqual(3, eanRelu.Colonne);
+            Assert.IsTrue(eanRelu.Filtre);
+            Assert.AreEqual("12", eanRelu.InfoFiltres.Find(i => i.ChampBrut == "a-12").ChampFiltrer);
+            Assert.AreEqual("-x", eanRelu.Supprimers[0].Filtre);
+            Assert.AreEqual(TBool.True, Commande(relu)[OptionImportion.TagCle].TBool);
+
+            // exportation depuis la liste, réimportation dans une fiche neuve
+            string fichier = Path.Combine(Path.GetTempPath(), "referencier_essai.Xml");
+            using (ListeReferencier liste = new ListeReferencier())
+            {
+                liste.Show();
+                BrowseSQL browse = Membre<BrowseSQL>(liste, "browse");
+                browse.Selected = browse.Items.FindIndex(i => Convert.ToString(i.data[browse.Columns.Count].donnee) == no);
+                Traitment t = new Traitment();
+                t.ContextDatas = new object[] { fichier };
+                Appeler(liste, "traitement_TraitmentProc", t, t.Stats);
+            }
+            ParamReferencier importe = Fiche(null);
+            Membre<OpenFileDialog>(importe, "openFileDialog1").FileName = fichier;
+            Appeler(importe, "openFileDialog1_FileOk", null, new CancelEventArgs());
+            Assert.AreEqual(3, Commande(importe)[ChampDImportation.Ean].Colonne);
+            Assert.AreEqual("12", Commande(importe)[ChampDImportation.Ean].InfoFiltres[0].ChampFiltrer);
+        }
+
+        [TestMethod]
+        public void Referencier_SansLibelleOuSansFournisseur_EstRefuse()
+        {
+            long fournisseur = Convert.ToInt64(Sql("INSERT INTO fournisseur (nom) VALUES ('Filature essai') RETURNING no_fournisseur"));
+            Assert.IsFalse(Fiche(null, "", fournisseur).Enregistrer(), "libellé vide");
+            Assert.IsFalse(Fiche(null, "Sans fournisseur").Enregistrer(), "fournisseur absent");
+            Assert.IsFalse(Fiche(null, "Fournisseur inconnu", -5).Enregistrer(), "fournisseur inexistant");
+            Assert.AreEqual(0L, Convert.ToInt64(Sql("SELECT count(*) FROM param_referencier WHERE libelle IN ('', 'Sans fournisseur', 'Fournisseur inconnu')")));
+        }
+
+        [TestMethod]
+        public void Mappage_CodeDuFournisseurMappeEtDemappe()
+        {
+            long referencier = Convert.ToInt64(Sql("INSERT INTO param_referencier (libelle) VALUES ('Profil mappage') RETURNING no_param_referencier"));
+            long marque = Convert.ToInt64(Sql("INSERT INTO marque (nom) VALUES ('Marque essai') RETURNING no_marque"));
+            using (RefMarque ecran = new RefMarque())
+            {
+                ecran.Filtre(referencier.ToString());
+                ecran.Show();
+                BrowseSQL browse = Membre<BrowseSQL>(ecran, "browse");
+                DataRef contexte = Membre<DataRef>(ecran, "_DataRef");
+                SaisieRef fiche = new SaisieRef();
+                new FenetreRecord(fiche);
+                fiche.Ouvrir(null, contexte);
+                Membre<TextBox>(fiche, "vCode").Text = "MB01";
+                Membre<AvRechFile>(fiche, "avRef").NextGenChoix = marque;
+                Assert.IsTrue(fiche.Enregistrer());
+                browse.Rafraichir();
+                Assert.AreEqual(1, browse.Items.Count);
+                Assert.AreEqual("MB01", Convert.ToString(browse.Items[0].data[2].donnee));
+                Assert.AreEqual(marque, Convert.ToInt64(Sql("SELECT no_marque FROM ref_marque WHERE code_marque = 'MB01' AND no_param_referencier = " + referencier)));
+
+                browse.Effacer(new object[] { browse.Items[0].data[browse.Columns.Count].donnee });
+                browse.Rafraichir();
+                Assert.AreEqual(0, browse.Items.Count);
+            }
+        }
+    }
+}
