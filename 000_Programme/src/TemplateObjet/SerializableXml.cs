@@ -23,7 +23,8 @@ namespace TemplateObjet
 
         public void SaveToXmlFile(string Chemin)
         {
-            File.WriteAllText(Chemin, ToXml());
+            using (StreamWriter w = new StreamWriter(Chemin, false, new System.Text.UTF8Encoding(false)))
+                new XmlSerializer(typeof(T)).Serialize(w, this);
         }
 
         public string ToXml()

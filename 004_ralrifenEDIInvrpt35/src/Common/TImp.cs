@@ -6,7 +6,7 @@ namespace mellaNia.Common
     /// <summary>
     /// Type d'importation d'un référencier (un InfoImportation par type dans OptionImp).
     /// Noms joints (un seul nom par type ; à gauche le nom gardé, à droite les autres noms des fichiers) :
-    ///   Aucune = Aucun (EanComD96A) ;
+    ///   Aucune = Aucun (EanComD96A), TIDefaut (ParamReferencier) ;
     ///   Modele = StockCatalogue (InterfaceImportation._ControlAffichage), Produit (ImportManuel) ;
     ///   Commande = StockCommande ; CommandeTwo = Commande2, StockCommande_Completer (commandes 2, desadv) ;
     ///   Reception = StockReception ; RecCde = DossierReceptionsFournisseur, CommandeSurReception ;
@@ -22,7 +22,7 @@ namespace mellaNia.Common
     ///   ChangementDeModele = ChangementModele, DossierChangementModele ; Disponibilite = Dispo ; Colis = VisualisationColi ;
     ///   NombreDeCodesGMAPAdaptes = mellaNia.Imports.ImportFiles.TImp.NombreDeCodesGMAPAdaptes (BrowseTImp).
     /// Fai, Bl, Avoir, MouvementStock, GeantWeb, Promo : types des seules tâches d'importation (ArgsImportations).
-    /// TIDefaut, TIInfini, TIFEC : hors de la liste du référencier (ParamReferencier les filtre).
+    /// TIInfini, TIFEC : hors de la liste du référencier (ParamReferencier les filtre avec Aucune).
     /// </summary>
     [Flags]
     public enum TImp : long
@@ -70,8 +70,7 @@ namespace mellaNia.Common
         [Description("Géant web")] GeantWeb = 1L << 39,
         [Description("Promotions")] Promo = 1L << 40,
         [Description("Nombre de codes GMAP adaptés")] NombreDeCodesGMAPAdaptes = 1L << 41,
-        TIDefaut = 1L << 42,
-        TIInfini = 1L << 43,
-        TIFEC = 1L << 44,
+        TIInfini = 1L << 42,
+        TIFEC = 1L << 43,
     }
 }

@@ -56,7 +56,7 @@ namespace Referencier.Parametrages
             InitializeComponent();
             avTypeImport.IFilter(new object[]
             {
-                mellaNia.Common.TImp.TIDefaut,
+                mellaNia.Common.TImp.Aucune,
                 mellaNia.Common.TImp.TIInfini,
                 mellaNia.Common.TImp.TIFEC
             });
