@@ -34,5 +34,6 @@ namespace LienSGBDM
                 MessageBox.Show(Fenetre, e.Message, "Erreur", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
+        public static readonly ListeConnexions ListeConnexions = new ListeConnexions();
     }
 }

@@ -16,6 +16,17 @@ namespace TemplateObjet
             }
         }
 
+        public static T LoadFromXML(TextReader XML)
+        {
+            return (T)new XmlSerializer(typeof(T)).Deserialize(XML);
+        }
+
+        public void SaveToXmlFile(string Chemin)
+        {
+            using (StreamWriter w = new StreamWriter(Chemin, false, new System.Text.UTF8Encoding(false)))
+                new XmlSerializer(typeof(T)).Serialize(w, this);
+        }
+
         public string ToXml()
         {
             using (StringWriter w = new StringWriter())

@@ -1,7 +1,7 @@
 using Listes;
 using LoadResources;
-using piu_GestionStock;
-using piu_GestionStock.Metier.Import;
+using ralrifen_GestionStock;
+using ralrifen_GestionStock.Metier.Import;
 using mellaNia.Common;
 using RepCommon;
 using RepGestionBase;
@@ -56,7 +56,7 @@ namespace Referencier.Parametrages
             InitializeComponent();
             avTypeImport.IFilter(new object[]
             {
-                mellaNia.Common.TImp.TIDefaut,
+                mellaNia.Common.TImp.Aucune,
                 mellaNia.Common.TImp.TIInfini,
                 mellaNia.Common.TImp.TIFEC
             });
@@ -100,8 +100,10 @@ namespace Referencier.Parametrages
         {
             _MetierReferencier = MetierReferencier.LoadReferencier(new ContexteFrontEnd(LoadingTraitment), Convert.ToInt64(_Reference));
             _OptionImp = (OptionImp)OptionImp.LoadFromXML(_MetierReferencier.DonneeXml);
+#if SBOUTON
             Objects.SBouton s = (Objects.SBouton)vBOption.ControlSaisies[5];
             s.No_Param_Referencier =  _MetierReferencier.NoParamReferencier?.ToString();
+#endif
             return _MetierReferencier;
         }
 
@@ -203,13 +205,13 @@ namespace Referencier.Parametrages
                     return Convert.ToInt32(param.Donnee).ToString();
                 case TypeParam.Montant:
                     return Convert.ToDecimal(param.Donnee).ToString("n4");
-                case TypeParam.Tri:
+                case TypeParam.Booleen:
                 case TypeParam.Separateur:
-                case TypeParam.TypeDonnee:
-                case TypeParam.Type:
-                case TypeParam.Option:
-                case TypeParam.Format:
-                case TypeParam.Dedoublonnage:
+                case TypeParam.Encodage:
+                case TypeParam.TypeBon:
+                case TypeParam.Date:
+                case TypeParam.NormEDI:
+                case TypeParam.BonMvt:
                     return EnumDescription.ReturnDescription(param.Donnee);
                 case TypeParam.TypeMedia:
                     return EnumDescription.ReturnDescription((RepCommon.TypeMedia)param.Donnee);
