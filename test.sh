@@ -9,6 +9,7 @@ demarrer_postgresql
 . outils/serveurs.sh && demarrer_serveurs
 creer_base "${POLARIS_BASE_TEST:-polaris_test}" recreer
 . outils/demon.sh && demarrer_demon
+. outils/splio.sh && demarrer_splio
 dotnet build -nologo -v q Programme.sln
 sortie=$(mktemp)
 xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test --no-build -nologo Programme.sln | tee "$sortie"

@@ -143,3 +143,209 @@ create table detmvt (
     qt_liv int not null default 0,
     t_flag_type int not null default 0
 );
+
+-- 005 Splio : clients, cartes, bons, abonnements, magasins, ventes, produits (tâches S1 à S5), fusion des clients
+create table if not exists internaldatas (
+    data_name text primary key,
+    data_value text
+);
+create table if not exists pays (
+    no_pays bigserial primary key,
+    pays text not null default '',
+    codeiso text not null default '',
+    iso_3166a2 text not null default ''
+);
+create table if not exists adresses (
+    no_adresses bigserial primary key,
+    adresse1 text not null default '',
+    adresse2 text not null default '',
+    adresse3 text not null default '',
+    code_postal text not null default '',
+    ville text not null default '',
+    no_pays bigint,
+    t_lastmaj timestamp not null default now()
+);
+create table if not exists familleclient (
+    no_familleclient bigserial primary key,
+    no_magasin bigint,
+    date_create timestamp not null default now(),
+    t_lastmaj timestamp not null default now()
+);
+create table if not exists membre (
+    no_membre bigserial primary key,
+    no_familleclient bigint,
+    no_adresses bigint,
+    mail text not null default '',
+    tel1 text not null default '',
+    tel2 text not null default '',
+    nom text not null default '',
+    prenom text not null default '',
+    aa1 int not null default 0,
+    mm1 int not null default 0,
+    jj1 int not null default 0,
+    sexe int not null default 0,
+    ident text not null default '',
+    chef boolean not null default false,
+    modifanniversaire date,
+    quarantaine int not null default 0,
+    t_lastmodif timestamp not null default now(),
+    t_lastmaj timestamp not null default now()
+);
+create table if not exists carte (
+    no_carte bigserial primary key,
+    no_membre bigint,
+    vente numeric not null default 0,
+    n_passage int not null default 0,
+    n_point int not null default 0,
+    quarantaine int not null default 0,
+    t_lastmodif timestamp not null default now()
+);
+create table if not exists bon (
+    no_bon bigserial primary key,
+    no_membre bigint,
+    no_code bigint,
+    montant numeric,
+    type_bon int not null default 1,
+    libelle text not null default '',
+    date_emis date,
+    date_validite date,
+    date_retour date,
+    n_retour int not null default 0,
+    quarantaine int not null default 0
+);
+create table if not exists cachemembre (
+    no_membre bigint not null,
+    prefix text not null,
+    cle text not null
+);
+create table if not exists mappage (
+    nomtable text not null,
+    vno_interne bigint not null,
+    no_interne bigint,
+    t_lastmodif timestamp not null default now()
+);
+create table if not exists clidiffusion (
+    no_clidiffusion bigint primary key,
+    libelle text not null default ''
+);
+insert into clidiffusion values (32768, 'Courriel'), (49152, 'SMS') on conflict do nothing;
+create table if not exists clidiffusionlien (
+    no_clidiffusionlien bigserial primary key,
+    no_membre bigint,
+    no_clidiffusion bigint,
+    dateentrer timestamp not null default now(),
+    t_lastmodif timestamp not null default now()
+);
+create table if not exists modreg (
+    no_ligvte bigint,
+    no_reglement bigint,
+    rg numeric not null default 0
+);
+create table if not exists reglement (
+    no_reglement bigserial primary key,
+    type_reg text not null default ''
+);
+create table if not exists rev_user (
+    no_rev_user bigserial primary key,
+    nom text not null default '',
+    prenom text not null default ''
+);
+create table if not exists collection (
+    no_collection bigserial primary key,
+    libelle text not null default ''
+);
+create table if not exists niveau1 (no_niveau1 bigserial primary key, libelle text not null default '');
+create table if not exists niveau3 (no_niveau3 bigserial primary key, libelle text not null default '');
+create table if not exists niveau4 (no_niveau4 bigserial primary key, libelle text not null default '');
+create table if not exists classification (
+    no_classification bigserial primary key,
+    no_classificationlien bigint,
+    libelle text not null default '',
+    t_coderef text not null default ''
+);
+create table if not exists urlproduit (
+    no_critmod bigint,
+    no_magasin bigint,
+    url text not null default '',
+    typeurl int not null default 0,
+    index int not null default 0
+);
+create table if not exists listesequencephoto (
+    no_sequencephoto bigint,
+    no_photo bigint,
+    index int not null default 0
+);
+alter table societe add column if not exists siret text not null default '',
+    add column if not exists code_naf text not null default '',
+    add column if not exists t_lastmodif timestamp not null default now();
+alter table magasin add column if not exists adresse1 text not null default '',
+    add column if not exists adresse2 text not null default '',
+    add column if not exists adresse3 text not null default '',
+    add column if not exists code_postal text not null default '',
+    add column if not exists no_pays bigint,
+    add column if not exists exterieur boolean not null default false,
+    add column if not exists longitude numeric,
+    add column if not exists latitude numeric,
+    add column if not exists mail1 text not null default '',
+    add column if not exists tel1 text not null default '',
+    add column if not exists quarantaine int not null default 0,
+    add column if not exists jourouverture int not null default 0,
+    add column if not exists horaires text not null default '',
+    add column if not exists lundi_hd text, add column if not exists lundi_hf text,
+    add column if not exists mardi_hd text, add column if not exists mardi_hf text,
+    add column if not exists mercredi_hd text, add column if not exists mercredi_hf text,
+    add column if not exists jeudi_hd text, add column if not exists jeudi_hf text,
+    add column if not exists vendredi_hd text, add column if not exists vendredi_hf text,
+    add column if not exists samedi_hd text, add column if not exists samedi_hf text,
+    add column if not exists dimanche_hd text, add column if not exists dimanche_hf text,
+    add column if not exists t_lastmodif timestamp not null default now();
+alter table modele add column if not exists no_classification bigint,
+    add column if not exists no_collection bigint,
+    add column if not exists coderef text not null default '',
+    add column if not exists propriete1 text not null default '',
+    add column if not exists propriete2 text not null default '',
+    add column if not exists propriete8 text not null default '',
+    add column if not exists propriete9 text not null default '',
+    add column if not exists propriete10 text not null default '',
+    add column if not exists propriete11 text not null default '',
+    add column if not exists propriete12 text not null default '',
+    add column if not exists t_lastmaj timestamp not null default now();
+alter table critmod add column if not exists coderef text not null default '',
+    add column if not exists libelle text not null default '',
+    add column if not exists no_sequencephoto bigint,
+    add column if not exists no_niveau1 bigint,
+    add column if not exists no_niveau3 bigint,
+    add column if not exists no_niveau4 bigint,
+    add column if not exists t_lastmaj timestamp not null default now();
+alter table critcode add column if not exists no_dispotaille bigint;
+alter table article add column if not exists no_dispotaille bigint,
+    add column if not exists pa numeric not null default 0,
+    add column if not exists t_dateinsert timestamp not null default now(),
+    add column if not exists t_lastmodif timestamp not null default now();
+alter table ligvte add column if not exists no_carte bigint,
+    add column if not exists pvtttc numeric not null default 0,
+    add column if not exists pvtht numeric not null default 0,
+    add column if not exists remisettc numeric not null default 0,
+    add column if not exists nomlogiciel text not null default '',
+    add column if not exists typeventeinternet int not null default 0,
+    add column if not exists annulation boolean not null default false,
+    add column if not exists heureutc timestamp,
+    add column if not exists no_rev_user bigint,
+    add column if not exists t_lastmodif timestamp not null default now();
+alter table detvte add column if not exists pvtttc numeric not null default 0,
+    add column if not exists tva numeric not null default 0,
+    add column if not exists remiseartttc numeric not null default 0,
+    add column if not exists typeensemble text not null default '',
+    add column if not exists heure timestamp,
+    add column if not exists t_lastmodif timestamp not null default now();
+-- référence d'un produit : celle du modèle suivie de celle de sa couleur
+create or replace function coderef(text, text) returns text language sql immutable as
+    $$ select coalesce($1, '') || coalesce($2, '') $$;
+-- classification d'un modèle, de la racine à son nœud : code puis libellé de chaque niveau
+create or replace function getsclassification(bigint) returns text[] language sql stable as $$
+    with recursive c(no_classification, no_classificationlien, t_coderef, libelle, profondeur) as (
+        select no_classification, no_classificationlien, t_coderef, libelle, 0 from classification where no_classification = $1
+        union all
+        select p.no_classification, p.no_classificationlien, p.t_coderef, p.libelle, c.profondeur + 1
+        from classification p join c on p.no_classification = c.no_classificationlien)
+    select coalesce(array_agg(v order by profondeur desc, o), '{}') from c, lateral (values (1, t_coderef), (2, libelle)) as x(o, v) $$;

@@ -11,13 +11,16 @@ namespace TestsUnitaire
     [TestClass]
     public class TestAPIWeb
     {
-        [AssemblyInitializeAttribute]
+        [ClassInitialize]
         public static void Classinit(TestContext context)
         {
-            _CronArgsSplio = new CronArgsSplioAPI();
+            _CronArgsSplio = new CronArgsSplioAPI { DSN = System.Configuration.ConfigurationManager.AppSettings["SplioAPI"], CleAPI = System.Configuration.ConfigurationManager.AppSettings["SplioCle"] };
+            SplioUIAPI s = new SplioUIAPI(_CronArgsSplio); s.GetToken(); // contacts de l'univers que lisent TestGetClient, TestPostSubscribe et TestOrder
+            s.SetContact(new Contact { email = "contact2@example.com", custom_fields = new[] { new fields("0", "ID_POLARIS", "16385") } });
+            s.SetContact(new Contact { custom_fields = new[] { new fields("0", "ID_POLARIS", "1") } });
         }
 
-        [AssemblyCleanupAttribute]
+        [ClassCleanup]
         public static void EndTest()
         { 
         }
@@ -186,7 +189,7 @@ namespace TestsUnitaire
         {
             try
             {
-                SplioUIAPI _Splio = new SplioUIAPI(_CronArgsSplio);
+                SplioUIAPI _Splio = new SplioUIAPI(_CronArgsSplio); _Splio.GetToken();
                 SplioUIAPI.Contact contact = _Splio.GetContact("contact2@example.com");
                 contact.lists = new SplioUIAPI.lists[] { new SplioUIAPI.lists("0") };
                 contact.email = "contact3@example.com";
@@ -202,7 +205,7 @@ namespace TestsUnitaire
         {
             try
             {
-                SplioUIAPI _Splio = new SplioUIAPI(_CronArgsSplio);
+                SplioUIAPI _Splio = new SplioUIAPI(_CronArgsSplio); _Splio.GetToken();
                 SplioUIAPI.Contact contact = new SplioUIAPI.Contact();
                 contact.email = "contact2@example.com";
                 contact.firstname = "camille";
@@ -233,7 +236,7 @@ namespace TestsUnitaire
         {
             try
             {
-                SplioUIAPI _Splio = new SplioUIAPI(_CronArgsSplio);
+                SplioUIAPI _Splio = new SplioUIAPI(_CronArgsSplio); _Splio.GetToken();
                 var list = _Splio.GetLists();
              }
             catch (Exception ex)

@@ -1,0 +1,110 @@
+using System.Windows.Forms;
+using AvControl;
+using lansaVex;
+using LoadResources;
+using RepGestionBase.Utilitaire.TacheCron;
+using TemplateObjet;
+using VegaControl;
+
+namespace Splio
+{
+    /// <summary>
+    /// Paramétrage de la tâche « API Splio Marketing Automation V1.0 » : API, magasins des sous-univers, mode CSV et
+    /// sa livraison, source des listes noires
+    /// </summary>
+    public class ArgsSplioAPI : VUserControl, ICronConfControl
+    {
+        private CronArgsSplioAPI _Options;
+        private readonly TextBox vDSN = new TextBox { Width = 300 };
+        private readonly TextBox vCleAPI = new TextBox { Width = 300 };
+        private readonly NumericUpDown vCcv = Numero(), vMus = Numero(), vRkr = Numero(), vRdh = Numero(), vMax = Numero();
+        private readonly CheckBox vMiseANiveauClient = new CheckBox { Text = "Mise à niveau des clients".Translate(), AutoSize = true };
+        private readonly CheckBox vJSONvsCSV = new CheckBox { Text = "Fichiers CSV au lieu de l'API".Translate(), AutoSize = true };
+        private readonly CheckBox vTest = new CheckBox { Text = "Test (10 000 clients au plus)".Translate(), AutoSize = true };
+        private readonly TextBox vCarteCadoWeb = new TextBox { Width = 100 };
+        private readonly TextBox vChqCad = new TextBox { Width = 100 };
+        private readonly FTPConfigurator vURL = new FTPConfigurator { Width = 840 };
+        private readonly TextBox vEmailAddress = new TextBox { Width = 300 };
+        private readonly TextBox vEmailSubject = new TextBox { Width = 300 };
+        private readonly FTPConfigurator vURL2 = new FTPConfigurator { Width = 840 };
+        private readonly CheckBox vDeleteServeur = new CheckBox { Text = "Supprimer les listes noires de la source".Translate(), AutoSize = true };
+        private readonly CheckBox vNonReTelechargement = new CheckBox { Text = "Ne pas retélécharger les anciens fichiers".Translate(), AutoSize = true };
+        private readonly ListeMagasins vMagasins = new ListeMagasins();
+
+        private static NumericUpDown Numero() { return new NumericUpDown { Maximum = long.MaxValue, Width = 80 }; }
+
+        public ArgsSplioAPI()
+        {
+            FlowLayoutPanel p = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true };
+            p.Controls.AddRange(new Control[] {
+                new Label { Text = "Adresse de l'API".Translate(), AutoSize = true }, vDSN,
+                new Label { Text = "Clé API".Translate(), AutoSize = true }, vCleAPI,
+                new Label { Text = "N° magasin ccv, mus, rkr, rdh, max".Translate(), AutoSize = true }, vCcv, vMus, vRkr, vRdh, vMax,
+                vMiseANiveauClient, vJSONvsCSV, vTest,
+                new Label { Text = "Règlement carte cadeau web".Translate(), AutoSize = true }, vCarteCadoWeb,
+                new Label { Text = "Règlement chèque cadeau".Translate(), AutoSize = true }, vChqCad,
+                new Label { Text = "Livraison des fichiers CSV".Translate(), AutoSize = true }, vURL,
+                new Label { Text = "Courriels (;)".Translate(), AutoSize = true }, vEmailAddress,
+                new Label { Text = "Sujet".Translate(), AutoSize = true }, vEmailSubject,
+                new Label { Text = "Source des listes noires".Translate(), AutoSize = true }, vURL2, vDeleteServeur, vNonReTelechargement,
+                new Label { Text = "Magasins".Translate(), AutoSize = true }, vMagasins });
+            Controls.Add(p);
+        }
+
+        #region ICronConfControl Membres
+
+        public void LoadFromString(string XML)
+        {
+            _Options = XML != "" ? SerializableXml<CronArgsSplioAPI>.LoadFromXML(XML) : new CronArgsSplioAPI();
+            vDSN.Text = _Options.DSN;
+            vCleAPI.Text = _Options.CleAPI;
+            vCcv.Value = _Options.no_magasin_ccv;
+            vMus.Value = _Options.no_magasin_mus;
+            vRkr.Value = _Options.no_magasin_rkr;
+            vRdh.Value = _Options.no_magasin_rdh;
+            vMax.Value = _Options.no_magasin_max;
+            vMiseANiveauClient.Checked = _Options.MiseANiveauClient;
+            vJSONvsCSV.Checked = _Options.JSONvsCSV;
+            vTest.Checked = _Options.test;
+            vCarteCadoWeb.Text = _Options.carte_cado_web;
+            vChqCad.Text = _Options.chq_cad;
+            vURL.URL = _Options.URL;
+            vEmailAddress.Text = _Options.EmailAddress;
+            vEmailSubject.Text = _Options.EmailSubject;
+            vURL2.URL = _Options.URL2;
+            vDeleteServeur.Checked = _Options.DeleteServeur;
+            vNonReTelechargement.Checked = _Options.NonReTelechargement;
+            vMagasins.Charger(_Options.ListMagasin);
+        }
+
+        public void PostData(string NoProfil)
+        {
+        }
+
+        public string SaveToString()
+        {
+            _Options.DSN = vDSN.Text;
+            _Options.CleAPI = vCleAPI.Text;
+            _Options.no_magasin_ccv = (long)vCcv.Value;
+            _Options.no_magasin_mus = (long)vMus.Value;
+            _Options.no_magasin_rkr = (long)vRkr.Value;
+            _Options.no_magasin_rdh = (long)vRdh.Value;
+            _Options.no_magasin_max = (long)vMax.Value;
+            _Options.MiseANiveauClient = vMiseANiveauClient.Checked;
+            _Options.JSONvsCSV = vJSONvsCSV.Checked;
+            _Options.test = vTest.Checked;
+            _Options.carte_cado_web = vCarteCadoWeb.Text;
+            _Options.chq_cad = vChqCad.Text;
+            _Options.URL = vURL.URL;
+            _Options.EmailAddress = vEmailAddress.Text;
+            _Options.EmailSubject = vEmailSubject.Text;
+            _Options.URL2 = vURL2.URL;
+            _Options.DeleteServeur = vDeleteServeur.Checked;
+            _Options.NonReTelechargement = vNonReTelechargement.Checked;
+            _Options.ListMagasin = vMagasins.Choisis;
+            return _Options.ToXml();
+        }
+
+        #endregion
+    }
+}

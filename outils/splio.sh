@@ -1,0 +1,74 @@
+# Remplaçant des API web de Splio (stubs/SplioApi, Python, HTTPS) : certificat fait et approuvé pour Mono, arrêt et
+# (re)démarrage sur l'adresse « SplioAPI » de tests/Programme.Tests/app.config (127.0.0.1:port), compte « SplioUnivers »
+# et clé « SplioCle » du même fichier. Sourcé par test.sh (demarrer_splio, arrêté à la sortie) ;
+# à la main : outils/splio.sh demarrer|arreter
+SPLIO_ETAT=stubs/SplioApi/bin
+
+parametre_splio() {
+    sed -n "s/.*key=\"$1\" value=\"\([^\"]*\)\".*/\1/p" tests/Programme.Tests/app.config
+}
+
+arreter_splio() {
+    local pid i
+    pid=$(cat $SPLIO_ETAT/splio.pid 2>/dev/null) || return 0
+    if grep -qa splio_api.py "/proc/$pid/cmdline" 2>/dev/null; then
+        kill "$pid"
+        for i in $(seq 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.1; done
+    fi
+    rm -f $SPLIO_ETAT/splio.pid
+}
+
+# certificat du remplaçant (127.0.0.1 et localhost), approuvé dans le magasin de Mono de l'utilisateur
+certificat_splio() {
+    mkdir -p $SPLIO_ETAT
+    if [ ! -e $SPLIO_ETAT/cert.pem ]; then
+        openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=127.0.0.1 \
+            -addext "subjectAltName=IP:127.0.0.1,DNS:127.0.0.1,DNS:localhost" \
+            -keyout $SPLIO_ETAT/cle.pem -out $SPLIO_ETAT/cert.pem 2>/dev/null
+    fi
+    # magasin « new-certs » (fichiers <empreinte du sujet>.N) que lit le TLS de Mono (btls)
+    local dossier=~/.config/.mono/new-certs/Trust h n=0
+    h=$(openssl x509 -in $SPLIO_ETAT/cert.pem -noout -subject_hash)
+    mkdir -p $dossier
+    for f in $dossier/$h.*; do cmp -s "$f" $SPLIO_ETAT/cert.pem && return 0; done
+    while [ -e $dossier/$h.$n ]; do n=$((n + 1)); done
+    cp $SPLIO_ETAT/cert.pem $dossier/$h.$n
+}
+
+demarrer_splio() {
+    local adresse hote port pid i
+    adresse=$(parametre_splio SplioAPI)
+    hote=${adresse%%:*}
+    port=${adresse##*:}
+    certificat_splio
+    arreter_splio
+    if (exec 3<>"/dev/tcp/$hote/$port") 2>/dev/null; then
+        echo "le port $port de $hote est déjà pris : le remplaçant de Splio ne peut pas démarrer" >&2
+        return 1
+    fi
+    nohup python3 stubs/SplioApi/splio_api.py --hote "$hote" --port "$port" --certificat $SPLIO_ETAT/cert.pem \
+        --cle $SPLIO_ETAT/cle.pem --univers "$(parametre_splio SplioUnivers)" --cle-api "$(parametre_splio SplioCle)" \
+        --journal $SPLIO_ETAT/requetes.log >$SPLIO_ETAT/splio.log 2>&1 &
+    pid=$!
+    echo $pid >$SPLIO_ETAT/splio.pid
+    # arrêté à la sortie, après ce qu'un autre remplaçant y a déjà mis
+    [ -n "${SPLIO_GARDER:-}" ] || trap "arreter_splio; $(trap -p EXIT | sed "s/^trap -- '\(.*\)' EXIT$/\1/")" EXIT
+    for i in $(seq 50); do
+        kill -0 "$pid" 2>/dev/null || break
+        (exec 3<>"/dev/tcp/$hote/$port") 2>/dev/null && return 0
+        sleep 0.2
+    done
+    echo "le remplaçant de Splio ne répond pas sur $adresse" >&2
+    cat $SPLIO_ETAT/splio.log >&2
+    return 1
+}
+
+if [ "${BASH_SOURCE[0]}" = "$0" ]; then
+    set -euo pipefail
+    cd "$(dirname "$0")/.."
+    case "${1:-}" in
+        demarrer) SPLIO_GARDER=1 demarrer_splio; echo "remplaçant de Splio : https://$(parametre_splio SplioAPI)/" ;;
+        arreter) arreter_splio ;;
+        *) echo "usage : outils/splio.sh demarrer|arreter" >&2; exit 2 ;;
+    esac
+fi
