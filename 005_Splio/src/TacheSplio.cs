@@ -87,6 +87,7 @@ namespace lansaVex
                     CronArgsSplio args = new CronArgsSplio();
                     args.Univers = _Configuration.Univers;
                     args.CleAPI = _Configuration.CleAPI;
+                    args.DSN = _Configuration.DSN;
 
                     SplioUI splioUI = new SplioUI(args);
                     var timeex = DateTime.UtcNow;
@@ -174,6 +175,7 @@ namespace lansaVex
 
                         using (ContexteMetier tctx = ctx.GetNewConnexion())
                         {
+                            int errorcount = 0; // erreurs web consécutives, toutes lignes confondues
                             tctx.SQLReader(string.Format(@"SELECT m.mail, (SELECT ARRAY_ACCUM(cle) FROM cachemembre as cm WHERE cm.no_membre = m.no_membre and cm.prefix = 'splio'), p.no_pays, m.tel1, m.tel2, date_trunc ('seconds', GREATEST(m.t_lastmaj, ad.t_lastmaj, fc.t_lastmaj, m.t_lastmodif)), m.no_membre 
                                 , m.nom, m.prenom, p.codeiso, ma.code_magasin, ma.nom, ma.ville, COALESCE((SELECT SUM(montant) FROM bon as b WHERE b.no_membre = m.no_membre and b.date_retour is null and b.quarantaine = 0 and (b.date_validite is null or date_validite >= '{0}')), 0), m.aa1, m.mm1, m.jj1, CASE WHEN m.chef THEN '' ELSE (SELECT m1.nom || ' ' || m1.prenom FROM membre as m1 WHERE m1.no_familleclient =  m.no_familleclient and m1.chef) END, ca.vente, fc.date_create, ad.adresse1, ad.adresse2, ad.adresse3, p.codeiso, ad.code_postal, ad.ville, p.pays, (SELECT dateentrer FROM clidiffusionlien as df WHERE df.no_membre = m.no_membre and no_clidiffusion = {2}), m.ident, fc.date_create, GREATEST(m.t_lastmaj, ad.t_lastmaj, fc.t_lastmaj, m.t_lastmodif)
                                 FROM membre as m
@@ -186,7 +188,6 @@ namespace lansaVex
                                 ORDER BY date_trunc ('seconds', GREATEST(m.t_lastmaj, ad.t_lastmaj, fc.t_lastmaj, m.t_lastmodif)), m.no_membre", StringSQL.FormatSQLDateTime(dt), membre, 32768L)
                                           , delegate (SQLReaderResult data)
                                           {
-                                              int errorcount = 0;
                                               SplioUI.Contact contact = null;
                                               try
                                               {
@@ -251,8 +252,8 @@ namespace lansaVex
                                                   contact.email = email;
                                                   int indicecon = 6;
                                                   var sno_mem = data.DataReader.GetInt64(indicecon++); //6
-                                                  contact.firstname = data.DataReader.GetString(indicecon++);
                                                   contact.lastname = data.DataReader.GetString(indicecon++);
+                                                  contact.firstname = data.DataReader.GetString(indicecon++);
                                                   contact.lang = data.DataReader.GetString(indicecon++);
 
                                                   Dictionary<string, SplioUI.fields> dicfds = new Dictionary<string, SplioUI.fields>();
@@ -411,6 +412,7 @@ namespace lansaVex
 
                             List<SplioUI.products> dicProduit = new List<SplioUI.products>();
 
+                            int errorcount = 0; // erreurs web consécutives, toutes lignes confondues
                             tctx.SQLReader(string.Format(@"SELECT l.no_ligvte, m.mail, ma.code_magasin, d.t_lastmodif, 
                                                          l.pvtttc - COALESCE((SELECT SUM(mr.rg) FROM modreg as mr LEFT JOIN reglement as r USING(no_reglement) WHERE mr.no_ligvte = l.no_ligvte and r.type_reg IN('ea', 'ra' )), 0),
                                                          COALESCE((SELECT SUM(tva) FROM detvte as d2 WHERE d2.no_ligvte = l.no_ligvte and d2.tva > 0), 0),
@@ -426,7 +428,6 @@ namespace lansaVex
                                 LEFT JOIN membre as m  USING(no_membre)
                                 WHERE m.mail != '' and d.qt_vte > 0 and l.pvtttc > 0 and d.no_article is not null and (date_trunc ('seconds', d.t_lastmodif) > '{0}' or (date_trunc ('seconds', d.t_lastmodif) >= '{0}') and l.no_ligvte >= {1}) ORDER BY  date_trunc ('seconds', d.t_lastmodif), l.no_ligvte", StringSQL.FormatSQLDateTime(dt), ligvte), delegate (SQLReaderResult data)
                             {
-                                int errorcount = 0;
                                 try
                                 {
                                     timeex = data.DataReader.GetDateTime(3);
@@ -483,7 +484,7 @@ namespace lansaVex
                                                         serror = SerializableJSON<SplioUI.Order>.ToJSON(order);
                                                     }
                                                     ctx.Logs.Error(we, we.GetType().ToString() + " Exportation vente splio : " + serror);
-                                                    if (serror.IndexOf("customer unknown") >= 0)
+                                                    if (we.Message.IndexOf("customer unknown") >= 0)
                                                     {
                                                         if (!erreurclient.Contains(order.customer))
                                                             erreurclient.Add(order.customer);
@@ -661,7 +662,7 @@ namespace lansaVex
                     }
 
                     if (exc.InnerException == null)
-                        ctx.Logs.Error(e);
+                    { ctx.Logs.Error(e); OutArgs.IsError = true; }
                 }
             }
         }

@@ -42,7 +42,7 @@ LEFT JOIN membre as mm USING(no_membre)
 LEFT JOIN ligvte as l USING(no_carte)
 LEFT JOIN entvte as e USING(no_entvte)
 WHERE mm.no_familleclient = fc.no_familleclient and e.no_magasin In({StringSQL.GenerationIN(_Configuration.Magasins)}) and not l.annulation  and e.date_vte > '{StringSQL.FormatSQLDateTime(RefDate)}'    
-ORDER BY date_vte, no_ligvte desc
+ORDER BY date_vte desc, no_ligvte desc
 LIMIT 10) as v
 GROUP BY no_magasin 
  HAVING count(*) > 9
@@ -57,7 +57,7 @@ LEFT JOIN membre as mm USING(no_membre)
 LEFT JOIN ligvte as l USING(no_carte)
 LEFT JOIN entvte as e USING(no_entvte)
 WHERE mm.no_familleclient = fc.no_familleclient and e.no_magasin In({StringSQL.GenerationIN(_Configuration.Magasins)}) and not l.annulation and e.date_vte > '{StringSQL.FormatSQLDateTime(RefDate)}'  
-ORDER BY date_vte, no_ligvte desc
+ORDER BY date_vte desc, no_ligvte desc
 LIMIT 10) as v
 GROUP BY no_magasin 
  HAVING count(*) > 9

@@ -146,8 +146,8 @@ namespace lansaVex
         {
             switch (sexe)
             {
-                case 0: return "m";
-                case 1: return "f";
+                case 1: return "m";
+                case 2: return "f";
                 default: return "";
             }
         }
@@ -369,7 +369,7 @@ LEFT JOIN membre as me USING(no_membre)
 LEFT JOIN magasin as ma USING(no_magasin)
 LEFT JOIN rev_user as rv USING(no_rev_user)
 WHERE l.t_lastmodif >= '{0}' and e.date_vte >= '{2}' and e.no_magasin IN({1}) and me.mail != '' order by l.t_lastmodif"
-                , StringSQL.FormatSQLDateTime(RefDate), StringSQL.GenerationIN(_Configuration.Magasins),RefDateMax),
+                , StringSQL.FormatSQLDateTime(RefDate), StringSQL.GenerationIN(_Configuration.Magasins),StringSQL.FormatSQLDateTime(RefDateMax)),
                 (date) =>
                 {
                     int idx = 0;
@@ -413,7 +413,7 @@ LEFT JOIN entvte as e USING(no_entvte)
 LEFT JOIN carte as ca USING(no_carte)
 LEFT JOIN membre as me USING(no_membre)
 LEFT JOIN article as a USING(no_article) WHERE d.t_lastmodif >= '{0}' and e.date_vte >= '{2}' and e.no_magasin IN({1}) and me.mail != '' order by d.t_lastmodif"
-                , StringSQL.FormatSQLDateTime(RefDate), StringSQL.GenerationIN(_Configuration.Magasins),RefDateMax),
+                , StringSQL.FormatSQLDateTime(RefDate), StringSQL.GenerationIN(_Configuration.Magasins),StringSQL.FormatSQLDateTime(RefDateMax)),
                 (date) =>
                 {
                     int idx = 0;

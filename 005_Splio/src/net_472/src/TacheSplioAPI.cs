@@ -78,7 +78,7 @@ namespace lansaVex
                     string datemembre = (string)ctx.SQLReader("SELECT data_value FROM internaldatas WHERE data_name = 'splio_datemembre'");
                     if ((datemembre == null) || (_Configuration.MiseANiveauClient == true))
                     {
-                        cmd.Add(new InstSQL(string.Format("INSERT INTO internaldatas (data_name, data_value) values ('splio_datemembre', '{0}')", StringSQL.FormatSQLDate(DateTime.Now.AddYears(-4)))));
+                        cmd.Add(new InstSQL(string.Format("INSERT INTO internaldatas (data_name, data_value) values ('splio_datemembre', '{0}') ON CONFLICT (data_name) DO UPDATE SET data_value = excluded.data_value", StringSQL.FormatSQLDate(DateTime.Now.AddYears(-4)))));
                         datemembre = StringSQL.FormatSQLDate(DateTime.Now.AddYears(-4));
                     }
 
@@ -86,7 +86,7 @@ namespace lansaVex
                     long no_membre = 0;
                     if ((no_membreStr == null) || (_Configuration.MiseANiveauClient == true))
                     {
-                        cmd.Add(new InstSQL(string.Format("INSERT INTO internaldatas (data_name, data_value) values ('splio_membre', '0')")));
+                        cmd.Add(new InstSQL(string.Format("INSERT INTO internaldatas (data_name, data_value) values ('splio_membre', '0') ON CONFLICT (data_name) DO UPDATE SET data_value = '0'")));
                     }
                     else
                     {
@@ -169,7 +169,7 @@ namespace lansaVex
                                 AddFields(dic, "latitude", data.DataReader.GetString(index++));
                                 AddFields(dic, "email", data.DataReader.GetString(index++));
                                 AddFields(dic, "phone", data.DataReader.GetString(index++));
-                                AddFields(dic, "active", data.DataReader.GetBoolean(index++) ? "true" : "false");
+                                AddFields(dic, "active", data.DataReader.GetBoolean(index++) ? "false" : "true");
                                 AddFields(dic, "hours", data.DataReader.GetString(index++));
 
 
@@ -985,7 +985,6 @@ namespace lansaVex
                                             AddFields(dicfds, "optin_sms", "0", ref modif);
                                         }
 
-                                        AddFields(dicfds, "optin_sms", "0", ref modif);
 
 
 
@@ -1081,7 +1080,7 @@ namespace lansaVex
                                                     {
                                                         lst1.Add(new SplioUIAPI.lists()
                                                         {
-                                                            id = campagne
+                                                            id = Convert.ToInt32(campagne).ToString()
                                                         });
                                                     }
                                                 }
@@ -1252,6 +1251,7 @@ namespace lansaVex
                                 {
                                     using (ContexteMetier ctx2 = ctx.GetNewConnexion())
                                     {
+                                        int idex = 0; // erreurs web consécutives, toutes lignes confondues
                                         ctx2.SQLReader(string.Format(
                                                     @"SELECT l.no_ligvte, m.mail, ma.code_magasin, d.t_lastmodif, m.no_membre, 
                                                          COALESCE(l.pvtttc - l.pvtht, 0),
@@ -1298,7 +1298,6 @@ namespace lansaVex
                                     , 12, 50, 50
                                     , delegate (SQLReaderResult data)
                                     {
-                                        int idex = 0;
                                         try
                                         {
                                             execute = data.DataReader.GetDateTime(3);
@@ -1666,7 +1665,7 @@ WHERE co.type = 14 and co.code = '{0}'", P1Code.Replace("'", "''"), _Configurati
                         }
                         if (exf.InnerException == null)
                         {
-                            ctx.Logs.Error(ex);
+                            ctx.Logs.Error(ex); OutArgs.IsError = true;
                         }
                     }
                     finally
@@ -1727,7 +1726,7 @@ WHERE co.type = 14 and co.code = '{0}'", P1Code.Replace("'", "''"), _Configurati
 
         private string GetNameFile(string type, ContexteMetier ctx, bool zip = false)
         {
-            string fichier = string.Format("ccv_polaris_{0}_default_{1:yyyyMMdd}_{1:hhmmss}.{2}", type, execute, "csv");
+            string fichier = string.Format("ccv_polaris_{0}_default_{1:yyyyMMdd}_{1:HHmmss}.{2}", type, execute, "csv");
             ctx.Logs.Info("Traitement de  " + fichier);
             return fichier;
         }
