@@ -46,6 +46,7 @@ demarrer_splio() {
         echo "le port $port de $hote est déjà pris : le remplaçant de Splio ne peut pas démarrer" >&2
         return 1
     fi
+    : >$SPLIO_ETAT/requetes.log
     nohup python3 stubs/SplioApi/splio_api.py --hote "$hote" --port "$port" --certificat $SPLIO_ETAT/cert.pem \
         --cle $SPLIO_ETAT/cle.pem --univers "$(parametre_splio SplioUnivers)" --cle-api "$(parametre_splio SplioCle)" \
         --journal $SPLIO_ETAT/requetes.log >$SPLIO_ETAT/splio.log 2>&1 &

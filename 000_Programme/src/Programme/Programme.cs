@@ -4,6 +4,7 @@ using System.Collections.Specialized;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using IOLicence;
 using LienSGBDM;
@@ -52,6 +53,12 @@ namespace Programme
         /// </summary>
         internal static void Initialiser(NameValueCollection Parametres)
         {
+            // Sous Mono, le premier HttpUtility (tâches Splio) remplace la configuration du processus par celle, vide, d'une
+            // application web : fait ici une fois, la configuration du programme est aussitôt rétablie
+            FieldInfo systeme = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+            object configuration = systeme?.GetValue(null);
+            System.Web.HttpUtility.UrlEncode("@");
+            systeme?.SetValue(null, configuration);
             ChaineConnexion = Parametres["ConnexionSQL"];
             Utilisateur = Parametres["Utilisateur"] ?? "";
             NoProfil = Parametres["NoProfil"] ?? "";
