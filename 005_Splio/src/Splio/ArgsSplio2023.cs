@@ -1,10 +1,6 @@
 using System.Windows.Forms;
 using AvControl;
 using lansaVex;
-using LoadResources;
-using RepGestionBase.Utilitaire.TacheCron;
-using TemplateObjet;
-using VegaControl;
 
 namespace Splio
 {
@@ -12,9 +8,8 @@ namespace Splio
     /// Paramétrage de la tâche « Splio CSV 2023 » : livraison des fichiers, synchronisation totale, niveau de la
     /// couleur, magasins
     /// </summary>
-    public class ArgsSplio2023 : VUserControl, ICronConfControl
+    public class ArgsSplio2023 : ArgsSplioBase<CronArgsSplio2023>
     {
-        private CronArgsSplio2023 _Options;
         private readonly FTPConfigurator vURL = new FTPConfigurator { Width = 840 };
         private readonly TextBox vEmailAddress = new TextBox { Width = 300 };
         private readonly TextBox vEmailSubject = new TextBox { Width = 300 };
@@ -24,22 +19,12 @@ namespace Splio
 
         public ArgsSplio2023()
         {
-            FlowLayoutPanel p = new FlowLayoutPanel { Dock = DockStyle.Fill };
-            p.Controls.AddRange(new Control[] {
-                new Label { Text = "Livraison des fichiers".Translate(), AutoSize = true }, vURL,
-                new Label { Text = "Courriels (;)".Translate(), AutoSize = true }, vEmailAddress,
-                new Label { Text = "Sujet".Translate(), AutoSize = true }, vEmailSubject,
-                new Label { Text = "Synchronisation totale".Translate(), AutoSize = true }, vSynchroTotal,
-                new Label { Text = "Niveau de la couleur".Translate(), AutoSize = true }, vCouleur,
-                new Label { Text = "Magasins".Translate(), AutoSize = true }, vMagasins });
-            Controls.Add(p);
+            Ajouter("Livraison des fichiers", vURL, "Courriels (;)", vEmailAddress, "Sujet", vEmailSubject,
+                "Synchronisation totale", vSynchroTotal, "Niveau de la couleur", vCouleur, "Magasins", vMagasins);
         }
 
-        #region ICronConfControl Membres
-
-        public void LoadFromString(string XML)
+        protected override void Afficher()
         {
-            _Options = XML != "" ? SerializableXml<CronArgsSplio2023>.LoadFromXML(XML) : new CronArgsSplio2023();
             vURL.URL = _Options.URL;
             vEmailAddress.Text = _Options.EmailAddress;
             vEmailSubject.Text = _Options.EmailSubject;
@@ -48,11 +33,7 @@ namespace Splio
             vMagasins.Charger(_Options.Magasins);
         }
 
-        public void PostData(string NoProfil)
-        {
-        }
-
-        public string SaveToString()
+        protected override void Lire()
         {
             _Options.URL = vURL.URL;
             _Options.EmailAddress = vEmailAddress.Text;
@@ -60,9 +41,6 @@ namespace Splio
             _Options.SynchroTotal = vSynchroTotal.Date;
             _Options.Couleur = (int)vCouleur.Value;
             _Options.Magasins = vMagasins.Choisis;
-            return _Options.ToXml();
         }
-
-        #endregion
     }
 }

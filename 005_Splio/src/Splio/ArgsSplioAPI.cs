@@ -2,9 +2,6 @@ using System.Windows.Forms;
 using AvControl;
 using lansaVex;
 using LoadResources;
-using RepGestionBase.Utilitaire.TacheCron;
-using TemplateObjet;
-using VegaControl;
 
 namespace Splio
 {
@@ -12,9 +9,8 @@ namespace Splio
     /// Paramétrage de la tâche « API Splio Marketing Automation V1.0 » : API, magasins des sous-univers, mode CSV et
     /// sa livraison, source des listes noires
     /// </summary>
-    public class ArgsSplioAPI : VUserControl, ICronConfControl
+    public class ArgsSplioAPI : ArgsSplioBase<CronArgsSplioAPI>
     {
-        private CronArgsSplioAPI _Options;
         private readonly TextBox vDSN = new TextBox { Width = 300 };
         private readonly TextBox vCleAPI = new TextBox { Width = 300 };
         private readonly NumericUpDown vCcv = Numero(), vMus = Numero(), vRkr = Numero(), vRdh = Numero(), vMax = Numero();
@@ -35,27 +31,14 @@ namespace Splio
 
         public ArgsSplioAPI()
         {
-            FlowLayoutPanel p = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true };
-            p.Controls.AddRange(new Control[] {
-                new Label { Text = "Adresse de l'API".Translate(), AutoSize = true }, vDSN,
-                new Label { Text = "Clé API".Translate(), AutoSize = true }, vCleAPI,
-                new Label { Text = "N° magasin ccv, mus, rkr, rdh, max".Translate(), AutoSize = true }, vCcv, vMus, vRkr, vRdh, vMax,
-                vMiseANiveauClient, vJSONvsCSV, vTest,
-                new Label { Text = "Règlement carte cadeau web".Translate(), AutoSize = true }, vCarteCadoWeb,
-                new Label { Text = "Règlement chèque cadeau".Translate(), AutoSize = true }, vChqCad,
-                new Label { Text = "Livraison des fichiers CSV".Translate(), AutoSize = true }, vURL,
-                new Label { Text = "Courriels (;)".Translate(), AutoSize = true }, vEmailAddress,
-                new Label { Text = "Sujet".Translate(), AutoSize = true }, vEmailSubject,
-                new Label { Text = "Source des listes noires".Translate(), AutoSize = true }, vURL2, vDeleteServeur, vNonReTelechargement,
-                new Label { Text = "Magasins".Translate(), AutoSize = true }, vMagasins });
-            Controls.Add(p);
+            Ajouter("Adresse de l'API", vDSN, "Clé API", vCleAPI, "N° magasin ccv, mus, rkr, rdh, max", vCcv, vMus, vRkr, vRdh, vMax,
+                vMiseANiveauClient, vJSONvsCSV, vTest, "Règlement carte cadeau web", vCarteCadoWeb, "Règlement chèque cadeau", vChqCad,
+                "Livraison des fichiers CSV", vURL, "Courriels (;)", vEmailAddress, "Sujet", vEmailSubject,
+                "Source des listes noires", vURL2, vDeleteServeur, vNonReTelechargement, "Magasins", vMagasins);
         }
 
-        #region ICronConfControl Membres
-
-        public void LoadFromString(string XML)
+        protected override void Afficher()
         {
-            _Options = XML != "" ? SerializableXml<CronArgsSplioAPI>.LoadFromXML(XML) : new CronArgsSplioAPI();
             vDSN.Text = _Options.DSN;
             vCleAPI.Text = _Options.CleAPI;
             vCcv.Value = _Options.no_magasin_ccv;
@@ -77,11 +60,7 @@ namespace Splio
             vMagasins.Charger(_Options.ListMagasin);
         }
 
-        public void PostData(string NoProfil)
-        {
-        }
-
-        public string SaveToString()
+        protected override void Lire()
         {
             _Options.DSN = vDSN.Text;
             _Options.CleAPI = vCleAPI.Text;
@@ -102,9 +81,6 @@ namespace Splio
             _Options.DeleteServeur = vDeleteServeur.Checked;
             _Options.NonReTelechargement = vNonReTelechargement.Checked;
             _Options.ListMagasin = vMagasins.Choisis;
-            return _Options.ToXml();
         }
-
-        #endregion
     }
 }
