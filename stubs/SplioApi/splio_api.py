@@ -185,6 +185,8 @@ class Gestion(BaseHTTPRequestHandler):
                     return self.erreur(400, "already exists")
                 if s[0] == "order" and corps.get("customer") not in etat["contacts18"]:
                     return self.erreur(400, "customer unknown")
+                if s[0] == "contact":
+                    corps.setdefault("id", str(len(t) + 1))  # identifiant Splio du contact, rendu par GET
                 t[str(corps.get(cle))] = corps
                 noter(corps)
                 return self.repondre(200, corps)

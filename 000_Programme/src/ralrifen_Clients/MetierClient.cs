@@ -11,7 +11,8 @@ namespace ralrifen_Clients
     {
         /// <summary>
         /// Fusionne le client No_MembreSource dans No_MembreCible : ses cartes, bons et abonnements passent au client
-        /// cible, le client source est supprimé et son numéro est gardé dans mappage (membre remplacé par la cible)
+        /// cible, qui reçoit les coordonnées qui lui manquent ; le client source est supprimé et son numéro gardé dans
+        /// mappage (membre remplacé par la cible)
         /// </summary>
         public static void FusionUnClient(ContexteReplicateur ctx, long No_MembreSource, long No_MembreCible)
         {
@@ -21,6 +22,9 @@ namespace ralrifen_Clients
             // un abonnement que la cible a déjà n'est pas repris
             ins.Add(new InstSQL(string.Format("DELETE FROM clidiffusionlien WHERE no_membre = {0} AND no_clidiffusion IN (SELECT no_clidiffusion FROM clidiffusionlien WHERE no_membre = {1})", No_MembreSource, No_MembreCible)));
             ins.Add(new InstSQL(string.Format("UPDATE clidiffusionlien SET no_membre = {1}, t_lastmodif = now() WHERE no_membre = {0}", No_MembreSource, No_MembreCible)));
+            // la cible garde ses coordonnées, celles qui lui manquent viennent de la source
+            ins.Add(new InstSQL(string.Format("UPDATE membre AS c SET mail = CASE WHEN c.mail = '' THEN s.mail ELSE c.mail END, tel1 = CASE WHEN c.tel1 = '' THEN s.tel1 ELSE c.tel1 END, " +
+                "tel2 = CASE WHEN c.tel2 = '' THEN s.tel2 ELSE c.tel2 END, no_adresses = COALESCE(c.no_adresses, s.no_adresses) FROM membre AS s WHERE s.no_membre = {0} AND c.no_membre = {1}", No_MembreSource, No_MembreCible)));
             ins.Add(new InstSQL(string.Format("DELETE FROM cachemembre WHERE no_membre = {0}", No_MembreSource)));
             ins.Add(new InstSQL(string.Format("DELETE FROM membre WHERE no_membre = {0}", No_MembreSource)));
             ins.Add(new InstSQL(string.Format("UPDATE membre SET t_lastmodif = now() WHERE no_membre = {0}", No_MembreCible)));

@@ -55,7 +55,7 @@ insert into membre(no_membre, no_familleclient, no_adresses, mail, tel1, nom, pr
     (9103, 9102, 9001, 'eva@exemple.fr', '0699999999', 'BLANC', 'Eva', 2, 0, 0, 0, now() - interval '2 days'),
     (9104, 9102, 9001, 'hugo@exemple.fr', '0699999999', 'NOIR', 'Hugo', 1, 0, 0, 0, now() - interval '1 day');
 insert into carte(no_carte, no_membre) values (9001, 9001), (9002, 9002), (9003, 9003), (9101, 9101), (9102, 9102), (9103, 9103), (9104, 9104);
-insert into clidiffusionlien(no_membre, no_clidiffusion) values (9001, 32768), (9001, 49152), (9101, 32768);
+insert into clidiffusionlien(no_membre, no_clidiffusion) values (9001, 32768), (9001, 49152), (9101, 32768), (9101, 49152), (9102, 32768);
 insert into marque(no_marque, nom) values (9001, 'Gamma');
 insert into classification(no_classification, no_classificationlien, libelle, t_coderef) values (9001, null, 'Femme', 'FE'), (9002, 9001, 'Robe', 'RO');
 insert into niveau2(no_niveau2, libelle) values (9001, 'Rouge');
@@ -66,11 +66,11 @@ insert into libtaille(no_libtaille, libelle) values (9001, 'M');
 insert into article(no_article, no_critmod, no_libtaille, no_magasin, pva, pa) values (9001, 9001, 9001, 9001, 50, 20);
 insert into code(no_code, code, type) values (9001, '3700000000017', 1), (9002, '123456', 14);
 insert into critcode(no_critmod, no_libtaille, no_code) values (9001, 9001, 9001), (9001, 9001, 9002);
--- une vente d'Alice et une de Chloé (cliente d'un magasin sans code) au magasin Nord
+-- une vente d'Alice (deux lignes) et une de Chloé (cliente d'un magasin sans code) au magasin Nord
 insert into entvte(no_entvte, no_magasin, date_vte) values (9001, 9001, current_date - 2);
 insert into ligvte(no_ligvte, no_entvte, no_carte, pvtttc, pvtht, heureutc) values (9001, 9001, 9001, 50, 41.67, now()), (9003, 9001, 9003, 50, 41.67, now());
 insert into detvte(no_ligvte, no_article, no_critmod, qt_vte, pv, pvt, pvtttc, tva, heure) values
-    (9001, 9001, 9001, 1, 50, 50, 50, 8.33, now()), (9003, 9001, 9001, 1, 50, 50, 50, 8.33, now());
+    (9001, 9001, 9001, 1, 50, 50, 50, 8.33, now()), (9001, 9001, 9001, 1, 50, 50, 50, 8.33, now()), (9003, 9001, 9001, 1, 50, 50, 50, 8.33, now());
 -- les dix derniers achats de Bruno au magasin Sud
 insert into entvte(no_entvte, no_magasin, date_vte) select 9010 + i, 9002, current_date - i from generate_series(0, 9) as i;
 insert into ligvte(no_ligvte, no_entvte, no_carte, pvtttc) select 9010 + i, 9010 + i, 9002, 10 from generate_series(0, 9) as i;");

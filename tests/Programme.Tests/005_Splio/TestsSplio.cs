@@ -93,6 +93,7 @@ namespace Programme.Tests.Splio
             Assert.AreEqual("true", Champ(e["stores"]["91"], "active"));
             Assert.AreEqual("false", Champ(e["stores"]["92"], "active"));
             Assert.AreEqual("9001", (string)e["orders"]["9001"]["contact_id"]);
+            Assert.AreEqual(2, e["orders"]["9001"]["products"].Count());
             Assert.AreEqual("GAMMA", (string)e["products"]["123456"]["brand"]);
         }
 
@@ -160,6 +161,7 @@ namespace Programme.Tests.Splio
             StringAssert.Contains(r.Message, "Fusion double@exemple.fr : 9101 et 9102");
             Assert.AreEqual(0L, DonneesEDI.Lire("select count(*) from membre where no_membre = 9101"));
             Assert.AreEqual(9102L, DonneesEDI.Lire("select no_membre from carte where no_carte = 9101"));
+            Assert.AreEqual(2L, DonneesEDI.Lire("select count(*) from clidiffusionlien where no_membre = 9102"));
             Assert.AreEqual(9102L, DonneesEDI.Lire("select no_interne from mappage where nomtable = 'membre' and vno_interne = 9101"));
             Assert.AreEqual("?!0699999999", DonneesEDI.Lire("select tel1 from membre where no_membre = 9103"));
             Assert.AreEqual("0699999999", DonneesEDI.Lire("select tel1 from membre where no_membre = 9104"));

@@ -1389,6 +1389,7 @@ namespace lansaVex
                                                     oldno_ligvte = no_ligvte;
                                                     dicProduits.Clear();
                                                 }
+                                                oldno_ligvte = no_ligvte;
                                             }
                                             if (order == null)
                                             {
