@@ -30,7 +30,7 @@ delete from membre where no_membre between 9000 and 9199; delete from carte wher
 delete from familleclient where no_familleclient between 9000 and 9199;
 delete from magasin where no_magasin between 9000 and 9099; delete from societe where no_societe = 9001;
 delete from pays where no_pays = 9001; delete from adresses where no_adresses = 9001;
-delete from detvte where no_ligvte between 9000 and 9099; delete from ligvte where no_ligvte between 9000 and 9099;
+delete from detvte where no_detvte between 9000 and 9099; delete from ligvte where no_ligvte between 9000 and 9099;
 delete from entvte where no_entvte between 9000 and 9099;
 delete from article where no_article = 9001; delete from critmod where no_critmod = 9001; delete from modele where no_modele = 9001;
 delete from marque where no_marque = 9001; delete from classification where no_classification in (9001, 9002);
@@ -69,8 +69,8 @@ insert into critcode(no_critmod, no_libtaille, no_code) values (9001, 9001, 9001
 -- une vente d'Alice (deux lignes) et une de Chloé (cliente d'un magasin sans code) au magasin Nord
 insert into entvte(no_entvte, no_magasin, date_vte) values (9001, 9001, current_date - 2);
 insert into ligvte(no_ligvte, no_entvte, no_carte, pvtttc, pvtht, heureutc) values (9001, 9001, 9001, 50, 41.67, now()), (9003, 9001, 9003, 50, 41.67, now());
-insert into detvte(no_ligvte, no_article, no_critmod, qt_vte, pv, pvt, pvtttc, tva, heure) values
-    (9001, 9001, 9001, 1, 50, 50, 50, 8.33, now()), (9001, 9001, 9001, 1, 50, 50, 50, 8.33, now()), (9003, 9001, 9001, 1, 50, 50, 50, 8.33, now());
+insert into detvte(no_detvte, no_ligvte, no_article, no_critmod, qt_vte, pv, pvt, pvtttc, tva, heure) values
+    (9001, 9001, 9001, 9001, 1, 50, 50, 50, 8.33, now()), (9002, 9001, 9001, 9001, 1, 50, 50, 50, 8.33, now()), (9003, 9003, 9001, 9001, 1, 50, 50, 50, 8.33, now());
 -- les dix derniers achats de Bruno au magasin Sud
 insert into entvte(no_entvte, no_magasin, date_vte) select 9010 + i, 9002, current_date - i from generate_series(0, 9) as i;
 insert into ligvte(no_ligvte, no_entvte, no_carte, pvtttc) select 9010 + i, 9010 + i, 9002, 10 from generate_series(0, 9) as i;");
