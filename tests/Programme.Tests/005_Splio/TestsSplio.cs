@@ -6,6 +6,7 @@ using System.Linq;
 using lansaVex;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using NetworkLayer.Utilitaires;
+using PlugIns;
 using Newtonsoft.Json.Linq;
 using Programme.Tests.mellaNia;
 using ralrifen_Systeme.Utilitaire;
@@ -38,6 +39,27 @@ namespace Programme.Tests.Splio
         private static string Champ(JToken Objet, string Nom)
         {
             return (string)(Objet["custom_fields"] ?? Objet["fields"] ?? new JArray()).FirstOrDefault(f => (string)f["name"] == Nom)?["value"];
+        }
+
+        [TestMethod]
+        public void Parametrage_LesCinqFenetres_TrouventLeurControle_EtEnregistrent()
+        {
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+            PluginCronTache controle = ExecutionTache.Trouver("Contrôle des clients en doublons");
+            foreach (PluginCronTache e in new PlugInfos().Entrees.OfType<PluginCronTache>().Concat(new[] { controle }))
+            {
+                ExecutionTache.EnregistrerParametres(e.Titre, "");
+                using (FenetreTache f = new FenetreTache(e))
+                    Assert.IsNotNull(f.Enregistrer(), e.Titre);
+            }
+            ExecutionTache.EnregistrerParametres(controle.Titre, new CronArgsControle { TelInvalide = true, Magasins = new List<string> { "9001" } }.ToXml());
+            using (FenetreTache f = new FenetreTache(controle))
+            {
+                CronArgsControle relu = SerializableXml<CronArgsControle>.LoadFromXML(f.Enregistrer());
+                Assert.IsTrue(relu.TelInvalide && !relu.Email);
+                CollectionAssert.AreEqual(new[] { "9001" }, relu.Magasins);
+                Assert.AreEqual(DateTime.MaxValue, relu.SynchroTotal);
+            }
         }
 
         [TestMethod]
@@ -100,9 +122,9 @@ namespace Programme.Tests.Splio
         [TestMethod]
         public void S2_CSV_LivreLesFichiersDansLeDossier()
         {
-            string livraison = Dossier(), listes = Dossier();
-            Directory.CreateDirectory(listes);
-            CronArgsSplioAPI p = ParametresAPI(new VNWURL { Path = listes });
+            string livraison = Dossier();
+            // sans source de listes noires
+            CronArgsSplioAPI p = ParametresAPI(new VNWURL());
             p.JSONvsCSV = true;
             p.URL = new VNWURL { Protocol = "file", Path = livraison };
             ProgressTraitment t = new ProgressTraitment();

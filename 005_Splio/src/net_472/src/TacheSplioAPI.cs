@@ -267,7 +267,7 @@ namespace lansaVex
                                 f.Close();
                             }
                         }
-                        else
+                        else if (_Configuration.URL2.Path != "")  // sans source de listes noires, rien à lire
                         {
                             _Configuration.URL2.Path = _Configuration.URL2.Path.Replace('/', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar);
 
