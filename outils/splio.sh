@@ -1,12 +1,9 @@
 # Remplaçant des API web de Splio (stubs/SplioApi, Python, HTTPS) : certificat fait et approuvé pour Mono, arrêt et
 # (re)démarrage sur l'adresse « SplioAPI » de tests/Programme.Tests/app.config (127.0.0.1:port), compte « SplioUnivers »
-# et clé « SplioCle » du même fichier. Sourcé par test.sh (demarrer_splio, arrêté à la sortie) ;
-# à la main : outils/splio.sh demarrer|arreter
+# et clé « SplioCle » du même fichier. Sourcé par test.sh (demarrer_splio, arrêté à la sortie sauf si REMPLACANT_GARDER
+# est posé) ; à la main : outils/splio.sh demarrer|arreter
+. outils/remplacant.sh
 SPLIO_ETAT=stubs/SplioApi/bin
-
-parametre_splio() {
-    sed -n "s/.*key=\"$1\" value=\"\([^\"]*\)\".*/\1/p" tests/Programme.Tests/app.config
-}
 
 arreter_splio() {
     local pid i
@@ -37,7 +34,7 @@ certificat_splio() {
 
 demarrer_splio() {
     local adresse hote port pid i
-    adresse=$(parametre_splio SplioAPI)
+    adresse=$(adresse_remplacant SplioAPI)
     hote=${adresse%%:*}
     port=${adresse##*:}
     certificat_splio
@@ -48,12 +45,12 @@ demarrer_splio() {
     fi
     : >$SPLIO_ETAT/requetes.log
     nohup python3 stubs/SplioApi/splio_api.py --hote "$hote" --port "$port" --certificat $SPLIO_ETAT/cert.pem \
-        --cle $SPLIO_ETAT/cle.pem --univers "$(parametre_splio SplioUnivers)" --cle-api "$(parametre_splio SplioCle)" \
+        --cle $SPLIO_ETAT/cle.pem --univers "$(adresse_remplacant SplioUnivers)" --cle-api "$(adresse_remplacant SplioCle)" \
         --journal $SPLIO_ETAT/requetes.log >$SPLIO_ETAT/splio.log 2>&1 &
     pid=$!
     echo $pid >$SPLIO_ETAT/splio.pid
     # arrêté à la sortie, après ce qu'un autre remplaçant y a déjà mis
-    [ -n "${SPLIO_GARDER:-}" ] || trap "arreter_splio; $(trap -p EXIT | sed "s/^trap -- '\(.*\)' EXIT$/\1/")" EXIT
+    [ -n "${REMPLACANT_GARDER:-}" ] || trap "$(trap -p EXIT | sed "s/^trap -- '\(.*\)' EXIT$/\1; /")arreter_splio" EXIT
     for i in $(seq 50); do
         kill -0 "$pid" 2>/dev/null || break
         (exec 3<>"/dev/tcp/$hote/$port") 2>/dev/null && return 0
@@ -68,7 +65,7 @@ if [ "${BASH_SOURCE[0]}" = "$0" ]; then
     set -euo pipefail
     cd "$(dirname "$0")/.."
     case "${1:-}" in
-        demarrer) SPLIO_GARDER=1 demarrer_splio; echo "remplaçant de Splio : https://$(parametre_splio SplioAPI)/" ;;
+        demarrer) REMPLACANT_GARDER=1 demarrer_splio; echo "remplaçant de Splio : https://$(adresse_remplacant SplioAPI)/" ;;
         arreter) arreter_splio ;;
         *) echo "usage : outils/splio.sh demarrer|arreter" >&2; exit 2 ;;
     esac

@@ -145,136 +145,100 @@ create table detmvt (
 );
 
 -- 005 Splio : clients, cartes, bons, abonnements, magasins, ventes, produits (tâches S1 à S5), fusion des clients
-create table if not exists internaldatas (
-    data_name text primary key,
-    data_value text
-);
-create table if not exists pays (
-    no_pays bigserial primary key,
-    pays text not null default '',
-    codeiso text not null default '',
-    iso_3166a2 text not null default ''
-);
-create table if not exists adresses (
-    no_adresses bigserial primary key,
-    adresse1 text not null default '',
-    adresse2 text not null default '',
-    adresse3 text not null default '',
-    code_postal text not null default '',
-    ville text not null default '',
-    no_pays bigint,
-    t_lastmaj timestamp not null default now()
-);
-create table if not exists familleclient (
-    no_familleclient bigserial primary key,
-    no_magasin bigint,
-    date_create timestamp not null default now(),
-    t_lastmaj timestamp not null default now()
-);
-create table if not exists membre (
-    no_membre bigserial primary key,
-    no_familleclient bigint,
-    no_adresses bigint,
-    mail text not null default '',
-    tel1 text not null default '',
-    tel2 text not null default '',
-    nom text not null default '',
-    prenom text not null default '',
-    aa1 int not null default 0,
-    mm1 int not null default 0,
-    jj1 int not null default 0,
-    sexe int not null default 0,
-    ident text not null default '',
-    chef boolean not null default false,
-    modifanniversaire date,
-    quarantaine int not null default 0,
-    t_lastmodif timestamp not null default now(),
-    t_lastmaj timestamp not null default now()
-);
-create table if not exists carte (
-    no_carte bigserial primary key,
-    no_membre bigint,
-    vente numeric not null default 0,
-    n_passage int not null default 0,
-    n_point int not null default 0,
-    quarantaine int not null default 0,
-    t_lastmodif timestamp not null default now()
-);
-create table if not exists bon (
-    no_bon bigserial primary key,
-    no_membre bigint,
-    no_code bigint,
-    montant numeric,
-    type_bon int not null default 1,
-    libelle text not null default '',
-    date_emis date,
-    date_validite date,
-    date_retour date,
-    n_retour int not null default 0,
-    quarantaine int not null default 0
-);
-create table if not exists cachemembre (
-    no_membre bigint not null,
-    prefix text not null,
-    cle text not null
-);
-create table if not exists mappage (
-    nomtable text not null,
-    vno_interne bigint not null,
-    no_interne bigint,
-    t_lastmodif timestamp not null default now()
-);
-create table if not exists clidiffusion (
-    no_clidiffusion bigint primary key,
-    libelle text not null default ''
-);
+create table if not exists internaldatas (data_name text primary key);
+alter table internaldatas add column if not exists data_value text;
+create table if not exists pays (no_pays bigserial primary key);
+alter table pays add column if not exists pays text not null default '',
+    add column if not exists codeiso text not null default '',
+    add column if not exists iso_3166a2 text not null default '';
+create table if not exists adresses (no_adresses bigserial primary key);
+alter table adresses add column if not exists adresse1 text not null default '',
+    add column if not exists adresse2 text not null default '',
+    add column if not exists adresse3 text not null default '',
+    add column if not exists code_postal text not null default '',
+    add column if not exists ville text not null default '',
+    add column if not exists no_pays bigint,
+    add column if not exists t_lastmaj timestamp not null default now();
+create table if not exists familleclient (no_familleclient bigserial primary key);
+alter table familleclient add column if not exists no_magasin bigint,
+    add column if not exists date_create timestamp not null default now(),
+    add column if not exists t_lastmaj timestamp not null default now();
+create table if not exists membre (no_membre bigserial primary key);
+alter table membre add column if not exists no_familleclient bigint,
+    add column if not exists no_adresses bigint,
+    add column if not exists mail text not null default '',
+    add column if not exists tel1 text not null default '',
+    add column if not exists tel2 text not null default '',
+    add column if not exists nom text not null default '',
+    add column if not exists prenom text not null default '',
+    add column if not exists aa1 int not null default 0,
+    add column if not exists mm1 int not null default 0,
+    add column if not exists jj1 int not null default 0,
+    add column if not exists sexe int not null default 0,
+    add column if not exists ident text not null default '',
+    add column if not exists chef boolean not null default false,
+    add column if not exists modifanniversaire date,
+    add column if not exists quarantaine int not null default 0,
+    add column if not exists t_lastmodif timestamp not null default now(),
+    add column if not exists t_lastmaj timestamp not null default now();
+create table if not exists carte (no_carte bigserial primary key);
+alter table carte add column if not exists no_membre bigint,
+    add column if not exists vente numeric not null default 0,
+    add column if not exists n_passage int not null default 0,
+    add column if not exists n_point int not null default 0,
+    add column if not exists quarantaine int not null default 0,
+    add column if not exists t_lastmodif timestamp not null default now();
+create table if not exists bon (no_bon bigserial primary key);
+alter table bon add column if not exists no_membre bigint,
+    add column if not exists no_code bigint,
+    add column if not exists montant numeric,
+    add column if not exists type_bon int not null default 1,
+    add column if not exists libelle text not null default '',
+    add column if not exists date_emis date,
+    add column if not exists date_validite date,
+    add column if not exists date_retour date,
+    add column if not exists n_retour int not null default 0,
+    add column if not exists quarantaine int not null default 0;
+create table if not exists cachemembre (no_membre bigint not null);
+alter table cachemembre add column if not exists prefix text not null,
+    add column if not exists cle text not null;
+create table if not exists mappage (nomtable text not null);
+alter table mappage add column if not exists vno_interne bigint not null,
+    add column if not exists no_interne bigint,
+    add column if not exists t_lastmodif timestamp not null default now();
+create table if not exists clidiffusion (no_clidiffusion bigint primary key);
+alter table clidiffusion add column if not exists libelle text not null default '';
 insert into clidiffusion values (32768, 'Courriel'), (49152, 'SMS') on conflict do nothing;
-create table if not exists clidiffusionlien (
-    no_clidiffusionlien bigserial primary key,
-    no_membre bigint,
-    no_clidiffusion bigint,
-    dateentrer timestamp not null default now(),
-    t_lastmodif timestamp not null default now()
-);
-create table if not exists modreg (
-    no_ligvte bigint,
-    no_reglement bigint,
-    rg numeric not null default 0
-);
-create table if not exists reglement (
-    no_reglement bigserial primary key,
-    type_reg text not null default ''
-);
-create table if not exists rev_user (
-    no_rev_user bigserial primary key,
-    nom text not null default '',
-    prenom text not null default ''
-);
-create table if not exists collection (
-    no_collection bigserial primary key,
-    libelle text not null default ''
-);
+create table if not exists clidiffusionlien (no_clidiffusionlien bigserial primary key);
+alter table clidiffusionlien add column if not exists no_membre bigint,
+    add column if not exists no_clidiffusion bigint,
+    add column if not exists dateentrer timestamp not null default now(),
+    add column if not exists t_lastmodif timestamp not null default now();
+create table if not exists modreg (no_ligvte bigint);
+alter table modreg add column if not exists no_reglement bigint,
+    add column if not exists rg numeric not null default 0;
+create table if not exists reglement (no_reglement bigserial primary key);
+alter table reglement add column if not exists type_reg text not null default '';
+create table if not exists rev_user (no_rev_user bigserial primary key);
+alter table rev_user add column if not exists nom text not null default '',
+    add column if not exists prenom text not null default '';
+create table if not exists collection (no_collection bigserial primary key);
+alter table collection add column if not exists libelle text not null default '';
 create table if not exists niveau1 (no_niveau1 bigserial primary key, libelle text not null default '');
 create table if not exists niveau3 (no_niveau3 bigserial primary key, libelle text not null default '');
 create table if not exists niveau4 (no_niveau4 bigserial primary key, libelle text not null default '');
-create table if not exists classification (
-    no_classification bigserial primary key,
-    no_classificationlien bigint,
-    libelle text not null default '',
-    t_coderef text not null default ''
-);
-create table if not exists urlproduit (
-    no_critmod bigint,
-    no_magasin bigint,
-    url text not null default '',
-    typeurl int not null default 0,
-    index int not null default 0
-);
-create table if not exists listesequencephoto (
-    no_sequencephoto bigint,
-    no_photo bigint,
-    index int not null default 0
-);
+create table if not exists classification (no_classification bigserial primary key);
+alter table classification add column if not exists no_classificationlien bigint,
+    add column if not exists libelle text not null default '',
+    add column if not exists t_coderef text not null default '';
+create table if not exists urlproduit (no_critmod bigint);
+alter table urlproduit add column if not exists no_magasin bigint,
+    add column if not exists url text not null default '',
+    add column if not exists typeurl int not null default 0,
+    add column if not exists index int not null default 0;
+create table if not exists listesequencephoto (no_sequencephoto bigint);
+alter table listesequencephoto add column if not exists no_photo bigint,
+    add column if not exists index int not null default 0;
 alter table societe add column if not exists siret text not null default '',
     add column if not exists code_naf text not null default '',
     add column if not exists t_lastmodif timestamp not null default now();
@@ -349,3 +313,80 @@ create or replace function getsclassification(bigint) returns text[] language sq
         select p.no_classification, p.no_classificationlien, p.t_coderef, p.libelle, c.profondeur + 1
         from classification p join c on p.no_classification = c.no_classificationlien)
     select coalesce(array_agg(v order by profondeur desc, o), '{}') from c, lateral (values (1, t_coderef), (2, libelle)) as x(o, v) $$;
+-- 008 Alimentation, alertes de la caisse (HTMLAlerte) : vente en cours, carte du membre, son type, ses cadeaux, ses comptes
+alter table magasin add column if not exists exterieur boolean not null default false;
+alter table entvte add column if not exists modeecole boolean not null default false;
+alter table ligvte add column if not exists no_carte bigint;
+alter table ligvte add column if not exists encours boolean not null default false;
+alter table ligvte add column if not exists montantfid numeric not null default 0;
+alter table ligvte add column if not exists fidactive boolean not null default false;
+alter table ligvte add column if not exists boncadeaux text not null default '';
+create table if not exists modreg (no_ligvte bigint);
+alter table modreg add column if not exists rg numeric not null default 0;
+alter table modreg add column if not exists erreur text not null default '';
+create table if not exists membre (no_membre bigserial primary key);
+alter table membre add column if not exists mail text not null default '';
+alter table membre add column if not exists tel1 text not null default '';
+alter table membre add column if not exists tel2 text not null default '';
+alter table membre add column if not exists jj1 int not null default 0;
+alter table membre add column if not exists mm1 int not null default 0;
+alter table membre add column if not exists jj2 int not null default 0;
+alter table membre add column if not exists mm2 int not null default 0;
+alter table membre add column if not exists jj3 int not null default 0;
+alter table membre add column if not exists mm3 int not null default 0;
+create table if not exists typecarte (no_typecarte bigserial primary key);
+alter table typecarte add column if not exists libelle text not null default '';
+alter table typecarte add column if not exists point boolean not null default false;
+alter table typecarte add column if not exists fidelite boolean not null default false;
+alter table typecarte add column if not exists cadeau boolean not null default false;
+alter table typecarte add column if not exists minpoint int not null default 0;
+alter table typecarte add column if not exists actioncarte int not null default 0;
+create table if not exists carte (no_carte bigserial primary key);
+alter table carte add column if not exists no_membre bigint;
+alter table carte add column if not exists no_typecarte bigint;
+alter table carte add column if not exists n_point int not null default 0;
+alter table carte add column if not exists date_validite date;
+alter table carte add column if not exists quarantaine int not null default 0;
+create table typecartemagasin (
+    no_typecarte bigint not null,
+    no_magasin bigint not null
+);
+create table cadeautypecarte (
+    no_cadeautypecarte bigserial primary key,
+    no_typecarte bigint not null,
+    libelle text not null default '',
+    point int not null default 0,
+    montant numeric,
+    pourcentage numeric,
+    cheque boolean not null default false
+);
+-- comptes en cours d'un membre : type 0 crédit, 1 chèque différé ; restant : ce qui reste dû
+create table compteclient (
+    no_compteclient bigserial primary key,
+    no_membre bigint not null,
+    type int not null default 0,
+    montant numeric not null default 0,
+    restant numeric not null default 0
+);
+
+-- 001 Mailing : les mailings, les clients visés par leurs SMS (téléphone portable tel1), les monnaies des bons
+create table mailing (
+    no_mailing bigserial primary key,
+    libelle text not null default '',
+    sms_message text not null default '',
+    bons text not null default ''
+);
+create table if not exists membre (
+    no_membre bigserial primary key
+);
+alter table membre add column if not exists nom text not null default '';
+alter table membre add column if not exists prenom text not null default '';
+alter table membre add column if not exists tel1 text not null default '';
+alter table membre add column if not exists quarantaine int not null default 0;
+create table if not exists monnaies (
+    no_monnaies bigserial primary key
+);
+alter table monnaies add column if not exists code text not null default '';
+alter table monnaies add column if not exists libelle text not null default '';
+insert into monnaies (no_monnaies, code, libelle) values (1, 'EUR', 'Euro') on conflict do nothing;
+select setval(pg_get_serial_sequence('monnaies', 'no_monnaies'), (select max(no_monnaies) from monnaies));

@@ -10,3 +10,8 @@ namespace TemplateObjet.Logs { }
 namespace RepGestionBase.LinqExtension { }
 namespace RepGestionBase.Replication.Schema { }
 namespace RalrifenSystemInterface { }
+namespace Listes.ExtensionMethode { }
+namespace Listes.Geolocalisation.Utilitaires.RechGeoloc { }
+namespace Listes.NSListeGeoloc { }
+namespace Templates.ExtensionMethode { }
+namespace ExtractionWindow { }

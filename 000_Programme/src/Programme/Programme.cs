@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Configuration;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using IOLicence;
 using LienSGBDM;
@@ -53,17 +52,17 @@ namespace Programme
         /// </summary>
         internal static void Initialiser(NameValueCollection Parametres)
         {
-            // Sous Mono, le premier HttpUtility (tâches Splio) remplace la configuration du processus par celle, vide, d'une
-            // application web : fait ici une fois, la configuration du programme est aussitôt rétablie
-            FieldInfo systeme = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
-            object configuration = systeme?.GetValue(null);
-            System.Web.HttpUtility.UrlEncode("@");
-            systeme?.SetValue(null, configuration);
             ChaineConnexion = Parametres["ConnexionSQL"];
+            // POLARIS_BASE : une autre base que celle des paramètres (./start.sh la crée)
+            string b = Environment.GetEnvironmentVariable("POLARIS_BASE");
+            if (!string.IsNullOrEmpty(b))
+                ChaineConnexion = new NpgsqlConnectionStringBuilder(ChaineConnexion) { Database = b }.ConnectionString;
             Utilisateur = Parametres["Utilisateur"] ?? "";
             NoProfil = Parametres["NoProfil"] ?? "";
             DossierTemp = Parametres["DossierTemp"] ?? Path.GetTempPath();
             Directory.CreateDirectory(DossierTemp);
+            // encodeur HTML/URL donné d'avance : sous Mono, le chercher dans la configuration web remplace celle du programme
+            System.Web.Util.HttpEncoder.Current = new System.Web.Util.HttpEncoder();
             TLR = Parametres["TLR"] == "true";
             SGBDM.Replicateur.CurrentRights = CSTRights.Parse(Parametres["Droits"]);
             using (NouvelleConnexion()) { }

@@ -65,5 +65,21 @@ namespace TemplateObjet.API
         {
             return Texte == null ? null : CultureInfo.GetCultureInfo("fr-FR").TextInfo.ToTitleCase(Texte.ToLower());
         }
+
+        /// <summary>
+        /// Texte affiché : première lettre en majuscule, la suite en minuscules
+        /// </summary>
+        public static string Style(string Texte)
+        {
+            return string.IsNullOrEmpty(Texte) ? "" : Texte.Substring(0, 1).ToUpper() + Texte.Substring(1).ToLower();
+        }
+
+        /// <summary>
+        /// Lignes d'un texte (fins de ligne \r\n, \n ou \r)
+        /// </summary>
+        public static string[] TransformIntoLines(string Texte)
+        {
+            return (Texte ?? "").Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
+        }
     }
 }
