@@ -36,9 +36,8 @@ delete from article where no_article = 9001; delete from critmod where no_critmo
 delete from marque where no_marque = 9001; delete from classification where no_classification in (9001, 9002);
 delete from niveau2 where no_niveau2 = 9001; delete from collection where no_collection = 9001; delete from libtaille where no_libtaille = 9001;
 delete from critcode where no_critmod = 9001; delete from code where no_code in (9001, 9002);
--- la tâche API a déjà tourné (sa date de dernière exécution recule de 3 jours)
-insert into tachecron(titre, derniere_sans_erreur) values ('API Splio Marketing Automation V1.0', now() - interval '1 day')
-    on conflict (titre) do update set derniere_sans_erreur = excluded.derniere_sans_erreur;
+-- la tâche API n'a jamais tourné
+delete from tachecron where titre = 'API Splio Marketing Automation V1.0';
 insert into pays(no_pays, pays, codeiso, iso_3166a2) values (9001, 'France', 'FR', 'FR');
 insert into societe(no_societe, nom, siret, code_naf) values (9001, 'Société Nord', '12345678900011', '4771Z');
 insert into magasin(no_magasin, code_magasin, nom, ville, no_societe, no_pays, jourouverture, lundi_hd, lundi_hf, quarantaine) values

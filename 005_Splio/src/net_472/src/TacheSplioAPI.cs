@@ -43,7 +43,7 @@ namespace lansaVex
 
         protected override void Run(ContexteReplicateur ctx, CronTache.CronTacheRunOutArgs OutArgs)
         {
-            DateTime debexecution = this.LastExecutionWithoutError.AddDays(-3);
+            DateTime debexecution = this.LastExecutionWithoutError == DateTime.MinValue ? DateTime.MinValue : this.LastExecutionWithoutError.AddDays(-3);
             _Datedeb = DateTime.UtcNow;
             List<string> listTemp = new List<string>();
             List<string> listName = new List<string>();
