@@ -118,10 +118,6 @@ namespace Listes
         /// </summary>
         private readonly List<KeyValuePair<BColumnHeader, bool>> _ColonnesGrille = new List<KeyValuePair<BColumnHeader, bool>>();
 
-        /// <summary>
-        /// Ligne de la liste de chaque ligne affichée
-        /// </summary>
-        private readonly List<BListViewItem> _LignesGrille = new List<BListViewItem>();
 
         public BListView()
         {
@@ -183,7 +179,7 @@ namespace Listes
         /// </summary>
         public List<BListViewItem> GetMultiSelect()
         {
-            return Grille.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => _LignesGrille[r.Index]).ToList();
+            return Grille.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => (BListViewItem)r.Tag).ToList();
         }
 
         /// <summary>
@@ -194,9 +190,9 @@ namespace Listes
             get { return SelectionCourante; }
             set
             {
-                int r = value < 0 || value >= Items.Count ? -1 : _LignesGrille.IndexOf(Items[value]);
-                if (r >= 0)
-                    Grille.CurrentCell = Grille.Rows[r].Cells[Grille.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
+                DataGridViewRow r = value < 0 || value >= Items.Count ? null : Grille.Rows.Cast<DataGridViewRow>().FirstOrDefault(l => l.Tag == Items[value]);
+                if (r != null)
+                    Grille.CurrentCell = r.Cells[Grille.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
             }
         }
 
@@ -239,9 +235,17 @@ namespace Listes
             Selected = Items.IndexOf(Item);
         }
 
+        /// <summary>
+        /// Ligne de la liste affichée à ce rang de la grille
+        /// </summary>
+        private BListViewItem Ligne(int RangGrille)
+        {
+            return (BListViewItem)Grille.Rows[RangGrille].Tag;
+        }
+
         private int LigneDe(int RangGrille)
         {
-            return RangGrille < 0 || RangGrille >= _LignesGrille.Count ? -1 : Items.IndexOf(_LignesGrille[RangGrille]);
+            return RangGrille < 0 || RangGrille >= Grille.Rows.Count ? -1 : Items.IndexOf(Ligne(RangGrille));
         }
 
         #region Affichage
@@ -274,11 +278,10 @@ namespace Listes
                 Grille.Columns.Add(t);
                 _ColonnesGrille.Add(new KeyValuePair<BColumnHeader, bool>(c, false));
             }
-            _LignesGrille.Clear();
             foreach (BListViewItem item in Items.Where(i => i.Visible))
             {
-                _LignesGrille.Add(item);
                 int r = Grille.Rows.Add(_ColonnesGrille.Select(k => k.Value ? (object)(item.data[k.Key.Index].Check == CheckState.Checked) : Texte(item, k.Key)).ToArray());
+                Grille.Rows[r].Tag = item;
                 AppliquerStyles(Grille.Rows[r], item);
             }
             Grille.CellValueChanged += Grille_CellValueChanged;
@@ -346,7 +349,7 @@ namespace Listes
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0 || TreeColumn == null || _ColonnesGrille[e.ColumnIndex].Key != TreeColumn)
                 return;
-            BListViewItem item = _LignesGrille[e.RowIndex];
+            BListViewItem item = Ligne(e.RowIndex);
             if (!Items.Any(i => i.Node == item))
                 return;
             item.Ferme = !item.Ferme;
@@ -374,7 +377,7 @@ namespace Listes
             if (!col.ColonneEdit || _ColonnesGrille[ColonneGrille].Value)
                 return;
             AnnuleSaisie();
-            BListViewItem item = _LignesGrille[RangGrille];
+            BListViewItem item = Ligne(RangGrille);
             EventArgsEdit e = new EventArgsEdit { Ligne = Items.IndexOf(item), Colonne = col.Index, Column = col, Valide = true };
             CanEditLine?.Invoke(this, e);
             EvColonneEdit?.Invoke(this, e);
@@ -538,7 +541,7 @@ namespace Listes
         {
             if (e.RowIndex < 0 || !_ColonnesGrille[e.ColumnIndex].Value)
                 return;
-            BListViewItem item = _LignesGrille[e.RowIndex];
+            BListViewItem item = Ligne(e.RowIndex);
             BColumnHeader col = _ColonnesGrille[e.ColumnIndex].Key;
             item.data[col.Index].Check = true.Equals(Grille.Rows[e.RowIndex].Cells[e.ColumnIndex].Value) ? CheckState.Checked : CheckState.Unchecked;
             EvCheckBoxChange?.Invoke(this, new EventArgsCheckBox { Items = { item } });
