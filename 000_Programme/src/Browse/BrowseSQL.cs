@@ -59,7 +59,6 @@ namespace Browse
                     }
             }
             Items = lignes;
-            Afficher();
         }
 
         /// <summary>

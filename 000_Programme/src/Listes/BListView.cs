@@ -20,7 +20,20 @@ namespace Listes
         public delegate void PSelectedIndexChanged(object sender, EventArgs e);
 
         public readonly List<BColumnHeader> Columns = new List<BColumnHeader>();
-        public BListViewItemCollection Items = new BListViewItemCollection();
+        private BListViewItemCollection _Items = new BListViewItemCollection();
+
+        /// <summary>
+        /// Lignes de la liste ; en donner de nouvelles les affiche
+        /// </summary>
+        public BListViewItemCollection Items
+        {
+            get { return _Items; }
+            set
+            {
+                _Items = value ?? new BListViewItemCollection();
+                Afficher();
+            }
+        }
 
         /// <summary>
         /// Contrôles de saisie des cellules : 0 est la zone de texte, les listes ajoutent les leurs
@@ -126,9 +139,10 @@ namespace Listes
             Grille.CurrentCellDirtyStateChanged += (s, e) => { if (Grille.CurrentCell is DataGridViewCheckBoxCell) Grille.CommitEdit(DataGridViewDataErrorContexts.Commit); };
             Grille.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && e.ColumnIndex >= 0) Saisir(e.RowIndex, e.ColumnIndex); };
             Grille.CellClick += Grille_CellClick;
+            // un clic dans la grille est un clic sur la liste
+            Grille.CellClick += (s, e) => { if (e.RowIndex >= 0) OnClick(EventArgs.Empty); };
             Grille.CellMouseEnter += (s, e) => { PreSelect = LigneDe(e.RowIndex); PreColSelect = e.ColumnIndex < 0 ? -1 : _ColonnesGrille[e.ColumnIndex].Key.Index; };
             Grille.SelectionChanged += (s, e) => SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
-            Grille.Click += (s, e) => OnClick(e);
             Grille.KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.F2 && Grille.CurrentCell != null)

@@ -42,7 +42,6 @@ namespace Listes
                 AppelLigneParLigne?.Invoke(Liste, d, ligne);
                 return ligne;
             }).ToList());
-            Afficher();
         }
 
         public override void Rafraichir()

@@ -15,11 +15,11 @@ namespace TemplateObjet
 
         public int NbTotal;
 
-        public ProgressStep(string Titre, string Libelle, bool AvecCompte)
+        public ProgressStep(string Titre, string Libelle, bool Dependant)
         {
             this.Titre = Titre;
             this.Libelle = Libelle;
-            this.AvecCompte = AvecCompte;
+            AvecCompte = Dependant;
         }
     }
 }
