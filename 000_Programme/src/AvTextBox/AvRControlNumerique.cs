@@ -19,13 +19,25 @@ namespace AvTextBox
 
         public override object Donnee
         {
-            get { return AvNumerique.Value; }
+            get
+            {
+                // le texte tapé n'est pris dans Value qu'à la sortie du contrôle : il est lu ici
+                decimal d;
+                if (decimal.TryParse(AvNumerique.Text, out d))
+                    Valeur(d);
+                return AvNumerique.Value;
+            }
             set
             {
                 decimal d;
                 decimal.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture), out d);
-                AvNumerique.Value = Math.Max(AvNumerique.Minimum, Math.Min(AvNumerique.Maximum, d));
+                Valeur(d);
             }
+        }
+
+        private void Valeur(decimal d)
+        {
+            AvNumerique.Value = Math.Max(AvNumerique.Minimum, Math.Min(AvNumerique.Maximum, d));
         }
 
         public override void SelectAll()

@@ -205,8 +205,9 @@ namespace Listes
             set
             {
                 DataGridViewRow r = value < 0 || value >= Items.Count ? null : Grille.Rows.Cast<DataGridViewRow>().FirstOrDefault(l => l.Tag == Items[value]);
-                if (r != null)
-                    Grille.CurrentCell = r.Cells[Grille.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
+                DataGridViewColumn col = Grille.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible);
+                if (r != null && col != null)
+                    Grille.CurrentCell = r.Cells[col.Index];
             }
         }
 
@@ -271,6 +272,9 @@ namespace Listes
         protected internal void Afficher()
         {
             AnnuleSaisie();
+            // la ligne choisie et le défilement sont gardés d'un affichage à l'autre
+            BListViewItem choisie = Grille.CurrentRow?.Tag as BListViewItem;
+            int haut = Grille.FirstDisplayedScrollingRowIndex;
             Grille.CellValueChanged -= Grille_CellValueChanged;
             Grille.Rows.Clear();
             Grille.Columns.Clear();
@@ -299,6 +303,10 @@ namespace Listes
                 AppliquerStyles(Grille.Rows[r], item);
             }
             Grille.CellValueChanged += Grille_CellValueChanged;
+            if (haut >= 0 && haut < Grille.Rows.Count)
+                Grille.FirstDisplayedScrollingRowIndex = haut;
+            if (choisie != null && Items.Contains(choisie))
+                Selected = Items.IndexOf(choisie);
             ApresConstructionListe?.Invoke(this, new EventBrowseArgs());
         }
 

@@ -18,6 +18,7 @@ namespace VegaControl
         public AvComboBoxEnum()
         {
             DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            FormattingEnabled = true;
             Format += (s, e) => { if (e.ListItem is Enum) e.Value = ((Enum)e.ListItem).ReturnDescription(); };
         }
 
