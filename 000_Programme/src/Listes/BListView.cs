@@ -303,10 +303,10 @@ namespace Listes
                 AppliquerStyles(Grille.Rows[r], item);
             }
             Grille.CellValueChanged += Grille_CellValueChanged;
-            if (haut >= 0 && haut < Grille.Rows.Count)
-                Grille.FirstDisplayedScrollingRowIndex = haut;
             if (choisie != null && Items.Contains(choisie))
                 Selected = Items.IndexOf(choisie);
+            if (haut >= 0 && haut < Grille.Rows.Count)
+                Grille.FirstDisplayedScrollingRowIndex = haut;
             ApresConstructionListe?.Invoke(this, new EventBrowseArgs());
         }
 
