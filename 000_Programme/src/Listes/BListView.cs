@@ -311,6 +311,16 @@ namespace Listes
         }
 
         /// <summary>
+        /// Une liste encore jamais affichée montre au moins ses colonnes
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (Grille.Columns.Count == 0)
+                Afficher();
+        }
+
+                /// <summary>
         /// Texte d'une cellule : par procStyle s'il y en a un, les valeurs d'un tableau séparées d'espaces, mis en forme
         /// </summary>
         private string Texte(BListViewItem Item, BColumnHeader Colonne)

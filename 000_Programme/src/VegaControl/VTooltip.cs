@@ -21,10 +21,12 @@ namespace VegaControl
             Popup += (s, e) =>
             {
                 string texte = GetToolTip(e.AssociatedControl);
+                if (texte == "")
+                    texte = _Montre ?? "";
                 using (Font f = new Font(SystemFonts.StatusFont, FontStyle.Bold))
                 {
-                    Size[] tailles = texte.Split('\n').Select(l => TextRenderer.MeasureText(Sans(l) == "" ? " " : Sans(l), f)).ToArray();
-                    e.ToolTipSize = new Size(tailles.Max(t => t.Width) + 8, tailles.Sum(t => t.Height) + 6 + (ToolTipTitle == "" ? 0 : tailles[0].Height));
+                    Size[] tailles = (ToolTipTitle == "" ? texte : ToolTipTitle + "\n" + texte).Split('\n').Select(l => TextRenderer.MeasureText(Sans(l) == "" ? " " : Sans(l), f)).ToArray();
+                    e.ToolTipSize = new Size(tailles.Max(t => t.Width) + 8, tailles.Sum(t => t.Height) + 6);
                 }
             };
             Draw += (s, e) =>
@@ -44,7 +46,18 @@ namespace VegaControl
             };
         }
 
-        private static string Sans(string Ligne)
+        /// <summary>
+        /// Texte montré par Show (pour la taille de la bulle)
+        /// </summary>
+        private string _Montre;
+
+        public new void Show(string Texte, IWin32Window Fenetre, Point Position, int Duree)
+        {
+            _Montre = Texte;
+            base.Show(Texte, Fenetre, Position, Duree);
+        }
+
+                private static string Sans(string Ligne)
         {
             foreach (string m in new[] { CoulorRed, CoulorBlue, Italique, Gras })
                 Ligne = Ligne.Replace(m, "");

@@ -30,11 +30,20 @@ namespace Listes.DragDroppers
                     return;
                 DataGridView g = value.Grille;
                 g.AllowDrop = true;
+                // le glisser commence quand la souris s'éloigne, bouton appuyé, de la ligne où elle l'a été
+                System.Drawing.Rectangle depart = System.Drawing.Rectangle.Empty;
                 g.MouseDown += (s, e) =>
                 {
-                    DataGridView.HitTestInfo h = g.HitTest(e.X, e.Y);
-                    if (e.Button == MouseButtons.Left && h.RowIndex >= 0 && e.Clicks == 1)
-                        g.DoDragDrop(value.Items[value.Selected < 0 ? 0 : value.Selected], DragDropEffects.Move);
+                    depart = e.Button == MouseButtons.Left && g.HitTest(e.X, e.Y).RowIndex >= 0
+                        ? new System.Drawing.Rectangle(new System.Drawing.Point(e.X - SystemInformation.DragSize.Width / 2, e.Y - SystemInformation.DragSize.Height / 2), SystemInformation.DragSize)
+                        : System.Drawing.Rectangle.Empty;
+                };
+                g.MouseMove += (s, e) =>
+                {
+                    if (e.Button != MouseButtons.Left || depart.IsEmpty || depart.Contains(e.X, e.Y) || !value.SelectValide())
+                        return;
+                    depart = System.Drawing.Rectangle.Empty;
+                    g.DoDragDrop(value.Items[value.Selected], DragDropEffects.Move);
                 };
                 g.DragOver += (s, e) => e.Effect = e.Data.GetDataPresent(typeof(BListViewItem)) ? DragDropEffects.Move : DragDropEffects.None;
                 g.DragDrop += (s, e) =>
