@@ -33,7 +33,7 @@ namespace AvTextBox
             [TableRecherche("niveau4", "no_niveau4", "libelle")] niveau4,
             [TableRecherche("param_referencier", "no_param_referencier", "libelle")] ParamReferencier,
             [TableRecherche("site_internet", "no_site_internet", "nom")] SiteInternet,
-            [TableRecherche("monnaies", "no_monnaies", "libelle")] Monnaies,
+            [TableRecherche("monnaies", "no_monnaies", "libelle", "code")] Monnaies,
             [TableRecherche("vendeur", "no_vendeur", "nom")] vendeur
         }
 
