@@ -4,8 +4,7 @@ using System.Windows.Forms;
 namespace VegaControl
 {
     /// <summary>
-    /// Liste déroulante du programme ; dessinée par elle-même (DrawMode), ses lignes paires et impaires prennent
-    /// les couleurs _ligne1 et _ligne2
+    /// Liste déroulante du programme (couleurs des lignes paires et impaires de la liste)
     /// </summary>
     public class VComboBox : ComboBox
     {
@@ -14,18 +13,19 @@ namespace VegaControl
         public Color ForeColor_ligne1 { get; set; } = SystemColors.WindowText;
         public Color ForeColor_ligne2 { get; set; } = SystemColors.WindowText;
 
+        /// <summary>
+        /// Dessin d'une ligne (DrawMode OwnerDrawFixed) : son texte sur les couleurs des lignes paires et impaires
+        /// </summary>
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
-            base.OnDrawItem(e);
             if (e.Index < 0)
                 return;
             bool choisie = (e.State & DrawItemState.Selected) != 0;
-            bool paire = e.Index % 2 == 0;
-            using (Brush fond = new SolidBrush(choisie ? SystemColors.Highlight : paire ? BackColor_ligne1 : BackColor_ligne2))
+            using (Brush fond = new SolidBrush(choisie ? SystemColors.Highlight : e.Index % 2 == 0 ? BackColor_ligne1 : BackColor_ligne2))
                 e.Graphics.FillRectangle(fond, e.Bounds);
-            TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), e.Font ?? Font, e.Bounds,
-                choisie ? SystemColors.HighlightText : paire ? ForeColor_ligne1 : ForeColor_ligne2, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
-            e.DrawFocusRectangle();
+            TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), Font, e.Bounds,
+                choisie ? SystemColors.HighlightText : e.Index % 2 == 0 ? ForeColor_ligne1 : ForeColor_ligne2, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+            base.OnDrawItem(e);
         }
     }
 }
