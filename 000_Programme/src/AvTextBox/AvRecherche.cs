@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using AvForm;
 
@@ -128,8 +129,10 @@ namespace AvTextBox
             string[] r = Requete();
             if (r == null || string.IsNullOrWhiteSpace(Texte))
                 return null;
-            List<string[]> lignes = Lire(string.Format("AND (lower(CAST({0} AS text)) = lower(@t) OR CAST({1} AS text) = @t) ORDER BY (lower(CAST({0} AS text)) = lower(@t)) DESC LIMIT 1", r[1], r[0]), Texte.Trim());
-            return lignes.Count == 0 ? null : lignes[0];
+            string t = Texte.Trim();
+            List<string[]> lignes = Lire(string.Format("AND (lower(CAST({0} AS text)) = lower(@t) OR CAST({1} AS text) = @t)", r[1], r[0]), t);
+            // le code tapé l'emporte sur une clé égale
+            return lignes.FirstOrDefault(l => string.Equals(l[1], t, StringComparison.OrdinalIgnoreCase)) ?? lignes.FirstOrDefault();
         }
 
         /// <summary>

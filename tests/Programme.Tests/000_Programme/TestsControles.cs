@@ -41,6 +41,25 @@ namespace Programme.Tests.Controles
         }
 
         [TestMethod]
+        public void AvRecherche_LaMarqueTapeeNEstTrouveeQueParmiCellesDuFournisseur()
+        {
+            Executer("delete from lienfourmarque where no_marque in (977, 978); delete from marque where no_marque in (977, 978);"
+                + "insert into marque(no_marque, nom) values (977, 'Alpha'), (978, 'Beta'); insert into lienfourmarque values (977, 9), (977, 8), (978, 8)");
+            // réglages de la marque de la fenêtre d'importation, restreinte au fournisseur du référencier
+            AvRecherche rech = new AvRecherche
+            {
+                Table = "marque", Champ = "nom", RefInterne = "marque.no_marque", Distinct = true,
+                SQLAddJointure = "LEFT JOIN lienfourmarque AS lfm ON(marque.no_marque = lfm.no_marque)",
+                SQLAddCondition = "AND lfm.no_fournisseur = '9'"
+            };
+
+            rech.Valider("alpha");
+            Assert.AreEqual("977", rech.Choix);
+            rech.Valider("Beta");
+            Assert.AreEqual("", rech.Choix);
+        }
+
+        [TestMethod]
         public void BrowseSQL_ListeLesLignesDeLaRequete_EtEffaceCellesChoisies()
         {
             Executer("delete from marque where nom LIKE 'Liste%'; insert into marque(no_marque, nom) values (975, 'ListeA'), (976, 'ListeB')");
