@@ -9,7 +9,8 @@ namespace DesignProgress
     /// <summary>
     /// Traitement long lancé depuis une fenêtre : TraitmentProc s'exécute hors du fil de l'interface pendant qu'une
     /// fenêtre de progression l'affiche (avec « Annuler »), puis TraitmentComplete s'exécute dans le fil de
-    /// l'interface. Sans fenêtre affichée, les deux s'exécutent à la suite dans le fil appelant.
+    /// l'interface ; la fenêtre qui l'a lancé est inactive jusque-là. Sans fenêtre affichée, les deux s'exécutent à la
+    /// suite dans le fil appelant.
     /// </summary>
     public class Traitment : ProgressTraitment
     {
@@ -44,6 +45,8 @@ namespace DesignProgress
                 Terminer(Travailler());
                 return;
             }
+            // la fenêtre reste inactive pendant le travail : elle ne peut être fermée sous lui
+            Form parent = Owner.FindForm();
             FenetreProgression f = new FenetreProgression(this);
             Thread t = new Thread(() =>
             {
@@ -51,10 +54,12 @@ namespace DesignProgress
                 Owner.BeginInvoke((Action)(() =>
                 {
                     f.Close();
+                    parent.Enabled = true;
                     Terminer(erreur);
                 }));
             }) { IsBackground = true, Name = "Traitment" };
-            f.Show(Owner.FindForm());
+            parent.Enabled = false;
+            f.Show(parent);
             t.Start();
         }
 
