@@ -193,3 +193,35 @@ create table if not exists ref_magasin (no_ref_magasin bigserial primary key, no
 create table if not exists ref_marque (no_ref_marque bigserial primary key, no_param_referencier bigint, code_marque text not null default '', no_marque bigint);
 create table if not exists ref_saison (no_ref_saison bigserial primary key, no_param_referencier bigint, code_saison text not null default '', no_saison bigint);
 create table if not exists ref_sous_famille (no_ref_sous_famille bigserial primary key, no_param_referencier bigint, code_sous_famille text not null default '', no_sous_famille bigint);
+
+-- 004/006 importations (fenêtre d'importation, imports des références) : fichiers déjà importés (ControleDuFichier,
+-- AddControlFile), correspondances des codes tailles et grilles, libellé Polaris de chaque correspondance importée
+create table if not exists controlefichier (
+    no_controlefichier bigserial primary key,
+    nom text not null,
+    typeimport text not null,
+    no_param_referencier bigint,
+    dateimport timestamp not null default now()
+);
+create table if not exists ref_taille (
+    no_ref_taille bigserial primary key,
+    no_param_referencier bigint,
+    code_taille text not null default '',
+    libtaille text not null default '',
+    code_grille text not null default ''
+);
+create table if not exists ref_grille_taille (no_ref_grille_taille bigserial primary key, no_param_referencier bigint, code_grille_taille text not null default '', no_grille_taille bigint);
+alter table ref_categorie1 add column if not exists libelle text not null default '';
+alter table ref_categorie2 add column if not exists libelle text not null default '';
+alter table ref_categorie3 add column if not exists libelle text not null default '';
+alter table ref_categorie4 add column if not exists libelle text not null default '';
+alter table ref_niveau1 add column if not exists libelle text not null default '';
+alter table ref_niveau2 add column if not exists libelle text not null default '';
+alter table ref_niveau3 add column if not exists libelle text not null default '';
+alter table ref_niveau4 add column if not exists libelle text not null default '';
+alter table ref_collection add column if not exists libelle text not null default '';
+alter table ref_magasin add column if not exists libelle text not null default '';
+alter table ref_marque add column if not exists libelle text not null default '';
+alter table ref_saison add column if not exists libelle text not null default '';
+alter table ref_sous_famille add column if not exists libelle text not null default '';
+alter table ref_grille_taille add column if not exists libelle text not null default '';

@@ -10,3 +10,5 @@ namespace TemplateObjet.Logs { }
 namespace RepGestionBase.LinqExtension { }
 namespace RepGestionBase.Replication.Schema { }
 namespace RalrifenSystemInterface { }
+namespace Replicateur { }
+namespace Common { }

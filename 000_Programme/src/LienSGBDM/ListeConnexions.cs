@@ -1,4 +1,5 @@
 using System.Data.Common;
+using RepCommon;
 using TemplateObjet;
 
 namespace LienSGBDM
@@ -8,8 +9,19 @@ namespace LienSGBDM
     /// </summary>
     public class ListeConnexions
     {
-        /// <summary>Schéma des tables du programme</summary>
-        public string BaseSchema = "public";
+        private InfoTables _BaseSchema;
+
+        /// <summary>Schéma des tables du programme (lu à la première demande)</summary>
+        public InfoTables BaseSchema
+        {
+            get
+            {
+                if (_BaseSchema == null)
+                    using (DbConnection c = GetConnection(null))
+                        _BaseSchema = new InfoTables(c);
+                return _BaseSchema;
+            }
+        }
 
         public DbConnection GetConnection(ProgressTraitment Source, int Delai = -1)
         {

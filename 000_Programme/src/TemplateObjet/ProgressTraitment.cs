@@ -12,6 +12,25 @@ namespace TemplateObjet
     {
         public readonly SUlog Logs = new SUlog();
 
+        /// <summary>
+        /// Avancement du traitement
+        /// </summary>
+        public readonly ProgressStats Stats = new ProgressStats();
+
+        /// <summary>
+        /// Résultat rendu par le traitement à celui qui l'a lancé
+        /// </summary>
+        public object ContextReturnData;
+
+        /// <summary>
+        /// Section Titre du journal : son début, et sa fin quand on la libère
+        /// </summary>
+        public LogSwitch UseLog(string Titre)
+        {
+            Logs.Info("Début : {0}", Titre);
+            return new LogSwitch(() => Logs.Info("Fin : {0}", Titre));
+        }
+
         #region Annulation
 
         public delegate void CancellingHandler(ProgressTraitment Source);

@@ -16,6 +16,22 @@ namespace TemplateObjet
             }
         }
 
+        /// <summary>
+        /// L'objet du fichier XML, null si le fichier n'est pas lisible
+        /// </summary>
+        public static T LoadFromXmlFileWithError(string Fichier)
+        {
+            try
+            {
+                using (StreamReader r = new StreamReader(Fichier))
+                    return (T)new XmlSerializer(typeof(T)).Deserialize(r);
+            }
+            catch (System.Exception)
+            {
+                return default(T);
+            }
+        }
+
         public string ToXml()
         {
             using (StringWriter w = new StringWriter())

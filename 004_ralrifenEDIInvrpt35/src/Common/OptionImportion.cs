@@ -99,5 +99,7 @@ namespace mellaNia.Common
         [Description("Mappage Saison")] MappageSaison,
         [Description("Mappage RFS")] MappageRFS,
         [Description("Param EDI")] ParamEDI,
+        [Description("Séparateur de colonnes")] SeparateurColonne,
+        [Description("Encodage")] Encodage,
     }
 }

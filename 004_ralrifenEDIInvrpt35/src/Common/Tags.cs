@@ -31,7 +31,10 @@ namespace mellaNia.Common
                 case OptionImportion.TypeDate:
                     return TypeParam.Date;
                 case OptionImportion.SeparateurPhoto:
+                case OptionImportion.SeparateurColonne:
                     return TypeParam.Separateur;
+                case OptionImportion.Encodage:
+                    return TypeParam.Encodage;
                 case OptionImportion.TypeMedia:
                     return TypeParam.TypeMedia;
             }
@@ -49,6 +52,7 @@ namespace mellaNia.Common
                 case TypeParam.Date: return TDate.JJMMAAAA;
                 case TypeParam.Separateur:
                 case TypeParam.SeparateurDec: return TSeparateur.PointVirgule;
+                case TypeParam.Encodage: return TEncoding.UTF8;
                 case TypeParam.TypeMedia: return default(TypeMedia);
                 case TypeParam.Bouton:
                     return TagBouton.Return(Option) == TBouton.Arrondi ? (object)OptionImp.DefDefautArrondi()

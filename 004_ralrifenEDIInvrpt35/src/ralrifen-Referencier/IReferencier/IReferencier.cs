@@ -29,7 +29,7 @@ namespace mellaNia.Importateur
 				_CptError = 0;
 				_ToBeContinue = true;
 				_FileName = FileName;
-				ProgressTraitment.LogSwitch logSwitch = null;
+				LogSwitch logSwitch = null;
 				try
 				{
 					if (_IExtracteur.Graphique || !IExtracteur.IsLog())

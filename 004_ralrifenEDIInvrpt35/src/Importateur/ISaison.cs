@@ -1,0 +1,20 @@
+using LoadResources;
+using mellaNia.Common;
+using mellaNia.Utilitaire;
+using TemplateObjet.ParamsControl;
+
+namespace mellaNia.Importateur
+{
+    public class ISaison : IBaseGeneral
+    {
+        public ISaison(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier) : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier)
+        {
+        }
+        public override TImp TypeImport { get { return TImp.Saison; } }
+        public override string TitreTraitement { get { return LoadPack.Translate("Importation des saisons"); } }
+        public override string ActionTraitement { get { return LoadPack.Translate("Traitement des saisons"); } }
+        public override string Table { get { return "saison"; } }
+        public override string Nom { get { return "libelle"; } }
+        public override string Code { get { return "code_saison"; } }
+    }
+}
