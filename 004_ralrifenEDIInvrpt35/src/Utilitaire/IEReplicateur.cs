@@ -1,37 +1,66 @@
-using System;
 using System.Data.Common;
+using LienSGBDM;
+using RepCommon;
 using RepGestionBase;
+using RepGestionBase.Replication;
 using TemplateObjet;
-using TemplateObjet.API;
+using static RepCommon.Constantes;
 
 namespace mellaNia.Utilitaire
 {
     /// <summary>
-    /// Interface d'extraction côté tâche automatisée : journal de la tâche et écriture des exceptions
+    /// Interface d'extraction côté tâche automatisée : les instructions sont exécutées sur la connexion de la tâche,
+    /// les messages vont au journal de la tâche
     /// </summary>
-    public class IEReplicateur
+    public class IEReplicateur : IExtracteur
     {
-        private SUlog _Log;
+        private readonly RepEnvironment _RepEnvironment;
 
         public IEReplicateur(ProgressTraitment Traitment, DbConnection SqlConnection, RepEnvironment RepEnvironment, string Nom)
+            : base(Traitment, SqlConnection)
         {
-            _Log = Traitment.Logs;
+            _RepEnvironment = RepEnvironment;
+            NomImportation = Nom;
         }
 
-        /// <summary>
-        /// Journal où écrire
-        /// </summary>
-        public void SetLog(SUlog Log)
+        public override NoReturns SendToReplicateur(ProgressTraitment Source, Instructions Instructions)
         {
-            _Log = Log;
+            return Instructions.Executer(SqlConnection);
         }
 
-        /// <summary>
-        /// Écrit l'exception au journal comme une erreur
-        /// </summary>
-        public void WriteException(Exception e)
+        public override NoReturns SendToReplicateur(ProgressTraitment Source, Instructions Instructions, RepPriorities RepPriorities)
         {
-            _Log.Error("{0}", e);
+            return Instructions.Executer(SqlConnection);
         }
+
+        public override NoReturns SendToReplicateur(ProgressTraitment Source, Instruction Instruction)
+        {
+            return new Instructions { Instruction }.Executer(SqlConnection);
+        }
+
+        public override NoReturns SendToReplicateur(ProgressTraitment Source, Instruction Instruction, RepPriorities RepPriorities)
+        {
+            return new Instructions { Instruction }.Executer(SqlConnection);
+        }
+
+        public override bool Graphique { get { return false; } }
+
+        public override InfoTables InfoTables { get { return SGBDM.ListeConnexions.BaseSchema; } }
+
+        public override int ID { get { return 0; } }
+
+        public override string No_Profil { get { return global::Programme.Programme.NoProfil; } }
+
+        public override ContexteMetier CreateContexteMetier()
+        {
+            return new ContexteMetier(SqlConnection, _CronTraitment);
+        }
+
+        public override ContexteMetier CreateContexteMetier(ProgressTraitment CronTraitment)
+        {
+            return new ContexteMetier(SqlConnection, CronTraitment);
+        }
+
+        public override string TmpPath { get { return global::Programme.Programme.DossierTemp; } }
     }
 }

@@ -84,7 +84,7 @@ namespace mellaNia.Utilitaire
 
         public void WriteException(Exception e)
         {
-            GetLog().Error("{0}", e.Message);
+            GetLog().Error("{0}", e);
         }
 
         /// <summary>

@@ -122,7 +122,7 @@ namespace mellaNia.Importateur
                 _Liste.Add(Changement);
                 return;
             }
-            this.MessageErr(global::LoadResources.LoadPack.StringFormat("Impossible d'importer la ligne", Ligne));
+            this.MessageErr(global::LoadResources.LoadPack.StringFormat("Impossible d'importer la ligne : {0}", Ligne));
         }
 
         public override void Enregistrement(global::TemplateObjet.ProgressTraitment Source)

@@ -492,7 +492,7 @@ namespace mellaNia.EDI
                                                 if (LigneEdi.Segments.Count <= 3)
                                                     break;
                                                 if (LigneEdi.Segments[3].ChampSegments[0].Champ == "DIV")
-                                                    BuffChamp.Code_Rayon = LigneEdi.Segments[3].ChampSegments[0].Champ;
+                                                    BuffChamp.Code_Rayon = LigneEdi.Segments[4].ChampSegments[0].Champ;
                                                 else
                                                     this._IExtracteur.Message(LoadPack.StringFormat("Segment \"{0}\" non supporté : {1}", LigneEdi.Segments[3].ChampSegments[0].Champ, Ligne));
 
@@ -968,7 +968,7 @@ namespace mellaNia.EDI
                 if (bufferChar[0] == UNA.Suspensif)
                     Compteur++;
                 if (bufferChar[0] == UNA.Terminaison && (Compteur % 2) == 0)
-                    return Ligne;
+                    break;
                 else if (bufferChar[0] == '\n' || bufferChar[0] == '\r')
                     Ligne = "";
                 if (bufferChar[0] != UNA.Suspensif)
