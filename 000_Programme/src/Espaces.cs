@@ -12,3 +12,4 @@ namespace RepGestionBase.Replication.Schema { }
 namespace RalrifenSystemInterface { }
 namespace Replicateur { }
 namespace Common { }
+namespace ralrifen_GestionStock.Metier.Mouvement { }

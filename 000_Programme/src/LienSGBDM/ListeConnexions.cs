@@ -1,5 +1,5 @@
 using System.Data.Common;
-using RepCommon;
+using RepGestionBase.Replication;
 using TemplateObjet;
 
 namespace LienSGBDM

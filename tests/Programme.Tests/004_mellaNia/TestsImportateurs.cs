@@ -110,6 +110,19 @@ namespace Programme.Tests.mellaNia
         }
 
         [TestMethod]
+        public void Acquittements_MarquentLesCommandesDuTag()
+        {
+            string no;
+            OptionImp o = Profil(TImp.AcquittementCde, out no);
+            o[TImp.AcquittementCde][ChampDImportation.EnteteCde].Colonne = 1;
+            string cde = Convert.ToString(Lire("insert into entcde (tag) values ('acq-" + no + "') returning no_entcde"));
+            Extracteur e;
+            Importer(ie => new IAcquittementCde(ie, null, o, no), Fichier("ACQ-" + no + "\nINCONNU\n"), out e);
+            Assert.AreEqual(0, e.CptError);
+            Assert.AreEqual(true, Lire("select acquittement from entcde where no_entcde = " + cde));
+        }
+
+        [TestMethod]
         public void Referencier_ImporteLeProfilXml()
         {
             string no;

@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using RepCommon;
 
-namespace RepCommon
+namespace RepGestionBase.Replication
 {
     /// <summary>
     /// Schéma de la base : ses tables et leurs colonnes, lu dans information_schema

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
+using RepCommon;
 
-namespace RepCommon
+namespace RepGestionBase.Replication
 {
     /// <summary>
     /// Table de la base et ses colonnes
