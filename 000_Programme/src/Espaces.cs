@@ -13,3 +13,17 @@ namespace RalrifenSystemInterface { }
 namespace Replicateur { }
 namespace Common { }
 namespace ralrifen_GestionStock.Metier.Mouvement { }
+namespace RepGestionBase.Triggers { }
+namespace RepGestionBase.Import { }
+namespace LienSGBDM.Replicateur { }
+namespace Listes.Geolocalisation { }
+namespace Listes.Geolocalisation.Utilitaires.RechGeoloc { }
+namespace Listes.NSListeGeoloc { }
+namespace mellaNia.Utilitaire.Errors { }
+namespace Referencier.Tarification { }
+namespace LienSGBDM.Import { }
+namespace RepClient.iCommon { }
+namespace RepGestionSQL.Cls { }
+namespace Filters { }
+namespace LienSGBDM.Attributs { }
+namespace LienSGBDM.Enumerations { }

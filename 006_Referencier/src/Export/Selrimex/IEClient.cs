@@ -70,14 +70,6 @@ namespace Referencier.Utilitaires
             return SerializableXml<NoReturns>.LoadFromXML(Msg.StrErr);
         }
 
-        public override ULogInfo SendToReplicateur(ContexteMetier ContexteMetier, string Commande, Object donnee)
-        {
-            VNWPacket Packet = VNWPacket.BuildQuery(Commande, ((ISerializableXml)donnee).ToXml());
-            RepMessage Msg = SGBDM.Replicateur.Send(ContexteMetier.ProgressTraitment, Packet);
-            if (Msg.AnswerCode != RepErrors.NoExecuted) throw new UEG_Exception(16777327, Msg.StrErr);
-            return SerializableXml<ULogInfo>.LoadFromXML(Msg.StrErr);
-        }
-
         /// <summary>
         /// Indique si l'interface est une interface graphique
         /// </summary>
@@ -126,7 +118,7 @@ namespace Referencier.Utilitaires
         
         public override string TmpPath
         {
-            get { return @"c:\var\polaris\tmp\"; }
+            get { return global::Programme.Programme.DossierTemp; }
         }
     }
 }

@@ -278,7 +278,6 @@ namespace Referencier.Importateur
 		#endregion
 
 		#region Option
-		private string _No_Fournisseur = "";
 
 		private void avReferencier_DataValidated(object sender, EventArgs e)
 		{

@@ -62,7 +62,7 @@ namespace Referencier.Importateur
 			if (l_Frm.DialogResult == DialogResult.OK)
 			{
 				vCoef_PaTra.Value = l_Frm.Coef;
-				_Values1 = l_Frm.GetValues(ref _TagValeurs1);
+				_Values1 = l_Frm.GetValues(out _TagValeurs1);
 			}
 
 		}

@@ -1,0 +1,22 @@
+using System;
+using RepGestionBase;
+using TemplateObjet;
+
+namespace LienSGBDM
+{
+    /// <summary>
+    /// Contexte d'un traitement lancé depuis une fenêtre : connexion à la base du programme, traitement et son journal
+    /// </summary>
+    public class ContexteFrontEnd : ContexteReplicateur, IDisposable
+    {
+        public ContexteFrontEnd(ProgressTraitment ProgressTraitment)
+            : base(global::Programme.Programme.NouvelleConnexion(), ProgressTraitment ?? new ProgressTraitment(), global::Programme.Programme.DossierTemp)
+        {
+        }
+
+        public void Dispose()
+        {
+            SqlConnection.Dispose();
+        }
+    }
+}
