@@ -27,3 +27,5 @@ namespace RepGestionSQL.Cls { }
 namespace Filters { }
 namespace LienSGBDM.Attributs { }
 namespace LienSGBDM.Enumerations { }
+namespace Listes.ExtensionMethode { }
+namespace Templates.ExtensionMethode { }

@@ -8,9 +8,10 @@ namespace RepGestionSQL
 {
     /// <summary>
     /// Exécute une requête et remet toutes ses lignes à DatasTraitment (SqlDataResult.DataReader.Read() les parcourt),
-    /// sur une connexion prise à la liste des connexions du programme ou sur une connexion donnée
+    /// sur une connexion prise à la liste des connexions du programme ou sur une connexion donnée ; menée comme un
+    /// traitement (ContextDatas : données remises à Execute, ContextReturnData : ce que DatasTraitment rend)
     /// </summary>
-    public class SQLDirectReader
+    public class SQLDirectReader : DesignProgress.Traitment
     {
         public delegate void DataTraitmentEventHandler(SQLDirectReader Reader, SQLReaderResult SqlDataResult);
 
@@ -20,10 +21,10 @@ namespace RepGestionSQL
         private readonly DbConnection _Connexion;
         private readonly string _SQL;
 
-        /// <summary>Données remises à Execute, lues par DatasTraitment</summary>
-        public object ContextDatas;
-        /// <summary>Ce que DatasTraitment rend à l'appelant</summary>
-        public object ContextReturnData;
+        /// <summary>Traitement sans requête (chargement d'un objet métier par une fiche)</summary>
+        public SQLDirectReader()
+        {
+        }
 
         public SQLDirectReader(ListeConnexions ListeConnexions, string SQL)
         {

@@ -1,19 +1,25 @@
 namespace TemplateObjet
 {
     /// <summary>
-    /// Étape d'un traitement : son titre et ce qu'elle fait
+    /// Étape d'un traitement affichée par sa fenêtre de progression
     /// </summary>
     public class ProgressStep
     {
         public readonly string Titre;
-        public readonly string Action;
-        public readonly bool Dependant;
+        public readonly string Libelle;
 
-        public ProgressStep(string Titre, string Action, bool Dependant)
+        /// <summary>
+        /// Vrai : l'étape compte ses éléments (barre de progression), faux : pas de compte connu
+        /// </summary>
+        public readonly bool AvecCompte;
+
+        public int NbTotal;
+
+        public ProgressStep(string Titre, string Libelle, bool Dependant)
         {
             this.Titre = Titre;
-            this.Action = Action;
-            this.Dependant = Dependant;
+            this.Libelle = Libelle;
+            AvecCompte = Dependant;
         }
     }
 }

@@ -13,14 +13,32 @@ namespace TemplateObjet
         public readonly SUlog Logs = new SUlog();
 
         /// <summary>
-        /// Avancement du traitement
+        /// Avancement affiché du traitement
         /// </summary>
         public readonly ProgressStats Stats = new ProgressStats();
 
+        #region Données du traitement
+
         /// <summary>
-        /// Résultat rendu par le traitement à celui qui l'a lancé
+        /// Données données au traitement à son lancement
+        /// </summary>
+        public object ContextDatas;
+
+        /// <summary>
+        /// Résultat rendu par le traitement
         /// </summary>
         public object ContextReturnData;
+
+        /// <summary>
+        /// Résultat rendu sous forme de tableau
+        /// </summary>
+        public object[] ContextReturnDatas
+        {
+            get { return ContextReturnData as object[]; }
+            set { ContextReturnData = value; }
+        }
+
+        #endregion
 
         /// <summary>
         /// Section Titre du journal : son début, et sa fin quand on la libère

@@ -29,7 +29,7 @@ namespace mellaNia.Common
         /// <summary>Arrondi par défaut des prix de vente calculés : au centime le plus proche</summary>
         public static Arrondi DefDefautArrondi()
         {
-            return new Arrondi { Pas = 0.01m, Sens = Arrondi.TSens.Proche };
+            return new Arrondi { Pas = 0.01m, Type = Arrondi.TypeArrondi.Proche };
         }
     }
 }

@@ -3,37 +3,35 @@ using System;
 namespace TemplateObjet.ParamsControl.TypeParametre
 {
     /// <summary>
-    /// Règle d'arrondi d'un prix : au multiple de Pas le plus proche, supérieur ou inférieur (Pas 0 : pas d'arrondi)
+    /// Règle d'arrondi d'un montant : au multiple de Pas le plus proche, inférieur ou supérieur (Pas 0 : pas d'arrondi)
     /// </summary>
     public class Arrondi : SerializableXml<Arrondi>
     {
-        public enum TSens { Proche, Superieur, Inferieur }
+        public enum TypeArrondi { Proche, Inferieur, Superieur }
 
         public decimal Pas;
-        public TSens Sens;
+        public TypeArrondi Type;
 
+        /// <summary>
+        /// Règle qui n'arrondit pas
+        /// </summary>
         public static Arrondi Empty()
         {
             return new Arrondi();
         }
 
-        public object Clone()
+        public Arrondi Clone()
         {
-            return new Arrondi { Pas = Pas, Sens = Sens };
+            return (Arrondi)MemberwiseClone();
         }
 
-        public decimal Round(decimal Valeur)
+        public decimal Round(decimal Montant)
         {
             if (Pas <= 0)
-                return Valeur;
-            decimal Nombre = Valeur / Pas;
-            switch (Sens)
-            {
-                case TSens.Superieur: Nombre = Math.Ceiling(Nombre); break;
-                case TSens.Inferieur: Nombre = Math.Floor(Nombre); break;
-                default: Nombre = Math.Round(Nombre, MidpointRounding.AwayFromZero); break;
-            }
-            return Nombre * Pas;
+                return Montant;
+            decimal n = Montant / Pas;
+            n = Type == TypeArrondi.Inferieur ? Math.Floor(n) : Type == TypeArrondi.Superieur ? Math.Ceiling(n) : Math.Round(n, MidpointRounding.AwayFromZero);
+            return n * Pas;
         }
     }
 }
