@@ -8,6 +8,7 @@ using mellaNia.Importateur;
 using mellaNia.Utilitaire;
 using Npgsql;
 using RepGestionBase;
+using Referencier.Utilitaires;
 using TemplateObjet;
 using static Programme.Tests.mellaNia.DonneesEDI;
 
@@ -95,6 +96,30 @@ namespace Programme.Tests.mellaNia
                 Assert.AreEqual("Rouge", Lire(string.Format("select libelle from ref_{0} where code_{0} = 'A;1' and no_param_referencier = {1}", i.Key, no)), i.Key);
                 Assert.AreEqual(2L, Lire(string.Format("select count(*) from ref_{0} where no_param_referencier = {1}", i.Key, no)), i.Key);
             }
+        }
+
+        [TestMethod]
+        public void FenetreInterface_EnregistreEtJournal_PuisLeFichierEstConnu()
+        {
+            string no;
+            OptionImp o = Profil(TImp.Niveau3, out no);
+            string f = Fichier("L;Lin\n");
+            DesignProgress.Traitment t = new DesignProgress.Traitment();
+            IEClient ie = new IEClient(t, null, "essai");
+            Extracteur e = new INiveau3(ie, null, o, no);
+            ie.SqlConnection = LienSGBDM.SGBDM.ListeConnexions.GetConnection(t);
+            try
+            {
+                Assert.IsFalse(e.ControleDuFichier(t, f));
+                e.Importer(f, t);
+                Assert.IsTrue(e.ControleDuFichier(t, f));
+            }
+            finally
+            {
+                LienSGBDM.SGBDM.ListeConnexions.Delock(ie.SqlConnection);
+            }
+            Assert.AreEqual("Lin", Lire("select libelle from ref_niveau3 where code_niveau3 = 'L' and no_param_referencier = " + no));
+            Assert.IsTrue(ie.GetULogInfo().Lignes.Any(l => l.Contains("Création de : L => Lin")));
         }
 
         [TestMethod]
