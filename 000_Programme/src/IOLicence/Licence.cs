@@ -18,5 +18,10 @@ namespace IOLicence
         /// Nombre de magasins de la licence
         /// </summary>
         public int Magasins { get { return 0; } }
+
+        public bool HaveOption(IOLicenceOptions Option)
+        {
+            return false;
+        }
     }
 }

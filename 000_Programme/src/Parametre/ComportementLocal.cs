@@ -13,5 +13,10 @@ namespace Parametre
         public string Categorie2 = "Catégorie 2";
         public string Categorie3 = "Catégorie 3";
         public string Categorie4 = "Catégorie 4";
+
+        /// <summary>
+        /// Collection proposée par défaut (numéro, vide : aucune)
+        /// </summary>
+        public string CollectionDefaut = "";
     }
 }

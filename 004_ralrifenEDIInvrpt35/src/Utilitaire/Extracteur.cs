@@ -259,7 +259,7 @@ namespace mellaNia.Utilitaire
             _IExtracteur.GetLog().Debug("{0}", Texte);
         }
 
-        protected void WriteException(Exception e)
+        public void WriteException(Exception e)
         {
             _CptError++;
             _IExtracteur.WriteException(e);

@@ -9,20 +9,16 @@ using TemplateObjet;
 using Magasin = Referencier.TableRef.RefMagasin;
 using SousFamille = Referencier.TableRef.RefRFS;
 using Collection = Referencier.TableRef.RefCollection;
-using Taille = Referencier.TableRef.RefTaille;
 using Saison = Referencier.TableRef.RefSaison;
 using Niveau1 = Referencier.TableRef.RefNiveau1;
 using Niveau2 = Referencier.TableRef.RefNiveau2;
 using Niveau3 = Referencier.TableRef.RefNiveau3;
 using Niveau4 = Referencier.TableRef.RefNiveau4;
-using PropertiesCol = Referencier.TableRef.RefParamPieces.FProperties;
-using ParamPieces = Referencier.TableRef.RefParamPieces;
 using mellaNia.Common;
 using mellaNia.Importateur;
 using mellaNia.Utilitaire;
 using Extracteur = mellaNia.Utilitaire.Extracteur;
 using IEClient = Referencier.Utilitaires.IEClient;
-using FProperties = Referencier.TableRef.RefParamPieces.FProperties;
 
 namespace Referencier.Importateur
 {
@@ -136,7 +132,7 @@ namespace Referencier.Importateur
                     break;
                 case TImp.Transfert:
                     extracteur = new ITransfert(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix,
-                        avCollection.Choix, avMarque.Choix, avMagasinE.Choix, avMagasinR.Choix, avDateRec.Date, vCoef_PaTra.Value, (piu_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt)avTypeUniversalMvt.SelectedItem);
+                        avCollection.Choix, avMarque.Choix, avMagasinE.Choix, avMagasinR.Choix, avDateRec.Date, vCoef_PaTra.Value, (ralrifen_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt)avTypeUniversalMvt.SelectedItem);
                     break;
                 case TImp.AcquittementCde:
                     extracteur = new IAcquittementCde(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);

@@ -1,0 +1,11 @@
+namespace IOLicence
+{
+    /// <summary>
+    /// Options de la licence
+    /// </summary>
+    public enum IOLicenceOptions
+    {
+        Inventaire,
+        InventaireDotation,
+    }
+}
