@@ -18,6 +18,7 @@ namespace LienSGBDM
             Height = 500;
             Lignes.Lines = Log.Lignes.Where(l => (!SeulementErreurs || l.Contains(" ERREUR ")) && (AvecDebug || !l.Contains(" DEBUG "))).ToArray();
             Controls.Add(Lignes);
+            Shown += (s, e) => Lignes.Select(0, 0);
         }
 
         /// <summary>
