@@ -140,7 +140,7 @@ namespace Programme.Tests.mellaNia
             string no;
             OptionImp o = Profil(TImp.AcquittementCde, out no);
             o[TImp.AcquittementCde][ChampDImportation.EnteteCde].Colonne = 1;
-            string cde = Convert.ToString(Lire("insert into entcde (tag) values ('acq-" + no + "') returning no_entcde"));
+            string cde = Convert.ToString(Lire("insert into entcde (no_entcde, tag) select coalesce(max(no_entcde), 0) + 1, 'acq-" + no + "' from entcde returning no_entcde"));
             Extracteur e;
             Importer(ie => new IAcquittementCde(ie, null, o, no), Fichier("ACQ-" + no + "\nINCONNU\n"), out e);
             Assert.AreEqual(0, e.CptError);
