@@ -62,13 +62,23 @@ namespace Programme.Tests.mellaNia
         }
 
         [TestMethod]
-        public void Catalogue_LigneModele_AvecLeRayon()
+        public void Catalogue_ImporteParLExtracteur_ModeleEtRayon()
         {
+            string no = Convert.ToString(DonneesEDI.Lire("insert into param_referencier (libelle) values ('edi') returning no_param_referencier"));
+            OptionImp o = new OptionImp();
+            o[TImp.Niveau1][ChampDImportation.Code_Fournisseur].Colonne = 1;
+            o[TImp.Niveau1][ChampDImportation.Code_Polaris].Colonne = 7;
+            string f = Path.Combine(Path.GetTempPath(), "edi-" + Guid.NewGuid().ToString("N") + ".edi");
+            File.WriteAllText(f, Catalogue);
+            ProgressTraitment t = new ProgressTraitment();
             Extracteur e;
-            List<string> lignes = Lire(Catalogue, TImp.Modele, out e);
-            Assert.AreEqual(0, e.CptError);
-            CollectionAssert.AreEqual(new[] {
-                "\"MOD1\";\"\";\"\";\"\";\"\";\"\";\"RAYON1\";\"\";\"38\";\"3000000000011\";\"20\";\"49.90\";\"\";\"\";\"\";\"\";\"\";\"\"" }, lignes);
+            using (Npgsql.NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
+            {
+                e = new INiveau1(new IEReplicateur(t, c, new RepEnvironment(), ""), null, o, no);
+                e.Importer(f, t);
+            }
+            Assert.AreEqual(0, e.CptError, string.Join("\n", t.Logs.Lignes));
+            Assert.AreEqual("RAYON1", DonneesEDI.Lire("select libelle from ref_niveau1 where code_niveau1 = 'MOD1' and no_param_referencier = " + no));
         }
     }
 }
