@@ -5,6 +5,7 @@ using TemplateObjet;
 using LoadResources;
 using RepGestionSQL;
 using ralrifen_GestionStock.Metier.Mouvement;
+using ralrifen_GestionStock.Metier;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using System.Data;
@@ -155,7 +156,7 @@ namespace mellaNia.Importateur
 
                     foreach (string no_modele in nomodeles)
                     {
-                        MetierModele tmpModele = global::ralrifen_GestionStock.Metier.Mouvement.MetierModele.LoadFromModele(tmpContext, no_modele, false, null);
+                        MetierModele tmpModele = global::ralrifen_GestionStock.Metier.MetierModele.LoadFromModele(tmpContext, no_modele, false, null);
                         if (!tmpModele.IsCreation())
                         {
                             IExtracteur.Message(LoadPack.StringFormat("Changement modele {0} => {1} ", Changement.OldCodeModele, Changement.NewCodeModele));
