@@ -15,13 +15,24 @@ namespace IOLicence
         }
 
         /// <summary>
-        /// Nombre de magasins de la licence
+        /// Vrai si la licence contient l'option
         /// </summary>
-        public int Magasins { get { return 0; } }
-
-        public bool HaveOption(IOLicenceOptions Option)
+        public bool ContainsOption(string Option)
         {
             return false;
         }
+
+        /// <summary>
+        /// Vrai si la licence contient l'option
+        /// </summary>
+        public bool HaveOption(IOLicenceOptions Option)
+        {
+            return ContainsOption(Option.ToString());
+        }
+
+        /// <summary>
+        /// Nombre de magasins de la licence
+        /// </summary>
+        public int Magasins { get { return 0; } }
     }
 }
