@@ -22,5 +22,10 @@ namespace Parametre
         /// Monnaie proposée par défaut (no_monnaies)
         /// </summary>
         public string MonnaieDefaut = "1";
+
+        /// <summary>
+        /// Collection proposée par défaut (numéro, vide : aucune)
+        /// </summary>
+        public string CollectionDefaut = "";
     }
 }

@@ -1,13 +1,14 @@
 using System.Collections.Generic;
+using TemplateObjet.ParamsControl;
 
 namespace Parametre
 {
     /// <summary>
     /// Paramètres de l'utilisateur connecté
     /// </summary>
-    public class ParamsUtilisateur
+    public class ParamsUtilisateur : IParamsValues
     {
-        public readonly ComportementLocal LocalComportement = new ComportementLocal();
+        public ComportementLocal LocalComportement { get; } = new ComportementLocal();
 
         /// <summary>Paramètres nommés donnés par le paramétrage (vides sinon)</summary>
         public readonly Dictionary<string, string> Valeurs = new Dictionary<string, string>();

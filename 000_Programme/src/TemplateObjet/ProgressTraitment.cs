@@ -51,6 +51,15 @@ namespace TemplateObjet
 
         #endregion
 
+        /// <summary>
+        /// Section Titre du journal : son début, et sa fin quand on la libère
+        /// </summary>
+        public LogSwitch UseLog(string Titre)
+        {
+            Logs.Info("Début : {0}", Titre);
+            return new LogSwitch(() => Logs.Info("Fin : {0}", Titre));
+        }
+
         #region Annulation
 
         public delegate void CancellingHandler(ProgressTraitment Source);

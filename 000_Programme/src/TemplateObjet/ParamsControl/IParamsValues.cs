@@ -1,9 +1,12 @@
+using Parametre;
+
 namespace TemplateObjet.ParamsControl
 {
     /// <summary>
-    /// Paramètres de l'utilisateur passés aux traitements et aux mises en forme
+    /// Paramètres de l'utilisateur connecté tels que les lisent les traitements
     /// </summary>
     public interface IParamsValues
     {
+        ComportementLocal LocalComportement { get; }
     }
 }
