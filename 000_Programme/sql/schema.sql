@@ -143,3 +143,295 @@ create table detmvt (
     qt_liv int not null default 0,
     t_flag_type int not null default 0
 );
+
+-- 004/006 Import des modèles (IModeleNew, ImportManuel) : modèles, déclinaisons, tailles et grilles, codes, articles,
+-- nomenclature (sous-familles, catégories, niveaux, collections, saisons), taxes, photos, disponibilités, modèles en attente
+create or replace function polaris_unaccent(text) returns text as $$
+    select translate(lower($1), 'àâäáãéèêëíìîïóòôöõúùûüçñÿ', 'aaaaaeeeeiiiiooooouuuucny')
+$$ language sql immutable;
+create or replace function coderef(int, int) returns int as $$ select coalesce($2, $1) $$ language sql immutable;
+create sequence if not exists nogencod;
+
+create table if not exists niveau1 (no_niveau1 bigserial primary key);
+alter table niveau1 add column if not exists libelle text not null default '';
+create table if not exists niveau3 (no_niveau3 bigserial primary key);
+alter table niveau3 add column if not exists libelle text not null default '';
+create table if not exists niveau4 (no_niveau4 bigserial primary key);
+alter table niveau4 add column if not exists libelle text not null default '';
+create table if not exists categorie1 (no_categorie1 bigserial primary key);
+alter table categorie1 add column if not exists libelle text not null default '';
+create table if not exists categorie2 (no_categorie2 bigserial primary key);
+alter table categorie2 add column if not exists libelle text not null default '';
+create table if not exists categorie3 (no_categorie3 bigserial primary key);
+alter table categorie3 add column if not exists libelle text not null default '';
+create table if not exists categorie4 (no_categorie4 bigserial primary key);
+alter table categorie4 add column if not exists libelle text not null default '';
+create table if not exists collection (no_collection bigserial primary key);
+alter table collection add column if not exists libelle text not null default '';
+create table if not exists saison (no_saison bigserial primary key);
+alter table saison add column if not exists libelle text not null default '';
+create table if not exists sous_famille (no_sous_famille bigserial primary key);
+alter table sous_famille add column if not exists libelle text not null default '';
+alter table collection add column if not exists date_debut date;
+alter table sous_famille add column if not exists no_groupe_taxe bigint, add column if not exists no_etiquette bigint;
+insert into niveau1 (no_niveau1, libelle) values (16384, '') on conflict do nothing;
+insert into niveau2 (no_niveau2, libelle) values (16384, '') on conflict do nothing;
+insert into niveau3 (no_niveau3, libelle) values (16384, '') on conflict do nothing;
+insert into niveau4 (no_niveau4, libelle) values (16384, '') on conflict do nothing;
+insert into categorie1 (no_categorie1, libelle) values (16384, '') on conflict do nothing;
+insert into categorie2 (no_categorie2, libelle) values (16384, '') on conflict do nothing;
+insert into categorie3 (no_categorie3, libelle) values (16384, '') on conflict do nothing;
+insert into categorie4 (no_categorie4, libelle) values (16384, '') on conflict do nothing;
+insert into collection (no_collection, libelle) values (16384, '') on conflict do nothing;
+insert into saison (no_saison, libelle) values (16384, '') on conflict do nothing;
+insert into sous_famille (no_sous_famille, libelle) values (16384, '') on conflict do nothing;
+create table if not exists classification (
+    no_classification bigint primary key,
+    t_coderef text not null default '',
+    no_grille_taille bigint
+);
+insert into classification (no_classification) values (16384) on conflict do nothing;
+create table if not exists grille_taille (
+    no_grille_taille bigserial primary key,
+    libelle text not null default '',
+    quarantaine int not null default 0,
+    groupeclassification text not null default ''
+);
+alter table libtaille
+    add column if not exists ordre int not null default 0,
+    add column if not exists no_grille_taille bigint,
+    add column if not exists quarantaine int not null default 0;
+alter table modele
+    add column if not exists no_sous_famille bigint not null default 16384,
+    add column if not exists no_categorie1 bigint not null default 16384,
+    add column if not exists no_categorie2 bigint not null default 16384,
+    add column if not exists no_categorie3 bigint not null default 16384,
+    add column if not exists no_categorie4 bigint not null default 16384,
+    add column if not exists no_grille_taille bigint,
+    add column if not exists no_groupe_taxe bigint,
+    add column if not exists no_etiquette bigint,
+    add column if not exists encombrement int,
+    add column if not exists poids int,
+    add column if not exists volume int[],
+    add column if not exists ecotaxeht numeric,
+    add column if not exists zonage text not null default '',
+    add column if not exists codedouane text not null default '',
+    add column if not exists no_pays bigint,
+    add column if not exists coderef int,
+    add column if not exists propriete1 text,
+    add column if not exists propriete2 text,
+    add column if not exists propriete3 text,
+    add column if not exists propriete4 text,
+    add column if not exists propriete5 text,
+    add column if not exists propriete6 text,
+    add column if not exists propriete7 text,
+    add column if not exists propriete8 text,
+    add column if not exists propriete9 text,
+    add column if not exists propriete10 text,
+    add column if not exists propriete11 text,
+    add column if not exists propriete12 text,
+    add column if not exists propriete13 text,
+    add column if not exists propriete14 text,
+    add column if not exists propriete15 text,
+    add column if not exists propriete16 text,
+    add column if not exists propriete17 text,
+    add column if not exists propriete18 text,
+    add column if not exists propriete19 text,
+    add column if not exists propriete20 text,
+    add column if not exists propriete21 text,
+    add column if not exists propriete22 text,
+    add column if not exists propriete23 text,
+    add column if not exists propriete24 text,
+    add column if not exists propriete25 text,
+    add column if not exists propriete26 text,
+    add column if not exists propriete27 text,
+    add column if not exists propriete28 text,
+    add column if not exists propriete29 text,
+    add column if not exists propriete30 text,
+    add column if not exists propriete31 text,
+    add column if not exists propriete32 text,
+    add column if not exists propriete33 text,
+    add column if not exists propriete34 text,
+    add column if not exists propriete35 text,
+    add column if not exists propriete36 text,
+    add column if not exists propriete37 text,
+    add column if not exists propriete38 text,
+    add column if not exists propriete39 text,
+    add column if not exists propriete40 text;
+alter table critmod alter column no_niveau2 set default 16384;
+alter table critmod
+    add column if not exists no_niveau1 bigint not null default 16384,
+    add column if not exists no_niveau3 bigint not null default 16384,
+    add column if not exists no_niveau4 bigint not null default 16384,
+    add column if not exists no_saison bigint not null default 16384,
+    add column if not exists no_collection bigint not null default 16384,
+    add column if not exists libelle text not null default '',
+    add column if not exists tag text not null default '',
+    add column if not exists zonage text not null default '',
+    add column if not exists pm boolean not null default false,
+    add column if not exists vrac boolean not null default true,
+    add column if not exists no_sequencephoto bigint,
+    add column if not exists no_colisgrille bigint,
+    add column if not exists coderef int,
+    add column if not exists propriete1 text,
+    add column if not exists propriete2 text,
+    add column if not exists propriete3 text,
+    add column if not exists propriete4 text,
+    add column if not exists propriete5 text,
+    add column if not exists propriete6 text,
+    add column if not exists propriete7 text,
+    add column if not exists propriete8 text,
+    add column if not exists propriete9 text,
+    add column if not exists propriete10 text,
+    add column if not exists propriete11 text,
+    add column if not exists propriete12 text,
+    add column if not exists propriete13 text,
+    add column if not exists propriete14 text,
+    add column if not exists propriete15 text,
+    add column if not exists propriete16 text,
+    add column if not exists propriete17 text,
+    add column if not exists propriete18 text,
+    add column if not exists propriete19 text,
+    add column if not exists propriete20 text;
+alter table article
+    add column if not exists pa_hc numeric not null default 0,
+    add column if not exists pa numeric not null default 0,
+    add column if not exists pamp numeric not null default 0,
+    add column if not exists pvaht numeric not null default 0,
+    add column if not exists qsm int not null default 0;
+create table if not exists groupe_taxe (
+    no_groupe_taxe bigserial primary key,
+    libelle text not null default ''
+);
+create table if not exists taxe (
+    no_taxe bigserial primary key,
+    no_groupe_taxe bigint,
+    ordre int not null default 1
+);
+create table if not exists tauxtaxe (
+    no_tauxtaxe bigserial primary key,
+    no_taxe bigint,
+    taux numeric not null default 0,
+    date_debut date,
+    date_fin date
+);
+create table if not exists pays (no_pays bigserial primary key);
+alter table pays add column if not exists pays text not null default '', add column if not exists province text not null default '';
+create table if not exists colisgrille (
+    no_colisgrille bigserial primary key,
+    libelle text not null default ''
+);
+create table if not exists sequencephoto (no_sequencephoto bigserial primary key);
+create table if not exists photo (
+    no_photo bigserial primary key,
+    md5 text not null default '',
+    size int not null default 0,
+    donnees bytea,
+    typemedia int not null default 0
+);
+create table if not exists listesequencephoto (
+    no_sequencephoto bigint not null,
+    no_photo bigint not null,
+    index int not null default 0
+);
+create table if not exists disponibilite (
+    no_disponibilite bigserial primary key,
+    no_critmod bigint not null,
+    no_libtaille bigint not null,
+    typedispo int not null default -1,
+    datedispo date,
+    stockfourn int not null default 0,
+    typedispopack int not null default -1,
+    datedispopack date,
+    datemep date,
+    vrac boolean not null default true,
+    taillefour text not null default ''
+);
+create table if not exists monnaies (
+    no_monnaies bigserial primary key,
+    libelle text not null default '',
+    parite numeric not null default 1
+);
+create table if not exists tmpmodele (
+    no_tmpmodele bigserial primary key,
+    modele text not null default '',
+    dateinsert timestamp,
+    datemodification timestamp,
+    groupinsert text not null default '',
+    no_fournisseur bigint,
+    no_classification bigint,
+    no_critmod bigint
+);
+create table if not exists fournisseur (no_fournisseur bigserial primary key);
+alter table fournisseur add column if not exists nom text not null default '';
+alter table marque add column if not exists quarantaine int not null default 0;
+create table if not exists param_referencier (no_param_referencier bigserial primary key);
+alter table param_referencier
+    add column if not exists libelle text not null default '',
+    add column if not exists no_fournisseur bigint,
+    add column if not exists donneexml text not null default '';
+create table if not exists ref_categorie1 (
+    no_ref_categorie1 bigserial primary key,
+    no_param_referencier bigint,
+    code_categorie1 text not null default '',
+    no_categorie1 bigint
+);
+create table if not exists ref_categorie2 (
+    no_ref_categorie2 bigserial primary key,
+    no_param_referencier bigint,
+    code_categorie2 text not null default '',
+    no_categorie2 bigint
+);
+create table if not exists ref_categorie3 (
+    no_ref_categorie3 bigserial primary key,
+    no_param_referencier bigint,
+    code_categorie3 text not null default '',
+    no_categorie3 bigint
+);
+create table if not exists ref_categorie4 (
+    no_ref_categorie4 bigserial primary key,
+    no_param_referencier bigint,
+    code_categorie4 text not null default '',
+    no_categorie4 bigint
+);
+create table if not exists ref_collection (
+    no_ref_collection bigserial primary key,
+    no_param_referencier bigint,
+    code_collection text not null default '',
+    no_collection bigint
+);
+create table if not exists ref_saison (
+    no_ref_saison bigserial primary key,
+    no_param_referencier bigint,
+    code_saison text not null default '',
+    no_saison bigint
+);
+create table if not exists ref_marque (
+    no_ref_marque bigserial primary key,
+    no_param_referencier bigint,
+    code_marque text not null default '',
+    no_marque bigint
+);
+create table if not exists ref_magasin (
+    no_ref_magasin bigserial primary key,
+    no_param_referencier bigint,
+    code_magasin text not null default '',
+    no_magasin bigint
+);
+create table if not exists ref_sous_famille (
+    no_ref_sous_famille bigserial primary key,
+    no_param_referencier bigint,
+    code_sous_famille text not null default '',
+    no_sous_famille bigint
+);
+create table if not exists ref_taille (
+    no_ref_taille bigserial primary key,
+    no_param_referencier bigint,
+    code_taille text not null default '',
+    libtaille text not null default '',
+    code_grille text not null default ''
+);
+create table if not exists ref_rfs_modele (
+    no_ref_sous_famille bigint,
+    no_modele bigint
+);

@@ -1,4 +1,7 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 
 namespace LoadResources
 {
@@ -33,6 +36,29 @@ namespace LoadResources
         public static string ProductVersionToString()
         {
             return typeof(LoadPack).Assembly.GetName().Version.ToString();
+        }
+    
+        /// <summary>
+        /// L'image réduite pour que son plus grand côté ne dépasse pas TailleMax pixels (0 ou plus petite : elle-même)
+        /// </summary>
+        public static Image RetailImg(Image Image, int TailleMax)
+        {
+            int cote = Math.Max(Image.Width, Image.Height);
+            if (TailleMax <= 0 || cote <= TailleMax)
+                return Image;
+            return new Bitmap(Image, Math.Max(1, Image.Width * TailleMax / cote), Math.Max(1, Image.Height * TailleMax / cote));
+        }
+
+        /// <summary>
+        /// L'image enregistrée dans le format donné (Jpeg par défaut), en octets
+        /// </summary>
+        public static byte[] HiResSaveImg(Image Image, ImageFormat Format, EncoderParameters Parametres)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            {
+                Image.Save(ms, Format ?? ImageFormat.Jpeg);
+                return ms.ToArray();
+            }
         }
     }
 }

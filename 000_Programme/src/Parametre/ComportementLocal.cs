@@ -13,5 +13,21 @@ namespace Parametre
         public string Categorie2 = "Catégorie 2";
         public string Categorie3 = "Catégorie 3";
         public string Categorie4 = "Catégorie 4";
+
+        // Import des modèles : décimales des prix, taille maximale d'une grille, taxe et étiquette par défaut
+        // (numéros ; "" : les plus employées), sous-famille et catégories exigées (1) avant l'import automatique,
+        // plus grand côté des photos importées (pixels, 0 : inchangées)
+        public int TailleDecimal = 2;
+        public int NombreMaxTaille = 30;
+        public string TaxeDefault = "";
+        public string EtiquetteDefault = "";
+        public bool ForceTaxe;
+        public bool ForceEtiquette;
+        public int USous_Famille;
+        public int UCategorie1;
+        public int UCategorie2;
+        public int UCategorie3;
+        public int UCategorie4;
+        public int DiaporamaInsertClientPhotoMaxSize = 1024;
     }
 }

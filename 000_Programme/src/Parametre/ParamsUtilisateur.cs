@@ -1,10 +1,12 @@
+using TemplateObjet.ParamsControl;
+
 namespace Parametre
 {
     /// <summary>
     /// Paramètres de l'utilisateur connecté
     /// </summary>
-    public class ParamsUtilisateur
+    public class ParamsUtilisateur : IParamsValues
     {
-        public readonly ComportementLocal LocalComportement = new ComportementLocal();
+        public ComportementLocal LocalComportement { get; } = new ComportementLocal();
     }
 }

@@ -18,6 +18,27 @@ namespace RepCommon
             return liste == "" ? "NULL" : liste;
         }
 
+        public static string GenerationIN(IEnumerable<long> Valeurs)
+        {
+            return GenerationIN(Valeurs.Select(v => v.ToString()));
+        }
+
+        /// <summary>
+        /// Contenu d'un IN(...) de textes (même forme que GenerationIN)
+        /// </summary>
+        public static string GenerationINCote(IEnumerable<string> Valeurs)
+        {
+            return GenerationIN(Valeurs);
+        }
+
+        /// <summary>
+        /// Texte à placer entre apostrophes dans une requête
+        /// </summary>
+        public static string AddSlash(string Texte)
+        {
+            return (Texte ?? "").Replace("'", "''");
+        }
+
         public static string FormatSQLDate(DateTime Date)
         {
             return Date.ToString("yyyy-MM-dd");

@@ -14,6 +14,9 @@ namespace RepGestionBase.Replication
             DbParameter p = Commande.CreateParameter();
             p.ParameterName = Nom;
             p.Value = Valeur ?? System.DBNull.Value;
+            // un texte peut remplir une colonne numérique : son type est laissé au serveur
+            if (Valeur is string && p is Npgsql.NpgsqlParameter np)
+                np.NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Unknown;
             Commande.Parameters.Add(p);
         }
     }

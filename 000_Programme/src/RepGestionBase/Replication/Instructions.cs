@@ -7,5 +7,12 @@ namespace RepGestionBase.Replication
     /// </summary>
     public class Instructions : List<Instruction>
     {
+        /// <summary>
+        /// Ajoute les instructions d'un autre envoi
+        /// </summary>
+        public void Add(Instructions Autres)
+        {
+            AddRange(Autres);
+        }
     }
 }
