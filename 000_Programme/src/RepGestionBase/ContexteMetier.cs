@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using RepCommon;
+using static RepCommon.Constantes;
 using RepGestionBase.Replication;
 using RepGestionSQL;
 using TemplateObjet;

@@ -1,5 +1,6 @@
 using System;
 using RepCommon;
+using static RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.Replication;
 

@@ -118,27 +118,10 @@ namespace ralrifen_GestionStock.Metier
                 {
                     if (!_DeplacerCode)
                         throw new InvalidOperationException(string.Format("Le gencod {0} est déjà rattaché à un autre article", g.Code));
-                    Instructions.Add(new InstructionDeleteCritCode(no_code.Value));
+                    Instructions.Add(new InstSQL("DELETE FROM critcode WHERE no_code = " + no_code));
                 }
                 Instructions.Add(new InsInsertMagic("critcode", new Field("no_critmod", g.CritMod.No_CritMod), new Field("no_libtaille", g.No_LibTaille), new Field("no_code", no_code)));
                 g.No_Code = no_code;
-            }
-        }
-
-        /// <summary>
-        /// Retire les rattachements d'un code (avant de le déplacer)
-        /// </summary>
-        private class InstructionDeleteCritCode : Instruction
-        {
-            private readonly long _No_Code;
-
-            public InstructionDeleteCritCode(long No_Code) { _No_Code = No_Code; }
-
-            internal override void Executer(System.Data.Common.DbCommand Commande)
-            {
-                Commande.CommandText = "DELETE FROM critcode WHERE no_code = " + _No_Code;
-                Commande.Parameters.Clear();
-                Commande.ExecuteNonQuery();
             }
         }
     }

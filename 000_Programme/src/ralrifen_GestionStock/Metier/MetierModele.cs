@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RepCommon;
+using static RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using TemplateObjet;

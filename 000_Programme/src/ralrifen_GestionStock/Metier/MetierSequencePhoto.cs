@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using LoadResources;
 using RepCommon;
+using static RepCommon.Constantes;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using TemplateObjet;
