@@ -1,100 +1,173 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
+using System.Globalization;
+using System.Linq;
 using RepCommon;
 using static RepCommon.Constantes;
 using RepGestionBase.Replication;
+using TemplateObjet.ParamsControl;
 using RepGestionSQL;
 using TemplateObjet;
 using TemplateObjet.API;
-using TemplateObjet.ParamsControl;
 
 namespace RepGestionBase
 {
     /// <summary>
-    /// Contexte des objets métier : connexion à la base, paramètres de l'utilisateur, transaction en cours
-    /// et envoi au réplicateur (sa cible est cette même base : les instructions y sont exécutées)
+    /// Accès aux données d'un traitement : sa connexion à la base et son journal. Les lectures chargent leurs lignes
+    /// avant de les rendre, une autre requête peut donc s'exécuter sur la même connexion pendant la lecture.
     /// </summary>
-    public class ContexteMetier
+    public class ContexteMetier : IDisposable
     {
         public readonly DbConnection SqlConnection;
         public readonly ProgressTraitment ProgressTraitment;
-        public readonly IParamsValues UserParams;
-        private TransactionMetier _Transaction;
+        private readonly bool _ConnexionPropre;
 
-        public ContexteMetier(DbConnection SqlConnection, ProgressTraitment ProgressTraitment, IParamsValues UserParams)
+        public ContexteMetier(DbConnection SqlConnection, ProgressTraitment ProgressTraitment) : this(SqlConnection, ProgressTraitment, false)
+        {
+        }
+
+        protected ContexteMetier(DbConnection SqlConnection, ProgressTraitment ProgressTraitment, bool ConnexionPropre)
         {
             this.SqlConnection = SqlConnection;
-            this.ProgressTraitment = ProgressTraitment ?? new ProgressTraitment();
-            this.UserParams = UserParams;
+            this.ProgressTraitment = ProgressTraitment;
+            _ConnexionPropre = ConnexionPropre;
         }
 
         public SUlog Logs { get { return ProgressTraitment.Logs; } }
 
-        #region Lecture
-
-        private DbCommand _Commande(string Sql)
-        {
-            DbCommand cmd = SqlConnection.CreateCommand();
-            cmd.CommandText = Sql;
-            if (_Transaction != null)
-                cmd.Transaction = _Transaction.Transaction;
-            return cmd;
-        }
+        /// <summary>
+        /// Paramètres de l'utilisateur pour les objets métier
+        /// </summary>
+        public IParamsValues UserParams = Parametre.CurrentUser.Params;
 
         /// <summary>
-        /// Lit chaque ligne de la requête
+        /// Nouveau contexte sur une nouvelle connexion à la même base, fermée quand on le libère
         /// </summary>
-        public void SQLReader(string Sql, Action<SQLReaderResult> Ligne)
+        public ContexteMetier GetNewConnexion()
         {
-            using (DbCommand cmd = _Commande(Sql))
-            using (DbDataReader r = cmd.ExecuteReader())
+            DbConnection c = (DbConnection)((ICloneable)SqlConnection).Clone();
+            c.Open();
+            return new ContexteMetier(c, ProgressTraitment, true);
+        }
+
+        #region Lectures
+
+        /// <summary>
+        /// Lignes de la requête
+        /// </summary>
+        private List<DataVega> Lire(string SQL)
+        {
+            List<DataVega> lignes = new List<DataVega>();
+            using (DbCommand cmd = SqlConnection.CreateCommand())
             {
-                SQLReaderResult resultat = new SQLReaderResult(new LecteurSQL(r));
-                while (r.Read())
-                    Ligne(resultat);
+                cmd.CommandText = SQL;
+                cmd.Transaction = _Transaction?.Transaction;
+                using (DbDataReader r = cmd.ExecuteReader())
+                {
+                    string[] noms = Enumerable.Range(0, r.FieldCount).Select(r.GetName).ToArray();
+                    while (r.Read())
+                    {
+                        object[] valeurs = new object[r.FieldCount];
+                        r.GetValues(valeurs);
+                        lignes.Add(new DataVega(valeurs, noms));
+                    }
+                }
             }
+            return lignes;
         }
 
         /// <summary>
-        /// Première colonne de la première ligne (null sans ligne ou pour NULL)
+        /// Première valeur de la requête (null si aucune ligne ou NULL)
         /// </summary>
-        public object SQLReader(string Sql)
+        public object SQLReader(string SQL)
         {
-            using (DbCommand cmd = _Commande(Sql))
-            {
-                object o = cmd.ExecuteScalar();
-                return o is DBNull ? null : o;
-            }
+            DataVega l = Lire(SQL).FirstOrDefault();
+            return l == null || l.IsDBNull(0) ? null : l.GetValue(0);
         }
 
         /// <summary>
-        /// Première colonne de chaque ligne (Sql : format de string.Format avec Args)
+        /// Appelle Ligne pour chaque ligne de la requête
         /// </summary>
-        public List<T> SqlList<T>(string Sql, params object[] Args)
+        public void SQLReader(string SQL, Action<SQLReaderResult> Ligne)
         {
-            List<T> liste = new List<T>();
-            SQLReader(Args == null || Args.Length == 0 ? Sql : string.Format(Sql, Args), delegate (SQLReaderResult d)
-            {
-                if (!d.DataReader.IsDBNull(0))
-                    liste.Add((T)Convert.ChangeType(d.DataReader.GetValue(0), typeof(T)));
-            });
-            return liste;
+            foreach (DataVega l in Lire(SQL))
+                Ligne(new SQLReaderResult(l));
+        }
+
+        /// <summary>
+        /// Appelle Ligne pour chaque ligne de la requête ; Delai, Lot et Attente règlent la lecture par le serveur du
+        /// programme d'origine, la lecture étant chargée entière ici ils n'ont pas d'effet
+        /// </summary>
+        public void SQLReader(string SQL, int Delai, int Lot, int Attente, Action<SQLReaderResult> Ligne)
+        {
+            SQLReader(SQL, Ligne);
+        }
+
+        /// <summary>
+        /// Première colonne de chaque ligne de la requête
+        /// </summary>
+        public List<T> SqlList<T>(string SQL)
+        {
+            return Lire(SQL).Select(l => Convertir<T>(l.GetValue(0))).ToList();
+        }
+
+        /// <summary>
+        /// Première colonne de chaque ligne de la requête SQL où {0}, {1}… sont remplacés par Args
+        /// </summary>
+        public List<T> SqlList<T>(string SQL, params object[] Args)
+        {
+            return SqlList<T>(Args.Length == 0 ? SQL : string.Format(SQL, Args));
+        }
+
+        /// <summary>
+        /// Première valeur de la requête Format dont {0}, {1}… sont les Args écrits en littéraux SQL (default si aucune)
+        /// </summary>
+        public T SqlGet<T>(string Format, params object[] Args)
+        {
+            DataVega l = Lire(Formater(Format, Args)).FirstOrDefault();
+            return l == null ? default(T) : Convertir<T>(l.GetValue(0));
+        }
+
+        /// <summary>
+        /// Appelle Ligne pour chaque ligne de la requête Format dont {0}, {1}… sont les Args écrits en littéraux SQL
+        /// </summary>
+        public void SqlForEach(string Format, Action<DataVega> Ligne, params object[] Args)
+        {
+            foreach (DataVega l in Lire(Formater(Format, Args)))
+                Ligne(l);
+        }
+
+        private static string Formater(string Format, object[] Args)
+        {
+            return string.Format(Format, Args.Select(a => (object)StringSQL.Litteral(a)).ToArray());
+        }
+
+        private static T Convertir<T>(object Valeur)
+        {
+            if (Valeur == null || Valeur is DBNull)
+                return default(T);
+            if (Valeur is T)
+                return (T)Valeur;
+            Type t = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+            if (t == typeof(string))
+                return (T)(object)new DataVega(new object[] { Valeur }, null).GetString(0);
+            return (T)Convert.ChangeType(Valeur, t, CultureInfo.InvariantCulture);
         }
 
         #endregion
 
-        #region Transaction
+        #region Transaction et réplication
 
         /// <summary>
-        /// Événement de fin d'une transaction validée
+        /// Fin d'une transaction validée
         /// </summary>
         public class ContextEventCommitArgs : EventArgs
         {
         }
 
         /// <summary>
-        /// Transaction du contexte ; EvCloture est levé après sa validation
+        /// Transaction ouverte du contexte ; EvCloture est levé après sa validation
         /// </summary>
         public class TransactionMetier
         {
@@ -107,8 +180,11 @@ namespace RepGestionBase
             }
         }
 
+        private TransactionMetier _Transaction;
+
         /// <summary>
-        /// La transaction en cours ; Creer : l'ouvrir s'il n'y en a pas
+        /// La transaction ouverte du contexte (Creer : ouverte s'il n'y en a pas) ; lectures et envois s'y font jusqu'à
+        /// Commit ou RollBack
         /// </summary>
         public TransactionMetier Transaction(bool Creer)
         {
@@ -136,31 +212,38 @@ namespace RepGestionBase
             t.Transaction.Rollback();
         }
 
-        #endregion
-
-        #region Réplication
-
-        public void SendToReplicateur(Instruction Instruction, RepPriorities Priorite, JobTypes Type, string[] Magasins, bool Attente)
-        {
-            SendToReplicateur(new Instructions { Instruction }, Priorite, Type, Magasins, Attente);
-        }
-
         /// <summary>
-        /// Exécute les instructions : dans la transaction en cours, sinon dans une transaction à elles
+        /// Envoie les instructions au réplicateur : sa cible est la base du programme, elles y sont exécutées aussitôt,
+        /// ensemble dans la transaction du contexte s'il en a une ouverte, sinon dans une transaction à elles (Magasins : magasins destinataires). Une instruction dont Erreur ou ErreurStop
+        /// est faux est passée si elle échoue.
         /// </summary>
-        public void SendToReplicateur(Instructions Instructions, RepPriorities Priorite, JobTypes Type, string[] Magasins, bool Attente)
+        public void SendToReplicateur(Instructions Instructions, RepPriorities Priorite, JobTypes Type, string[] Magasins = null, bool Attente = false, bool Trace = false)
         {
-            if (Instructions.Count == 0)
-                return;
             bool propre = _Transaction == null;
             DbTransaction t = propre ? SqlConnection.BeginTransaction() : _Transaction.Transaction;
             try
             {
                 using (DbCommand cmd = SqlConnection.CreateCommand())
                 {
-                    cmd.Transaction = t;
-                    foreach (Instruction i in Instructions)
+                cmd.Transaction = t;
+                foreach (Instruction i in Instructions)
+                {
+                    if (i.Erreur && i.ErreurStop)
+                    {
                         i.Executer(cmd);
+                        continue;
+                    }
+                    new InstSQL("SAVEPOINT instruction").Executer(cmd);
+                    try
+                    {
+                        i.Executer(cmd);
+                    }
+                    catch (DbException e)
+                    {
+                        new InstSQL("ROLLBACK TO SAVEPOINT instruction").Executer(cmd);
+                        Logs.Warning("Instruction passée : {0}", e.Message);
+                    }
+                }
                 }
                 if (propre)
                     t.Commit();
@@ -171,21 +254,37 @@ namespace RepGestionBase
                     t.Rollback();
                 throw;
             }
+            finally
+            {
+                if (propre)
+                    t.Dispose();
+            }
+        }
+
+        public void SendToReplicateur(Instruction Instruction, RepPriorities Priorite, JobTypes Type, string[] Magasins = null, bool Attente = false, bool Trace = false)
+        {
+            SendToReplicateur(new Instructions { Instruction }, Priorite, Type, Magasins, Attente, Trace);
         }
 
         /// <summary>
-        /// Envoi par paquets de Taille instructions
+        /// Envoie les instructions par lots de Lot instructions
         /// </summary>
-        public void SendToReplicateur(int Taille, Instructions Instructions, RepPriorities Priorite, JobTypes Type, string[] Magasins, bool Attente)
+        public void SendToReplicateur(int Lot, Instructions Instructions, RepPriorities Priorite, JobTypes Type, string[] Magasins = null, bool Attente = false, bool Trace = false)
         {
-            for (int i = 0; i < Instructions.Count; i += Taille)
+            for (int n = 0; n < Instructions.Count; n += Lot)
             {
-                Instructions paquet = new Instructions();
-                paquet.AddRange(Instructions.GetRange(i, Math.Min(Taille, Instructions.Count - i)));
-                SendToReplicateur(paquet, Priorite, Type, Magasins, Attente);
+                Instructions lot = new Instructions();
+                lot.AddRange(Instructions.Skip(n).Take(Lot));
+                SendToReplicateur(lot, Priorite, Type, Magasins, Attente, Trace);
             }
         }
 
         #endregion
+
+        public void Dispose()
+        {
+            if (_ConnexionPropre)
+                SqlConnection.Dispose();
+        }
     }
 }

@@ -1,5 +1,8 @@
 using System;
 using System.Data.Common;
+using System.Linq;
+using NetworkLayer.Comm;
+using Parametre;
 using RepCommon;
 using static RepCommon.Constantes;
 using RepGestionBase.Replication;
@@ -9,54 +12,52 @@ using TemplateObjet.API;
 namespace RepGestionBase
 {
     /// <summary>
-    /// Contexte d'exécution d'une tâche : connexion à la base, traitement et son journal, dossier temporaire
+    /// Contexte d'exécution d'une tâche : connexion à la base, traitement et son journal, dossier temporaire, démon
     /// </summary>
-    public class ContexteReplicateur
+    public class ContexteReplicateur : ContexteMetier
     {
-        public readonly DbConnection SqlConnection;
-        public readonly ProgressTraitment ProgressTraitment;
         public readonly string TmpExePath;
         public readonly RepEnvironment RepEnvironment = new RepEnvironment();
+        public readonly VNWDaemon Daemon;
+        public readonly ParamsUtilisateur UserParams = new ParamsUtilisateur();
 
         public ContexteReplicateur(DbConnection SqlConnection, ProgressTraitment ProgressTraitment, string TmpExePath)
+            : base(SqlConnection, ProgressTraitment)
         {
-            this.SqlConnection = SqlConnection;
-            this.ProgressTraitment = ProgressTraitment;
             this.TmpExePath = TmpExePath;
+            Daemon = new VNWDaemon(TmpExePath, "");
         }
 
-        public SUlog Logs { get { return ProgressTraitment.Logs; } }
+        /// <summary>
+        /// Vrai sur le serveur central (TLR), d'après le paramètre TLR du programme
+        /// </summary>
+        public bool IsTLR { get { return global::Programme.Programme.TLR; } }
 
         /// <summary>
         /// Section Titre du journal : son début, et sa fin quand on la libère
         /// </summary>
-        public IDisposable UseLog(string Titre, bool Info, bool Attention, bool Erreur, bool Debug)
+        public LogSwitch UseLog(string Titre, bool Info = true, bool Attention = true, bool Erreur = true, bool Debug = false)
         {
             Logs.Info("Début : {0}", Titre);
-            return new FinDeSection(() => Logs.Info("Fin : {0}", Titre));
+            return new LogSwitch(() => Logs.Info("Fin : {0}", Titre));
         }
 
-        private class FinDeSection : IDisposable
+        public void AddLogWarning(string Message)
         {
-            private readonly Action _Fin;
-            public FinDeSection(Action Fin) { _Fin = Fin; }
-            public void Dispose() { _Fin(); }
+            Logs.Warning(Message);
         }
 
         /// <summary>
-        /// Envoie les instructions au réplicateur : sa cible est la base du programme, elles y sont exécutées aussitôt,
-        /// ensemble dans une transaction (Magasins : magasins destinataires)
+        /// Écritures de la session sans attente du disque, le temps d'un long traitement
         /// </summary>
-        public void SendToReplicateur(Instructions Instructions, RepPriorities Priorite, JobTypes Type, string[] Magasins, bool Attente, bool Trace)
+        public void SetOptimisation()
         {
-            using (DbTransaction t = SqlConnection.BeginTransaction())
-            using (DbCommand cmd = SqlConnection.CreateCommand())
-            {
-                cmd.Transaction = t;
-                foreach (Instruction i in Instructions)
-                    i.Executer(cmd);
-                t.Commit();
-            }
+            new InstSQL("SET synchronous_commit = off").Executer(SqlConnection.CreateCommand());
+        }
+
+        public void RestaureOptimisation()
+        {
+            new InstSQL("RESET synchronous_commit").Executer(SqlConnection.CreateCommand());
         }
     }
 }

@@ -1,13 +1,13 @@
 namespace RepGestionSQL
 {
     /// <summary>
-    /// Ligne courante d'une lecture SQL remise à l'appelant
+    /// Ligne courante d'une lecture SQLReader
     /// </summary>
     public class SQLReaderResult
     {
-        public readonly LecteurSQL DataReader;
+        public readonly DataVega DataReader;
 
-        public SQLReaderResult(LecteurSQL DataReader)
+        internal SQLReaderResult(DataVega DataReader)
         {
             this.DataReader = DataReader;
         }

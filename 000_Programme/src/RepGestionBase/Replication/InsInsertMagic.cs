@@ -1,34 +1,28 @@
 using System.Data.Common;
 using System.Linq;
+using RepCommon;
 
 namespace RepGestionBase.Replication
 {
     /// <summary>
-    /// Insertion d'une ligne de Table (son numéro est l'un des champs, déjà tiré de la séquence de la table)
+    /// Insertion d'une ligne dans Table
     /// </summary>
     public class InsInsertMagic : Instruction
     {
-        protected readonly string _Table;
-        protected readonly Field[] _Fields;
+        private readonly string _Table;
+        private readonly Field[] _Champs;
 
-        public InsInsertMagic(string Table, params Field[] Fields)
+        public InsInsertMagic(string Table, params Field[] Champs)
         {
             _Table = Table;
-            _Fields = Fields;
-        }
-
-        protected virtual string Sql()
-        {
-            return string.Format("INSERT INTO {0} ({1}) VALUES ({2})", _Table,
-                string.Join(", ", _Fields.Select(f => f.Name)), string.Join(", ", _Fields.Select((f, i) => "@p" + i)));
+            _Champs = Champs;
         }
 
         internal override void Executer(DbCommand Commande)
         {
-            Commande.CommandText = Sql();
+            Commande.CommandText = string.Format("INSERT INTO {0} ({1}) VALUES ({2})", _Table, string.Join(", ", _Champs.Select(c => c.Name)),
+                string.Join(", ", _Champs.Select(c => StringSQL.Litteral(c.Value))));
             Commande.Parameters.Clear();
-            for (int i = 0; i < _Fields.Length; i++)
-                Parametre(Commande, "p" + i, _Fields[i].Value);
             Commande.ExecuteNonQuery();
         }
     }

@@ -1,21 +1,30 @@
+using System.Data.Common;
 using System.Linq;
+using RepCommon;
 
 namespace RepGestionBase.Replication
 {
     /// <summary>
     /// Insertion d'une ligne de liaison de Table, sauf si la même liaison existe déjà
     /// </summary>
-    public class InstInsertLienMagic : InsInsertMagic
+    public class InstInsertLienMagic : Instruction
     {
-        public InstInsertLienMagic(string Table, Field[] Fields, bool Unique) : base(Table, Fields)
+        private readonly string _Table;
+        private readonly Field[] _Champs;
+
+        public InstInsertLienMagic(string Table, Field[] Champs, bool Unique)
         {
+            _Table = Table;
+            _Champs = Champs;
         }
 
-        protected override string Sql()
+        internal override void Executer(DbCommand Commande)
         {
-            return string.Format("INSERT INTO {0} ({1}) SELECT {2} WHERE NOT EXISTS (SELECT 1 FROM {0} WHERE {3})", _Table,
-                string.Join(", ", _Fields.Select(f => f.Name)), string.Join(", ", _Fields.Select((f, i) => "@p" + i)),
-                string.Join(" AND ", _Fields.Select((f, i) => string.Format("{0} IS NOT DISTINCT FROM @p{1}", f.Name, i))));
+            Commande.CommandText = string.Format("INSERT INTO {0} ({1}) SELECT {2} WHERE NOT EXISTS (SELECT 1 FROM {0} WHERE {3})", _Table,
+                string.Join(", ", _Champs.Select(c => c.Name)), string.Join(", ", _Champs.Select(c => StringSQL.Litteral(c.Value))),
+                string.Join(" AND ", _Champs.Select(c => c.Name + " IS NOT DISTINCT FROM " + StringSQL.Litteral(c.Value))));
+            Commande.Parameters.Clear();
+            Commande.ExecuteNonQuery();
         }
     }
 }

@@ -7,6 +7,16 @@ namespace RepGestionBase.Replication
     /// </summary>
     public abstract class Instruction
     {
+        /// <summary>
+        /// Faux : une erreur de cette instruction est ignorée, les autres instructions de l'envoi s'exécutent
+        /// </summary>
+        public bool Erreur = true;
+
+        /// <summary>
+        /// Faux : une erreur de cette instruction n'arrête pas l'envoi
+        /// </summary>
+        public bool ErreurStop = true;
+
         internal abstract void Executer(DbCommand Commande);
 
         internal static void Parametre(DbCommand Commande, string Nom, object Valeur)
@@ -14,9 +24,6 @@ namespace RepGestionBase.Replication
             DbParameter p = Commande.CreateParameter();
             p.ParameterName = Nom;
             p.Value = Valeur ?? System.DBNull.Value;
-            // un texte peut remplir une colonne numérique : son type est laissé au serveur
-            if (Valeur is string && p is Npgsql.NpgsqlParameter np)
-                np.NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Unknown;
             Commande.Parameters.Add(p);
         }
     }

@@ -82,7 +82,7 @@ namespace RepGestionBase.Replication
             if (Nouveau)
                 i = new InsInsertMagic(Table, _Valeurs.Select(v => new Field(v.Key, v.Value)).ToArray());
             else if (_Modifies.Count > 0)
-                i = new InstructionUpdateWithCondition(Table, _Modifies.Select(c => new Field(c, _Valeurs[c])).ToArray(),
+                i = new InsUpdateConditionMagic(Table, _Modifies.Select(c => new Field(c, _Valeurs[c])).ToArray(),
                     Cle + " = {0}", new[] { new Field(Cle, No) });
             Nouveau = false;
             _Modifies.Clear();

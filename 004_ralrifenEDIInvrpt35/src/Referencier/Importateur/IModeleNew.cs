@@ -229,6 +229,15 @@ namespace mellaNia.Importateur
 				Directory.CreateDirectory(this._Chemindetravail);
 			}
 		}
+		private bool _ListeTemporaire;
+		/// <summary>
+		/// L'importateur des modèles de la fenêtre d'importation ; ListeTemporaire : les modèles sont mis en attente
+		/// dans tmpmodele au lieu d'être créés ou mis à jour
+		/// </summary>
+		public static IModeleNew CreateIModele(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque, string No_Saison, List<string> ListMagasin, bool ForcerMonnaies, string No_Monnaies, bool ListeTemporaire)
+		{
+			return new IModeleNew(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_Collection, No_Marque, No_Saison, ListMagasin, ForcerMonnaies, No_Monnaies) { _ListeTemporaire = ListeTemporaire };
+		}
 		public override TImp TypeImport
 		{
 			get
@@ -1363,11 +1372,11 @@ namespace mellaNia.Importateur
 			List<string> list = new List<string>();
 			foreach (structureTaille structureTaille in stModele._Tailles.Values)
 			{
-				if (list.IndexOf(structureTaille.Gencod) < 1)
+				if (list.IndexOf(structureTaille.Gencod) < 0)
 				{
 					list.Add(structureTaille.Gencod);
 				}
-				if (structureTaille.GencodBis != "" && list.IndexOf(structureTaille.GencodBis) < 1)
+				if (structureTaille.GencodBis != "" && list.IndexOf(structureTaille.GencodBis) < 0)
 				{
 					list.Add(structureTaille.GencodBis);
 				}
@@ -1592,14 +1601,26 @@ namespace mellaNia.Importateur
 			}
 			if (stModele.No_CritMod.HasValue)
 			{
-				contextemetier.SendToReplicateur(this.InstTempModele(stModele, Path.GetFileNameWithoutExtension(this._FileName) + ":" + DateTime.Now.ToString("yyyy-MMM-dd")), RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+				this._Enregistre(contextemetier, stModele, flag);
 				stModele.DejaImporter = true;
 				return;
 			}
 			if (num2 == 0 && (this._InfoImportation[OptionImportion.SaisieManuel].TBool == TBool.False | Force))
 			{
-				contextemetier.SendToReplicateur(this.InstTempModele(stModele, Path.GetFileNameWithoutExtension(this._FileName) + ":" + DateTime.Now.ToString("yyyy-MMM-dd")), RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+				this._Enregistre(contextemetier, stModele, true);
 			}
+		}
+		/// <summary>
+		/// Le modèle mis en attente dans tmpmodele (liste temporaire), sinon créé ou mis à jour
+		/// </summary>
+		private void _Enregistre(ContexteMetier contextemetier, StuctureModele stModele, bool ModifModele)
+		{
+			if (this._ListeTemporaire)
+			{
+				contextemetier.SendToReplicateur(this.InstTempModele(stModele, Path.GetFileNameWithoutExtension(this._FileName) + ":" + DateTime.Now.ToString("yyyy-MMM-dd")), RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+				return;
+			}
+			this.CreationModele(contextemetier, stModele, ModifModele);
 		}
 		private Instruction InstTempModele(StuctureModele StuctureModele, string groupe)
 		{
@@ -1774,7 +1795,7 @@ namespace mellaNia.Importateur
 					}
 				}
 				isnull = data.DataReader.IsDBNull(21);
-				no_colisgrille = new long?(data.DataReader.GetInt64(21));
+				no_colisgrille = isnull ? default(long?) : new long?(data.DataReader.GetInt64(21));
 				stModele.No_Grille_Taille = new long?(data.DataReader.GetInt64(14));
 				stModele.Pm = data.DataReader.GetBoolean(15);
 				stModele.No_Modele = new long?(data.DataReader.GetInt64(16));
@@ -2501,7 +2522,7 @@ namespace mellaNia.Importateur
 			}
 			if (this._InfoImportation[OptionImportion.PASurTTC].TBool == TBool.True)
 			{
-				decimal d = (decimal)contextemetier.SQLReader(string.Format("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = {0} AND date_debut >= '{1}' AND date_fin <= '{1}' and ordre = 1 LIMIT 1", no_taxe, StringSQL.FormatSQLDate(DateTime.UtcNow)));
+				decimal d = (decimal)contextemetier.SQLReader(string.Format("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = {0} AND date_debut <= '{1}' AND date_fin >= '{1}' and ordre = 1 LIMIT 1", no_taxe, StringSQL.FormatSQLDate(DateTime.UtcNow)));
 				foreach (structureTaille taillePrix in stModele._Tailles.Values)
 				{
 					decimal value2 = Math.Round(taillePrix.PCF.Value * d / (d + decimal.One), 2);
