@@ -391,6 +391,14 @@ create table if not exists tmpmodele (
     no_fournisseur bigint,
     no_classification bigint,
     no_critmod bigint
+-- 004/006 importations (fenêtre d'importation, imports des références) : fichiers déjà importés (ControleDuFichier,
+-- AddControlFile), correspondances des codes tailles et grilles, libellé Polaris de chaque correspondance importée
+create table if not exists controlefichier (
+    no_controlefichier bigserial primary key,
+    nom text not null,
+    typeimport text not null,
+    no_param_referencier bigint,
+    dateimport timestamp not null default now()
 );
 create table if not exists ref_taille (
     no_ref_taille bigserial primary key,
@@ -399,7 +407,18 @@ create table if not exists ref_taille (
     libtaille text not null default '',
     code_grille text not null default ''
 );
-create table if not exists ref_rfs_modele (
-    no_ref_sous_famille bigint,
-    no_modele bigint
-);
+create table if not exists ref_grille_taille (no_ref_grille_taille bigserial primary key, no_param_referencier bigint, code_grille_taille text not null default '', no_grille_taille bigint);
+alter table ref_categorie1 add column if not exists libelle text not null default '';
+alter table ref_categorie2 add column if not exists libelle text not null default '';
+alter table ref_categorie3 add column if not exists libelle text not null default '';
+alter table ref_categorie4 add column if not exists libelle text not null default '';
+alter table ref_niveau1 add column if not exists libelle text not null default '';
+alter table ref_niveau2 add column if not exists libelle text not null default '';
+alter table ref_niveau3 add column if not exists libelle text not null default '';
+alter table ref_niveau4 add column if not exists libelle text not null default '';
+alter table ref_collection add column if not exists libelle text not null default '';
+alter table ref_magasin add column if not exists libelle text not null default '';
+alter table ref_marque add column if not exists libelle text not null default '';
+alter table ref_saison add column if not exists libelle text not null default '';
+alter table ref_sous_famille add column if not exists libelle text not null default '';
+alter table ref_grille_taille add column if not exists libelle text not null default '';
