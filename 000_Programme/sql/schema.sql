@@ -422,3 +422,4 @@ alter table ref_marque add column if not exists libelle text not null default ''
 alter table ref_saison add column if not exists libelle text not null default '';
 alter table ref_sous_famille add column if not exists libelle text not null default '';
 alter table ref_grille_taille add column if not exists libelle text not null default '';
+alter table magasin add column if not exists no_monnaies bigint;

@@ -12,3 +12,6 @@ namespace RepGestionBase.Replication.Schema { }
 namespace RalrifenSystemInterface { }
 namespace Replicateur { }
 namespace Common { }
+namespace ralrifen_GestionStock.Metier.BaseSetup { }
+namespace ralrifen_GestionStock.Metier.Mouvement { }
+namespace RepGestionBase.ExtendedSetup { }

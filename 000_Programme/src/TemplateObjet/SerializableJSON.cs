@@ -17,5 +17,13 @@ namespace TemplateObjet
                 return Encoding.UTF8.GetString(m.ToArray());
             }
         }
+
+        /// <summary>
+        /// Cet objet en JSON
+        /// </summary>
+        public string ToJSON()
+        {
+            return ToJSON((T)(object)this);
+        }
     }
 }

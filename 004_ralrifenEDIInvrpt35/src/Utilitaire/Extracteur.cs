@@ -20,7 +20,7 @@ namespace mellaNia.Utilitaire
     /// Importateur : lit un fichier disposé selon le profil (InfoChamp) ligne à ligne, puis enregistre
     /// (Init → Import par ligne → Fin → Enregistrement)
     /// </summary>
-    public abstract class Extracteur
+    public abstract partial class Extracteur
     {
         #region Champs
         protected IExtracteur _IExtracteur;

@@ -10,5 +10,13 @@ namespace RepGestionBase.Replication
         public Fields() { }
 
         public Fields(IEnumerable<Field> Champs) : base(Champs) { }
+
+        /// <summary>
+        /// Le champ de ce nom (null s'il n'y est pas)
+        /// </summary>
+        public Field ReturnObject(string Nom)
+        {
+            return Find(f => f.Name == Nom);
+        }
     }
 }

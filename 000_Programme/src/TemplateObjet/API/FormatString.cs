@@ -65,5 +65,14 @@ namespace TemplateObjet.API
         {
             return Texte == null ? null : CultureInfo.GetCultureInfo("fr-FR").TextInfo.ToTitleCase(Texte.ToLower());
         }
+
+        /// <summary>
+        /// Vrai si le texte est un nombre entier
+        /// </summary>
+        public static bool IsEntier(string Texte)
+        {
+            int n;
+            return int.TryParse((Texte ?? "").Trim(), out n);
+        }
     }
 }

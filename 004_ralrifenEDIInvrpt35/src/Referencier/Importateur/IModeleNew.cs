@@ -362,7 +362,7 @@ namespace mellaNia.Importateur
 				stModele.RFS_Original = text3.Trim().ToLower();
 				if (text3 != "")
 				{
-					stModele.Classification.No = this._CalculNo(contextemetier, text3, this._ErrNoSous_Famille, this._RSousFamille, ref this._OpenSous_Famille, ref stModele.Classification.LibellePolaris, "ref_sous_famille", "code_sous_famille", LoadPack.Translate("Le code RFS fournisseur ({0}) n'est pas défini"), ref key, this._DicInstruction);
+					stModele.Classification.No = this._CalculNo(contextemetier, text3, this._ErrNoSous_Famille, this._RSousFamille, ref this._OpenSous_Famille, ref stModele.Classification.LibelleFourn, "ref_sous_famille", "code_sous_famille", LoadPack.Translate("Le code RFS fournisseur ({0}) n'est pas défini"), ref key, this._DicInstruction);
 					if (this._InfoImportation[OptionImportion.AutoRFS].TBool == TBool.True && !stModele.Classification.No.HasValue)
 					{
 						string text4 = "";
@@ -405,7 +405,7 @@ namespace mellaNia.Importateur
 			InfoChamp value9 = this._InfoImportation[ChampDImportation.Marque];
 			if (value9.Actif)
 			{
-				stModele.Marque.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value9.Champ, descrmar), this._ErrNoMarque, this._RMarque, ref this._OpenMarque, ref stModele.Marque.LibellePolaris, "ref_marque", "code_marque", LoadPack.Translate("Le code marque ({0}) n'est pas défini"), ref key, null);
+				stModele.Marque.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value9.Champ, descrmar), this._ErrNoMarque, this._RMarque, ref this._OpenMarque, ref stModele.Marque.LibelleFourn, "ref_marque", "code_marque", LoadPack.Translate("Le code marque ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
@@ -426,7 +426,7 @@ namespace mellaNia.Importateur
 				}
 				if (flag)
 				{
-					stModele.Collection.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value10.Champ, descrcollec), this._ErrNoCollection, this._RCollection, ref this._OpenCollection, ref stModele.Collection.LibellePolaris, "ref_collection", "code_collection", LoadPack.Translate("Le code collection ({0}) n'est pas défini"), ref keyphoto, null);
+					stModele.Collection.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value10.Champ, descrcollec), this._ErrNoCollection, this._RCollection, ref this._OpenCollection, ref stModele.Collection.LibelleFourn, "ref_collection", "code_collection", LoadPack.Translate("Le code collection ({0}) n'est pas défini"), ref keyphoto, null);
 				}
 			}
 			else
@@ -436,7 +436,7 @@ namespace mellaNia.Importateur
 			InfoChamp value11 = this._InfoImportation[ChampDImportation.Saison];
 			if (value11.Actif)
 			{
-				stModele.Saison.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value11.Champ, descrsaison), this._ErrNoSaison, this._RSaison, ref this._OpenSaison, ref stModele.Saison.LibellePolaris, "ref_saison", "code_saison", LoadPack.Translate("Le code saison ({0}) n'est pas défini"), ref keyphoto, null);
+				stModele.Saison.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value11.Champ, descrsaison), this._ErrNoSaison, this._RSaison, ref this._OpenSaison, ref stModele.Saison.LibelleFourn, "ref_saison", "code_saison", LoadPack.Translate("Le code saison ({0}) n'est pas défini"), ref keyphoto, null);
 			}
 			else
 			{
@@ -453,7 +453,7 @@ namespace mellaNia.Importateur
 						value12.Champ = text5.ToString();
 					}
 				}
-				stModele.Categorie1.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value12.Champ, descrcat1), this._ErrNoCategorie1, this._RCat1, ref this._OpenCategorie1, ref stModele.Categorie1.LibellePolaris, "ref_categorie1", "code_categorie1", LoadPack.Translate("Le code categorie1 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie1.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value12.Champ, descrcat1), this._ErrNoCategorie1, this._RCat1, ref this._OpenCategorie1, ref stModele.Categorie1.LibelleFourn, "ref_categorie1", "code_categorie1", LoadPack.Translate("Le code categorie1 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
@@ -470,7 +470,7 @@ namespace mellaNia.Importateur
 						value13.Champ = text6.ToString();
 					}
 				}
-				stModele.Categorie2.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value13.Champ, descrcat2), this._ErrNoCategorie2, this._RCat2, ref this._OpenCategorie2, ref stModele.Categorie2.LibellePolaris, "ref_categorie2", "code_categorie2", LoadPack.Translate("Le code categorie2 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie2.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value13.Champ, descrcat2), this._ErrNoCategorie2, this._RCat2, ref this._OpenCategorie2, ref stModele.Categorie2.LibelleFourn, "ref_categorie2", "code_categorie2", LoadPack.Translate("Le code categorie2 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
@@ -487,7 +487,7 @@ namespace mellaNia.Importateur
 						value14.Champ = text7.ToString();
 					}
 				}
-				stModele.Categorie3.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value14.Champ, descrcat3), this._ErrNoCategorie3, this._RCat3, ref this._OpenCategorie3, ref stModele.Categorie3.LibellePolaris, "ref_categorie3", "code_categorie3", LoadPack.Translate("Le code categorie3 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie3.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value14.Champ, descrcat3), this._ErrNoCategorie3, this._RCat3, ref this._OpenCategorie3, ref stModele.Categorie3.LibelleFourn, "ref_categorie3", "code_categorie3", LoadPack.Translate("Le code categorie3 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
@@ -504,7 +504,7 @@ namespace mellaNia.Importateur
 						value15.Champ = text8.ToString();
 					}
 				}
-				stModele.Categorie4.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value15.Champ, descrcat4), this._ErrNoCategorie4, this._RCat4, ref this._OpenCategorie4, ref stModele.Categorie4.LibellePolaris, "ref_categorie4", "code_categorie4", LoadPack.Translate("Le code categorie4 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie4.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value15.Champ, descrcat4), this._ErrNoCategorie4, this._RCat4, ref this._OpenCategorie4, ref stModele.Categorie4.LibelleFourn, "ref_categorie4", "code_categorie4", LoadPack.Translate("Le code categorie4 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
@@ -515,7 +515,7 @@ namespace mellaNia.Importateur
 			{
 				if (this._InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 				{
-					stModele.Magasin.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value16.Champ, descrmag), this._ErrNoMagasin, this._RMagasin, ref this._OpenMagasin, ref stModele.Magasin.LibellePolaris, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref key, null);
+					stModele.Magasin.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value16.Champ, descrmag), this._ErrNoMagasin, this._RMagasin, ref this._OpenMagasin, ref stModele.Magasin.LibelleFourn, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref key, null);
 				}
 				else
 				{
@@ -584,7 +584,7 @@ namespace mellaNia.Importateur
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv1].TBool == TBool.False)
 				{
-					stModele.Niveau1.LibelleFourn = this.ALaBonneTaille(value24.Champ, descrnivea1);
+					stModele.Niveau1.LibellePolaris = stModele.Niveau1.LibelleFourn = this.ALaBonneTaille(value24.Champ, descrnivea1);
 					key = key + "-" + stModele.Niveau1.LibelleFourn;
 				}
 				else if (value24.Champ != "")
@@ -605,7 +605,7 @@ namespace mellaNia.Importateur
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv2].TBool == TBool.False)
 				{
-					stModele.Niveau2.LibelleFourn = this.ALaBonneTaille(value25.Champ, descrnivea2);
+					stModele.Niveau2.LibellePolaris = stModele.Niveau2.LibelleFourn = this.ALaBonneTaille(value25.Champ, descrnivea2);
 					key = key + "-" + stModele.Niveau2.LibelleFourn;
 				}
 				else if (value25.Champ != "")
@@ -626,7 +626,7 @@ namespace mellaNia.Importateur
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv3].TBool == TBool.False)
 				{
-					stModele.Niveau3.LibelleFourn = this.ALaBonneTaille(value26.Champ, descrnivea3);
+					stModele.Niveau3.LibellePolaris = stModele.Niveau3.LibelleFourn = this.ALaBonneTaille(value26.Champ, descrnivea3);
 					key = key + "-" + stModele.Niveau3.LibelleFourn;
 				}
 				else if (value26.Champ != "")
@@ -647,7 +647,7 @@ namespace mellaNia.Importateur
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv4].TBool == TBool.False)
 				{
-					stModele.Niveau4.LibelleFourn = this.ALaBonneTaille(value27.Champ, descrnivea4);
+					stModele.Niveau4.LibellePolaris = stModele.Niveau4.LibelleFourn = this.ALaBonneTaille(value27.Champ, descrnivea4);
 					key = key + "-" + stModele.Niveau4.LibelleFourn;
 				}
 				else if (value27.Champ != "")
@@ -799,7 +799,7 @@ namespace mellaNia.Importateur
 				string textarticle = "";
 				if (this._InfoImportation[OptionImportion.CodeTaille].TBool == TBool.False)
 				{
-					structureTaille.Taille = this.ALaBonneTaille(value41.Champ, descrt);
+					structureTaille.Taille = this.ALaBonneTaille(value41.Champ, descrt).Trim().ToLower();
 				}
 				else if (value41.Champ != "")
 				{
@@ -813,7 +813,7 @@ namespace mellaNia.Importateur
 					{
 						value42 = value41.Champ;
 					}
-					structureTaille.Taille = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value42, descrt), this._ErrTaille, this._RTaille, ref this._OpenTaille, ref structureTaille.Taille, "ref_taille", "code_taille", LoadPack.Translate("Le code taille ({0}) n'est pas défini"), ref textarticle, null);
+					structureTaille.Taille = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value42, descrt), this._ErrTaille, this._RTaille, ref this._OpenTaille, ref structureTaille.Taille, "ref_taille", "code_taille", LoadPack.Translate("Le code taille ({0}) n'est pas défini"), ref textarticle, null).Trim().ToLower();
 				}
 				if (structureTaille.Taille == "")
 				{
@@ -2765,7 +2765,7 @@ namespace mellaNia.Importateur
 								int? stockA = taille.StockA;
 								if (!(num4 == stockA.GetValueOrDefault() && stockA.HasValue))
 								{
-									Instruction item = new InstructionUpdateWithCondition("article", new Field[]
+									Instruction item = new InsUpdateConditionMagic("article", new Field[]
 									{
 										new Field("qsm", stockA.HasValue ? new long?((long)stockA.Value) : null)
 									}, "no_critmod = {0} AND no_libtaille = {1} AND no_magasin = {2}", new Field[]

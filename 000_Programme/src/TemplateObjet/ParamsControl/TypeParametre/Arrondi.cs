@@ -22,6 +22,14 @@ namespace TemplateObjet.ParamsControl.TypeParametre
             return new Arrondi { Pas = Pas, Sens = Sens };
         }
 
+        /// <summary>
+        /// Valeur arrondie à Decimales puis selon la règle
+        /// </summary>
+        public decimal Round(decimal Valeur, int Decimales)
+        {
+            return Round(Math.Round(Valeur, Decimales, MidpointRounding.AwayFromZero));
+        }
+
         public decimal Round(decimal Valeur)
         {
             if (Pas <= 0)
