@@ -773,7 +773,7 @@ namespace mellaNia.Importateur
 			{
 				text13 = text13 + "-" + stModele.RFS_Original;
 			}
-			stModele.clegrille = text13.ToLower();
+			stModele.clegrille = text13 = text13.ToLower();
 			if (!this._DicGrille.ContainsKey(text13))
 			{
 				this._DicGrille.Add(text13, new StuctureGrille());
