@@ -382,6 +382,7 @@ create table if not exists monnaies (
     libelle text not null default '',
     parite numeric not null default 1
 );
+alter table magasin add column if not exists no_monnaies bigint;
 create table if not exists tmpmodele (
     no_tmpmodele bigserial primary key,
     modele text not null default '',
@@ -391,6 +392,12 @@ create table if not exists tmpmodele (
     no_fournisseur bigint,
     no_classification bigint,
     no_critmod bigint
+);
+create table if not exists ref_rfs_modele (
+    no_ref_sous_famille bigint,
+    no_modele bigint
+);
+
 -- 004/006 importations (fenêtre d'importation, imports des références) : fichiers déjà importés (ControleDuFichier,
 -- AddControlFile), correspondances des codes tailles et grilles, libellé Polaris de chaque correspondance importée
 create table if not exists controlefichier (
@@ -422,4 +429,3 @@ alter table ref_marque add column if not exists libelle text not null default ''
 alter table ref_saison add column if not exists libelle text not null default '';
 alter table ref_sous_famille add column if not exists libelle text not null default '';
 alter table ref_grille_taille add column if not exists libelle text not null default '';
-alter table magasin add column if not exists no_monnaies bigint;

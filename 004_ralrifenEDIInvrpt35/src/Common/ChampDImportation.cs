@@ -30,5 +30,9 @@ namespace mellaNia.Common
         TypeCarte, TypeDispo, TypeDispoPack, Vente, Ville, Vrac, VracTaille, ZoneCritmod, ZoneModele, code_naf, ecotaxe,
         email, ld_Email, ld_SMS, ld_adresse, ld_tel, libelleRFS, libelleRFS2, libelleRFS3, libelleRFS4, raisonsociale,
         siret, tva_intra,
+        // propriétés 1 à 20 de la déclinaison et 1 à 40 du modèle (lues par leur nom par l'import des modèles)
+        CritPropriete1, CritPropriete2, CritPropriete3, CritPropriete4, CritPropriete5, CritPropriete6, CritPropriete7, CritPropriete8, CritPropriete9, CritPropriete10, CritPropriete11, CritPropriete12, CritPropriete13, CritPropriete14, CritPropriete15, CritPropriete16, CritPropriete17, CritPropriete18, CritPropriete19, CritPropriete20,
+        ModPropriete1, ModPropriete2, ModPropriete3, ModPropriete4, ModPropriete5, ModPropriete6, ModPropriete7, ModPropriete8, ModPropriete9, ModPropriete10, ModPropriete11, ModPropriete12, ModPropriete13, ModPropriete14, ModPropriete15, ModPropriete16, ModPropriete17, ModPropriete18, ModPropriete19, ModPropriete20,
+        ModPropriete21, ModPropriete22, ModPropriete23, ModPropriete24, ModPropriete25, ModPropriete26, ModPropriete27, ModPropriete28, ModPropriete29, ModPropriete30, ModPropriete31, ModPropriete32, ModPropriete33, ModPropriete34, ModPropriete35, ModPropriete36, ModPropriete37, ModPropriete38, ModPropriete39, ModPropriete40,
     }
 }

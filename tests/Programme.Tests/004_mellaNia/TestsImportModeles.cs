@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using mellaNia.Common;
+using mellaNia.Importateur;
+using mellaNia.Utilitaire;
+using Npgsql;
+using RepGestionBase;
+using TemplateObjet;
+using static Programme.Tests.mellaNia.DonneesEDI;
+
+namespace Programme.Tests.mellaNia
+{
+    /// <summary>
+    /// Import des modèles (IModeleNew) d'un fichier disposé par un profil : modèles, déclinaisons, tailles, codes et
+    /// articles de deux magasins, comme la tâche d'importation l'exécute (interface d'extraction IEReplicateur)
+    /// </summary>
+    [TestClass]
+    public class TestsImportModeles
+    {
+        private static string _Marque, _Mag1, _Mag2, _SousFamille;
+
+        [ClassInitialize]
+        public static void Initialiser(TestContext Contexte)
+        {
+            _Marque = Convert.ToString(Lire("insert into marque (no_marque, nom) values (9001, 'Laines du Nord') returning no_marque"));
+            _Mag1 = Convert.ToString(Lire("insert into magasin (no_magasin, code_magasin, nom) values (901, 901, 'Lille') returning no_magasin"));
+            _Mag2 = Convert.ToString(Lire("insert into magasin (no_magasin, code_magasin, nom) values (902, 902, 'Lens') returning no_magasin"));
+            string taxe = Convert.ToString(Lire("insert into groupe_taxe (libelle) values ('TVA 20') returning no_groupe_taxe"));
+            _SousFamille = Convert.ToString(Lire("insert into sous_famille (libelle, no_groupe_taxe, no_etiquette) values ('Pulls', " + taxe + ", 1) returning no_sous_famille"));
+        }
+
+        /// <summary>
+        /// Profil neuf : modèle, libellé, sous-famille (critère 1), marque, couleur (niveau 1), taille, gencod, achat, vente
+        /// en colonnes 1 à 9 ; la sous-famille PULL et la marque LDN du fournisseur ont leur correspondance
+        /// </summary>
+        private static OptionImp Profil(out string No)
+        {
+            No = Convert.ToString(Lire("insert into param_referencier (libelle) values ('modèles') returning no_param_referencier"));
+            Executer(string.Format("insert into ref_sous_famille (no_param_referencier, code_sous_famille, no_sous_famille) values ({0}, 'PULL', {1});" +
+                "insert into ref_marque (no_param_referencier, code_marque, no_marque) values ({0}, 'LDN', {2})", No, _SousFamille, _Marque));
+            OptionImp o = new OptionImp();
+            ChampDImportation[] colonnes = { ChampDImportation.Code_modele, ChampDImportation.LibModele, ChampDImportation.Critere1, ChampDImportation.Marque,
+                ChampDImportation.Niveau1, ChampDImportation.Taille, ChampDImportation.Gencod, ChampDImportation.PA, ChampDImportation.PV };
+            for (int i = 0; i < colonnes.Length; i++)
+                o[TImp.Modele][colonnes[i]].Colonne = i + 1;
+            return o;
+        }
+
+        private static string Fichier(string Contenu)
+        {
+            string f = Path.Combine(Path.GetTempPath(), "modeles-" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(f, Contenu);
+            return f;
+        }
+
+        /// <summary>
+        /// Importe le fichier dans les deux magasins ; rend le journal
+        /// </summary>
+        private static List<string> Importer(OptionImp Profil, string No, string Fichier, out IModeleNew Import)
+        {
+            ProgressTraitment t = new ProgressTraitment();
+            using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
+            {
+                Import = IModeleNew.CreateIModele(new IEReplicateur(t, c, new RepEnvironment(), ""), Parametre.CurrentUser.Params, Profil, No, "16384", "16384", "16384",
+                    new List<string> { _Mag1, _Mag2 }, false, "", false);
+                Import.Importer(Fichier, t);
+            }
+            return t.Logs.Lignes;
+        }
+
+        private static object Modele(string Code, string Colonne)
+        {
+            return Lire(string.Format("select {1} from modele where code_modele = '{0}'", Code, Colonne));
+        }
+
+        [TestMethod]
+        public void Modeles_DeuxModelesTaillesCodesEtArticles_PuisMiseAJour()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            IModeleNew im;
+            List<string> journal = Importer(o, no, Fichier(
+                "TM-PULL;Pull col roulé;PULL;LDN;Rouge;S;3760001000016;10,50;29,90\n" +
+                "TM-PULL;Pull col roulé;PULL;LDN;Rouge;M;3760001000023;10,50;29,90\n" +
+                "TM-CHEM;Chemise lin;PULL;LDN;Bleu;38;3760001000030;12;35\n" +
+                "TM-CHEM;Chemise lin;PULL;LDN;Bleu;40;3760001000047;12;39\n"), out im);
+            Assert.AreEqual(0, im.CptError, string.Join("\n", journal));
+            string m1 = Convert.ToString(Modele("TM-PULL", "no_modele"));
+            Assert.AreEqual(_Marque, Convert.ToString(Modele("TM-PULL", "no_marque")));
+            Assert.AreEqual(_SousFamille, Convert.ToString(Modele("TM-CHEM", "no_sous_famille")));
+            Assert.AreEqual("rouge", Lire("select lower(n.libelle) from critmod c join niveau1 n using(no_niveau1) where c.no_modele = " + m1));
+            Assert.AreEqual("s,m", Lire("select string_agg(lt.libelle, ',' order by lt.ordre) from modele m join libtaille lt using(no_grille_taille) where m.no_modele = " + m1));
+            Assert.AreEqual(4L, Lire("select count(*) from critcode cc join critmod c using(no_critmod) join modele m using(no_modele) where m.code_modele like 'TM-%'"));
+            Assert.AreEqual(8L, Lire("select count(*) from article a join critmod c using(no_critmod) join modele m using(no_modele) where m.code_modele like 'TM-%' and a.no_magasin in (" + _Mag1 + "," + _Mag2 + ")"));
+            Assert.AreEqual(39m, Lire("select a.pva from article a join critcode cc on(cc.no_critmod = a.no_critmod and cc.no_libtaille = a.no_libtaille) join code using(no_code) where code = '3760001000047' and a.no_magasin = " + _Mag2));
+            Assert.AreEqual(10.5m, Lire("select a.pa_hc from article a join critcode cc on(cc.no_critmod = a.no_critmod and cc.no_libtaille = a.no_libtaille) join code using(no_code) where code = '3760001000016' and a.no_magasin = " + _Mag1));
+
+            // le même modèle réimporté avec un autre libellé, une taille de plus et d'autres prix (le profil force la
+            // modification) : libellé changé, grille complétée, prix des articles existants gardés pour la nouvelle taille
+            o[TImp.Modele][OptionImportion.ForceModele].Donnee = TBool.True;
+            journal = Importer(o, no, Fichier("TM-PULL;Pull col roulé laine;PULL;LDN;Rouge;S;3760001000016;11;32\n" +
+                "TM-PULL;Pull col roulé laine;PULL;LDN;Rouge;M;3760001000023;11;32\nTM-PULL;Pull col roulé laine;PULL;LDN;Rouge;L;3760001000054;11;32\n"), out im);
+            Assert.AreEqual(0, im.CptError, string.Join("\n", journal));
+            Assert.AreEqual(m1, Convert.ToString(Modele("TM-PULL", "no_modele")));
+            Assert.AreEqual("Pull col roulé laine", Modele("TM-PULL", "libelle"));
+            Assert.AreEqual("s,m,l", Lire("select string_agg(lt.libelle, ',' order by lt.ordre) from modele m join libtaille lt using(no_grille_taille) where m.no_modele = " + m1));
+            Assert.AreEqual(6L, Lire("select count(*) from article a join critmod c using(no_critmod) where c.no_modele = " + m1));
+            Assert.AreEqual(29.90m, Lire("select max(a.pva) from article a join critmod c using(no_critmod) where c.no_modele = " + m1));
+        }
+    }
+}
