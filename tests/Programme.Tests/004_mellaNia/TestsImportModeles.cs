@@ -110,5 +110,41 @@ namespace Programme.Tests.mellaNia
             Assert.AreEqual(6L, Lire("select count(*) from article a join critmod c using(no_critmod) where c.no_modele = " + m1));
             Assert.AreEqual(29.90m, Lire("select max(a.pva) from article a join critmod c using(no_critmod) where c.no_modele = " + m1));
         }
+
+        [TestMethod]
+        public void MarqueSansCorrespondance_MappageDemande_PuisModeleImporte()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            IModeleNew im;
+            string f = Fichier("TM-VESTE;Veste;PULL;NORDIK;Vert;U;3760001000061;40;99\n");
+            List<string> journal = Importer(o, no, f, out im);
+            Assert.IsTrue(im.OpenMarque);
+            Assert.IsTrue(journal.Any(l => l.Contains("Le code marque (NORDIK) n'est pas défini")), string.Join("\n", journal));
+            Assert.IsNull(Modele("TM-VESTE", "no_modele"));
+            Assert.AreEqual(1L, Lire("select count(*) from ref_marque where code_marque = 'NORDIK' and no_marque is null and no_param_referencier = " + no));
+
+            // le code est mis en correspondance (écran des marques), puis l'enregistrement reprend comme après les écrans
+            Executer("update ref_marque set no_marque = " + _Marque + " where code_marque = 'NORDIK' and no_param_referencier = " + no);
+            ProgressTraitment t = new ProgressTraitment();
+            using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
+            {
+                im.IExtracteur.SqlConnection = c;
+                im.Enregistrement(t);
+            }
+            Assert.AreEqual(_Marque, Convert.ToString(Modele("TM-VESTE", "no_marque")), string.Join("\n", t.Logs.Lignes));
+        }
+
+        [TestMethod]
+        public void GencodAvecMauvaiseCle_ModeleRefuse()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            IModeleNew im;
+            List<string> journal = Importer(o, no, Fichier("TM-GILET;Gilet;PULL;LDN;Gris;U;3760001000062;20;49\n"), out im);
+            Assert.IsTrue(journal.Any(l => l.Contains("ERREUR") && l.Contains("3760001000062 n'est pas un EAN valide")), string.Join("\n", journal));
+            Assert.IsNull(Modele("TM-GILET", "no_modele"));
+            Assert.AreEqual(0L, Lire("select count(*) from code where code = '3760001000062'"));
+        }
     }
 }
