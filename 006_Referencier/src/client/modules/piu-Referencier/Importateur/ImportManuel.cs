@@ -19,7 +19,7 @@ using TemplateObjet;
 using TemplateObjet.API;
 using VegaControl;
 using VegaControl.Templates;
-using static mellaNia.Importateur.IModele;
+using static mellaNia.Importateur.IModeleNew;
 
 namespace Referencier.Importateur
 {
@@ -29,7 +29,7 @@ namespace Referencier.Importateur
 
 		private TemplateObjet.ParamsControl.TypeParametre.Arrondi _Arrondi;
 
-		private IModele _IModele;
+		private IModeleNew _IModele;
 
 		private bool _ActiveModif = true;
 
@@ -156,7 +156,7 @@ namespace Referencier.Importateur
 			InitializeComponent();
 		}
 
-		public ImportManuel(IModele IModele, OptionImp OptionImp)
+		public ImportManuel(IModeleNew IModele, OptionImp OptionImp)
 			: this()
 		{
 			_IModele = IModele;
@@ -169,6 +169,14 @@ namespace Referencier.Importateur
 			}
 			AvRControlNumerique item = new AvRControlNumerique();
 			listePrix.ControlSaisies.Add(item);
+		}
+
+		/// <summary>
+		/// Numéro choisi dans une recherche ("" : aucun)
+		/// </summary>
+		private static long? _No(string Choix)
+		{
+			return string.IsNullOrEmpty(Choix) ? (long?)null : Convert.ToInt64(Choix);
 		}
 
 		private void vClose_Click(object sender, EventArgs e)
@@ -216,7 +224,7 @@ namespace Referencier.Importateur
 							if (dictionary == null)
 							{
 								dictionary = new Dictionary<string, structureTaille>();
-								foreach (structureTaille value in stuctureModele.Tailles.Values)
+								foreach (structureTaille value in stuctureModele._Tailles.Values)
 								{
 									if (!dictionary.ContainsKey(value.Taille.ToLower()))
 									{
@@ -224,37 +232,37 @@ namespace Referencier.Importateur
 									}
 								}
 							}
-							if (stuctureModele.No_Marque != item.No_Marque)
+							if (stuctureModele.Marque.No != item.Marque.No)
 							{
-								stuctureModele.No_Marque = "";
+								stuctureModele.Marque.No = null;
 							}
-							if (stuctureModele.No_Sous_Famille != item.No_Sous_Famille)
+							if (stuctureModele.Classification.No != item.Classification.No)
 							{
-								stuctureModele.No_Sous_Famille = "";
+								stuctureModele.Classification.No = null;
 							}
-							if (stuctureModele.No_Collection != item.No_Collection)
+							if (stuctureModele.Collection.No != item.Collection.No)
 							{
-								stuctureModele.No_Collection = "";
+								stuctureModele.Collection.No = null;
 							}
-							if (stuctureModele.No_Saison != item.No_Saison)
+							if (stuctureModele.Saison.No != item.Saison.No)
 							{
-								stuctureModele.No_Saison = "";
+								stuctureModele.Saison.No = null;
 							}
-							if (stuctureModele.No_Categorie1 != item.No_Categorie1)
+							if (stuctureModele.Categorie1.No != item.Categorie1.No)
 							{
-								stuctureModele.No_Categorie1 = "";
+								stuctureModele.Categorie1.No = null;
 							}
-							if (stuctureModele.No_Categorie2 != item.No_Categorie2)
+							if (stuctureModele.Categorie2.No != item.Categorie2.No)
 							{
-								stuctureModele.No_Categorie2 = "";
+								stuctureModele.Categorie2.No = null;
 							}
-							if (stuctureModele.No_Categorie3 != item.No_Categorie3)
+							if (stuctureModele.Categorie3.No != item.Categorie3.No)
 							{
-								stuctureModele.No_Categorie3 = "";
+								stuctureModele.Categorie3.No = null;
 							}
-							if (stuctureModele.No_Categorie4 != item.No_Categorie4)
+							if (stuctureModele.Categorie4.No != item.Categorie4.No)
 							{
-								stuctureModele.No_Categorie4 = "";
+								stuctureModele.Categorie4.No = null;
 							}
 							if (stuctureModele.LibelleModele != item.LibelleModele)
 							{
@@ -268,12 +276,12 @@ namespace Referencier.Importateur
 							{
 								if (stuctureModele.Pm != item.Pm)
 								{
-									stuctureModele.Tailles.Clear();
+									stuctureModele._Tailles.Clear();
 									flag2 = true;
 								}
 								else
 								{
-									foreach (structureTaille value2 in item.Tailles.Values)
+									foreach (structureTaille value2 in item._Tailles.Values)
 									{
 										if (!dictionary.ContainsKey(value2.Taille.ToLower()))
 										{
@@ -330,18 +338,18 @@ namespace Referencier.Importateur
 				_ActiveModif = false;
 				vLibelleModele.Text = stuctureModele.LibelleModele;
 				vLibelleCritere.Text = stuctureModele.LibelleCritere;
-				avSousFamille.Choix = stuctureModele.No_Sous_Famille;
-				avSaison.Choix = stuctureModele.No_Saison;
-				avCollection.Choix = stuctureModele.No_Collection;
-				avCat1.Choix = stuctureModele.No_Categorie1;
-				avCat2.Choix = stuctureModele.No_Categorie2;
-				avCat3.Choix = stuctureModele.No_Categorie3;
-				avCat4.Choix = stuctureModele.No_Categorie4;
-				avMarque.Choix = stuctureModele.No_Marque;
-				avNiveau1.Text = FormatString.Style(stuctureModele.N1);
-				avNiveau2.Text = FormatString.Style(stuctureModele.N2);
-				avNiveau3.Text = FormatString.Style(stuctureModele.N3);
-				avNiveau4.Text = FormatString.Style(stuctureModele.N4);
+				avSousFamille.Choix = Convert.ToString(stuctureModele.Classification.No);
+				avSaison.Choix = Convert.ToString(stuctureModele.Saison.No);
+				avCollection.Choix = Convert.ToString(stuctureModele.Collection.No);
+				avCat1.Choix = Convert.ToString(stuctureModele.Categorie1.No);
+				avCat2.Choix = Convert.ToString(stuctureModele.Categorie2.No);
+				avCat3.Choix = Convert.ToString(stuctureModele.Categorie3.No);
+				avCat4.Choix = Convert.ToString(stuctureModele.Categorie4.No);
+				avMarque.Choix = Convert.ToString(stuctureModele.Marque.No);
+				avNiveau1.Text = FormatString.Style(stuctureModele.Niveau1.LibellePolaris);
+				avNiveau2.Text = FormatString.Style(stuctureModele.Niveau2.LibellePolaris);
+				avNiveau3.Text = FormatString.Style(stuctureModele.Niveau3.LibellePolaris);
+				avNiveau4.Text = FormatString.Style(stuctureModele.Niveau4.LibellePolaris);
 				listePrix.BeginUpdate();
 				try
 				{
@@ -349,20 +357,20 @@ namespace Referencier.Importateur
 					decimal num = -1m;
 					decimal num2 = -1m;
 					bool flag3 = false;
-					foreach (structureTaille value3 in stuctureModele.Tailles.Values)
+					foreach (structureTaille value3 in stuctureModele._Tailles.Values)
 					{
 						if (!(num == -1m) && ((num != value3.PCF && num != decimal.Zero && value3.PCF != decimal.Zero) || (num2 != value3.Pv && num2 != decimal.Zero && value3.Pv != decimal.Zero)))
 						{
 							flag3 = true;
 							break;
 						}
-						num = value3.PCF;
-						num2 = value3.Pv;
+						num = value3.PCF.GetValueOrDefault();
+						num2 = value3.Pv.GetValueOrDefault();
 					}
 					stuctureModele.Pm = (flag3 || stuctureModele.Pm);
 					if (!stuctureModele.Pm)
 					{
-						foreach (structureTaille value4 in stuctureModele.Tailles.Values)
+						foreach (structureTaille value4 in stuctureModele._Tailles.Values)
 						{
 							value4.PCF = num;
 							value4.PA_Reel = num;
@@ -385,7 +393,7 @@ namespace Referencier.Importateur
 					}
 					else
 					{
-						foreach (structureTaille value5 in stuctureModele.Tailles.Values)
+						foreach (structureTaille value5 in stuctureModele._Tailles.Values)
 						{
 							BListViewItem bListViewItem2 = new BListViewItem(4);
 							bListViewItem2.data[0].donnee = value5.Taille;
@@ -500,7 +508,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.N3 = avNiveau3.Text.ToLower();
+					item.Niveau3 = new GroupRef { LibelleFourn = avNiveau3.Text.ToLower(), LibellePolaris = avNiveau3.Text.ToLower() };
 				}
 			}
 		}
@@ -511,7 +519,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.N2 = avNiveau2.Text.ToLower();
+					item.Niveau2 = new GroupRef { LibelleFourn = avNiveau2.Text.ToLower(), LibellePolaris = avNiveau2.Text.ToLower() };
 				}
 			}
 		}
@@ -522,7 +530,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.N1 = avNiveau1.Text.ToLower();
+					item.Niveau1 = new GroupRef { LibelleFourn = avNiveau1.Text.ToLower(), LibellePolaris = avNiveau1.Text.ToLower() };
 				}
 			}
 		}
@@ -564,7 +572,7 @@ namespace Referencier.Importateur
 					{
 						foreach (StuctureModele item in _ListeModele)
 						{
-							foreach (structureTaille value in item.Tailles.Values)
+							foreach (structureTaille value in item._Tailles.Values)
 							{
 								if (!item.Pm || Convert.ToString(listePrix.Items[e.Ligne].data[0].donnee).ToLower() == value.Taille.ToLower())
 								{
@@ -578,11 +586,11 @@ namespace Referencier.Importateur
 				{
 					foreach (StuctureModele item2 in _ListeModele)
 					{
-						foreach (structureTaille value2 in item2.Tailles.Values)
+						foreach (structureTaille value2 in item2._Tailles.Values)
 						{
 							if (!item2.Pm || Convert.ToString(listePrix.Items[e.Ligne].data[0].donnee).ToLower() == value2.Taille.ToLower())
 							{
-								value2.Pv = _Arrondi.Round(value2.PCF * Convert.ToDecimal(e.ControlSaisie.Donnee), Parametre.CurrentUser.Params.LocalComportement.TailleDecimal);
+								value2.Pv = _Arrondi.Round(value2.PCF.GetValueOrDefault() * Convert.ToDecimal(e.ControlSaisie.Donnee), Parametre.CurrentUser.Params.LocalComportement.TailleDecimal);
 								if (flag)
 								{
 									listePrix.Items[e.Ligne].data[3].donnee = value2.Pv;
@@ -598,7 +606,7 @@ namespace Referencier.Importateur
 			foreach (StuctureModele item3 in _ListeModele)
 			{
 				{
-					foreach (structureTaille value3 in item3.Tailles.Values)
+					foreach (structureTaille value3 in item3._Tailles.Values)
 					{
 						if (!item3.Pm || Convert.ToString(listePrix.Items[e.Ligne].data[0].donnee).ToLower() == value3.Taille.ToLower())
 						{
@@ -630,51 +638,51 @@ namespace Referencier.Importateur
 			{
 				if (vPanelRFS.Visible)
 				{
-					item.No_Sous_Famille = avSousFamille.Choix;
+					item.Classification.No = _No(avSousFamille.Choix);
 				}
 				if (vPanelN1.Visible)
 				{
-					item.N1 = avNiveau1.Text.ToLower();
+					item.Niveau1 = new GroupRef { LibelleFourn = avNiveau1.Text.ToLower(), LibellePolaris = avNiveau1.Text.ToLower() };
 				}
 				if (vPanelN2.Visible)
 				{
-					item.N2 = avNiveau2.Text.ToLower();
+					item.Niveau2 = new GroupRef { LibelleFourn = avNiveau2.Text.ToLower(), LibellePolaris = avNiveau2.Text.ToLower() };
 				}
 				if (vPanelN3.Visible)
 				{
-					item.N3 = avNiveau3.Text.ToLower();
+					item.Niveau3 = new GroupRef { LibelleFourn = avNiveau3.Text.ToLower(), LibellePolaris = avNiveau3.Text.ToLower() };
 				}
 				if (vPanelN4.Visible)
 				{
-					item.N4 = avNiveau4.Text.ToLower();
+					item.Niveau4 = new GroupRef { LibelleFourn = avNiveau4.Text.ToLower(), LibellePolaris = avNiveau4.Text.ToLower() };
 				}
 				if (vPanelCat1.Visible)
 				{
-					item.No_Categorie1 = avCat1.Choix;
+					item.Categorie1.No = _No(avCat1.Choix);
 				}
 				if (vPanelCat2.Visible)
 				{
-					item.No_Categorie2 = avCat2.Choix;
+					item.Categorie2.No = _No(avCat2.Choix);
 				}
 				if (vPanelCat3.Visible)
 				{
-					item.No_Categorie3 = avCat3.Choix;
+					item.Categorie3.No = _No(avCat3.Choix);
 				}
 				if (vPanelCat4.Visible)
 				{
-					item.No_Categorie4 = avCat4.Choix;
+					item.Categorie4.No = _No(avCat4.Choix);
 				}
 				if (vPanelCol.Visible)
 				{
-					item.No_Collection = avCollection.Choix;
+					item.Collection.No = _No(avCollection.Choix);
 				}
 				if (vPanelSaison.Visible)
 				{
-					item.No_Saison = avSaison.Choix;
+					item.Saison.No = _No(avSaison.Choix);
 				}
 				if (vPanelMarque.Visible)
 				{
-					item.No_Marque = avMarque.Choix;
+					item.Marque.No = _No(avMarque.Choix);
 				}
 				if (vPanelLibMod.Visible)
 				{
@@ -702,7 +710,7 @@ namespace Referencier.Importateur
 					{
 						try
 						{
-							_IModele.RechercheExistant(Source, item);
+							_IModele.RechercheExistant(_IModele.IExtracteur.CreateContexteMetier(Source), item, true);
 						}
 						catch
 						{
@@ -776,10 +784,10 @@ namespace Referencier.Importateur
 						list2 = new List<StuctureModele>();
 						bListViewItem = new BListViewItem(string.Format("{0} {1} {2}", stuctureModele.Code_Modele.ToUpper(), FormatString.Style(stuctureModele.LibelleModele), FormatString.SansChaineVide(new string[4]
 						{
-							FormatString.Style(stuctureModele.Categorie1),
-							FormatString.Style(stuctureModele.Categorie2),
-							FormatString.Style(stuctureModele.Categorie3),
-							FormatString.Style(stuctureModele.Categorie4)
+							FormatString.Style(stuctureModele.Categorie1.LibelleFourn),
+							FormatString.Style(stuctureModele.Categorie2.LibelleFourn),
+							FormatString.Style(stuctureModele.Categorie3.LibelleFourn),
+							FormatString.Style(stuctureModele.Categorie4.LibelleFourn)
 						})), list2);
 						items.AddTree(bListViewItem);
 						text = stuctureModele.Code_Modele.ToLower();
@@ -791,13 +799,13 @@ namespace Referencier.Importateur
 					list2.Add(stuctureModele);
 					BListViewItem item = new BListViewItem(string.Format("{0} {1}", FormatString.SansChaineVide(new string[4]
 					{
-						FormatString.Style(stuctureModele.N1),
-						FormatString.Style(stuctureModele.N2),
-						FormatString.Style(stuctureModele.N3),
-						FormatString.Style(stuctureModele.N4)
+						FormatString.Style(stuctureModele.Niveau1.LibellePolaris),
+						FormatString.Style(stuctureModele.Niveau2.LibellePolaris),
+						FormatString.Style(stuctureModele.Niveau3.LibellePolaris),
+						FormatString.Style(stuctureModele.Niveau4.LibellePolaris)
 					}), FormatString.Style(stuctureModele.LibelleCritere)), stuctureModele);
 					items.AddTree(item, bListViewItem, false);
-					foreach (structureTaille value in stuctureModele.Tailles.Values)
+					foreach (structureTaille value in stuctureModele._Tailles.Values)
 					{
 						BListViewItem item2 = new BListViewItem(string.Format("{0} [{1}] PA = {2:n} PV = {3:n}", value.Taille.ToUpper(), value.Gencod, value.PCF, value.Pv), value);
 						items.AddTree(item2, item, false);
@@ -821,7 +829,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.No_Marque = avMarque.Choix;
+					item.Marque.No = _No(avMarque.Choix);
 				}
 			}
 		}
@@ -832,7 +840,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.No_Categorie1 = avCat1.Choix;
+					item.Categorie1.No = _No(avCat1.Choix);
 				}
 			}
 		}
@@ -843,7 +851,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.No_Categorie2 = avCat2.Choix;
+					item.Categorie2.No = _No(avCat2.Choix);
 				}
 			}
 		}
@@ -854,7 +862,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.No_Categorie3 = avCat3.Choix;
+					item.Categorie3.No = _No(avCat3.Choix);
 				}
 			}
 		}
@@ -865,7 +873,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.No_Categorie4 = avCat4.Choix;
+					item.Categorie4.No = _No(avCat4.Choix);
 				}
 			}
 		}
@@ -876,7 +884,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.No_Collection = avCollection.Choix;
+					item.Collection.No = _No(avCollection.Choix);
 				}
 			}
 		}
@@ -887,7 +895,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.No_Saison = avSaison.Choix;
+					item.Saison.No = _No(avSaison.Choix);
 				}
 			}
 		}
@@ -898,7 +906,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.No_Sous_Famille = avSousFamille.Choix;
+					item.Classification.No = _No(avSousFamille.Choix);
 				}
 			}
 		}
@@ -909,7 +917,7 @@ namespace Referencier.Importateur
 			{
 				foreach (StuctureModele item in _ListeModele)
 				{
-					item.N4 = avNiveau4.Text.ToLower();
+					item.Niveau4 = new GroupRef { LibelleFourn = avNiveau4.Text.ToLower(), LibellePolaris = avNiveau4.Text.ToLower() };
 				}
 			}
 		}
