@@ -29,5 +29,14 @@ namespace Parametre
         public int UCategorie3;
         public int UCategorie4;
         public int DiaporamaInsertClientPhotoMaxSize = 1024;
+        // Saisie manuelle des modèles (ImportManuel) : zones montrées (-1 : cachées)
+        public int UCollection;
+        public int USaison;
+        public int UNiveau1;
+        public int UNiveau2;
+        public int UNiveau3;
+        public int UNiveau4;
+        public int ULibCritere;
+        public int ULibModeles;
     }
 }
