@@ -15,3 +15,7 @@ namespace Common { }
 namespace ralrifen_GestionStock.Metier.BaseSetup { }
 namespace ralrifen_GestionStock.Metier.Mouvement { }
 namespace RepGestionBase.ExtendedSetup { }
+namespace Listes.ExtensionMethode { }
+namespace Listes.Geolocalisation.Utilitaires.RechGeoloc { }
+namespace Listes.NSListeGeoloc { }
+namespace Templates.ExtensionMethode { }

@@ -10,7 +10,7 @@ namespace RepGestionSQL
     /// Exécute une requête et remet toutes ses lignes à DatasTraitment (SqlDataResult.DataReader.Read() les parcourt),
     /// sur une connexion prise à la liste des connexions du programme ou sur une connexion donnée
     /// </summary>
-    public class SQLDirectReader
+    public class SQLDirectReader : DesignProgress.Traitment
     {
         public delegate void DataTraitmentEventHandler(SQLDirectReader Reader, SQLReaderResult SqlDataResult);
 
@@ -20,10 +20,13 @@ namespace RepGestionSQL
         private readonly DbConnection _Connexion;
         private readonly string _SQL;
 
-        /// <summary>Données remises à Execute, lues par DatasTraitment</summary>
-        public object ContextDatas;
-        /// <summary>Ce que DatasTraitment rend à l'appelant</summary>
-        public object ContextReturnData;
+
+        /// <summary>
+        /// Lecteur sans requête sur la liste des connexions du programme (contexte des objets métier d'une fiche)
+        /// </summary>
+        public SQLDirectReader() : this(SGBDM.ListeConnexions, "")
+        {
+        }
 
         public SQLDirectReader(ListeConnexions ListeConnexions, string SQL)
         {

@@ -13,12 +13,19 @@ namespace TemplateObjet
         public readonly SUlog Logs = new SUlog();
 
         /// <summary>
-        /// Avancement du traitement
+        /// Avancement affiché du traitement
         /// </summary>
         public readonly ProgressStats Stats = new ProgressStats();
 
+        #region Données du traitement
+
         /// <summary>
-        /// Résultat rendu par le traitement à celui qui l'a lancé
+        /// Données données au traitement à son lancement
+        /// </summary>
+        public object ContextDatas;
+
+        /// <summary>
+        /// Résultat rendu par le traitement
         /// </summary>
         public object ContextReturnData;
 
@@ -30,6 +37,17 @@ namespace TemplateObjet
             Logs.Info("Début : {0}", Titre);
             return new LogSwitch(() => Logs.Info("Fin : {0}", Titre));
         }
+
+        /// <summary>
+        /// Résultat rendu sous forme de tableau
+        /// </summary>
+        public object[] ContextReturnDatas
+        {
+            get { return ContextReturnData as object[]; }
+            set { ContextReturnData = value; }
+        }
+
+        #endregion
 
         #region Annulation
 
