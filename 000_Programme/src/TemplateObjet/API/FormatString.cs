@@ -74,5 +74,14 @@ namespace TemplateObjet.API
             int n;
             return int.TryParse((Texte ?? "").Trim(), out n);
         }
+
+        /// <summary>
+        /// Texte à afficher : sans espaces autour, sa première lettre en majuscule ("" pour null)
+        /// </summary>
+        public static string Style(string Texte)
+        {
+            Texte = (Texte ?? "").Trim();
+            return Texte == "" ? "" : char.ToUpper(Texte[0]) + Texte.Substring(1);
+        }
     }
 }
