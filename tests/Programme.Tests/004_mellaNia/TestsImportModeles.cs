@@ -146,5 +146,46 @@ namespace Programme.Tests.mellaNia
             Assert.IsNull(Modele("TM-GILET", "no_modele"));
             Assert.AreEqual(0L, Lire("select count(*) from code where code = '3760001000062'"));
         }
+
+        [TestMethod]
+        public void SaisieManuelle_ModeleEnAttente_CompleteDansImportManuel()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            o[TImp.Modele][OptionImportion.SaisieManuel].Donnee = TBool.True;
+            IModeleNew im;
+            List<string> journal = Importer(o, no, Fichier("TM-ECHARPE;Echarpe;PULL;LDN;Noir;U;3760001000078;8;19\n"), out im);
+            Assert.IsNull(Modele("TM-ECHARPE", "no_modele"), string.Join("\n", journal));
+            Assert.AreEqual(1, im.DicListeModele.Count);
+            string sf = Convert.ToString(Lire("insert into sous_famille (libelle, no_groupe_taxe, no_etiquette) values ('Accessoires', 1, 1) returning no_sous_famille"));
+
+            // l'utilisateur choisit la sous-famille, corrige le libellé et la couleur, puis importe
+            using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
+            using (global::Referencier.Importateur.ImportManuel f = new global::Referencier.Importateur.ImportManuel(im, o))
+            {
+                im.IExtracteur.SqlConnection = c;
+                f.Show();
+                System.Windows.Forms.Application.DoEvents();
+                Controle<AvTextBox.AvRechFile>(f, "avSousFamille").Choix = sf;
+                Controle<System.Windows.Forms.Control>(f, "vLibelleModele").Text = "Echarpe laine";
+                Controle<System.Windows.Forms.Control>(f, "avNiveau1").Text = "Anthracite";
+                Controle<System.Windows.Forms.Button>(f, "vImportation").PerformClick();
+                for (int n = 0; n < 200 && im.DicListeModele.Count > 0; n++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+            }
+            Assert.AreEqual(sf, Convert.ToString(Modele("TM-ECHARPE", "no_sous_famille")));
+            Assert.AreEqual("Echarpe laine", Modele("TM-ECHARPE", "libelle"));
+            Assert.AreEqual("anthracite", Lire("select n.libelle from modele m join critmod c using(no_modele) join niveau1 n using(no_niveau1) where m.code_modele = 'TM-ECHARPE'"));
+            Assert.AreEqual(2L, Lire("select count(*) from article a join critmod c using(no_critmod) join modele m using(no_modele) where m.code_modele = 'TM-ECHARPE'"));
+            Assert.AreEqual(0, im.DicListeModele.Count);
+        }
+
+        private static T Controle<T>(System.Windows.Forms.Form Fenetre, string Nom) where T : System.Windows.Forms.Control
+        {
+            return (T)Fenetre.Controls.Find(Nom, true).Single();
+        }
     }
 }
