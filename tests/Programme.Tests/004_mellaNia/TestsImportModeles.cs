@@ -183,6 +183,60 @@ namespace Programme.Tests.mellaNia
             Assert.AreEqual(0, im.DicListeModele.Count);
         }
 
+        [TestMethod]
+        public void Photos_DuServeurEtDuDossier_EnSequence()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            o[TImp.Modele][ChampDImportation.Photo].Colonne = 10;
+            o[TImp.Modele][OptionImportion.SeparateurPhoto].Donnee = TSeparateur.Virgule;
+            string dossier = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "photos-" + Guid.NewGuid().ToString("N"))).FullName;
+            Photo(System.Drawing.Color.Red).Save(Path.Combine(dossier, "face.png"), System.Drawing.Imaging.ImageFormat.Png);
+            string local = Path.Combine(dossier, "dos.png");
+            Photo(System.Drawing.Color.Blue).Save(local, System.Drawing.Imaging.ImageFormat.Png);
+
+            // le serveur des photos sert les fichiers du dossier
+            string serveur = System.Configuration.ConfigurationManager.AppSettings["ServeurPhotos"];
+            using (System.Net.HttpListener http = new System.Net.HttpListener())
+            {
+                http.Prefixes.Add("http://" + serveur + "/");
+                http.Start();
+                System.Threading.Thread t = new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        while (http.IsListening)
+                        {
+                            System.Net.HttpListenerContext r = http.GetContext();
+                            string f = Path.Combine(dossier, Path.GetFileName(r.Request.Url.LocalPath));
+                            r.Response.StatusCode = File.Exists(f) ? 200 : 404;
+                            if (File.Exists(f))
+                                r.Response.OutputStream.Write(File.ReadAllBytes(f), 0, (int)new FileInfo(f).Length);
+                            r.Response.Close();
+                        }
+                    }
+                    catch (System.Net.HttpListenerException) { }
+                    catch (ObjectDisposedException) { }
+                }) { IsBackground = true };
+                t.Start();
+                IModeleNew im;
+                List<string> journal = Importer(o, no, Fichier("TM-BONNET;Bonnet;PULL;LDN;Rouge;U;3760001000085;5;15;http://" + serveur + "/face.png," + local + "\n"), out im);
+                http.Stop();
+                Assert.AreEqual(0, im.CptError, string.Join("\n", journal));
+            }
+            Assert.AreEqual(2L, Lire("select count(*) from critmod c join modele m using(no_modele) join listesequencephoto l using(no_sequencephoto) join photo p using(no_photo) where m.code_modele = 'TM-BONNET' and p.size > 0"));
+            Assert.AreEqual(1, Lire("select l.index from critmod c join modele m using(no_modele) join listesequencephoto l using(no_sequencephoto) join photo p using(no_photo) " +
+                "where m.code_modele = 'TM-BONNET' and p.md5 = md5(p.donnees) and l.no_photo = (select max(no_photo) from photo)"));
+        }
+
+        private static System.Drawing.Bitmap Photo(System.Drawing.Color Couleur)
+        {
+            System.Drawing.Bitmap b = new System.Drawing.Bitmap(40, 30);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b))
+                g.Clear(Couleur);
+            return b;
+        }
+
         private static T Controle<T>(System.Windows.Forms.Form Fenetre, string Nom) where T : System.Windows.Forms.Control
         {
             return (T)Fenetre.Controls.Find(Nom, true).Single();
