@@ -19,6 +19,7 @@ using PropertiesCol = Referencier.TableRef.RefParamPieces.FProperties;
 using ParamPieces = Referencier.TableRef.RefParamPieces;
 using mellaNia.Common;
 using mellaNia.Importateur;
+using IModele = mellaNia.Importateur.IModeleNew;
 using mellaNia.Utilitaire;
 using Extracteur = mellaNia.Utilitaire.Extracteur;
 using IEClient = Referencier.Utilitaires.IEClient;

@@ -10,6 +10,7 @@ using Listes.NSListeGeoloc;
 using logger;
 using mellaNia.Common;
 using mellaNia.Importateur;
+using IModele = mellaNia.Importateur.IModeleNew;
 using AvTextBox;
 using mellaNia.Utilitaire;
 using RepClient;
@@ -254,7 +255,7 @@ namespace Referencier.Importateur
 		
 		private void _ApresParentReactive(object sender, EventArgs e)
 		{
-			_ApresTraitement((DesignProgress.Traitment)((Form)sender).Tag);
+			_ApresTraitementIModeleNew((DesignProgress.Traitment)((Form)sender).Tag);
 		}
 
 		void reader_TraitmentProc(DesignProgress.Traitment Source, ProgressStats Stats)
