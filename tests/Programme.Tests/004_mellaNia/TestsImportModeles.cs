@@ -184,6 +184,30 @@ namespace Programme.Tests.mellaNia
         }
 
         [TestMethod]
+        public void SaisieManuelle_DeuxCouleursMontreesEnsemble_GardentLeursPrix()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            o[TImp.Modele][OptionImportion.SaisieManuel].Donnee = TBool.True;
+            IModeleNew im;
+            Importer(o, no, Fichier("TM-GANT;Gant;PULL;LDN;Noir;U;3760001000092;8;19\nTM-GANT;Gant;PULL;LDN;Gris;U;3760001000115;9;21\n"), out im);
+            using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
+            using (global::Referencier.Importateur.ImportManuel f = new global::Referencier.Importateur.ImportManuel(im, o))
+            {
+                im.IExtracteur.SqlConnection = c;
+                f.Show();
+                System.Windows.Forms.Application.DoEvents();
+                Controle<System.Windows.Forms.Button>(f, "vImportation").PerformClick();
+                for (int n = 0; n < 200 && im.DicListeModele.Count > 0; n++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+            }
+            Assert.AreEqual("8,9", Lire("select string_agg(distinct a.pa_hc::text, ',') from article a join critmod c using(no_critmod) join modele m using(no_modele) where m.code_modele = 'TM-GANT'"));
+        }
+
+        [TestMethod]
         public void Photos_DuServeurEtDuDossier_EnSequence()
         {
             string no;

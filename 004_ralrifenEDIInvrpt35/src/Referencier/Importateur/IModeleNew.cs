@@ -3120,6 +3120,16 @@ namespace mellaNia.Importateur
 			public decimal? Pv = new decimal?(0m);
 			public decimal? PvHT = new decimal?(0m);
 			public int StockA;
+			/// <summary>
+			/// Copie indépendante du modèle (par son JSON), pour montrer plusieurs modèles à la fois sans les modifier
+			/// </summary>
+			public StuctureModele Copie()
+			{
+				using (MemoryStream m = new MemoryStream(Encoding.UTF8.GetBytes(this.ToJSON())))
+				{
+					return (StuctureModele)new DataContractJsonSerializer(typeof(StuctureModele)).ReadObject(m);
+				}
+			}
 		}
 		public class structureTaille
 		{

@@ -303,7 +303,7 @@ namespace Referencier.Importateur
 						}
 						else
 						{
-							stuctureModele = item;
+							stuctureModele = item.Copie();
 						}
 					}
 					if (flag)
