@@ -17,6 +17,9 @@ namespace RepGestionBase.Triggers { }
 namespace RepGestionBase.Import { }
 namespace LienSGBDM.Replicateur { }
 namespace Listes.Geolocalisation { }
+namespace ralrifen_GestionStock.Metier.BaseSetup { }
+namespace RepGestionBase.ExtendedSetup { }
+namespace Listes.ExtensionMethode { }
 namespace Listes.Geolocalisation.Utilitaires.RechGeoloc { }
 namespace Listes.NSListeGeoloc { }
 namespace mellaNia.Utilitaire.Errors { }
@@ -27,6 +30,5 @@ namespace RepGestionSQL.Cls { }
 namespace Filters { }
 namespace LienSGBDM.Attributs { }
 namespace LienSGBDM.Enumerations { }
-namespace Listes.ExtensionMethode { }
 namespace Templates.ExtensionMethode { }
 namespace ExtractionWindow { }

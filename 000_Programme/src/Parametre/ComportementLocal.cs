@@ -27,5 +27,30 @@ namespace Parametre
         /// Collection proposée par défaut (numéro, vide : aucune)
         /// </summary>
         public string CollectionDefaut = "";
+
+        // Import des modèles : décimales des prix, taille maximale d'une grille, taxe et étiquette par défaut
+        // (numéros ; "" : les plus employées), sous-famille et catégories exigées (1) avant l'import automatique,
+        // plus grand côté des photos importées (pixels, 0 : inchangées)
+        public int TailleDecimal = 2;
+        public int NombreMaxTaille = 30;
+        public string TaxeDefault = "";
+        public string EtiquetteDefault = "";
+        public bool ForceTaxe;
+        public bool ForceEtiquette;
+        public int USous_Famille;
+        public int UCategorie1;
+        public int UCategorie2;
+        public int UCategorie3;
+        public int UCategorie4;
+        public int DiaporamaInsertClientPhotoMaxSize = 1024;
+        // Saisie manuelle des modèles (ImportManuel) : zones montrées (-1 : cachées)
+        public int UCollection;
+        public int USaison;
+        public int UNiveau1;
+        public int UNiveau2;
+        public int UNiveau3;
+        public int UNiveau4;
+        public int ULibCritere;
+        public int ULibModeles;
     }
 }

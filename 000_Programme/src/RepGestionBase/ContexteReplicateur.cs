@@ -59,56 +59,5 @@ namespace RepGestionBase
         {
             new InstSQL("RESET synchronous_commit").Executer(SqlConnection.CreateCommand());
         }
-
-        /// <summary>
-        /// Envoie les instructions au réplicateur : sa cible est la base du programme, elles y sont exécutées aussitôt,
-        /// ensemble dans une transaction (Magasins : magasins destinataires). Une instruction dont Erreur ou ErreurStop
-        /// est faux est passée si elle échoue.
-        /// </summary>
-        public void SendToReplicateur(Instructions Instructions, RepPriorities Priorite, JobTypes Type, string[] Magasins = null, bool Attente = false, bool Trace = false)
-        {
-            using (DbTransaction t = SqlConnection.BeginTransaction())
-            using (DbCommand cmd = SqlConnection.CreateCommand())
-            {
-                cmd.Transaction = t;
-                foreach (Instruction i in Instructions)
-                {
-                    if (i.Erreur && i.ErreurStop)
-                    {
-                        i.Executer(cmd);
-                        continue;
-                    }
-                    new InstSQL("SAVEPOINT instruction").Executer(cmd);
-                    try
-                    {
-                        i.Executer(cmd);
-                    }
-                    catch (DbException e)
-                    {
-                        new InstSQL("ROLLBACK TO SAVEPOINT instruction").Executer(cmd);
-                        Logs.Warning("Instruction passée : {0}", e.Message);
-                    }
-                }
-                t.Commit();
-            }
-        }
-
-        public void SendToReplicateur(Instruction Instruction, RepPriorities Priorite, JobTypes Type, string[] Magasins = null, bool Attente = false, bool Trace = false)
-        {
-            SendToReplicateur(new Instructions { Instruction }, Priorite, Type, Magasins, Attente, Trace);
-        }
-
-        /// <summary>
-        /// Envoie les instructions par lots de Lot instructions
-        /// </summary>
-        public void SendToReplicateur(int Lot, Instructions Instructions, RepPriorities Priorite, JobTypes Type, string[] Magasins = null, bool Attente = false, bool Trace = false)
-        {
-            for (int n = 0; n < Instructions.Count; n += Lot)
-            {
-                Instructions lot = new Instructions();
-                lot.AddRange(Instructions.Skip(n).Take(Lot));
-                SendToReplicateur(lot, Priorite, Type, Magasins, Attente, Trace);
-            }
-        }
     }
 }

@@ -9,6 +9,14 @@ namespace RepGestionBase.Replication
     public class Instructions : List<Instruction>
     {
         /// <summary>
+        /// Ajoute les instructions d'un autre envoi
+        /// </summary>
+        public void Add(Instructions Autres)
+        {
+            AddRange(Autres);
+        }
+
+        /// <summary>
         /// Exécute les instructions dans une transaction sur la connexion ; rend les numéros des lignes créées
         /// </summary>
         internal NoReturns Executer(DbConnection Connexion)

@@ -81,5 +81,14 @@ namespace TemplateObjet.API
         {
             return (Texte ?? "").Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
         }
+
+        /// <summary>
+        /// Vrai si le texte est un nombre entier
+        /// </summary>
+        public static bool IsEntier(string Texte)
+        {
+            int n;
+            return int.TryParse((Texte ?? "").Trim(), out n);
+        }
     }
 }

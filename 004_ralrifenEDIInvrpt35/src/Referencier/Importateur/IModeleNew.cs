@@ -229,6 +229,15 @@ namespace mellaNia.Importateur
 				Directory.CreateDirectory(this._Chemindetravail);
 			}
 		}
+		private bool _ListeTemporaire;
+		/// <summary>
+		/// L'importateur des modèles de la fenêtre d'importation ; ListeTemporaire : les modèles sont mis en attente
+		/// dans tmpmodele au lieu d'être créés ou mis à jour
+		/// </summary>
+		public static IModeleNew CreateIModele(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque, string No_Saison, List<string> ListMagasin, bool ForcerMonnaies, string No_Monnaies, bool ListeTemporaire)
+		{
+			return new IModeleNew(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_Collection, No_Marque, No_Saison, ListMagasin, ForcerMonnaies, No_Monnaies) { _ListeTemporaire = ListeTemporaire };
+		}
 		public override TImp TypeImport
 		{
 			get
@@ -353,7 +362,7 @@ namespace mellaNia.Importateur
 				stModele.RFS_Original = text3.Trim().ToLower();
 				if (text3 != "")
 				{
-					stModele.Classification.No = this._CalculNo(contextemetier, text3, this._ErrNoSous_Famille, this._RSousFamille, ref this._OpenSous_Famille, ref stModele.Classification.LibellePolaris, "ref_sous_famille", "code_sous_famille", LoadPack.Translate("Le code RFS fournisseur ({0}) n'est pas défini"), ref key, this._DicInstruction);
+					stModele.Classification.No = this._CalculNo(contextemetier, text3, this._ErrNoSous_Famille, this._RSousFamille, ref this._OpenSous_Famille, ref stModele.Classification.LibelleFourn, "ref_sous_famille", "code_sous_famille", LoadPack.Translate("Le code RFS fournisseur ({0}) n'est pas défini"), ref key, this._DicInstruction);
 					if (this._InfoImportation[OptionImportion.AutoRFS].TBool == TBool.True && !stModele.Classification.No.HasValue)
 					{
 						string text4 = "";
@@ -396,7 +405,7 @@ namespace mellaNia.Importateur
 			InfoChamp value9 = this._InfoImportation[ChampDImportation.Marque];
 			if (value9.Actif)
 			{
-				stModele.Marque.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value9.Champ, descrmar), this._ErrNoMarque, this._RMarque, ref this._OpenMarque, ref stModele.Marque.LibellePolaris, "ref_marque", "code_marque", LoadPack.Translate("Le code marque ({0}) n'est pas défini"), ref key, null);
+				stModele.Marque.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value9.Champ, descrmar), this._ErrNoMarque, this._RMarque, ref this._OpenMarque, ref stModele.Marque.LibelleFourn, "ref_marque", "code_marque", LoadPack.Translate("Le code marque ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
@@ -417,7 +426,7 @@ namespace mellaNia.Importateur
 				}
 				if (flag)
 				{
-					stModele.Collection.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value10.Champ, descrcollec), this._ErrNoCollection, this._RCollection, ref this._OpenCollection, ref stModele.Collection.LibellePolaris, "ref_collection", "code_collection", LoadPack.Translate("Le code collection ({0}) n'est pas défini"), ref keyphoto, null);
+					stModele.Collection.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value10.Champ, descrcollec), this._ErrNoCollection, this._RCollection, ref this._OpenCollection, ref stModele.Collection.LibelleFourn, "ref_collection", "code_collection", LoadPack.Translate("Le code collection ({0}) n'est pas défini"), ref keyphoto, null);
 				}
 			}
 			else
@@ -427,7 +436,7 @@ namespace mellaNia.Importateur
 			InfoChamp value11 = this._InfoImportation[ChampDImportation.Saison];
 			if (value11.Actif)
 			{
-				stModele.Saison.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value11.Champ, descrsaison), this._ErrNoSaison, this._RSaison, ref this._OpenSaison, ref stModele.Saison.LibellePolaris, "ref_saison", "code_saison", LoadPack.Translate("Le code saison ({0}) n'est pas défini"), ref keyphoto, null);
+				stModele.Saison.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value11.Champ, descrsaison), this._ErrNoSaison, this._RSaison, ref this._OpenSaison, ref stModele.Saison.LibelleFourn, "ref_saison", "code_saison", LoadPack.Translate("Le code saison ({0}) n'est pas défini"), ref keyphoto, null);
 			}
 			else
 			{
@@ -444,7 +453,7 @@ namespace mellaNia.Importateur
 						value12.Champ = text5.ToString();
 					}
 				}
-				stModele.Categorie1.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value12.Champ, descrcat1), this._ErrNoCategorie1, this._RCat1, ref this._OpenCategorie1, ref stModele.Categorie1.LibellePolaris, "ref_categorie1", "code_categorie1", LoadPack.Translate("Le code categorie1 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie1.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value12.Champ, descrcat1), this._ErrNoCategorie1, this._RCat1, ref this._OpenCategorie1, ref stModele.Categorie1.LibelleFourn, "ref_categorie1", "code_categorie1", LoadPack.Translate("Le code categorie1 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
@@ -461,7 +470,7 @@ namespace mellaNia.Importateur
 						value13.Champ = text6.ToString();
 					}
 				}
-				stModele.Categorie2.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value13.Champ, descrcat2), this._ErrNoCategorie2, this._RCat2, ref this._OpenCategorie2, ref stModele.Categorie2.LibellePolaris, "ref_categorie2", "code_categorie2", LoadPack.Translate("Le code categorie2 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie2.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value13.Champ, descrcat2), this._ErrNoCategorie2, this._RCat2, ref this._OpenCategorie2, ref stModele.Categorie2.LibelleFourn, "ref_categorie2", "code_categorie2", LoadPack.Translate("Le code categorie2 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
@@ -478,7 +487,7 @@ namespace mellaNia.Importateur
 						value14.Champ = text7.ToString();
 					}
 				}
-				stModele.Categorie3.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value14.Champ, descrcat3), this._ErrNoCategorie3, this._RCat3, ref this._OpenCategorie3, ref stModele.Categorie3.LibellePolaris, "ref_categorie3", "code_categorie3", LoadPack.Translate("Le code categorie3 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie3.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value14.Champ, descrcat3), this._ErrNoCategorie3, this._RCat3, ref this._OpenCategorie3, ref stModele.Categorie3.LibelleFourn, "ref_categorie3", "code_categorie3", LoadPack.Translate("Le code categorie3 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
@@ -495,7 +504,7 @@ namespace mellaNia.Importateur
 						value15.Champ = text8.ToString();
 					}
 				}
-				stModele.Categorie4.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value15.Champ, descrcat4), this._ErrNoCategorie4, this._RCat4, ref this._OpenCategorie4, ref stModele.Categorie4.LibellePolaris, "ref_categorie4", "code_categorie4", LoadPack.Translate("Le code categorie4 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie4.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value15.Champ, descrcat4), this._ErrNoCategorie4, this._RCat4, ref this._OpenCategorie4, ref stModele.Categorie4.LibelleFourn, "ref_categorie4", "code_categorie4", LoadPack.Translate("Le code categorie4 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
@@ -506,7 +515,7 @@ namespace mellaNia.Importateur
 			{
 				if (this._InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 				{
-					stModele.Magasin.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value16.Champ, descrmag), this._ErrNoMagasin, this._RMagasin, ref this._OpenMagasin, ref stModele.Magasin.LibellePolaris, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref key, null);
+					stModele.Magasin.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value16.Champ, descrmag), this._ErrNoMagasin, this._RMagasin, ref this._OpenMagasin, ref stModele.Magasin.LibelleFourn, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref key, null);
 				}
 				else
 				{
@@ -575,7 +584,7 @@ namespace mellaNia.Importateur
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv1].TBool == TBool.False)
 				{
-					stModele.Niveau1.LibelleFourn = this.ALaBonneTaille(value24.Champ, descrnivea1);
+					stModele.Niveau1.LibellePolaris = stModele.Niveau1.LibelleFourn = this.ALaBonneTaille(value24.Champ, descrnivea1);
 					key = key + "-" + stModele.Niveau1.LibelleFourn;
 				}
 				else if (value24.Champ != "")
@@ -596,7 +605,7 @@ namespace mellaNia.Importateur
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv2].TBool == TBool.False)
 				{
-					stModele.Niveau2.LibelleFourn = this.ALaBonneTaille(value25.Champ, descrnivea2);
+					stModele.Niveau2.LibellePolaris = stModele.Niveau2.LibelleFourn = this.ALaBonneTaille(value25.Champ, descrnivea2);
 					key = key + "-" + stModele.Niveau2.LibelleFourn;
 				}
 				else if (value25.Champ != "")
@@ -617,7 +626,7 @@ namespace mellaNia.Importateur
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv3].TBool == TBool.False)
 				{
-					stModele.Niveau3.LibelleFourn = this.ALaBonneTaille(value26.Champ, descrnivea3);
+					stModele.Niveau3.LibellePolaris = stModele.Niveau3.LibelleFourn = this.ALaBonneTaille(value26.Champ, descrnivea3);
 					key = key + "-" + stModele.Niveau3.LibelleFourn;
 				}
 				else if (value26.Champ != "")
@@ -638,7 +647,7 @@ namespace mellaNia.Importateur
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv4].TBool == TBool.False)
 				{
-					stModele.Niveau4.LibelleFourn = this.ALaBonneTaille(value27.Champ, descrnivea4);
+					stModele.Niveau4.LibellePolaris = stModele.Niveau4.LibelleFourn = this.ALaBonneTaille(value27.Champ, descrnivea4);
 					key = key + "-" + stModele.Niveau4.LibelleFourn;
 				}
 				else if (value27.Champ != "")
@@ -764,7 +773,7 @@ namespace mellaNia.Importateur
 			{
 				text13 = text13 + "-" + stModele.RFS_Original;
 			}
-			stModele.clegrille = text13.ToLower();
+			stModele.clegrille = text13 = text13.ToLower();
 			if (!this._DicGrille.ContainsKey(text13))
 			{
 				this._DicGrille.Add(text13, new StuctureGrille());
@@ -790,7 +799,7 @@ namespace mellaNia.Importateur
 				string textarticle = "";
 				if (this._InfoImportation[OptionImportion.CodeTaille].TBool == TBool.False)
 				{
-					structureTaille.Taille = this.ALaBonneTaille(value41.Champ, descrt);
+					structureTaille.Taille = this.ALaBonneTaille(value41.Champ, descrt).Trim().ToLower();
 				}
 				else if (value41.Champ != "")
 				{
@@ -804,7 +813,7 @@ namespace mellaNia.Importateur
 					{
 						value42 = value41.Champ;
 					}
-					structureTaille.Taille = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value42, descrt), this._ErrTaille, this._RTaille, ref this._OpenTaille, ref structureTaille.Taille, "ref_taille", "code_taille", LoadPack.Translate("Le code taille ({0}) n'est pas défini"), ref textarticle, null);
+					structureTaille.Taille = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value42, descrt), this._ErrTaille, this._RTaille, ref this._OpenTaille, ref structureTaille.Taille, "ref_taille", "code_taille", LoadPack.Translate("Le code taille ({0}) n'est pas défini"), ref textarticle, null).Trim().ToLower();
 				}
 				if (structureTaille.Taille == "")
 				{
@@ -1363,11 +1372,11 @@ namespace mellaNia.Importateur
 			List<string> list = new List<string>();
 			foreach (structureTaille structureTaille in stModele._Tailles.Values)
 			{
-				if (list.IndexOf(structureTaille.Gencod) < 1)
+				if (list.IndexOf(structureTaille.Gencod) < 0)
 				{
 					list.Add(structureTaille.Gencod);
 				}
-				if (structureTaille.GencodBis != "" && list.IndexOf(structureTaille.GencodBis) < 1)
+				if (structureTaille.GencodBis != "" && list.IndexOf(structureTaille.GencodBis) < 0)
 				{
 					list.Add(structureTaille.GencodBis);
 				}
@@ -1592,14 +1601,26 @@ namespace mellaNia.Importateur
 			}
 			if (stModele.No_CritMod.HasValue)
 			{
-				contextemetier.SendToReplicateur(this.InstTempModele(stModele, Path.GetFileNameWithoutExtension(this._FileName) + ":" + DateTime.Now.ToString("yyyy-MMM-dd")), RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+				this._Enregistre(contextemetier, stModele, flag);
 				stModele.DejaImporter = true;
 				return;
 			}
 			if (num2 == 0 && (this._InfoImportation[OptionImportion.SaisieManuel].TBool == TBool.False | Force))
 			{
-				contextemetier.SendToReplicateur(this.InstTempModele(stModele, Path.GetFileNameWithoutExtension(this._FileName) + ":" + DateTime.Now.ToString("yyyy-MMM-dd")), RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+				this._Enregistre(contextemetier, stModele, true);
 			}
+		}
+		/// <summary>
+		/// Le modèle mis en attente dans tmpmodele (liste temporaire), sinon créé ou mis à jour
+		/// </summary>
+		private void _Enregistre(ContexteMetier contextemetier, StuctureModele stModele, bool ModifModele)
+		{
+			if (this._ListeTemporaire)
+			{
+				contextemetier.SendToReplicateur(this.InstTempModele(stModele, Path.GetFileNameWithoutExtension(this._FileName) + ":" + DateTime.Now.ToString("yyyy-MMM-dd")), RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+				return;
+			}
+			this.CreationModele(contextemetier, stModele, ModifModele);
 		}
 		private Instruction InstTempModele(StuctureModele StuctureModele, string groupe)
 		{
@@ -1774,7 +1795,7 @@ namespace mellaNia.Importateur
 					}
 				}
 				isnull = data.DataReader.IsDBNull(21);
-				no_colisgrille = new long?(data.DataReader.GetInt64(21));
+				no_colisgrille = isnull ? default(long?) : new long?(data.DataReader.GetInt64(21));
 				stModele.No_Grille_Taille = new long?(data.DataReader.GetInt64(14));
 				stModele.Pm = data.DataReader.GetBoolean(15);
 				stModele.No_Modele = new long?(data.DataReader.GetInt64(16));
@@ -2501,7 +2522,7 @@ namespace mellaNia.Importateur
 			}
 			if (this._InfoImportation[OptionImportion.PASurTTC].TBool == TBool.True)
 			{
-				decimal d = (decimal)contextemetier.SQLReader(string.Format("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = {0} AND date_debut >= '{1}' AND date_fin <= '{1}' and ordre = 1 LIMIT 1", no_taxe, StringSQL.FormatSQLDate(DateTime.UtcNow)));
+				decimal d = (decimal)contextemetier.SQLReader(string.Format("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = {0} AND date_debut <= '{1}' AND date_fin >= '{1}' and ordre = 1 LIMIT 1", no_taxe, StringSQL.FormatSQLDate(DateTime.UtcNow)));
 				foreach (structureTaille taillePrix in stModele._Tailles.Values)
 				{
 					decimal value2 = Math.Round(taillePrix.PCF.Value * d / (d + decimal.One), 2);
@@ -2744,7 +2765,7 @@ namespace mellaNia.Importateur
 								int? stockA = taille.StockA;
 								if (!(num4 == stockA.GetValueOrDefault() && stockA.HasValue))
 								{
-									Instruction item = new InstructionUpdateWithCondition("article", new Field[]
+									Instruction item = new InsUpdateConditionMagic("article", new Field[]
 									{
 										new Field("qsm", stockA.HasValue ? new long?((long)stockA.Value) : null)
 									}, "no_critmod = {0} AND no_libtaille = {1} AND no_magasin = {2}", new Field[]
@@ -3099,6 +3120,16 @@ namespace mellaNia.Importateur
 			public decimal? Pv = new decimal?(0m);
 			public decimal? PvHT = new decimal?(0m);
 			public int StockA;
+			/// <summary>
+			/// Copie indépendante du modèle (par son JSON), pour montrer plusieurs modèles à la fois sans les modifier
+			/// </summary>
+			public StuctureModele Copie()
+			{
+				using (MemoryStream m = new MemoryStream(Encoding.UTF8.GetBytes(this.ToJSON())))
+				{
+					return (StuctureModele)new DataContractJsonSerializer(typeof(StuctureModele)).ReadObject(m);
+				}
+			}
 		}
 		public class structureTaille
 		{

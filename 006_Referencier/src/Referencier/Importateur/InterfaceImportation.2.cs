@@ -16,6 +16,7 @@ using Niveau3 = Referencier.TableRef.RefNiveau3;
 using Niveau4 = Referencier.TableRef.RefNiveau4;
 using mellaNia.Common;
 using mellaNia.Importateur;
+using IModele = mellaNia.Importateur.IModeleNew;
 using mellaNia.Utilitaire;
 using Extracteur = mellaNia.Utilitaire.Extracteur;
 using IEClient = Referencier.Utilitaires.IEClient;

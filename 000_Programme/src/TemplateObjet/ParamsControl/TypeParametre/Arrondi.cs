@@ -25,6 +25,14 @@ namespace TemplateObjet.ParamsControl.TypeParametre
             return (Arrondi)MemberwiseClone();
         }
 
+        /// <summary>
+        /// Valeur arrondie à Decimales puis selon la règle
+        /// </summary>
+        public decimal Round(decimal Valeur, int Decimales)
+        {
+            return Round(Math.Round(Valeur, Decimales, MidpointRounding.AwayFromZero));
+        }
+
         public decimal Round(decimal Montant)
         {
             if (Pas <= 0)
