@@ -65,5 +65,13 @@ namespace TemplateObjet.API
         {
             return Texte == null ? null : CultureInfo.GetCultureInfo("fr-FR").TextInfo.ToTitleCase(Texte.ToLower());
         }
+
+        /// <summary>
+        /// Texte affiché : première lettre en majuscule, la suite en minuscules
+        /// </summary>
+        public static string Style(string Texte)
+        {
+            return string.IsNullOrEmpty(Texte) ? "" : Texte.Substring(0, 1).ToUpper() + Texte.Substring(1).ToLower();
+        }
     }
 }
