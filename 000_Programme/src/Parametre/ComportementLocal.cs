@@ -17,5 +17,21 @@ namespace Parametre
         public string EvtClient1 = "Évènement 1";
         public string EvtClient2 = "Évènement 2";
         public readonly ThemeUtilisateur Theme = new ThemeUtilisateur();
+
+        // Import des modèles : décimales des prix, taille maximale d'une grille, taxe et étiquette par défaut
+        // (numéros ; "" : les plus employées), sous-famille et catégories exigées (1) avant l'import automatique,
+        // plus grand côté des photos importées (pixels, 0 : inchangées)
+        public int TailleDecimal = 2;
+        public int NombreMaxTaille = 30;
+        public string TaxeDefault = "";
+        public string EtiquetteDefault = "";
+        public bool ForceTaxe;
+        public bool ForceEtiquette;
+        public int USous_Famille;
+        public int UCategorie1;
+        public int UCategorie2;
+        public int UCategorie3;
+        public int UCategorie4;
+        public int DiaporamaInsertClientPhotoMaxSize = 1024;
     }
 }

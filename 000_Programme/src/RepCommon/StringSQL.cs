@@ -19,6 +19,22 @@ namespace RepCommon
             return liste == "" ? "NULL" : liste;
         }
 
+        /// <summary>
+        /// Contenu d'un IN(...) de textes (même forme que GenerationIN)
+        /// </summary>
+        public static string GenerationINCote(IEnumerable<string> Valeurs)
+        {
+            return GenerationIN(Valeurs);
+        }
+
+        /// <summary>
+        /// Texte à placer entre apostrophes dans une requête
+        /// </summary>
+        public static string AddSlash(string Texte)
+        {
+            return (Texte ?? "").Replace("'", "''");
+        }
+
         public static string FormatSQLDate(DateTime Date)
         {
             return Date.ToString("yyyy-MM-dd");
@@ -50,6 +66,10 @@ namespace RepCommon
                 return "'" + FormatSQLDateTime((DateTime)Valeur) + "'";
             if (Valeur is string)
                 return "'" + ((string)Valeur).Replace("'", "''") + "'";
+            if (Valeur is byte[])
+                return "'\\x" + BitConverter.ToString((byte[])Valeur).Replace("-", "") + "'::bytea";
+            if (Valeur is int[])
+                return "ARRAY[" + string.Join(",", (int[])Valeur) + "]::int[]";
             return Convert.ToString(Valeur, CultureInfo.InvariantCulture);
         }
     }

@@ -4,6 +4,9 @@ using System.Data.Common;
 using System.Globalization;
 using System.Linq;
 using RepCommon;
+using static RepCommon.Constantes;
+using RepGestionBase.Replication;
+using TemplateObjet.ParamsControl;
 using RepGestionSQL;
 using TemplateObjet;
 using TemplateObjet.API;
@@ -34,6 +37,11 @@ namespace RepGestionBase
         public SUlog Logs { get { return ProgressTraitment.Logs; } }
 
         /// <summary>
+        /// Paramètres de l'utilisateur pour les objets métier
+        /// </summary>
+        public IParamsValues UserParams = Parametre.CurrentUser.Params;
+
+        /// <summary>
         /// Nouveau contexte sur une nouvelle connexion à la même base, fermée quand on le libère
         /// </summary>
         public ContexteMetier GetNewConnexion()
@@ -54,6 +62,7 @@ namespace RepGestionBase
             using (DbCommand cmd = SqlConnection.CreateCommand())
             {
                 cmd.CommandText = SQL;
+                cmd.Transaction = _Transaction?.Transaction;
                 using (DbDataReader r = cmd.ExecuteReader())
                 {
                     string[] noms = Enumerable.Range(0, r.FieldCount).Select(r.GetName).ToArray();
@@ -104,6 +113,14 @@ namespace RepGestionBase
         }
 
         /// <summary>
+        /// Première colonne de chaque ligne de la requête SQL où {0}, {1}… sont remplacés par Args
+        /// </summary>
+        public List<T> SqlList<T>(string SQL, params object[] Args)
+        {
+            return SqlList<T>(Args.Length == 0 ? SQL : string.Format(SQL, Args));
+        }
+
+        /// <summary>
         /// Première valeur de la requête Format dont {0}, {1}… sont les Args écrits en littéraux SQL (default si aucune)
         /// </summary>
         public T SqlGet<T>(string Format, params object[] Args)
@@ -136,6 +153,130 @@ namespace RepGestionBase
             if (t == typeof(string))
                 return (T)(object)new DataVega(new object[] { Valeur }, null).GetString(0);
             return (T)Convert.ChangeType(Valeur, t, CultureInfo.InvariantCulture);
+        }
+
+        #endregion
+
+        #region Transaction et réplication
+
+        /// <summary>
+        /// Fin d'une transaction validée
+        /// </summary>
+        public class ContextEventCommitArgs : EventArgs
+        {
+        }
+
+        /// <summary>
+        /// Transaction ouverte du contexte ; EvCloture est levé après sa validation
+        /// </summary>
+        public class TransactionMetier
+        {
+            internal DbTransaction Transaction;
+            public event EventHandler<ContextEventCommitArgs> EvCloture;
+
+            internal void Cloture(object Source)
+            {
+                EvCloture?.Invoke(Source, new ContextEventCommitArgs());
+            }
+        }
+
+        private TransactionMetier _Transaction;
+
+        /// <summary>
+        /// La transaction ouverte du contexte (Creer : ouverte s'il n'y en a pas) ; lectures et envois s'y font jusqu'à
+        /// Commit ou RollBack
+        /// </summary>
+        public TransactionMetier Transaction(bool Creer)
+        {
+            if (_Transaction == null && Creer)
+                _Transaction = new TransactionMetier { Transaction = SqlConnection.BeginTransaction() };
+            return _Transaction;
+        }
+
+        public void Commit()
+        {
+            TransactionMetier t = _Transaction;
+            if (t == null)
+                return;
+            _Transaction = null;
+            t.Transaction.Commit();
+            t.Cloture(this);
+        }
+
+        public void RollBack()
+        {
+            TransactionMetier t = _Transaction;
+            if (t == null)
+                return;
+            _Transaction = null;
+            t.Transaction.Rollback();
+        }
+
+        /// <summary>
+        /// Envoie les instructions au réplicateur : sa cible est la base du programme, elles y sont exécutées aussitôt,
+        /// ensemble dans la transaction du contexte s'il en a une ouverte, sinon dans une transaction à elles (Magasins : magasins destinataires). Une instruction dont Erreur ou ErreurStop
+        /// est faux est passée si elle échoue.
+        /// </summary>
+        public void SendToReplicateur(Instructions Instructions, RepPriorities Priorite, JobTypes Type, string[] Magasins = null, bool Attente = false, bool Trace = false)
+        {
+            bool propre = _Transaction == null;
+            DbTransaction t = propre ? SqlConnection.BeginTransaction() : _Transaction.Transaction;
+            try
+            {
+                using (DbCommand cmd = SqlConnection.CreateCommand())
+                {
+                cmd.Transaction = t;
+                foreach (Instruction i in Instructions)
+                {
+                    if (i.Erreur && i.ErreurStop)
+                    {
+                        i.Executer(cmd);
+                        continue;
+                    }
+                    new InstSQL("SAVEPOINT instruction").Executer(cmd);
+                    try
+                    {
+                        i.Executer(cmd);
+                    }
+                    catch (DbException e)
+                    {
+                        new InstSQL("ROLLBACK TO SAVEPOINT instruction").Executer(cmd);
+                        Logs.Warning("Instruction passée : {0}", e.Message);
+                    }
+                }
+                }
+                if (propre)
+                    t.Commit();
+            }
+            catch
+            {
+                if (propre)
+                    t.Rollback();
+                throw;
+            }
+            finally
+            {
+                if (propre)
+                    t.Dispose();
+            }
+        }
+
+        public void SendToReplicateur(Instruction Instruction, RepPriorities Priorite, JobTypes Type, string[] Magasins = null, bool Attente = false, bool Trace = false)
+        {
+            SendToReplicateur(new Instructions { Instruction }, Priorite, Type, Magasins, Attente, Trace);
+        }
+
+        /// <summary>
+        /// Envoie les instructions par lots de Lot instructions
+        /// </summary>
+        public void SendToReplicateur(int Lot, Instructions Instructions, RepPriorities Priorite, JobTypes Type, string[] Magasins = null, bool Attente = false, bool Trace = false)
+        {
+            for (int n = 0; n < Instructions.Count; n += Lot)
+            {
+                Instructions lot = new Instructions();
+                lot.AddRange(Instructions.Skip(n).Take(Lot));
+                SendToReplicateur(lot, Priorite, Type, Magasins, Attente, Trace);
+            }
         }
 
         #endregion

@@ -46,6 +46,8 @@ namespace RepGestionSQL
 
         public object GetValue(int i) { return _Valeurs[i]; }
 
+        public string GetName(int i) { return _Noms[i]; }
+
         public int GetOrdinal(string Nom) { return Array.IndexOf(_Noms, Nom); }
 
         public string GetString(int i)

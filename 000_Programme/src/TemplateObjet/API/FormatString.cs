@@ -73,5 +73,14 @@ namespace TemplateObjet.API
         {
             return string.IsNullOrEmpty(Texte) ? "" : Texte.Substring(0, 1).ToUpper() + Texte.Substring(1).ToLower();
         }
+
+        /// <summary>
+        /// Vrai si le texte est un nombre entier
+        /// </summary>
+        public static bool IsEntier(string Texte)
+        {
+            int n;
+            return int.TryParse((Texte ?? "").Trim(), out n);
+        }
     }
 }
