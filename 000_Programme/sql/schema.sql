@@ -485,3 +485,111 @@ create table compteclient (
     montant numeric not null default 0,
     restant numeric not null default 0
 );
+
+-- 004 importations des clients, des soldes et des inventaires (IClient, ISolde, IInventaireBarres) : familles, membres,
+-- adresses, cartes et listes de diffusion des clients ; plans de solde, leurs magasins et prix ; inventaires par codes barres
+create table if not exists familleclient (no_familleclient bigserial primary key);
+alter table familleclient add column if not exists no_magasin bigint,
+    add column if not exists date_create timestamp not null default now(),
+    add column if not exists t_lastmaj timestamp not null default now();
+create table if not exists adresses (no_adresses bigserial primary key);
+alter table adresses add column if not exists adresse1 text not null default '',
+    add column if not exists adresse2 text not null default '',
+    add column if not exists adresse3 text not null default '',
+    add column if not exists code_postal text not null default '',
+    add column if not exists ville text not null default '',
+    add column if not exists no_pays bigint,
+    add column if not exists tel1 text not null default '',
+    add column if not exists fax text not null default '',
+    add column if not exists t_lastmaj timestamp not null default now();
+create table if not exists membre (no_membre bigserial primary key);
+alter table membre add column if not exists no_familleclient bigint,
+    add column if not exists no_adresses bigint,
+    add column if not exists nom text not null default '',
+    add column if not exists prenom text not null default '',
+    add column if not exists ident text not null default '',
+    add column if not exists sexe int not null default 0,
+    add column if not exists memo text not null default '',
+    add column if not exists mail text not null default '',
+    add column if not exists tel1 text not null default '',
+    add column if not exists tel2 text not null default '',
+    add column if not exists jj1 int not null default 0, add column if not exists mm1 int not null default 0, add column if not exists aa1 int not null default 0,
+    add column if not exists jj2 int not null default 0, add column if not exists mm2 int not null default 0, add column if not exists aa2 int not null default 0,
+    add column if not exists jj3 int not null default 0, add column if not exists mm3 int not null default 0, add column if not exists aa3 int not null default 0,
+    add column if not exists crit1 int not null default 0, add column if not exists crit2 int not null default 0, add column if not exists crit3 int not null default 0,
+    add column if not exists motdepasse text not null default '',
+    add column if not exists raisonsociale text not null default '',
+    add column if not exists tva_intra text not null default '',
+    add column if not exists code_naf text not null default '',
+    add column if not exists siret text not null default '',
+    add column if not exists chef boolean not null default false,
+    add column if not exists comptedepart numeric,
+    add column if not exists quarantaine int not null default 0,
+    add column if not exists t_lastmodif timestamp not null default now();
+create table if not exists typecarte (no_typecarte bigserial primary key);
+alter table typecarte add column if not exists libelle text not null default '';
+create table if not exists carte (no_carte bigserial primary key);
+alter table carte add column if not exists no_membre bigint,
+    add column if not exists no_typecarte bigint,
+    add column if not exists code text not null default '',
+    add column if not exists date_emit date,
+    add column if not exists date_validite date,
+    add column if not exists n_point int not null default 0,
+    add column if not exists n_article int not null default 0,
+    add column if not exists vente numeric not null default 0,
+    add column if not exists montant_cadeaux numeric not null default 0,
+    add column if not exists n_passage int not null default 0,
+    add column if not exists total_article int not null default 0,
+    add column if not exists total_passage int not null default 0,
+    add column if not exists total_vente numeric not null default 0,
+    add column if not exists p_remise numeric not null default 0,
+    add column if not exists quarantaine int not null default 0,
+    add column if not exists t_lastmodif timestamp not null default now();
+-- listes de diffusion : courrier, courriel, SMS, téléphone
+create table if not exists clidiffusion (no_clidiffusion bigint primary key);
+alter table clidiffusion add column if not exists libelle text not null default '';
+insert into clidiffusion (no_clidiffusion, libelle) values (16384, 'Courrier'), (32768, 'Courriel'), (49152, 'SMS'), (81920, 'Téléphone') on conflict do nothing;
+create table if not exists clidiffusionlien (no_clidiffusionlien bigserial primary key);
+alter table clidiffusionlien add column if not exists no_membre bigint,
+    add column if not exists no_clidiffusion bigint,
+    add column if not exists dateentrer timestamp not null default now(),
+    add column if not exists t_lastmodif timestamp not null default now();
+create table if not exists soldeentete (
+    no_soldeentete bigserial primary key,
+    libelle text not null default '',
+    code text not null default '',
+    datedebut timestamp,
+    datefin timestamp,
+    ndemarque int not null default 1,
+    promotion boolean not null default false,
+    internet boolean not null default false,
+    magasin boolean not null default true,
+    arrondi text not null default ''
+);
+create table if not exists soldemagasin (
+    no_soldeentete bigint not null,
+    no_magasin bigint not null,
+    actif boolean not null default true
+);
+create table if not exists soldeligne (
+    no_soldeligne bigserial primary key,
+    no_soldeentete bigint not null,
+    no_critmod bigint,
+    no_article bigint not null,
+    demarque int not null default 1,
+    pvs numeric,
+    p numeric
+);
+create table if not exists entinvbar (
+    no_entinvbar bigserial primary key,
+    libelle text not null default '',
+    no_inventaire bigint,
+    no_magasin bigint,
+    dateinv timestamp
+);
+create table if not exists invcode (
+    no_invcode bigserial primary key,
+    no_entinvbar bigint not null,
+    code text not null default '',
+    qte int not null default 0
+);

@@ -23,6 +23,14 @@ namespace IOLicence
         }
 
         /// <summary>
+        /// Vrai si la licence contient l'option
+        /// </summary>
+        public bool HaveOption(IOLicenceOptions Option)
+        {
+            return ContainsOption(Option.ToString());
+        }
+
+        /// <summary>
         /// Nombre de magasins de la licence
         /// </summary>
         public int Magasins { get { return 0; } }

@@ -33,5 +33,8 @@ namespace Parametre
         public int UCategorie3;
         public int UCategorie4;
         public int DiaporamaInsertClientPhotoMaxSize = 1024;
+
+        // Import des clients : pays d'une adresse sans pays (numéro ; 16384 : aucun)
+        public string PaysDefaut = "16384";
     }
 }

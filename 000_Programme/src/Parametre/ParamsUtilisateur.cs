@@ -29,6 +29,18 @@ namespace Parametre
             return "";
         }
 
+        /// <summary>Licence du poste</summary>
+        public IOLicence.Licence Licence { get { return LienSGBDM.SGBDM.Replicateur.CurrentLicence; } }
+
+        /// <summary>Paramètres nommés typés (sexe par défaut des clients importés…)</summary>
+        public readonly Dictionary<string, object> Objets = new Dictionary<string, object> { { "SexeDefaut", ralrifen_Clients.Sexe.Inconnue } };
+
+        public object GetValue(string Nom)
+        {
+            object v;
+            return Objets.TryGetValue(Nom, out v) ? v : null;
+        }
+
         public int GetInt32(string Nom)
         {
             int i;

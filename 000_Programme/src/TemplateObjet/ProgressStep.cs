@@ -9,7 +9,7 @@ namespace TemplateObjet
         public readonly string Action;
         public readonly bool Dependant;
 
-        public ProgressStep(string Titre, string Action, bool Dependant)
+        public ProgressStep(string Titre, string Action, bool Dependant = false)
         {
             this.Titre = Titre;
             this.Action = Action;

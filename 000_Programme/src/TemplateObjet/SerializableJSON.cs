@@ -11,6 +11,9 @@ namespace TemplateObjet
     {
         public static string ToJSON(T Objet)
         {
+            // un type non public (classe imbriquée privée) que le contrat de données refuse : écrit par Json.NET
+            if (!typeof(T).IsVisible)
+                return Newtonsoft.Json.JsonConvert.SerializeObject(Objet);
             using (MemoryStream m = new MemoryStream())
             {
                 new DataContractJsonSerializer(typeof(T)).WriteObject(m, Objet);

@@ -2,11 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Newtonsoft.Json;
+using RepGestionBase;
+using RepGestionBase.Replication;
+using RepMetier;
 
 namespace ralrifen_Clients
 {
     /// <summary>
-    /// Carte de fidélité d'un membre (tables carte et membre)
+    /// Carte de fidélité d'un membre (tables carte et membre) ; une carte créée ou chargée pour être écrite tient sa
+    /// ligne de carte (_Carte)
     /// </summary>
     public class MetierCarteClient
     {
@@ -54,6 +58,75 @@ namespace ralrifen_Clients
                 _MM[i] = Convert.ToInt32(Ligne["mm" + (i + 1)]);
             }
         }
+
+        #region Carte écrite (import des clients)
+        private readonly TClassTable _Carte;
+
+        /// <summary>
+        /// Nouvelle carte, écrite avec son membre
+        /// </summary>
+        public MetierCarteClient(List<PluginMetier> Plugins)
+        {
+            _Carte = new TClassTable("carte", "no_carte") { Nouveau = true };
+        }
+
+        private MetierCarteClient(TClassTable Carte)
+        {
+            _Carte = Carte;
+        }
+
+        /// <summary>
+        /// Cartes du membre (la plus ancienne d'abord), à écrire
+        /// </summary>
+        internal static List<MetierCarteClient> LoadFromMembre(ContexteMetier Contexte, long No_Membre, string Condition = "")
+        {
+            List<MetierCarteClient> cartes = new List<MetierCarteClient>();
+            Contexte.SQLReader(string.Format("SELECT * FROM carte WHERE no_membre = {0}{1} ORDER BY no_carte", No_Membre, Condition),
+                d => cartes.Add(new MetierCarteClient(TClassTable.Remplir(d, "carte", "no_carte"))));
+            return cartes;
+        }
+
+        /// <summary>
+        /// Carte du membre de ce type (null s'il n'en a pas)
+        /// </summary>
+        public static MetierCarteClient LoadFromCarteClient2(ContexteMetier Contexte, long No_Membre, long No_TypeCarte)
+        {
+            List<MetierCarteClient> cartes = LoadFromMembre(Contexte, No_Membre, " AND no_typecarte = " + No_TypeCarte);
+            return cartes.Count > 0 ? cartes[0] : null;
+        }
+
+        public long? GetCarteClientNoCarte() { return _Carte != null ? _Carte.No : NoCarte; }
+        public long GetCarteClientNoTypeCarte() { return Convert.ToInt64(_Carte["no_typecarte"] ?? 0L); }
+
+        public void SetCarteClientNoTypeCarte(ContexteMetier Contexte, long No_TypeCarte) { _Carte["no_typecarte"] = No_TypeCarte; }
+        public void SetCarteClientDateEmit(DateTime Date) { _Carte["date_emit"] = Date.Date; }
+        public void SetCarteClientDateValidite(DateTime? Date) { _Carte["date_validite"] = Date?.Date; }
+        /// <summary>Code barres de la carte</summary>
+        public void SetCode(string Code) { _Carte["code"] = Code; }
+        public void SetCarteClientNPoint(int N) { _Carte["n_point"] = N; }
+        public void SetCarteClientNArticle(int N) { _Carte["n_article"] = N; }
+        public void SetCarteClientVente(decimal Montant) { _Carte["vente"] = Montant; }
+        public void SetCarteClientMontantCadeaux(decimal Montant) { _Carte["montant_cadeaux"] = Montant; }
+        public void SetCarteClientNPassage(int N) { _Carte["n_passage"] = N; }
+        public void SetCarteClientTotalArticle(int N) { _Carte["total_article"] = N; }
+        public void SetCarteClientTotalPassage(int N) { _Carte["total_passage"] = N; }
+        public void SetCarteClientTotalVente(decimal Montant) { _Carte["total_vente"] = Montant; }
+        /// <summary>Remise de la carte en pourcentage</summary>
+        public void SetCarteClientPRemise(decimal P) { _Carte["p_remise"] = P; }
+
+        /// <summary>
+        /// Ajoute l'écriture de la carte du membre No_Membre (numéro tiré pour une carte nouvelle)
+        /// </summary>
+        internal void Instructions(ContexteMetier Contexte, Instructions Instructions, long No_Membre)
+        {
+            if (_Carte.No == null)
+                _Carte["no_carte"] = Contexte.SQLReader("SELECT nextval(pg_get_serial_sequence('carte', 'no_carte'))");
+            _Carte["no_membre"] = No_Membre;
+            Instruction i = _Carte.Instruction();
+            if (i != null)
+                Instructions.Add(i);
+        }
+        #endregion
 
         /// <summary>
         /// Vrai si le membre a, à cette date, une autre carte active d'un type différent

@@ -7,6 +7,7 @@ using ralrifen_GestionStock.Metier;
 using RepCommon;
 using RepGestionBase;
 using RepGestionBase.Replication;
+using TemplateObjet;
 using TemplateObjet.ParamsControl.TypeParametre;
 
 namespace mellaNia.Utilitaire
@@ -163,6 +164,32 @@ namespace mellaNia.Utilitaire
             if (no == null)
                 MessageErr(LoadPack.StringFormat("Le magasin ({0}) n'existe pas", Code));
             return no == null ? (long?)null : Convert.ToInt64(no);
+        }
+
+        /// <summary>
+        /// _CalculNo dans le contexte du traitement : le numéro en texte, "" sans correspondance
+        /// </summary>
+        protected string _CalculNo(ProgressTraitment Source, string Code, Dictionary<string, string> Erreurs, string Sql, ref bool Ouvrir, ref string Libelle,
+            string Table, string Champ, string Message, ref string Cle, Dictionary<string, InstInsertToUpdateMagic> Instructions = null)
+        {
+            return Convert.ToString(_CalculNo(_IExtracteur.CreateContexteMetier(Source), Code, Erreurs, Sql, ref Ouvrir, ref Libelle, Table, Champ, Message, ref Cle, Instructions));
+        }
+
+        /// <summary>
+        /// NoMagasin dans le contexte du traitement : le numéro en texte, "" s'il n'existe pas
+        /// </summary>
+        protected string NoMagasin(ProgressTraitment Source, string Code)
+        {
+            return Convert.ToString(NoMagasin(_IExtracteur.CreateContexteMetier(Source), Code));
+        }
+
+        /// <summary>
+        /// Vrai pour un numéro en texte donné (ni vide, ni "%nil%", ni la ligne « aucun »)
+        /// </summary>
+        protected bool _AModifier(string No)
+        {
+            long no;
+            return long.TryParse(No, out no) && _AModifier(no);
         }
         #endregion
 

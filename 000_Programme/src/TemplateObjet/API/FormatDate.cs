@@ -8,6 +8,14 @@ namespace TemplateObjet.API
     public static class FormatDate
     {
         /// <summary>
+        /// Date écrite en texte (jour, mois, année dans l'ordre français)
+        /// </summary>
+        public static DateTime GetDate(string Texte)
+        {
+            return DateTime.Parse(Texte, System.Globalization.CultureInfo.GetCultureInfo("fr-FR"));
+        }
+
+        /// <summary>
         /// Jours de la semaine en drapeaux (jours d'ouverture d'un magasin)
         /// </summary>
         [Flags]

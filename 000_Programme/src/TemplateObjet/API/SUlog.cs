@@ -39,5 +39,7 @@ namespace TemplateObjet.API
         public void Error(Exception Exception, string Message) { Error("{0} : {1}", Message, Exception); }
 
         public void Warning(Exception Exception) { Warning("{0}", Exception.Message); }
+
+        public void Warning(Exception Exception, string Format, params object[] Args) { Warning("{0} : {1}", string.Format(Format, Args), Exception.Message); }
     }
 }

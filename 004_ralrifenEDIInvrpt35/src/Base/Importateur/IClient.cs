@@ -191,7 +191,7 @@ namespace mellaNia.Importateur
             {
                 if (this._InfoImportation[mellaNia.Common.OptionImportion.MagasinPolaris].TBool == TBool.False)
                 {
-                    client.No_Magasin = this._CalculNo(Source, this.ALaBonneTaille(infoChamp2.Champ, Mag), this._ErrMagasin, this._RMagasin, ref this._OpenMagasin, ref client.Magasin, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref key, (Dictionary<string, InstInsertToUpdateMagic>)null);
+                    client.No_Magasin = this._CalculNo(Source, this.ALaBonneTaille(infoChamp2.Champ, Mag), this._ErrNoMagasin, this._RMagasin, ref this._OpenMagasin, ref client.Magasin, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref key, (Dictionary<string, InstInsertToUpdateMagic>)null);
                     if (client.No_Magasin == "")
                     {
                         this._IExtracteur.SendToReplicateur(Source, this._Instructions);
@@ -306,7 +306,7 @@ namespace mellaNia.Importateur
 
         private string _ALaBonneTaille(string Donnne, DescriptionChamp DChamp)
         {
-            return Donnne.Substring(0, Math.Min(Convert.ToInt32(DChamp.Taille), Donnne.Length));
+            return this.ALaBonneTaille(Donnne, DChamp);
         }
 
         private string _Champ(ChampDImportation Position, DescriptionChamp DChamp, string defaut = "")
@@ -411,7 +411,6 @@ namespace mellaNia.Importateur
                         return Sexe.Homme;
                 }
             }
-            infoChamp.Champ = "";
             if (infoChamp.Champ == "")
             {
                 switch (Ident)
@@ -639,7 +638,7 @@ namespace mellaNia.Importateur
                     {
                         metierClient.SetFamilleClientNoMagasin(Convert.ToInt64(client.No_Magasin));
                         if (client.MotDePasse != "")
-                            metierClient.SetMembreMotDePasse(Md5Hash.HexaHash(Encoding.UTF8.GetBytes(client.MotDePasse)));
+                            metierClient.SetMembreMotDePasse(client.MotDePasse);
                         MetierCarteClient metierCarteClient = new MetierCarteClient((List<PluginMetier>)null);
                         metierCarteClient.SetCarteClientNoTypeCarte(cm, Convert.ToInt64(client.No_TypeCarte));
                         metierCarteClient.SetCarteClientDateEmit(client.Date_Emit);

@@ -59,7 +59,7 @@ namespace mellaNia.Importateur
 			{
 				if (value.Champ != "")
 				{
-					_ImportBase.Code_Barres = Ean(Ligne);
+					_ImportBase.Code_Barres = GencodBis(Ligne);
 				}
 				else
 				{
@@ -86,7 +86,7 @@ namespace mellaNia.Importateur
 			{
 				if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 				{
-					_ImportBase.No_Magasin = _CalculNo(Source, ALaBonneTaille(value3.Champ, description), _ErrMagasin, _RMagasin, ref _OpenMagasin, ref _ImportBase.Magasin, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
+					_ImportBase.No_Magasin = _CalculNo(Source, ALaBonneTaille(value3.Champ, description), _ErrNoMagasin, _RMagasin, ref _OpenMagasin, ref _ImportBase.Magasin, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
 					if (_ImportBase.No_Magasin == "")
 					{
 						_IExtracteur.SendToReplicateur(Source, _Instructions);
@@ -162,7 +162,7 @@ namespace mellaNia.Importateur
 						if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 						{
 							string Signature = "";
-							_No_Magasin = _CalculNo(Source, ALaBonneTaille(value.Champ, description), _ErrMagasin, _RMagasin, ref _OpenMagasin, ref value.Champ, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
+							_No_Magasin = _CalculNo(Source, ALaBonneTaille(value.Champ, description), _ErrNoMagasin, _RMagasin, ref _OpenMagasin, ref value.Champ, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
 						}
 						else
 						{
@@ -185,7 +185,7 @@ namespace mellaNia.Importateur
 					if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 					{
 						string Signature2 = "";
-						_No_Magasin = _CalculNo(Source, ALaBonneTaille(value2.Champ, description2), _ErrMagasin, _RMagasin, ref _OpenMagasin, ref value2.Champ, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature2);
+						_No_Magasin = _CalculNo(Source, ALaBonneTaille(value2.Champ, description2), _ErrNoMagasin, _RMagasin, ref _OpenMagasin, ref value2.Champ, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature2);
 					}
 					else
 					{

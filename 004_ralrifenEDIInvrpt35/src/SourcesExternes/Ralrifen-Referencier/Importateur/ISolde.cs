@@ -17,6 +17,7 @@ using RepMetier;
 using ralrifen_GestionStock.Metier;
 using ralrifen_GestionStock.Metier.BaseSetup;
 using ralrifen_GestionStock.Metier.Mouvement;
+using TypeParametre = TemplateObjet.ParamsControl.TypeParametre;
 
 namespace mellaNia.Importateur
 {
@@ -99,7 +100,7 @@ namespace mellaNia.Importateur
                 string Code = infoMagasin.Champ;            
                 if (this._InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
                 {                    
-                    NoMagasin = _CalculNo(Source, ALaBonneTaille(infoMagasin.Champ, ChampA), this._ErrMagasin, this._RMagasin, ref this._OpenMagasin, ref Code, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref cle, null);                    
+                    NoMagasin = _CalculNo(Source, ALaBonneTaille(infoMagasin.Champ, ChampA), this._ErrNoMagasin, this._RMagasin, ref this._OpenMagasin, ref Code, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref cle, null);                    
                     if (NoMagasin == "" || NoMagasin == "%nil%")
                     {
                         _IExtracteur.SendToReplicateur(Source, _Instructions);
@@ -319,7 +320,7 @@ namespace mellaNia.Importateur
                 }
                 else
                 {
-                    MessageErr(LoadPack.StringFormat("Il n'a pas de prix de vente soldé dans le magasin {0} pour le gencod({0})", gencod, lignesolde.No_Magasin));
+                    MessageErr(LoadPack.StringFormat("Il n'a pas de prix de vente soldé dans le magasin {0} pour le gencod({1})", lignesolde.No_Magasin, gencod));
                     return;
                 }
 
@@ -331,7 +332,7 @@ namespace mellaNia.Importateur
 
                 if (_ForcerMonnaies)
                 {
-                    MetierMonnaiesParites tmpCurency = RetourMonnaiesMagasin(context, lignesolde.No_Magasin);
+                    MetierMonnaiesParites tmpCurency = RetourMonnaiesMagasin(context, Convert.ToInt64(lignesolde.No_Magasin));
                     if (PVS.Actif)
                     {
                         TypeParametre.Arrondi context_Arrondi = GetArrondi();

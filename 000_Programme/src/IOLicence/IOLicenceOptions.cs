@@ -1,0 +1,13 @@
+namespace IOLicence
+{
+    /// <summary>
+    /// Options de la licence
+    /// </summary>
+    public enum IOLicenceOptions
+    {
+        /// <summary>Import des inventaires depuis la fenêtre d'importation</summary>
+        Inventaire,
+        /// <summary>Import des inventaires par codes barres sur le poste du référencier</summary>
+        Poste_Referencier_Inventaire,
+    }
+}

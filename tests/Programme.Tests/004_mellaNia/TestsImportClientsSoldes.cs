@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using mellaNia.Common;
+using mellaNia.Importateur;
+using mellaNia.Utilitaire;
+using Npgsql;
+using RepCommon;
+using RepGestionBase;
+using TemplateObjet;
+using TemplateObjet.ParamsControl;
+using static Programme.Tests.mellaNia.DonneesEDI;
+
+namespace Programme.Tests.mellaNia
+{
+    /// <summary>
+    /// Imports des clients (IClient), des soldes (ISolde) et des inventaires par codes barres (IInventaireBarres) d'un
+    /// fichier disposé par un profil, construits comme la fenêtre d'importation les construit (interface d'extraction
+    /// IEReplicateur) ; l'inventaire commence derrière le contrôle de licence de son constructeur
+    /// </summary>
+    [TestClass]
+    public class TestsImportClientsSoldes
+    {
+        [ClassInitialize]
+        public static void Initialiser(TestContext Contexte)
+        {
+            Executer("insert into magasin (no_magasin, code_magasin, nom) values (1501, 1501, 'Caen'), (1502, 1502, 'Bayeux');" +
+                "insert into typecarte (no_typecarte, libelle) values (1501, 'Fidélité');" +
+                "insert into critmod (no_critmod, no_modele) values (1501, 1501);" +
+                "insert into code (no_code, code, type) values (1501, '3015010000014', 1);" +
+                "insert into critcode values (1501, 1, 1501);" +
+                "insert into article (no_article, no_critmod, no_libtaille, no_magasin) values (15011, 1501, 1, 1501), (15012, 1501, 1, 1502)");
+        }
+
+        /// <summary>
+        /// Profil neuf du type : ces champs en colonnes 1, 2…, magasins donnés par leur code Polaris
+        /// </summary>
+        private static OptionImp Profil(TImp Type, out string No, params ChampDImportation[] Colonnes)
+        {
+            No = Convert.ToString(Lire("insert into param_referencier (libelle) values ('clients et soldes') returning no_param_referencier"));
+            OptionImp o = new OptionImp();
+            for (int i = 0; i < Colonnes.Length; i++)
+                o[Type][Colonnes[i]].Colonne = i + 1;
+            o[Type][OptionImportion.MagasinPolaris].Donnee = TBool.True;
+            return o;
+        }
+
+        private static string Fichier(string Contenu)
+        {
+            string f = Path.Combine(Path.GetTempPath(), "import-" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(f, Contenu);
+            return f;
+        }
+
+        /// <summary>
+        /// Importe le fichier avec l'extracteur construit sur l'interface d'extraction ; rend le journal
+        /// </summary>
+        private static List<string> Importer(Func<IExtracteur, Extracteur> Creer, string Fichier, out Extracteur Extracteur)
+        {
+            ProgressTraitment t = new ProgressTraitment();
+            using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
+            {
+                Extracteur = Creer(new IEReplicateur(t, c, new RepEnvironment(), ""));
+                Extracteur.Importer(Fichier, t);
+            }
+            return t.Logs.Lignes;
+        }
+
+        [TestMethod]
+        public void Clients_NouveauEtExistantAvecCartes_LignesInvalidesAuJournal()
+        {
+            Executer("insert into familleclient (no_familleclient) values (1501); insert into adresses (no_adresses) values (1501);" +
+                "insert into membre (no_membre, no_familleclient, no_adresses, nom, mail, chef) values (1501, 1501, 1501, 'ancien', 'paul@exemple.fr', true);" +
+                "insert into carte (no_membre, no_typecarte, code, n_point) values (1501, 1501, 'C1502', 40)");
+            string no;
+            OptionImp o = Profil(TImp.Client, out no, ChampDImportation.Gencod, ChampDImportation.NomClient, ChampDImportation.PrenomClient,
+                ChampDImportation.email, ChampDImportation.Jour1, ChampDImportation.Mois1, ChampDImportation.TypeCarte, ChampDImportation.NPoint);
+            Extracteur e;
+            List<string> journal = Importer(ie => new IClient(ie, Parametre.CurrentUser.Params, o, no, "1501"), Fichier(
+                "C1501;Durand;Claire;claire@exemple.fr;12;5;fidélité;10\n" +
+                "C1502;Martin;Paul;paul@exemple.fr;3;4;Fidélité;75\n" +
+                "C1503;Petit;Luc;luc@exemple;1;1;Fidélité;0\n" +
+                "C1504;Roux;Léa;lea@exemple.fr;31;2;Fidélité;0\n"), out e);
+            Assert.AreEqual(0, e.CptError, string.Join("\n", journal));
+
+            Assert.AreEqual("claire", Lire("select m.prenom from membre m join carte c using(no_membre) where c.code = 'C1501' and c.no_typecarte = 1501 and c.n_point = 10 and m.jj1 = 12 and m.mm1 = 5"));
+            Assert.AreEqual(1501L, Lire("select f.no_magasin from membre m join familleclient f using(no_familleclient) where m.mail = 'claire@exemple.fr' and m.chef"));
+            Assert.AreEqual("martin", Lire("select nom from membre where no_membre = 1501"));
+            Assert.AreEqual(75, Lire("select n_point from carte where code = 'C1502'"));
+            Assert.AreEqual(1L, Lire("select count(*) from membre where mail = 'paul@exemple.fr'"));
+            Assert.AreEqual(0L, Lire("select count(*) from membre where mail in ('luc@exemple', 'lea@exemple.fr')"));
+            Assert.IsTrue(journal.Any(l => l.Contains("Le courriel (luc@exemple) n'est pas valide")), string.Join("\n", journal));
+            Assert.IsTrue(journal.Any(l => l.Contains("date du client") && l.Contains("n'existe pas")), string.Join("\n", journal));
+        }
+
+        [TestMethod]
+        public void Soldes_DeuxMagasins_PourcentagePuisPrixFixe()
+        {
+            string no;
+            OptionImp o = Profil(TImp.Solde, out no, ChampDImportation.Gencod, ChampDImportation.P);
+            Func<IExtracteur, Extracteur> solde = ie => new ISolde(ie, Parametre.CurrentUser.Params, o, no, "16384", new List<string> { "1501", "1502" },
+                new DateTime(2027, 1, 6), new DateTime(2027, 2, 2), false, "", false, true, false, "HIVER");
+            Extracteur e;
+            List<string> journal = Importer(solde, Fichier("3015010000014;30\n"), out e);
+            Assert.AreEqual(0, e.CptError, string.Join("\n", journal));
+            string entete = "(select no_soldeentete from soldeentete where code = 'HIVER' and datedebut = '2027-01-06' and magasin and not promotion)";
+            Assert.AreEqual(2L, Lire("select count(*) from soldemagasin where actif and no_magasin in (1501, 1502) and no_soldeentete = " + entete));
+            Assert.AreEqual(0.3m, Lire("select p from soldeligne where no_article = 15012 and no_soldeentete = " + entete));
+
+            o[TImp.Solde][ChampDImportation.P].Colonne = 0;
+            o[TImp.Solde][ChampDImportation.PVS].Colonne = 2;
+            journal = Importer(solde, Fichier("3015010000014;19,90\n"), out e);
+            Assert.AreEqual(0, e.CptError, string.Join("\n", journal));
+            Assert.AreEqual(1L, Lire("select count(*) from soldeentete where code = 'HIVER'"));
+            Assert.AreEqual(19.90m, Lire("select pvs from soldeligne where p is null and no_article = 15011 and no_soldeentete = " + entete));
+            Assert.AreEqual(2L, Lire("select count(*) from soldeligne where no_soldeentete = " + entete));
+        }
+
+        [TestMethod]
+        public void Inventaire_LicenceRefusee_PuisCodesBarresDerriereLeControle()
+        {
+            string no;
+            OptionImp o = Profil(TImp.Inventaire, out no, ChampDImportation.Ean, ChampDImportation.Qte, ChampDImportation.Magasin);
+            InvalidOperationException refus = Assert.ThrowsException<InvalidOperationException>(() => new IInventaireBarres(null, Parametre.CurrentUser.Params, o, no));
+            StringAssert.Contains(refus.Message, "disponible sur option");
+
+            string f = Fichier("3000000000011;2;1501\n3000000000028;1;1501\n3000000000011;3;1501\n");
+            Extracteur e;
+            List<string> journal = Importer(ie => DerriereLaLicence(ie, o, no), f, out e);
+            Assert.AreEqual(0, e.CptError, string.Join("\n", journal));
+            string entete = string.Format("(select no_entinvbar from entinvbar where no_magasin = 1501 and libelle = '{0}')", Path.GetFileName(f));
+            Assert.AreEqual(5, Lire("select qte from invcode where code = '3000000000011' and no_entinvbar = " + entete));
+            Assert.AreEqual(2L, Lire("select count(*) from invcode where no_entinvbar = " + entete));
+        }
+
+        /// <summary>
+        /// IInventaireBarres construit sans son contrôle de licence : le constructeur de l'Extracteur puis les valeurs
+        /// initiales de ses champs
+        /// </summary>
+        private static IInventaireBarres DerriereLaLicence(IExtracteur IExtracteur, OptionImp OptionImp, string No)
+        {
+            Type t = typeof(IInventaireBarres);
+            IInventaireBarres i = (IInventaireBarres)FormatterServices.GetUninitializedObject(t);
+            typeof(Extracteur).GetConstructor(new[] { typeof(IExtracteur), typeof(IParamsValues), typeof(OptionImp), typeof(string) })
+                .Invoke(i, new object[] { IExtracteur, Parametre.CurrentUser.Params, OptionImp, No });
+            BindingFlags f = BindingFlags.NonPublic | BindingFlags.Instance;
+            t.GetField("_DicBase", f).SetValue(i, Activator.CreateInstance(t.GetField("_DicBase", f).FieldType));
+            t.GetField("_Libelle", f).SetValue(i, "");
+            t.GetField("_Date", f).SetValue(i, DateTime.Now);
+            t.GetField("_No_Magasin", f).SetValue(i, "%nil%");
+            return i;
+        }
+    }
+}
