@@ -14,6 +14,7 @@ using RepGestionBase;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
 using static Programme.Tests.mellaNia.DonneesEDI;
+using static Programme.Tests.mellaNia.TestsImportateurs;
 
 namespace Programme.Tests.mellaNia
 {
@@ -47,27 +48,6 @@ namespace Programme.Tests.mellaNia
                 o[Type][Colonnes[i]].Colonne = i + 1;
             o[Type][OptionImportion.MagasinPolaris].Donnee = TBool.True;
             return o;
-        }
-
-        private static string Fichier(string Contenu)
-        {
-            string f = Path.Combine(Path.GetTempPath(), "import-" + Guid.NewGuid().ToString("N") + ".csv");
-            File.WriteAllText(f, Contenu);
-            return f;
-        }
-
-        /// <summary>
-        /// Importe le fichier avec l'extracteur construit sur l'interface d'extraction ; rend le journal
-        /// </summary>
-        private static List<string> Importer(Func<IExtracteur, Extracteur> Creer, string Fichier, out Extracteur Extracteur)
-        {
-            ProgressTraitment t = new ProgressTraitment();
-            using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
-            {
-                Extracteur = Creer(new IEReplicateur(t, c, new RepEnvironment(), ""));
-                Extracteur.Importer(Fichier, t);
-            }
-            return t.Logs.Lignes;
         }
 
         [TestMethod]

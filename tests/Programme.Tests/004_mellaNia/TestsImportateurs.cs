@@ -33,7 +33,7 @@ namespace Programme.Tests.mellaNia
             return o;
         }
 
-        private static string Fichier(string Contenu)
+        internal static string Fichier(string Contenu)
         {
             string f = Path.Combine(Path.GetTempPath(), "import-" + Guid.NewGuid().ToString("N") + ".csv");
             File.WriteAllText(f, Contenu);
@@ -43,7 +43,7 @@ namespace Programme.Tests.mellaNia
         /// <summary>
         /// Importe le fichier avec l'extracteur construit sur l'interface de la tâche ; rend le journal
         /// </summary>
-        private static List<string> Importer(Func<IExtracteur, Extracteur> Creer, string Fichier, out Extracteur Extracteur)
+        internal static List<string> Importer(Func<IExtracteur, Extracteur> Creer, string Fichier, out Extracteur Extracteur)
         {
             ProgressTraitment t = new ProgressTraitment();
             using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
