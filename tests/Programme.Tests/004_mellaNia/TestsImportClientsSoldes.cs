@@ -34,7 +34,9 @@ namespace Programme.Tests.mellaNia
                 "insert into critmod (no_critmod, no_modele) values (1501, 1501);" +
                 "insert into code (no_code, code, type) values (1501, '3015010000014', 1);" +
                 "insert into critcode values (1501, 1, 1501);" +
-                "insert into article (no_article, no_critmod, no_libtaille, no_magasin) values (15011, 1501, 1, 1501), (15012, 1501, 1, 1502)");
+                "insert into article (no_article, no_critmod, no_libtaille, no_magasin) values (15011, 1501, 1, 1501), (15012, 1501, 1, 1502);" +
+                // numéros des lignes créées au-delà de ceux que d'autres tests donnent eux-mêmes
+                "select setval(pg_get_serial_sequence(t, 'no_' || t), 100000) from unnest(array['membre', 'carte', 'familleclient', 'adresses']) as t");
         }
 
         /// <summary>
@@ -55,7 +57,7 @@ namespace Programme.Tests.mellaNia
         {
             Executer("insert into familleclient (no_familleclient) values (1501); insert into adresses (no_adresses) values (1501);" +
                 "insert into membre (no_membre, no_familleclient, no_adresses, nom, mail, chef) values (1501, 1501, 1501, 'ancien', 'paul@exemple.fr', true);" +
-                "insert into carte (no_membre, no_typecarte, code, n_point) values (1501, 1501, 'C1502', 40)");
+                "insert into carte (no_carte, no_membre, no_typecarte, code, n_point) values (1501, 1501, 1501, 'C1502', 40)");
             string no;
             OptionImp o = Profil(TImp.Client, out no, ChampDImportation.Gencod, ChampDImportation.NomClient, ChampDImportation.PrenomClient,
                 ChampDImportation.email, ChampDImportation.Jour1, ChampDImportation.Mois1, ChampDImportation.TypeCarte, ChampDImportation.NPoint);
