@@ -52,5 +52,8 @@ namespace Parametre
         public int UNiveau4;
         public int ULibCritere;
         public int ULibModeles;
+
+        // Import des clients : pays d'une adresse sans pays (numéro ; 16384 : aucun)
+        public string PaysDefaut = "16384";
     }
 }

@@ -15,7 +15,7 @@ namespace TemplateObjet
 
         public int NbTotal;
 
-        public ProgressStep(string Titre, string Libelle, bool Dependant)
+        public ProgressStep(string Titre, string Libelle, bool Dependant = false)
         {
             this.Titre = Titre;
             this.Libelle = Libelle;
