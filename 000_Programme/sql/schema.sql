@@ -226,3 +226,31 @@ alter table ref_saison add column if not exists libelle text not null default ''
 alter table ref_sous_famille add column if not exists libelle text not null default '';
 alter table ref_grille_taille add column if not exists libelle text not null default '';
 alter table entcde add column if not exists acquittement boolean not null default false;
+
+-- 004/006 importations des mouvements (ICommande, IReception, IRecCde, ITransfert, IPrix, IVente…) : commandes et leurs
+-- lignes, réceptions (entmvt), mouvements entre magasins (mvtmagasin), changements de prix, ventes importées
+alter table entcde add column if not exists no_magasin bigint;
+alter table entcde add column if not exists no_fournisseur bigint;
+alter table entcde add column if not exists date_cde date;
+alter table entcde add column if not exists date_liv date;
+alter table entcde add column if not exists coef_pa numeric not null default 1;
+alter table entcde add column if not exists typecde int not null default 0;
+alter table entcde add column if not exists no_monnaies bigint;
+create table if not exists detcde (
+    no_detcde bigserial primary key,
+    no_entcde bigint,
+    no_article bigint,
+    qt_cde int not null default 0,
+    qt_liv int not null default 0,
+    pa numeric not null default 0,
+    pv numeric not null default 0
+);
+alter table entmvt add column if not exists coef_pa numeric not null default 1;
+alter table entmvt add column if not exists frais numeric not null default 0;
+alter table entmvt add column if not exists no_monnaies bigint;
+alter table detmvt add column if not exists pa numeric not null default 0;
+alter table mvtmagasin add column if not exists no_magasin_e bigint;
+alter table mvtmagasin add column if not exists no_magasin_r bigint;
+alter table mvtmagasin add column if not exists typemvt int not null default 0;
+alter table mvtmagasin add column if not exists coef_pa numeric not null default 1;
+alter table mvtdet add column if not exists pa numeric not null default 0;

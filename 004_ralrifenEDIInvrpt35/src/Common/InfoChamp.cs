@@ -47,6 +47,20 @@ namespace mellaNia.Common
             get { return Colonne > 0 || Fin > 0; }
         }
 
+        /// <summary>Valeur entière du champ (exception si elle n'en est pas une)</summary>
+        [XmlIgnore]
+        public int ChampInt
+        {
+            get { return Convert.ToInt32(ChampNumeric); }
+        }
+
+        /// <summary>Valeur numérique du champ, point ou virgule décimale (exception si elle n'en est pas une)</summary>
+        [XmlIgnore]
+        public decimal ChampNumeric
+        {
+            get { return decimal.Parse((Champ ?? "").Trim().Replace(',', '.'), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture); }
+        }
+
         /// <summary>Valeur oui / non du champ (1, o, oui, y, yes, true, vrai)</summary>
         [XmlIgnore]
         public bool ChampBool
