@@ -254,3 +254,33 @@ alter table mvtmagasin add column if not exists no_magasin_r bigint;
 alter table mvtmagasin add column if not exists typemvt int not null default 0;
 alter table mvtmagasin add column if not exists coef_pa numeric not null default 1;
 alter table mvtdet add column if not exists pa numeric not null default 0;
+alter table entvte add column if not exists no_vendeur bigint;
+create table if not exists changementprix (
+    no_changementprix bigserial primary key,
+    no_article bigint,
+    date_application date,
+    pv numeric not null default 0
+);
+create table if not exists site_internet (no_site_internet bigserial primary key);
+alter table site_internet add column if not exists nom text not null default '';
+create table if not exists descriptionweb (
+    no_descriptionweb bigserial primary key,
+    no_modele bigint,
+    no_site_internet bigint,
+    libelle text not null default '',
+    description text not null default ''
+);
+create table if not exists chequecadeau (
+    no_chequecadeau bigserial primary key,
+    numero text not null default '',
+    montant numeric not null default 0,
+    date_validite date,
+    no_magasin bigint
+);
+create table if not exists reservation (
+    no_reservation bigserial primary key,
+    no_article bigint,
+    qte int not null default 0,
+    nomclient text not null default '',
+    date_reservation date
+);

@@ -158,5 +158,64 @@ namespace Programme.Tests.mellaNia
             Assert.AreEqual("5", Stock(M1));
             Assert.AreEqual(0L, Lire("select count(*) from entmvt where no_magasin = " + M1));
         }
-    }
+    
+        [TestMethod]
+        public void Ventes_UneVenteParMagasinEtDate_StockBaisse_DateManquanteEnErreur()
+        {
+            OptionImp o = Profil(TImp.Vente, ChampDImportation.Magasin, ChampDImportation.DateActive, ChampDImportation.Ean, ChampDImportation.Qte, ChampDImportation.PV, ChampDImportation.PRem);
+            string code = (Convert.ToInt64(M1) + 7000).ToString();
+            Extracteur e;
+            List<string> journal = Importer(ie => new IVente(ie, null, o, No, "", "", false, "", false), code + ";;" + Ean + ";1;10;0\n", out e);
+            Assert.IsTrue(journal.Any(l => l.Contains("ERREUR") && l.Contains("Le champ Date est obligatoire")), string.Join("\n", journal));
+            Importer(ie => new IVente(ie, null, o, No, "", "", false, "", false), code + ";20/11/2026;" + Ean + ";2;10;1\n" + code + ";20/11/2026;" + Ean + ";1;10;0\n", out e);
+            Assert.AreEqual(0, e.CptError);
+            Assert.AreEqual("2", Stock(M1));
+            Assert.AreEqual("1|3|29", Lire(string.Format("select count(distinct e.no_entvte) || '|' || sum(d.qt_vte) || '|' || sum(d.pvt)::int from entvte e join ligvte l using (no_entvte) join detvte d using (no_ligvte) where e.no_magasin = {0} and e.date_vte = '2026-11-20'", M1)));
+        }
+
+        [TestMethod]
+        public void Prix_ParMagasinChoisi_PrixDeLArticleChangeADateEchue()
+        {
+            OptionImp o = Profil(TImp.Prix, ChampDImportation.Ean, ChampDImportation.PV);
+            Extracteur e;
+            Importer(ie => new IPrix(ie, null, o, No, "", "", new List<string> { M1, M2 }, J, false, ""), Ean + ";19,90\n", out e);
+            Assert.AreEqual(0, e.CptError);
+            Assert.AreEqual(2L, Lire(string.Format("select count(*) from changementprix c join article a using (no_article) where a.no_magasin in ({0}, {1}) and c.pv = 19.90 and a.pva = 19.90", M1, M2)));
+        }
+
+        [TestMethod]
+        public void DescriptionsChequesReservations_EcriventLeursLignes()
+        {
+            string modele = Convert.ToString(Lire("insert into modele (code_modele) values ('WEB" + No + "') returning no_modele"));
+            string site = Convert.ToString(Lire("insert into site_internet (nom) values ('boutique') returning no_site_internet"));
+            Extracteur e;
+            Importer(ie => new IDescription(ie, null, Profil(TImp.Description, ChampDImportation.Code_modele, ChampDImportation.LibModele, ChampDImportation.Memo), No, "", site),
+                "WEB" + No + ";Pull;Pull en laine\n", out e);
+            Assert.AreEqual(0, e.CptError);
+            Assert.AreEqual("Pull en laine", Lire(string.Format("select description from descriptionweb where no_modele = {0} and no_site_internet = {1}", modele, site)));
+
+            Importer(ie => new IChequeCad(ie, null, Profil(TImp.Cadeaux, ChampDImportation.Ident, ChampDImportation.MontantCadeaux, ChampDImportation.DateValidite_Carte), No),
+                "CC" + No + ";50;31/12/2027\n", out e);
+            Assert.AreEqual(0, e.CptError);
+            Assert.AreEqual("50|2027-12-31", Lire("select montant::int || '|' || date_validite from chequecadeau where numero = 'CC" + No + "'"));
+
+            Importer(ie => new IReservation(ie, null, Profil(TImp.Reservation, ChampDImportation.Magasin, ChampDImportation.Ean, ChampDImportation.Qte, ChampDImportation.NomClient), No),
+                (Convert.ToInt64(M1) + 7000) + ";" + Ean + ";1;Durand\n", out e);
+            Assert.AreEqual(0, e.CptError);
+            Assert.AreEqual("Durand", Lire("select nomclient from reservation where no_article = " + A1));
+        }
+
+        [TestMethod]
+        public void CalculDuCoefficient_ValeursReprises()
+        {
+            using (global::Mouvements.Utilitaires.CalCulCoef f = new global::Mouvements.Utilitaires.CalCulCoef())
+            {
+                f.SetValues(new[] { 1.1m, 10m, 0m, 0m, 5m });
+                Assert.AreEqual(1.1495m, f.Coef);
+                int tag;
+                CollectionAssert.AreEqual(new[] { 1.1m, 10m, 0m, 0m, 5m }, f.GetValues(out tag));
+                Assert.AreEqual(1 | 2 | 16, tag);
+            }
+        }
+}
 }

@@ -149,10 +149,20 @@ namespace mellaNia.Importateur
         /// </summary>
         protected long Article(long No_Magasin)
         {
+            long no_critmod;
+            return Article(No_Magasin, out no_critmod);
+        }
+
+        /// <summary>
+        /// Article du magasin désigné par le gencod de la ligne, et sa déclinaison
+        /// </summary>
+        protected long Article(long No_Magasin, out long No_CritMod)
+        {
             string ean = Obligatoire(ChampDImportation.Ean, "Ean");
             long[] code = _Stock.RetourCode(ean);
             if (code == null)
                 throw new UEG_Exception((int)enErrorCode.UEG_Exception, LoadPack.StringFormat("gencod \"{0}\" inconnu", ean));
+            No_CritMod = code[0];
             return _Stock.No_Article(code, No_Magasin);
         }
         #endregion
