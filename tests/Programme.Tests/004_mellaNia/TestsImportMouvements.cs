@@ -28,7 +28,7 @@ namespace Programme.Tests.mellaNia
         [TestInitialize]
         public void Donnees()
         {
-            foreach (string t in new[] { "magasin", "modele", "critmod", "libtaille", "code", "article", "entcde", "entmvt", "ligmvt", "mvtmagasin", "mvtlig" })
+            foreach (string t in new[] { "magasin", "modele", "critmod", "libtaille", "code", "article", "entcde", "entmvt", "ligmvt", "mvtmagasin", "mvtlig", "entvte", "ligvte", "detvte" })
                 Lire(string.Format("select setval(pg_get_serial_sequence('{0}', 'no_{0}'), greatest((select max(no_{0}) from {0}), nextval(pg_get_serial_sequence('{0}', 'no_{0}'))))", t));
             M1 = Convert.ToString(Lire("insert into magasin (code_magasin, nom) values (0, 'M1') returning no_magasin"));
             M2 = Convert.ToString(Lire("insert into magasin (code_magasin, nom) values (0, 'M2') returning no_magasin"));
@@ -167,8 +167,8 @@ namespace Programme.Tests.mellaNia
             Extracteur e;
             List<string> journal = Importer(ie => new IVente(ie, null, o, No, "", "", false, "", false), code + ";;" + Ean + ";1;10;0\n", out e);
             Assert.IsTrue(journal.Any(l => l.Contains("ERREUR") && l.Contains("Le champ Date est obligatoire")), string.Join("\n", journal));
-            Importer(ie => new IVente(ie, null, o, No, "", "", false, "", false), code + ";20/11/2026;" + Ean + ";2;10;1\n" + code + ";20/11/2026;" + Ean + ";1;10;0\n", out e);
-            Assert.AreEqual(0, e.CptError);
+            journal = Importer(ie => new IVente(ie, null, o, No, "", "", false, "", false), code + ";20/11/2026;" + Ean + ";2;10;1\n" + code + ";20/11/2026;" + Ean + ";1;10;0\n", out e);
+            Assert.AreEqual(0, e.CptError, string.Join("\n", journal));
             Assert.AreEqual("2", Stock(M1));
             Assert.AreEqual("1|3|29", Lire(string.Format("select count(distinct e.no_entvte) || '|' || sum(d.qt_vte) || '|' || sum(d.pvt)::int from entvte e join ligvte l using (no_entvte) join detvte d using (no_ligvte) where e.no_magasin = {0} and e.date_vte = '2026-11-20'", M1)));
         }

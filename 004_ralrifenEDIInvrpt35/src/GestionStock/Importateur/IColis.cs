@@ -28,10 +28,7 @@ namespace mellaNia.Importateur
 
         protected override void Import(ProgressTraitment Source, int Cpt, string Ligne)
         {
-            string ean = Obligatoire(ChampDImportation.Ean, "Ean");
-            long[] code = _Stock.RetourCode(ean);
-            if (code == null)
-                throw new UEG_Exception((int)enErrorCode.UEG_Exception, LoadPack.StringFormat("gencod \"{0}\" inconnu", ean));
+            long[] code = Code();
             string grille = Obligatoire(ChampDImportation.NomGrille, "Grille de colisage");
             long? no = MetierColis.LoadFromColisGrilleLibelle(_Contexte, grille).GetColisGrilleNoColisGrille();
             if (!no.HasValue)

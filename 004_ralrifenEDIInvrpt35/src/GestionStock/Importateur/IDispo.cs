@@ -31,12 +31,9 @@ namespace mellaNia.Importateur
 
         protected override void Import(ProgressTraitment Source, int Cpt, string Ligne)
         {
-            string ean = Obligatoire(ChampDImportation.Ean, "Ean");
-            long[] code = _Stock.RetourCode(ean);
-            if (code == null)
-                throw new UEG_Exception((int)enErrorCode.UEG_Exception, LoadPack.StringFormat("gencod \"{0}\" inconnu", ean));
+            long[] code = Code();
             if (Numero(_No_Marque).HasValue && _IExtracteur.DonneeMoiLeNoDe(Source, string.Format("SELECT m.no_marque FROM critmod AS c JOIN modele AS m USING(no_modele) WHERE c.no_critmod = {0}", code[0])) != _No_Marque)
-                throw new UEG_Exception((int)enErrorCode.UEG_Exception, LoadPack.StringFormat("gencod \"{0}\" d'une autre marque", ean));
+                throw new UEG_Exception((int)enErrorCode.UEG_Exception, LoadPack.StringFormat("gencod \"{0}\" d'une autre marque", _InfoImportation[ChampDImportation.Ean].Champ));
             MetierDisponibilite.TypeDispo type;
             if (!Enum.TryParse(Obligatoire(ChampDImportation.TypeDispo, "Type de disponibilité"), true, out type))
                 throw new UEG_Exception((int)enErrorCode.UEG_Exception, LoadPack.StringFormat("type de disponibilité \"{0}\" inconnu", _InfoImportation[ChampDImportation.TypeDispo].Champ));

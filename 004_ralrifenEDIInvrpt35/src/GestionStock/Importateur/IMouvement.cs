@@ -158,12 +158,21 @@ namespace mellaNia.Importateur
         /// </summary>
         protected long Article(long No_Magasin, out long No_CritMod)
         {
+            long[] code = Code();
+            No_CritMod = code[0];
+            return _Stock.No_Article(code, No_Magasin);
+        }
+
+        /// <summary>
+        /// Déclinaison et taille (no_critmod, no_libtaille) du gencod de la ligne (champ Ean) ; gencod inconnu : exception
+        /// </summary>
+        protected long[] Code()
+        {
             string ean = Obligatoire(ChampDImportation.Ean, "Ean");
             long[] code = _Stock.RetourCode(ean);
             if (code == null)
                 throw new UEG_Exception((int)enErrorCode.UEG_Exception, LoadPack.StringFormat("gencod \"{0}\" inconnu", ean));
-            No_CritMod = code[0];
-            return _Stock.No_Article(code, No_Magasin);
+            return code;
         }
         #endregion
 
