@@ -21,7 +21,7 @@ namespace mellaNia.Importateur
         protected decimal _Coef;
         protected decimal _Frais;
         protected Dictionary<string, MetierReception> _Receptions = new Dictionary<string, MetierReception>();
-        protected Instructions _Livraisons = new Instructions();
+        private readonly Instructions _Livraisons = new Instructions();
 
         public IReception(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque,
             string No_Magasin, DateTime Date, decimal Coef, decimal Frais, bool ForcerMonnaies, string No_Monnaies)
