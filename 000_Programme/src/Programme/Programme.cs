@@ -53,6 +53,10 @@ namespace Programme
         internal static void Initialiser(NameValueCollection Parametres)
         {
             ChaineConnexion = Parametres["ConnexionSQL"];
+            // POLARIS_BASE : une autre base que celle des paramètres (./start.sh la crée)
+            string b = Environment.GetEnvironmentVariable("POLARIS_BASE");
+            if (!string.IsNullOrEmpty(b))
+                ChaineConnexion = new NpgsqlConnectionStringBuilder(ChaineConnexion) { Database = b }.ConnectionString;
             Utilisateur = Parametres["Utilisateur"] ?? "";
             NoProfil = Parametres["NoProfil"] ?? "";
             DossierTemp = Parametres["DossierTemp"] ?? Path.GetTempPath();
