@@ -785,3 +785,61 @@ create table if not exists invcode (
     code text not null default '',
     qte int not null default 0
 );
+
+-- 004/006 importations des mouvements (ICommande, IReception, IRecCde, ITransfert, IPrix, IVente…) : commandes et leurs
+-- lignes, réceptions (entmvt), mouvements entre magasins (mvtmagasin), changements de prix, ventes importées
+alter table entcde add column if not exists no_magasin bigint;
+alter table entcde add column if not exists no_fournisseur bigint;
+alter table entcde add column if not exists date_cde date;
+alter table entcde add column if not exists date_liv date;
+alter table entcde add column if not exists coef_pa numeric not null default 1;
+alter table entcde add column if not exists typecde int not null default 0;
+alter table entcde add column if not exists no_monnaies bigint;
+create table if not exists detcde (
+    no_detcde bigserial primary key,
+    no_entcde bigint,
+    no_article bigint,
+    qt_cde int not null default 0,
+    qt_liv int not null default 0,
+    pa numeric not null default 0,
+    pv numeric not null default 0
+);
+alter table entmvt add column if not exists coef_pa numeric not null default 1;
+alter table entmvt add column if not exists frais numeric not null default 0;
+alter table entmvt add column if not exists no_monnaies bigint;
+alter table detmvt add column if not exists pa numeric not null default 0;
+alter table mvtmagasin add column if not exists no_magasin_e bigint;
+alter table mvtmagasin add column if not exists no_magasin_r bigint;
+alter table mvtmagasin add column if not exists typemvt int not null default 0;
+alter table mvtmagasin add column if not exists coef_pa numeric not null default 1;
+alter table mvtdet add column if not exists pa numeric not null default 0;
+alter table entvte add column if not exists no_vendeur bigint;
+create table if not exists changementprix (
+    no_changementprix bigserial primary key,
+    no_article bigint,
+    date_application date,
+    pv numeric not null default 0
+);
+create table if not exists site_internet (no_site_internet bigserial primary key);
+alter table site_internet add column if not exists nom text not null default '';
+create table if not exists descriptionweb (
+    no_descriptionweb bigserial primary key,
+    no_modele bigint,
+    no_site_internet bigint,
+    libelle text not null default '',
+    description text not null default ''
+);
+create table if not exists chequecadeau (
+    no_chequecadeau bigserial primary key,
+    numero text not null default '',
+    montant numeric not null default 0,
+    date_validite date,
+    no_magasin bigint
+);
+create table if not exists reservation (
+    no_reservation bigserial primary key,
+    no_article bigint,
+    qte int not null default 0,
+    nomclient text not null default '',
+    date_reservation date
+);
