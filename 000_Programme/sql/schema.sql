@@ -468,6 +468,7 @@ create table if not exists classification (
     no_grille_taille bigint
 );
 insert into classification (no_classification) values (16384) on conflict do nothing;
+alter table classification add column if not exists no_grille_taille bigint;
 create table if not exists grille_taille (
     no_grille_taille bigserial primary key,
     libelle text not null default '',
@@ -535,6 +536,10 @@ alter table modele
     add column if not exists propriete38 text,
     add column if not exists propriete39 text,
     add column if not exists propriete40 text;
+-- propriétés des modèles sans valeur : null (le bloc de 005 les avait voulues non nulles)
+alter table modele alter column propriete1 drop not null, alter column propriete2 drop not null, alter column propriete8 drop not null,
+    alter column propriete9 drop not null, alter column propriete10 drop not null, alter column propriete11 drop not null,
+    alter column propriete12 drop not null;
 alter table critmod alter column no_niveau2 set default 16384;
 alter table critmod
     add column if not exists no_niveau1 bigint not null default 16384,
@@ -629,6 +634,7 @@ create table if not exists monnaies (
     libelle text not null default '',
     parite numeric not null default 1
 );
+alter table monnaies add column if not exists parite numeric not null default 1;
 alter table magasin add column if not exists no_monnaies bigint;
 create table if not exists tmpmodele (
     no_tmpmodele bigserial primary key,

@@ -31,134 +31,27 @@ namespace Referencier.Importateur
 
             var reader = new DesignProgress.Traitment();
             var oEClient = new IEClient(reader, null, nom);
-            Extracteur extracteur = null;
-            switch (TImp)
+            Extracteur extracteur = new ParamsExtracteur
             {
-                case TImp.Modele:
-                    extracteur = IModele.CreateIModele(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix, avCollection.Choix, avMarque.Choix, avSaison.Choix, avMultiMagModele.GetListMags(), vCheckMonnaies.Checked, avRechMonnaies.Choix, vTempListe.Checked);
-                    break;
-                case TImp.Commande:
-                    extracteur = new ICommande(oEClient, Parametre.CurrentUser.Params, _OptionImp,
-                        avReferencier.Choix, avCollection.Choix, avMarque.Choix, avMagasinCde.Choix, avDateCde.Date, vCoef_PaCde.Value, avDateLivPre.Date,
-                        (RepCommon.TypeCde)avTypeCde.SelectedItem, vCheckMonnaies.Checked, avRechMonnaies.Choix);
-                    break;
-                case TImp.CommandeTwo:
-                    extracteur = new ICommandeTwo(oEClient, Parametre.CurrentUser.Params, _OptionImp,
-                        avReferencier.Choix, avCollection.Choix, avMarque.Choix, avMagasinCde.Choix, avDateCde.Date, vCoef_PaCde.Value, avDateLivPre.Date,
-                        (RepCommon.TypeCde)avTypeCde.SelectedItem, vCheckMonnaies.Checked, avRechMonnaies.Choix);
-                    break;
-                case TImp.Reception:
-                    extracteur = new IReception(oEClient, Parametre.CurrentUser.Params, _OptionImp,
-                        avReferencier.Choix, avCollection.Choix, avMarque.Choix, avMagasinRec.Choix, avDateRec.Date, vCoef_PaRec.Value, vFraisRec.Value, vCheckMonnaies.Checked,
-                        avRechMonnaies.Choix);
-                    break;
-                case TImp.RecCde:
-                    extracteur = new IRecCde(oEClient, Parametre.CurrentUser.Params, _OptionImp,
-                        avReferencier.Choix, avCollection.Choix, avMarque.Choix, avMagasinRecCde.Choix, avDateRecCde.Date, vCoef_PaRecCde.Value, vFraisRecCde.Value, vCheckMonnaies.Checked,
-                        avRechMonnaies.Choix);
-                    break;
-                case TImp.Prix:
-                    extracteur = new IPrix(oEClient, Parametre.CurrentUser.Params, _OptionImp,
-                        avReferencier.Choix, avCollection.Choix, avMarque.Choix, avMultiMagPrix.GetListMags(), avDatePrix.Date, vCheckMonnaies.Checked,
-                        avRechMonnaies.Choix);
-                    break;
-                case TImp.Vente:
-                    extracteur = new IVente(oEClient, Parametre.CurrentUser.Params, _OptionImp,
-                        avReferencier.Choix, avRechSousFamille.Choix, avVendeur.Choix, vCheckMonnaies.Checked, avRechMonnaies.Choix, vSansModifStock.Checked);
-                    break;
-                case TImp.Categorie1:
-                    extracteur = new ICategorie1(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Categorie2:
-                    extracteur = new ICategorie2(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Categorie3:
-                    extracteur = new ICategorie3(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Categorie4:
-                    extracteur = new ICategorie4(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Niveau1:
-                    extracteur = new INiveau1(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Niveau2:
-                    extracteur = new INiveau2(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Niveau3:
-                    extracteur = new INiveau3(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Niveau4:
-                    extracteur = new INiveau4(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Taille:
-                    extracteur = new ITaille(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.TailleGrille:
-                    extracteur = new ITailleGrille(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Saison:
-                    extracteur = new ISaison(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Collection:
-                    extracteur = new ICollection(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Magasin:
-                    extracteur = new IMagasin(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Marque:
-                    extracteur = new IMarque(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.SousFamille:
-                    extracteur = new ISous_Famille(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Referencier:
-                    extracteur = new IReferencier(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Inventaire:
-                    // Vérification de l'option
-                    if (LienSGBDM.SGBDM.Replicateur.CurrentLicence.HaveOption(IOLicence.IOLicenceOptions.Inventaire))
-                        extracteur = new IInventaireBarres(oEClient, Parametre.CurrentUser.Params,
-                            _OptionImp, avReferencier.Choix);
-                    else
-                    {
+                No_Param_Referencier = avReferencier.Choix, No_Collection = avCollection.Choix, No_Marque = avMarque.Choix, No_Saison = avSaison.Choix,
+                ForcerMonnaies = vCheckMonnaies.Checked, No_Monnaies = avRechMonnaies.Choix,
+                ListMagasinModele = avMultiMagModele.GetListMags(), TempListe = vTempListe.Checked,
+                No_MagasinCde = avMagasinCde.Choix, DateCde = avDateCde.Date, Coef_PaCde = vCoef_PaCde.Value, DateLivPre = avDateLivPre.Date, TypeCde = (RepCommon.TypeCde)avTypeCde.SelectedItem,
+                No_MagasinRec = avMagasinRec.Choix, DateRec = avDateRec.Date, Coef_PaRec = vCoef_PaRec.Value, FraisRec = vFraisRec.Value,
+                No_MagasinRecCde = avMagasinRecCde.Choix, DateRecCde = avDateRecCde.Date, Coef_PaRecCde = vCoef_PaRecCde.Value, FraisRecCde = vFraisRecCde.Value,
+                ListMagasinPrix = avMultiMagPrix.GetListMags(), DatePrix = avDatePrix.Date,
+                No_Sous_Famille = avRechSousFamille.Choix, No_Vendeur = avVendeur.Choix, SansModifStock = vSansModifStock.Checked,
+                No_MagasinE = avMagasinE.Choix, No_MagasinR = avMagasinR.Choix, Coef_PaTra = vCoef_PaTra.Value, TypeUniversalMvt = (ralrifen_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt)avTypeUniversalMvt.SelectedItem,
+                No_Site = avRechFileSite.Choix,
+                ListMagasinSolde = avMultiMagSolde.GetListMags(), DateDebS = avDateDebS.Date, DateFinS = avDateFinS.Date, Promo = vPromo.Checked, TypeMagasin = vMagasin.Checked, TypeInternet = vInternet.Checked, Code = vtextCode.Text,
+                No_MagasinClient = avMagasinClient.Choix
+            }.Creer(TImp, oEClient, Parametre.CurrentUser.Params, _OptionImp);
+            if (TImp == TImp.Inventaire && extracteur == null)
+            {
                         MessageBox.Show(FindForm(),
                                         LoadPack.Translate("L'import d'inventaires est disponible sur option, si vous souhaitez utiliser ce module contactez votre revendeur."),
                                         LoadPack.Translate("Option indisponible"));
                         return;
-                    }
-                    break;
-                case TImp.Cadeaux:
-                    extracteur = new IChequeCad(oEClient, Parametre.CurrentUser.Params,
-                            _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Transfert:
-                    extracteur = new ITransfert(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix,
-                        avCollection.Choix, avMarque.Choix, avMagasinE.Choix, avMagasinR.Choix, avDateRec.Date, vCoef_PaTra.Value, (ralrifen_GestionStock.Metier.Mouvement.MetierMvt.TypeUniversalMvt)avTypeUniversalMvt.SelectedItem);
-                    break;
-                case TImp.AcquittementCde:
-                    extracteur = new IAcquittementCde(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.ChangementDeModele:
-                    extracteur = new IChangementDeModele(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Disponibilite:
-                    extracteur = new IDispo(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix, avMarque.Choix);
-                    break;
-                case TImp.Colis:
-                    extracteur = new IColis(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Description:
-                    extracteur = new IDescription(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix, avMarque.Choix, avRechFileSite.Choix);
-                    break;
-                case TImp.Reservation:
-                    extracteur = new IReservation(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix);
-                    break;
-                case TImp.Solde:
-                    extracteur = new ISolde(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix, avMarque.Choix, avMultiMagSolde.GetListMags(), avDateDebS.Date, avDateFinS.Date, vCheckMonnaies.Checked, avRechMonnaies.Choix, vPromo.Checked, vMagasin.Checked, vInternet.Checked, vtextCode.Text);
-                    break;
-                case TImp.Client:
-                    extracteur = new IClient(oEClient, Parametre.CurrentUser.Params, _OptionImp, avReferencier.Choix, avMagasinClient.Choix);
-                    break;
             }
 
             var verification = new DesignProgress.Traitment();
