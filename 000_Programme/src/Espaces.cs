@@ -32,3 +32,5 @@ namespace LienSGBDM.Attributs { }
 namespace LienSGBDM.Enumerations { }
 namespace Templates.ExtensionMethode { }
 namespace ExtractionWindow { }
+namespace RepCommon.Browser.Items { }
+namespace mellaNia.Imports { }

@@ -11,5 +11,9 @@ namespace IOLicence
         Poste_Referencier_Inventaire,
         /// <summary>Import des inventaires de dotation (fenêtre d'importation)</summary>
         InventaireDotation,
+        /// <summary>Import des plans de promotion (tâche d'importation automatique)</summary>
+        Promo,
+        /// <summary>Observatoire des prix (codes GMAP adaptés)</summary>
+        OBSERVATOIRE,
     }
 }

@@ -43,7 +43,7 @@ namespace Listes
         /// <summary>
         /// Styles de cellules proposés par la liste (BListViewData.Apparence)
         /// </summary>
-        public readonly List<BStyle> StyleCase = new List<BStyle>();
+        public readonly BStyles StyleCase = new BStyles();
 
         #region Événements
 

@@ -8,6 +8,17 @@ namespace Listes
     /// </summary>
     public class BStyle : Component
     {
+        public BStyle()
+        {
+        }
+
+        /// <summary>
+        /// Style d'une liste (ajouté ensuite à sa StyleCase)
+        /// </summary>
+        public BStyle(BListView Liste)
+        {
+        }
+
         public Color BackColor { get; set; } = Color.White;
         public Color ForeColor { get; set; } = SystemColors.ControlText;
         public Color CadreColor { get; set; } = Color.Black;
@@ -23,5 +34,10 @@ namespace Listes
         /// Faux : la cellule s'écrit avec les couleurs et la police du style plutôt que celles de la liste
         /// </summary>
         public bool EcritureStyleDefaut { get; set; } = true;
+
+        /// <summary>
+        /// Vrai : la police de la liste est gardée
+        /// </summary>
+        public bool FixFont { get; set; } = true;
     }
 }

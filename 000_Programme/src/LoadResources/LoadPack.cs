@@ -15,6 +15,14 @@ namespace LoadResources
         /// </summary>
         public static readonly string ProductName = "Polaris";
 
+        /// <summary>
+        /// Langue des textes
+        /// </summary>
+        public static System.Globalization.CultureInfo CurrentCulture
+        {
+            get { return System.Globalization.CultureInfo.GetCultureInfo("fr-FR"); }
+        }
+
         public static string Translate(this string Texte)
         {
             return Texte;

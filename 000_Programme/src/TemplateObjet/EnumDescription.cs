@@ -17,6 +17,16 @@ namespace TemplateObjet
             return Valeur is Enum ? ReturnDescription((Enum)Valeur) : System.Convert.ToString(Valeur);
         }
 
+        /// <summary>
+        /// Libellé de la valeur si elle a un attribut [Description] ("" sinon, Culture : langue des textes)
+        /// </summary>
+        public static string ReturnDescriptionIfExists(System.Globalization.CultureInfo Culture, Enum Valeur)
+        {
+            FieldInfo champ = Valeur.GetType().GetField(Valeur.ToString());
+            DescriptionAttribute attribut = champ == null ? null : champ.GetCustomAttribute<DescriptionAttribute>();
+            return attribut == null ? "" : attribut.Description;
+        }
+
         public static string ReturnDescription(this Enum Valeur)
         {
             FieldInfo champ = Valeur.GetType().GetField(Valeur.ToString());

@@ -6,7 +6,7 @@ using IOLicence;
 using IOLicence.LicenceSGBD.RepNavi;
 using Listes;
 using System.Drawing;
-using mellaNia.TacheCron.CronArgsImportation;
+using static mellaNia.TacheCron.CronArgsImportation;
 using LoadResources;
 using System.Windows.Forms;
 using TemplateObjet;

@@ -434,7 +434,7 @@ namespace Referencier.Utilitaires
             (_OptionImport.TypeImportations & TImp.Fai) == TImp.Fai ||
             (_OptionImport.TypeImportations & TImp.Transfert) == TImp.Transfert;
 
-            InfoImportation InfoImportmvexterne = _OptionImp[TImp.Commande];
+            InfoImportation InfoImportmvexterne = _OptionImp[TImp.Transfert];
             if (!InfoImportmvexterne[ChampDImportation.DossierEmetteur].Actif && ((_OptionImport.TypeImportations & TImp.Transfert) == TImp.Transfert))
             {
                 avMagasinE.Enabled = true;
