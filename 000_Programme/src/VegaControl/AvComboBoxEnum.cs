@@ -50,6 +50,19 @@ namespace VegaControl
             Remplir(Items.Cast<object>().Where(v => !retirees.Contains(v)).ToList());
         }
 
+        /// <summary>
+        /// Valeur choisie ; une valeur absente de la liste laisse le choix tel qu'il est (comme le ComboBox de .NET)
+        /// </summary>
+        public new object SelectedItem
+        {
+            get { return base.SelectedItem; }
+            set
+            {
+                if (value == null || Items.Contains(value))
+                    base.SelectedItem = value;
+            }
+        }
+
         private void Remplir(IEnumerable<object> Valeurs)
         {
             object choix = SelectedItem;

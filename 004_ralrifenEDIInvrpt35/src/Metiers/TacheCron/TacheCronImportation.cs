@@ -37,7 +37,7 @@ namespace mellaNia.TacheCron
 
         private void _Importer(ContexteReplicateur ctx)
         {
-            string xml = ctx.SqlGet<string>("SELECT donneexml FROM param_referencier WHERE no_param_referencier::text = '{0}'", _Configuration.No_Param_Referencier.Replace("'", "''"));
+            string xml = ctx.SqlGet<string>("SELECT donneexml FROM param_referencier WHERE no_param_referencier::text = {0}", _Configuration.No_Param_Referencier);
             OptionImp option = string.IsNullOrEmpty(xml) ? null : SerializableXml<OptionImp>.LoadFromXML(xml);
             if (option == null)
             {
@@ -48,9 +48,12 @@ namespace mellaNia.TacheCron
             ie.SetLog(ctx.Logs);
             CronArgsImportation c = _Configuration;
             string magasin = c.ListMagasin.Count > 0 ? c.ListMagasin[0] : c.No_Magasin;
+            // sans marque, saison ni collection choisies : la ligne « aucun » de leur table
+            string aucun = ralrifen_GestionStock.Metier.MetierModele.Aucun.ToString();
             ParamsExtracteur p = new ParamsExtracteur
             {
-                No_Param_Referencier = c.No_Param_Referencier, No_Marque = c.No_Marque, No_Saison = c.No_Saison,
+                No_Param_Referencier = c.No_Param_Referencier, No_Collection = aucun,
+                No_Marque = c.No_Marque != "" ? c.No_Marque : aucun, No_Saison = c.No_Saison != "" ? c.No_Saison : aucun,
                 ForcerMonnaies = c.ForcerMonnaies, No_Monnaies = c.No_Monnaies,
                 ListMagasinModele = c.ListMagasin, TempListe = c.TempListe,
                 No_MagasinCde = magasin, Coef_PaCde = c.Coef_Pa, TypeCde = c.TypeCde,
