@@ -29,7 +29,7 @@ namespace Referencier
         }
 
         /// <summary>
-        /// Entrées du module : les tâches automatisées d'exportation EDI et d'importation, la liste des référenciers, la fenêtre d'importation et les écrans de mappage
+        /// Entrées du module : les tâches automatisées d'exportation EDI, d'importation et des photos par dossier, la liste des référenciers, la fenêtre d'importation et les écrans de mappage
         /// des codes des fournisseurs (titres des catégories et des niveaux repris du comportement local)
         /// </summary>
         protected override PluginEntry[] GetEntries()
@@ -39,6 +39,7 @@ namespace Referencier
             return new PluginEntry[] {
                 new PluginCronTache(LoadPack.Translate("Exportation EDI"), typeof(mellaNia.TacheCron.TacheCronExportEDI), "Referencier.Utilitaires.ArgsExportEDI, Referencier", LoadPack.Translate("Import - Export"), new CSTRights[] { CSTRights.Auto_OnlySuper }),
                 new PluginCronTache(LoadPack.Translate("Importation automatique"), typeof(mellaNia.TacheCron.TacheCronImportation), "Referencier.Utilitaires.ArgsImportations, Referencier", LoadPack.Translate("Import - Export"), new CSTRights[] { CSTRights.Auto_OnlySuper }),
+                new PluginCronTache(LoadPack.Translate("Photos par dossier"), typeof(mellaNia.TacheCron.TacheCronPhotoParDossier), "Referencier.Utilitaires.ArgsPhotoParDossier, Referencier", LoadPack.Translate("Import - Export"), new CSTRights[] { CSTRights.Auto_OnlySuper }),
                 new VFormPluginEntry("Referencier", menu + LoadPack.Translate("&Référenciers"), "", typeof(Parametrages.ListeReferencier), new CSTRights[] { (CSTRights)222 }),
                 new VFormPluginEntry("Importation", menu + LoadPack.Translate("&Importations"), "", typeof(Importateur.InterfaceImportation), new CSTRights[] { (CSTRights)222 }),
                 new VFormPluginEntry("ParamCategorie", menu + "Mappage catégorie 1", "", typeof(TableRef.RefCategorie1), mappage) { ReloadTitle = ReloadTitleCat1 },

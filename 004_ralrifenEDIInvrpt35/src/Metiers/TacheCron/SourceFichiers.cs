@@ -34,15 +34,17 @@ namespace mellaNia.TacheCron
         }
 
         /// <summary>
-        /// Noms des fichiers qui répondent au masque
+        /// Noms des fichiers qui répondent à l'un des masques (séparés par des points-virgules)
         /// </summary>
-        public List<string> Liste(string Masque)
+        public List<string> Liste(string Masques)
         {
-            if (string.IsNullOrEmpty(Masque))
-                Masque = "*";
-            if (Dossier)
-                return Directory.Exists(_URL.Path) ? Directory.GetFiles(_URL.Path, Masque).Select(Path.GetFileName).OrderBy(n => n).ToList() : new List<string>();
-            return _Client.GetFileList(_Source, Masque).OrderBy(n => n).ToList();
+            IEnumerable<string> noms = new List<string>();
+            foreach (string masque in (string.IsNullOrEmpty(Masques) ? "*" : Masques).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                if (!Dossier)
+                    noms = noms.Concat(_Client.GetFileList(_Source, masque.Trim()));
+                else if (Directory.Exists(_URL.Path))
+                    noms = noms.Concat(Directory.GetFiles(_URL.Path, masque.Trim()).Select(Path.GetFileName));
+            return noms.Distinct().OrderBy(n => n).ToList();
         }
 
         /// <summary>
