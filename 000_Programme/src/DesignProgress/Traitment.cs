@@ -51,6 +51,9 @@ namespace DesignProgress
             Thread t = new Thread(() =>
             {
                 Exception erreur = Travailler();
+                // fenêtre fermée pendant le travail (une validation au départ du focus) : rien à lui rendre
+                if (Owner.IsDisposed || !Owner.IsHandleCreated)
+                    return;
                 Owner.BeginInvoke((Action)(() =>
                 {
                     f.Close();

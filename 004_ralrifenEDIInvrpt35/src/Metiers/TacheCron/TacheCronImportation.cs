@@ -19,11 +19,20 @@ namespace mellaNia.TacheCron
     {
         protected override void Run(ContexteReplicateur ctx, CronTacheRunOutArgs OutArgs)
         {
-            using (ctx.UseLog("Importation", true, true, true, false))
+            Executer(ctx, OutArgs, "Importation", _Importer);
+        }
+
+        /// <summary>
+        /// Exécute le travail d'une tâche d'importation dans la section Titre du journal ; une erreur ou un
+        /// avertissement du journal met le résultat en erreur, le journal est son message
+        /// </summary>
+        internal static void Executer(ContexteReplicateur ctx, CronTacheRunOutArgs OutArgs, string Titre, Action<ContexteReplicateur> Travail)
+        {
+            using (ctx.UseLog(Titre, true, true, true, false))
             {
                 try
                 {
-                    _Importer(ctx);
+                    Travail(ctx);
                 }
                 catch (Exception e)
                 {

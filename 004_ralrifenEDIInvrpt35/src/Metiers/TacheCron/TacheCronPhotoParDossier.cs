@@ -28,20 +28,7 @@ namespace mellaNia.TacheCron
 
         protected override void Run(ContexteReplicateur ctx, CronTacheRunOutArgs OutArgs)
         {
-            using (ctx.UseLog("Importation des photos", true, true, true, false))
-            {
-                try
-                {
-                    _Importer(ctx);
-                }
-                catch (Exception e)
-                {
-                    ctx.Logs.Error(e);
-                }
-                OutArgs.IsError = ctx.Logs.HasErrors || ctx.Logs.HasWarning;
-                ctx.Logs.Info("Fin du traitement");
-                OutArgs.Message += TemplateObjet.API.SUlogInfo.GetLien(ctx.Logs);
-            }
+            TacheCronImportation.Executer(ctx, OutArgs, "Importation des photos", _Importer);
         }
 
         /// <summary>
