@@ -5,7 +5,6 @@ using mellaNia.Common;
 using mellaNia.Utilitaire;
 using ralrifen_GestionStock.Metier.Mouvement;
 using RepCommon;
-using RepGestionBase.Replication;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
 
@@ -68,15 +67,8 @@ namespace mellaNia.Importateur
 
         public override void Enregistrement(ProgressTraitment Source)
         {
-            EtapeEcriture(Source, _Commandes.Count);
-            Instructions instructions = new Instructions();
-            foreach (MetierCommande cde in _Commandes.Values)
-            {
-                cde.Instructions(instructions);
-                IExtracteur.Message(LoadPack.StringFormat(cde.Nouvelle ? "Création de la commande {0} ({1})" : "Commande {0} ({1}) complétée", cde.No_EntCde, cde.Tag));
-                Source.Stats.CurrentNbMade++;
-            }
-            Envoyer(Source, instructions);
+            Enregistrer(Source, _Commandes.Values, (cde, i) => cde.Instructions(i),
+                cde => LoadPack.StringFormat(cde.Nouvelle ? "Création de la commande {0} ({1})" : "Commande {0} ({1}) complétée", cde.No_EntCde, cde.Tag), null);
         }
     }
 }

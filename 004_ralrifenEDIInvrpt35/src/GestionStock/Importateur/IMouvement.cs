@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using LoadResources;
 using logger;
 using mellaNia.Common;
@@ -186,6 +187,24 @@ namespace mellaNia.Importateur
             instructions.AddRange(Document);
             instructions.Add(AddControlFile());
             _IExtracteur.SendToReplicateur(Source, instructions);
+        }
+
+        /// <summary>
+        /// Écrit chaque document (ses instructions, son message au journal), puis envoie le tout suivi de Suite
+        /// </summary>
+        protected void Enregistrer<T>(ProgressTraitment Source, ICollection<T> Documents, Action<T, Instructions> Ecrire, Func<T, string> Message, Instructions Suite)
+        {
+            EtapeEcriture(Source, Documents.Count);
+            Instructions instructions = new Instructions();
+            foreach (T document in Documents)
+            {
+                Ecrire(document, instructions);
+                IExtracteur.Message(Message(document));
+                Source.Stats.CurrentNbMade++;
+            }
+            if (Suite != null)
+                instructions.AddRange(Suite);
+            Envoyer(Source, instructions);
         }
 
         /// <summary>

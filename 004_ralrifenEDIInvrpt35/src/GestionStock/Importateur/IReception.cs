@@ -69,16 +69,7 @@ namespace mellaNia.Importateur
 
         public override void Enregistrement(ProgressTraitment Source)
         {
-            EtapeEcriture(Source, _Receptions.Count);
-            Instructions instructions = new Instructions();
-            foreach (MetierReception rec in _Receptions.Values)
-            {
-                rec.Instructions(instructions);
-                IExtracteur.Message(LoadPack.StringFormat("Création de la réception {0}", rec.No_EntMvt));
-                Source.Stats.CurrentNbMade++;
-            }
-            instructions.AddRange(_Livraisons);
-            Envoyer(Source, instructions);
+            Enregistrer(Source, _Receptions.Values, (rec, i) => rec.Instructions(i), rec => LoadPack.StringFormat("Création de la réception {0}", rec.No_EntMvt), _Livraisons);
         }
     }
 }

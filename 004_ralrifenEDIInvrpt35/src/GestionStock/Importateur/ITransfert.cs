@@ -5,7 +5,6 @@ using logger;
 using mellaNia.Common;
 using mellaNia.Utilitaire;
 using ralrifen_GestionStock.Metier.Mouvement;
-using RepGestionBase.Replication;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
 
@@ -63,15 +62,8 @@ namespace mellaNia.Importateur
 
         public override void Enregistrement(ProgressTraitment Source)
         {
-            EtapeEcriture(Source, _Mouvements.Count);
-            Instructions instructions = new Instructions();
-            foreach (MetierMvt mvt in _Mouvements.Values)
-            {
-                mvt.Instructions(instructions);
-                IExtracteur.Message(LoadPack.StringFormat("Transfert {0} du magasin {1} au magasin {2}", mvt.No_MvtMagasin, mvt.No_MagasinE, mvt.No_MagasinR));
-                Source.Stats.CurrentNbMade++;
-            }
-            Envoyer(Source, instructions);
+            Enregistrer(Source, _Mouvements.Values, (mvt, i) => mvt.Instructions(i),
+                mvt => LoadPack.StringFormat("Transfert {0} du magasin {1} au magasin {2}", mvt.No_MvtMagasin, mvt.No_MagasinE, mvt.No_MagasinR), null);
         }
     }
 }

@@ -4,7 +4,6 @@ using LoadResources;
 using mellaNia.Common;
 using mellaNia.Utilitaire;
 using ralrifen_GestionStock.Metier.Mouvement;
-using RepGestionBase.Replication;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
 
@@ -53,15 +52,8 @@ namespace mellaNia.Importateur
 
         public override void Enregistrement(ProgressTraitment Source)
         {
-            EtapeEcriture(Source, _Ventes.Count);
-            Instructions instructions = new Instructions();
-            foreach (MetierVente vente in _Ventes.Values)
-            {
-                vente.Instructions(instructions);
-                IExtracteur.Message(LoadPack.StringFormat("Ventes du {0:d} au magasin {1}", vente.Date, vente.No_Magasin));
-                Source.Stats.CurrentNbMade++;
-            }
-            Envoyer(Source, instructions);
+            Enregistrer(Source, _Ventes.Values, (vente, i) => vente.Instructions(i),
+                vente => LoadPack.StringFormat("Ventes du {0:d} au magasin {1}", vente.Date, vente.No_Magasin), null);
         }
     }
 }
