@@ -57,14 +57,15 @@ namespace Programme.Tests.mellaNia
         }
 
         /// <summary>
-        /// Importe le fichier dans les deux magasins ; rend le journal
+        /// Importe le fichier dans les deux magasins (sans marque par défaut : le profil lit la marque, la fenêtre n'en
+        /// propose pas) ; rend le journal
         /// </summary>
         private static List<string> Importer(OptionImp Profil, string No, string Fichier, out IModeleNew Import)
         {
             ProgressTraitment t = new ProgressTraitment();
             using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
             {
-                Import = IModeleNew.CreateIModele(new IEReplicateur(t, c, new RepEnvironment(), ""), Parametre.CurrentUser.Params, Profil, No, "16384", "16384", "16384",
+                Import = IModeleNew.CreateIModele(new IEReplicateur(t, c, new RepEnvironment(), ""), Parametre.CurrentUser.Params, Profil, No, "16384", "", "16384",
                     new List<string> { _Mag1, _Mag2 }, false, "", false);
                 Import.Importer(Fichier, t);
             }

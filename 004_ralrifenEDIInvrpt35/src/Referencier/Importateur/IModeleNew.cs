@@ -219,9 +219,9 @@ namespace mellaNia.Importateur
 		#endregion
 		public IModeleNew(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque, string No_Saison, List<string> ListMagasin, bool ForcerMonnaies, string No_Monnaies) : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_Collection, ForcerMonnaies, No_Monnaies)
 		{
-			this._No_Saison = Convert.ToInt64(No_Saison);
+			this._No_Saison = Convert.ToInt64(No_Saison == "" ? null : No_Saison);
 			this._ListMagasin = ListMagasin.Select(x => Convert.ToInt64(x)).ToList();
-			this._No_Marque = Convert.ToInt64(No_Marque);
+			this._No_Marque = Convert.ToInt64(No_Marque == "" ? null : No_Marque);
 			this._RModele = new RModele(this, No_Marque);
 			this._Chemindetravail = IExtracteur.TmpPath + "import-photo";
 			if (!Directory.Exists(this._Chemindetravail))
