@@ -60,13 +60,13 @@ namespace Programme.Tests.mellaNia
         /// Importe le fichier dans les deux magasins (sans marque par défaut : le profil lit la marque, la fenêtre n'en
         /// propose pas) ; rend le journal
         /// </summary>
-        private static List<string> Importer(OptionImp Profil, string No, string Fichier, out IModeleNew Import)
+        private static List<string> Importer(OptionImp Profil, string No, string Fichier, out IModeleNew Import, bool ListeTemporaire = false)
         {
             ProgressTraitment t = new ProgressTraitment();
             using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
             {
                 Import = IModeleNew.CreateIModele(new IEReplicateur(t, c, new RepEnvironment(), ""), Parametre.CurrentUser.Params, Profil, No, "16384", "", "16384",
-                    new List<string> { _Mag1, _Mag2 }, false, "", false);
+                    new List<string> { _Mag1, _Mag2 }, false, "", ListeTemporaire);
                 Import.Importer(Fichier, t);
             }
             return t.Logs.Lignes;
@@ -206,6 +206,18 @@ namespace Programme.Tests.mellaNia
                 }
             }
             Assert.AreEqual("8,9", Lire("select string_agg(distinct a.pa_hc::text, ',') from article a join critmod c using(no_critmod) join modele m using(no_modele) where m.code_modele = 'TM-GANT'"));
+        }
+
+        [TestMethod]
+        public void ListeTemporaire_ModeleMisEnAttenteDansTmpmodele()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            IModeleNew im;
+            List<string> journal = Importer(o, no, Fichier("TM-CAPE;Cape;PULL;LDN;Bleu;U;3760001000122;30;79\n"), out im, true);
+            Assert.AreEqual(0, im.CptError, string.Join("\n", journal));
+            Assert.IsNull(Modele("TM-CAPE", "no_modele"));
+            Assert.AreEqual(_SousFamille, Convert.ToString(Lire("select no_classification from tmpmodele where modele like '%\"Code_Modele\":\"TM-CAPE\"%'")));
         }
 
         [TestMethod]
