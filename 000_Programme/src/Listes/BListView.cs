@@ -20,7 +20,20 @@ namespace Listes
         public delegate void PSelectedIndexChanged(object sender, EventArgs e);
 
         public readonly List<BColumnHeader> Columns = new List<BColumnHeader>();
-        public BListViewItemCollection Items = new BListViewItemCollection();
+        private BListViewItemCollection _Items = new BListViewItemCollection();
+
+        /// <summary>
+        /// Lignes de la liste ; en donner de nouvelles les affiche
+        /// </summary>
+        public BListViewItemCollection Items
+        {
+            get { return _Items; }
+            set
+            {
+                _Items = value ?? new BListViewItemCollection();
+                Afficher();
+            }
+        }
 
         /// <summary>
         /// Contrôles de saisie des cellules : 0 est la zone de texte, les listes ajoutent les leurs
@@ -126,9 +139,10 @@ namespace Listes
             Grille.CurrentCellDirtyStateChanged += (s, e) => { if (Grille.CurrentCell is DataGridViewCheckBoxCell) Grille.CommitEdit(DataGridViewDataErrorContexts.Commit); };
             Grille.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && e.ColumnIndex >= 0) Saisir(e.RowIndex, e.ColumnIndex); };
             Grille.CellClick += Grille_CellClick;
+            // un clic dans la grille est un clic sur la liste
+            Grille.CellClick += (s, e) => { if (e.RowIndex >= 0) OnClick(EventArgs.Empty); };
             Grille.CellMouseEnter += (s, e) => { PreSelect = LigneDe(e.RowIndex); PreColSelect = e.ColumnIndex < 0 ? -1 : _ColonnesGrille[e.ColumnIndex].Key.Index; };
             Grille.SelectionChanged += (s, e) => SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
-            Grille.Click += (s, e) => OnClick(e);
             Grille.KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.F2 && Grille.CurrentCell != null)
@@ -191,8 +205,9 @@ namespace Listes
             set
             {
                 DataGridViewRow r = value < 0 || value >= Items.Count ? null : Grille.Rows.Cast<DataGridViewRow>().FirstOrDefault(l => l.Tag == Items[value]);
-                if (r != null)
-                    Grille.CurrentCell = r.Cells[Grille.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
+                DataGridViewColumn col = Grille.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible);
+                if (r != null && col != null)
+                    Grille.CurrentCell = r.Cells[col.Index];
             }
         }
 
@@ -257,6 +272,9 @@ namespace Listes
         protected internal void Afficher()
         {
             AnnuleSaisie();
+            // la ligne choisie et le défilement sont gardés d'un affichage à l'autre
+            BListViewItem choisie = Grille.CurrentRow?.Tag as BListViewItem;
+            int haut = Grille.FirstDisplayedScrollingRowIndex;
             Grille.CellValueChanged -= Grille_CellValueChanged;
             Grille.Rows.Clear();
             Grille.Columns.Clear();
@@ -285,10 +303,24 @@ namespace Listes
                 AppliquerStyles(Grille.Rows[r], item);
             }
             Grille.CellValueChanged += Grille_CellValueChanged;
+            if (choisie != null && Items.Contains(choisie))
+                Selected = Items.IndexOf(choisie);
+            if (haut >= 0 && haut < Grille.Rows.Count)
+                Grille.FirstDisplayedScrollingRowIndex = haut;
             ApresConstructionListe?.Invoke(this, new EventBrowseArgs());
         }
 
         /// <summary>
+        /// Une liste encore jamais affichée montre au moins ses colonnes
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (Grille.Columns.Count == 0)
+                Afficher();
+        }
+
+                /// <summary>
         /// Texte d'une cellule : par procStyle s'il y en a un, les valeurs d'un tableau séparées d'espaces, mis en forme
         /// </summary>
         private string Texte(BListViewItem Item, BColumnHeader Colonne)
