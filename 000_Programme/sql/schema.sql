@@ -264,7 +264,6 @@ alter table magasin add column if not exists adresse1 text not null default '',
     add column if not exists dimanche_hd text, add column if not exists dimanche_hf text,
     add column if not exists t_lastmodif timestamp not null default now();
 alter table modele add column if not exists no_classification bigint,
-    add column if not exists no_collection bigint,
     add column if not exists coderef text not null default '',
     add column if not exists propriete1 text not null default '',
     add column if not exists propriete2 text not null default '',
