@@ -14,8 +14,7 @@ namespace TemplateObjet.API
         {
             string chiffres = new string(Code.Where(char.IsDigit).ToArray());
             chiffres = (chiffres.Length > 12 ? chiffres.Substring(0, 12) : chiffres).PadLeft(12, '0');
-            int somme = chiffres.Select((c, i) => (c - '0') * (i % 2 == 0 ? 1 : 3)).Sum();
-            return chiffres + ((10 - somme % 10) % 10);
+            return chiffres + ralrifen_GestionStock.Metier.MetierGencod.CleEan(chiffres);
         }
     }
 }
