@@ -144,6 +144,252 @@ create table detmvt (
     t_flag_type int not null default 0
 );
 
+-- 005 Splio : clients, cartes, bons, abonnements, magasins, ventes, produits (tâches S1 à S5), fusion des clients
+create table if not exists internaldatas (data_name text primary key);
+alter table internaldatas add column if not exists data_value text;
+create table if not exists pays (no_pays bigserial primary key);
+alter table pays add column if not exists pays text not null default '',
+    add column if not exists codeiso text not null default '',
+    add column if not exists iso_3166a2 text not null default '';
+create table if not exists adresses (no_adresses bigserial primary key);
+alter table adresses add column if not exists adresse1 text not null default '',
+    add column if not exists adresse2 text not null default '',
+    add column if not exists adresse3 text not null default '',
+    add column if not exists code_postal text not null default '',
+    add column if not exists ville text not null default '',
+    add column if not exists no_pays bigint,
+    add column if not exists t_lastmaj timestamp not null default now();
+create table if not exists familleclient (no_familleclient bigserial primary key);
+alter table familleclient add column if not exists no_magasin bigint,
+    add column if not exists date_create timestamp not null default now(),
+    add column if not exists t_lastmaj timestamp not null default now();
+create table if not exists membre (no_membre bigserial primary key);
+alter table membre add column if not exists no_familleclient bigint,
+    add column if not exists no_adresses bigint,
+    add column if not exists mail text not null default '',
+    add column if not exists tel1 text not null default '',
+    add column if not exists tel2 text not null default '',
+    add column if not exists nom text not null default '',
+    add column if not exists prenom text not null default '',
+    add column if not exists aa1 int not null default 0,
+    add column if not exists mm1 int not null default 0,
+    add column if not exists jj1 int not null default 0,
+    add column if not exists sexe int not null default 0,
+    add column if not exists ident text not null default '',
+    add column if not exists chef boolean not null default false,
+    add column if not exists modifanniversaire date,
+    add column if not exists quarantaine int not null default 0,
+    add column if not exists t_lastmodif timestamp not null default now(),
+    add column if not exists t_lastmaj timestamp not null default now();
+create table if not exists carte (no_carte bigserial primary key);
+alter table carte add column if not exists no_membre bigint,
+    add column if not exists vente numeric not null default 0,
+    add column if not exists n_passage int not null default 0,
+    add column if not exists n_point int not null default 0,
+    add column if not exists quarantaine int not null default 0,
+    add column if not exists t_lastmodif timestamp not null default now();
+create table if not exists bon (no_bon bigserial primary key);
+alter table bon add column if not exists no_membre bigint,
+    add column if not exists no_code bigint,
+    add column if not exists montant numeric,
+    add column if not exists type_bon int not null default 1,
+    add column if not exists libelle text not null default '',
+    add column if not exists date_emis date,
+    add column if not exists date_validite date,
+    add column if not exists date_retour date,
+    add column if not exists n_retour int not null default 0,
+    add column if not exists quarantaine int not null default 0;
+create table if not exists cachemembre (no_membre bigint not null);
+alter table cachemembre add column if not exists prefix text not null,
+    add column if not exists cle text not null;
+create table if not exists mappage (nomtable text not null);
+alter table mappage add column if not exists vno_interne bigint not null,
+    add column if not exists no_interne bigint,
+    add column if not exists t_lastmodif timestamp not null default now();
+create table if not exists clidiffusion (no_clidiffusion bigint primary key);
+alter table clidiffusion add column if not exists libelle text not null default '';
+insert into clidiffusion values (32768, 'Courriel'), (49152, 'SMS') on conflict do nothing;
+create table if not exists clidiffusionlien (no_clidiffusionlien bigserial primary key);
+alter table clidiffusionlien add column if not exists no_membre bigint,
+    add column if not exists no_clidiffusion bigint,
+    add column if not exists dateentrer timestamp not null default now(),
+    add column if not exists t_lastmodif timestamp not null default now();
+create table if not exists modreg (no_ligvte bigint);
+alter table modreg add column if not exists no_reglement bigint,
+    add column if not exists rg numeric not null default 0;
+create table if not exists reglement (no_reglement bigserial primary key);
+alter table reglement add column if not exists type_reg text not null default '';
+create table if not exists rev_user (no_rev_user bigserial primary key);
+alter table rev_user add column if not exists nom text not null default '',
+    add column if not exists prenom text not null default '';
+create table if not exists collection (no_collection bigserial primary key);
+alter table collection add column if not exists libelle text not null default '';
+create table if not exists niveau1 (no_niveau1 bigserial primary key, libelle text not null default '');
+create table if not exists niveau3 (no_niveau3 bigserial primary key, libelle text not null default '');
+create table if not exists niveau4 (no_niveau4 bigserial primary key, libelle text not null default '');
+create table if not exists classification (no_classification bigserial primary key);
+alter table classification add column if not exists no_classificationlien bigint,
+    add column if not exists libelle text not null default '',
+    add column if not exists t_coderef text not null default '';
+create table if not exists urlproduit (no_critmod bigint);
+alter table urlproduit add column if not exists no_magasin bigint,
+    add column if not exists url text not null default '',
+    add column if not exists typeurl int not null default 0,
+    add column if not exists index int not null default 0;
+create table if not exists listesequencephoto (no_sequencephoto bigint);
+alter table listesequencephoto add column if not exists no_photo bigint,
+    add column if not exists index int not null default 0;
+alter table societe add column if not exists siret text not null default '',
+    add column if not exists code_naf text not null default '',
+    add column if not exists t_lastmodif timestamp not null default now();
+alter table magasin add column if not exists adresse1 text not null default '',
+    add column if not exists adresse2 text not null default '',
+    add column if not exists adresse3 text not null default '',
+    add column if not exists code_postal text not null default '',
+    add column if not exists no_pays bigint,
+    add column if not exists exterieur boolean not null default false,
+    add column if not exists longitude numeric,
+    add column if not exists latitude numeric,
+    add column if not exists mail1 text not null default '',
+    add column if not exists tel1 text not null default '',
+    add column if not exists quarantaine int not null default 0,
+    add column if not exists jourouverture int not null default 0,
+    add column if not exists horaires text not null default '',
+    add column if not exists lundi_hd text, add column if not exists lundi_hf text,
+    add column if not exists mardi_hd text, add column if not exists mardi_hf text,
+    add column if not exists mercredi_hd text, add column if not exists mercredi_hf text,
+    add column if not exists jeudi_hd text, add column if not exists jeudi_hf text,
+    add column if not exists vendredi_hd text, add column if not exists vendredi_hf text,
+    add column if not exists samedi_hd text, add column if not exists samedi_hf text,
+    add column if not exists dimanche_hd text, add column if not exists dimanche_hf text,
+    add column if not exists t_lastmodif timestamp not null default now();
+alter table modele add column if not exists no_classification bigint,
+    add column if not exists coderef text not null default '',
+    add column if not exists propriete1 text not null default '',
+    add column if not exists propriete2 text not null default '',
+    add column if not exists propriete8 text not null default '',
+    add column if not exists propriete9 text not null default '',
+    add column if not exists propriete10 text not null default '',
+    add column if not exists propriete11 text not null default '',
+    add column if not exists propriete12 text not null default '',
+    add column if not exists t_lastmaj timestamp not null default now();
+alter table critmod add column if not exists coderef text not null default '',
+    add column if not exists libelle text not null default '',
+    add column if not exists no_sequencephoto bigint,
+    add column if not exists no_niveau1 bigint,
+    add column if not exists no_niveau3 bigint,
+    add column if not exists no_niveau4 bigint,
+    add column if not exists t_lastmaj timestamp not null default now();
+alter table critcode add column if not exists no_dispotaille bigint;
+alter table article add column if not exists no_dispotaille bigint,
+    add column if not exists pa numeric not null default 0,
+    add column if not exists t_dateinsert timestamp not null default now(),
+    add column if not exists t_lastmodif timestamp not null default now();
+alter table ligvte add column if not exists no_carte bigint,
+    add column if not exists pvtttc numeric not null default 0,
+    add column if not exists pvtht numeric not null default 0,
+    add column if not exists remisettc numeric not null default 0,
+    add column if not exists nomlogiciel text not null default '',
+    add column if not exists typeventeinternet int not null default 0,
+    add column if not exists annulation boolean not null default false,
+    add column if not exists heureutc timestamp,
+    add column if not exists no_rev_user bigint,
+    add column if not exists t_lastmodif timestamp not null default now();
+alter table detvte add column if not exists pvtttc numeric not null default 0,
+    add column if not exists tva numeric not null default 0,
+    add column if not exists remiseartttc numeric not null default 0,
+    add column if not exists typeensemble text not null default '',
+    add column if not exists heure timestamp,
+    add column if not exists t_lastmodif timestamp not null default now();
+-- référence d'un produit : celle du modèle suivie de celle de sa couleur
+create or replace function coderef(text, text) returns text language sql immutable as
+    $$ select coalesce($1, '') || coalesce($2, '') $$;
+-- classification d'un modèle, de la racine à son nœud : code puis libellé de chaque niveau
+create or replace function getsclassification(bigint) returns text[] language sql stable as $$
+    with recursive c(no_classification, no_classificationlien, t_coderef, libelle, profondeur) as (
+        select no_classification, no_classificationlien, t_coderef, libelle, 0 from classification where no_classification = $1
+        union all
+        select p.no_classification, p.no_classificationlien, p.t_coderef, p.libelle, c.profondeur + 1
+        from classification p join c on p.no_classification = c.no_classificationlien)
+    select coalesce(array_agg(v order by profondeur desc, o), '{}') from c, lateral (values (1, t_coderef), (2, libelle)) as x(o, v) $$;
+-- 008 Alimentation, alertes de la caisse (HTMLAlerte) : vente en cours, carte du membre, son type, ses cadeaux, ses comptes
+alter table magasin add column if not exists exterieur boolean not null default false;
+alter table entvte add column if not exists modeecole boolean not null default false;
+alter table ligvte add column if not exists no_carte bigint;
+alter table ligvte add column if not exists encours boolean not null default false;
+alter table ligvte add column if not exists montantfid numeric not null default 0;
+alter table ligvte add column if not exists fidactive boolean not null default false;
+alter table ligvte add column if not exists boncadeaux text not null default '';
+create table if not exists modreg (no_ligvte bigint);
+alter table modreg add column if not exists rg numeric not null default 0;
+alter table modreg add column if not exists erreur text not null default '';
+create table if not exists membre (no_membre bigserial primary key);
+alter table membre add column if not exists mail text not null default '';
+alter table membre add column if not exists tel1 text not null default '';
+alter table membre add column if not exists tel2 text not null default '';
+alter table membre add column if not exists jj1 int not null default 0;
+alter table membre add column if not exists mm1 int not null default 0;
+alter table membre add column if not exists jj2 int not null default 0;
+alter table membre add column if not exists mm2 int not null default 0;
+alter table membre add column if not exists jj3 int not null default 0;
+alter table membre add column if not exists mm3 int not null default 0;
+create table if not exists typecarte (no_typecarte bigserial primary key);
+alter table typecarte add column if not exists libelle text not null default '';
+alter table typecarte add column if not exists point boolean not null default false;
+alter table typecarte add column if not exists fidelite boolean not null default false;
+alter table typecarte add column if not exists cadeau boolean not null default false;
+alter table typecarte add column if not exists minpoint int not null default 0;
+alter table typecarte add column if not exists actioncarte int not null default 0;
+create table if not exists carte (no_carte bigserial primary key);
+alter table carte add column if not exists no_membre bigint;
+alter table carte add column if not exists no_typecarte bigint;
+alter table carte add column if not exists n_point int not null default 0;
+alter table carte add column if not exists date_validite date;
+alter table carte add column if not exists quarantaine int not null default 0;
+create table typecartemagasin (
+    no_typecarte bigint not null,
+    no_magasin bigint not null
+);
+create table cadeautypecarte (
+    no_cadeautypecarte bigserial primary key,
+    no_typecarte bigint not null,
+    libelle text not null default '',
+    point int not null default 0,
+    montant numeric,
+    pourcentage numeric,
+    cheque boolean not null default false
+);
+-- comptes en cours d'un membre : type 0 crédit, 1 chèque différé ; restant : ce qui reste dû
+create table compteclient (
+    no_compteclient bigserial primary key,
+    no_membre bigint not null,
+    type int not null default 0,
+    montant numeric not null default 0,
+    restant numeric not null default 0
+);
+
+-- 001 Mailing : les mailings, les clients visés par leurs SMS (téléphone portable tel1), les monnaies des bons
+create table mailing (
+    no_mailing bigserial primary key,
+    libelle text not null default '',
+    sms_message text not null default '',
+    bons text not null default ''
+);
+create table if not exists membre (
+    no_membre bigserial primary key
+);
+alter table membre add column if not exists nom text not null default '';
+alter table membre add column if not exists prenom text not null default '';
+alter table membre add column if not exists tel1 text not null default '';
+alter table membre add column if not exists quarantaine int not null default 0;
+create table if not exists monnaies (
+    no_monnaies bigserial primary key
+);
+alter table monnaies add column if not exists code text not null default '';
+alter table monnaies add column if not exists libelle text not null default '';
+insert into monnaies (no_monnaies, code, libelle) values (1, 'EUR', 'Euro') on conflict do nothing;
+select setval(pg_get_serial_sequence('monnaies', 'no_monnaies'), (select max(no_monnaies) from monnaies));
+
 -- 006 Referencier : profils d'importation (param_referencier.donneexml : XML de mellaNia.Common.OptionImp), fournisseurs,
 -- mappages des codes des fournisseurs (ref_<x> : code_<x> du fournisseur -> no_<x> local) et leurs tables locales
 create table if not exists fournisseur (no_fournisseur bigserial primary key);
@@ -221,6 +467,7 @@ create table if not exists classification (
     no_grille_taille bigint
 );
 insert into classification (no_classification) values (16384) on conflict do nothing;
+alter table classification add column if not exists no_grille_taille bigint;
 create table if not exists grille_taille (
     no_grille_taille bigserial primary key,
     libelle text not null default '',
@@ -288,6 +535,10 @@ alter table modele
     add column if not exists propriete38 text,
     add column if not exists propriete39 text,
     add column if not exists propriete40 text;
+-- propriétés des modèles sans valeur : null (le bloc de 005 les avait voulues non nulles)
+alter table modele alter column propriete1 drop not null, alter column propriete2 drop not null, alter column propriete8 drop not null,
+    alter column propriete9 drop not null, alter column propriete10 drop not null, alter column propriete11 drop not null,
+    alter column propriete12 drop not null;
 alter table critmod alter column no_niveau2 set default 16384;
 alter table critmod
     add column if not exists no_niveau1 bigint not null default 16384,
@@ -382,6 +633,7 @@ create table if not exists monnaies (
     libelle text not null default '',
     parite numeric not null default 1
 );
+alter table monnaies add column if not exists parite numeric not null default 1;
 alter table magasin add column if not exists no_monnaies bigint;
 create table if not exists tmpmodele (
     no_tmpmodele bigserial primary key,
@@ -429,62 +681,7 @@ alter table ref_marque add column if not exists libelle text not null default ''
 alter table ref_saison add column if not exists libelle text not null default '';
 alter table ref_sous_famille add column if not exists libelle text not null default '';
 alter table ref_grille_taille add column if not exists libelle text not null default '';
-
--- 008 Alimentation, alertes de la caisse (HTMLAlerte) : vente en cours, carte du membre, son type, ses cadeaux, ses comptes
-alter table magasin add column if not exists exterieur boolean not null default false;
-alter table entvte add column if not exists modeecole boolean not null default false;
-alter table ligvte add column if not exists no_carte bigint;
-alter table ligvte add column if not exists encours boolean not null default false;
-alter table ligvte add column if not exists montantfid numeric not null default 0;
-alter table ligvte add column if not exists fidactive boolean not null default false;
-alter table ligvte add column if not exists boncadeaux text not null default '';
-create table if not exists modreg (no_ligvte bigint);
-alter table modreg add column if not exists rg numeric not null default 0;
-alter table modreg add column if not exists erreur text not null default '';
-create table if not exists membre (no_membre bigserial primary key);
-alter table membre add column if not exists mail text not null default '';
-alter table membre add column if not exists tel1 text not null default '';
-alter table membre add column if not exists tel2 text not null default '';
-alter table membre add column if not exists jj1 int not null default 0;
-alter table membre add column if not exists mm1 int not null default 0;
-alter table membre add column if not exists jj2 int not null default 0;
-alter table membre add column if not exists mm2 int not null default 0;
-alter table membre add column if not exists jj3 int not null default 0;
-alter table membre add column if not exists mm3 int not null default 0;
-create table if not exists typecarte (no_typecarte bigserial primary key);
-alter table typecarte add column if not exists libelle text not null default '';
-alter table typecarte add column if not exists point boolean not null default false;
-alter table typecarte add column if not exists fidelite boolean not null default false;
-alter table typecarte add column if not exists cadeau boolean not null default false;
-alter table typecarte add column if not exists minpoint int not null default 0;
-alter table typecarte add column if not exists actioncarte int not null default 0;
-create table if not exists carte (no_carte bigserial primary key);
-alter table carte add column if not exists no_membre bigint;
-alter table carte add column if not exists no_typecarte bigint;
-alter table carte add column if not exists n_point int not null default 0;
-alter table carte add column if not exists date_validite date;
-alter table carte add column if not exists quarantaine int not null default 0;
-create table typecartemagasin (
-    no_typecarte bigint not null,
-    no_magasin bigint not null
-);
-create table cadeautypecarte (
-    no_cadeautypecarte bigserial primary key,
-    no_typecarte bigint not null,
-    libelle text not null default '',
-    point int not null default 0,
-    montant numeric,
-    pourcentage numeric,
-    cheque boolean not null default false
-);
--- comptes en cours d'un membre : type 0 crédit, 1 chèque différé ; restant : ce qui reste dû
-create table compteclient (
-    no_compteclient bigserial primary key,
-    no_membre bigint not null,
-    type int not null default 0,
-    montant numeric not null default 0,
-    restant numeric not null default 0
-);
+alter table entcde add column if not exists acquittement boolean not null default false;
 
 -- 004 importations des clients, des soldes et des inventaires (IClient, ISolde, IInventaireBarres) : familles, membres,
 -- adresses, cartes et listes de diffusion des clients ; plans de solde, leurs magasins et prix ; inventaires par codes barres
@@ -592,4 +789,62 @@ create table if not exists invcode (
     no_entinvbar bigint not null,
     code text not null default '',
     qte int not null default 0
+);
+
+-- 004/006 importations des mouvements (ICommande, IReception, IRecCde, ITransfert, IPrix, IVente…) : commandes et leurs
+-- lignes, réceptions (entmvt), mouvements entre magasins (mvtmagasin), changements de prix, ventes importées
+alter table entcde add column if not exists no_magasin bigint;
+alter table entcde add column if not exists no_fournisseur bigint;
+alter table entcde add column if not exists date_cde date;
+alter table entcde add column if not exists date_liv date;
+alter table entcde add column if not exists coef_pa numeric not null default 1;
+alter table entcde add column if not exists typecde int not null default 0;
+alter table entcde add column if not exists no_monnaies bigint;
+create table if not exists detcde (
+    no_detcde bigserial primary key,
+    no_entcde bigint,
+    no_article bigint,
+    qt_cde int not null default 0,
+    qt_liv int not null default 0,
+    pa numeric not null default 0,
+    pv numeric not null default 0
+);
+alter table entmvt add column if not exists coef_pa numeric not null default 1;
+alter table entmvt add column if not exists frais numeric not null default 0;
+alter table entmvt add column if not exists no_monnaies bigint;
+alter table detmvt add column if not exists pa numeric not null default 0;
+alter table mvtmagasin add column if not exists no_magasin_e bigint;
+alter table mvtmagasin add column if not exists no_magasin_r bigint;
+alter table mvtmagasin add column if not exists typemvt int not null default 0;
+alter table mvtmagasin add column if not exists coef_pa numeric not null default 1;
+alter table mvtdet add column if not exists pa numeric not null default 0;
+alter table entvte add column if not exists no_vendeur bigint;
+create table if not exists changementprix (
+    no_changementprix bigserial primary key,
+    no_article bigint,
+    date_application date,
+    pv numeric not null default 0
+);
+create table if not exists site_internet (no_site_internet bigserial primary key);
+alter table site_internet add column if not exists nom text not null default '';
+create table if not exists descriptionweb (
+    no_descriptionweb bigserial primary key,
+    no_modele bigint,
+    no_site_internet bigint,
+    libelle text not null default '',
+    description text not null default ''
+);
+create table if not exists chequecadeau (
+    no_chequecadeau bigserial primary key,
+    numero text not null default '',
+    montant numeric not null default 0,
+    date_validite date,
+    no_magasin bigint
+);
+create table if not exists reservation (
+    no_reservation bigserial primary key,
+    no_article bigint,
+    qte int not null default 0,
+    nomclient text not null default '',
+    date_reservation date
 );

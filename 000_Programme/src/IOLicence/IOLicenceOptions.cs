@@ -9,5 +9,11 @@ namespace IOLicence
         Inventaire,
         /// <summary>Import des inventaires par codes barres sur le poste du référencier</summary>
         Poste_Referencier_Inventaire,
+        /// <summary>Import des inventaires de dotation (fenêtre d'importation)</summary>
+        InventaireDotation,
+        /// <summary>Import des plans de promotion (tâche d'importation automatique)</summary>
+        Promo,
+        /// <summary>Observatoire des prix (codes GMAP adaptés)</summary>
+        OBSERVATOIRE,
     }
 }

@@ -18,6 +18,16 @@ namespace Parametre
         public string EvtClient2 = "Évènement 2";
         public readonly ThemeUtilisateur Theme = new ThemeUtilisateur();
 
+        /// <summary>
+        /// Monnaie proposée par défaut (no_monnaies)
+        /// </summary>
+        public string MonnaieDefaut = "1";
+
+        /// <summary>
+        /// Collection proposée par défaut (numéro, vide : aucune)
+        /// </summary>
+        public string CollectionDefaut = "";
+
         // Import des modèles : décimales des prix, taille maximale d'une grille, taxe et étiquette par défaut
         // (numéros ; "" : les plus employées), sous-famille et catégories exigées (1) avant l'import automatique,
         // plus grand côté des photos importées (pixels, 0 : inchangées)
@@ -33,6 +43,15 @@ namespace Parametre
         public int UCategorie3;
         public int UCategorie4;
         public int DiaporamaInsertClientPhotoMaxSize = 1024;
+        // Saisie manuelle des modèles (ImportManuel) : zones montrées (-1 : cachées)
+        public int UCollection;
+        public int USaison;
+        public int UNiveau1;
+        public int UNiveau2;
+        public int UNiveau3;
+        public int UNiveau4;
+        public int ULibCritere;
+        public int ULibModeles;
 
         // Import des clients : pays d'une adresse sans pays (numéro ; 16384 : aucun)
         public string PaysDefaut = "16384";

@@ -13,14 +13,43 @@ namespace TemplateObjet
         public readonly SUlog Logs = new SUlog();
 
         /// <summary>
-        /// Avancement du traitement
+        /// Avancement affiché du traitement
         /// </summary>
         public readonly ProgressStats Stats = new ProgressStats();
 
+        public ProgressTraitment()
+        {
+        }
+
         /// <summary>
-        /// Résultat rendu par le traitement à celui qui l'a lancé
+        /// Traitement nommé Titre, dans le traitement Parent, écrivant aussi dans Log (chacun peut être null)
+        /// </summary>
+        public ProgressTraitment(LoadResources.LString Titre, ProgressTraitment Parent, logger.ULog Log)
+        {
+        }
+
+        #region Données du traitement
+
+        /// <summary>
+        /// Données données au traitement à son lancement
+        /// </summary>
+        public object ContextDatas;
+
+        /// <summary>
+        /// Résultat rendu par le traitement
         /// </summary>
         public object ContextReturnData;
+
+        /// <summary>
+        /// Résultat rendu sous forme de tableau
+        /// </summary>
+        public object[] ContextReturnDatas
+        {
+            get { return ContextReturnData as object[]; }
+            set { ContextReturnData = value; }
+        }
+
+        #endregion
 
         /// <summary>
         /// Section Titre du journal : son début, et sa fin quand on la libère

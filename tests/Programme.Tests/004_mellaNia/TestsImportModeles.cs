@@ -57,15 +57,16 @@ namespace Programme.Tests.mellaNia
         }
 
         /// <summary>
-        /// Importe le fichier dans les deux magasins ; rend le journal
+        /// Importe le fichier dans les deux magasins (sans marque par défaut : le profil lit la marque, la fenêtre n'en
+        /// propose pas) ; rend le journal
         /// </summary>
-        private static List<string> Importer(OptionImp Profil, string No, string Fichier, out IModeleNew Import)
+        private static List<string> Importer(OptionImp Profil, string No, string Fichier, out IModeleNew Import, bool ListeTemporaire = false)
         {
             ProgressTraitment t = new ProgressTraitment();
             using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
             {
-                Import = IModeleNew.CreateIModele(new IEReplicateur(t, c, new RepEnvironment(), ""), Parametre.CurrentUser.Params, Profil, No, "16384", "16384", "16384",
-                    new List<string> { _Mag1, _Mag2 }, false, "", false);
+                Import = IModeleNew.CreateIModele(new IEReplicateur(t, c, new RepEnvironment(), ""), Parametre.CurrentUser.Params, Profil, No, "16384", "", "16384",
+                    new List<string> { _Mag1, _Mag2 }, false, "", ListeTemporaire);
                 Import.Importer(Fichier, t);
             }
             return t.Logs.Lignes;
@@ -145,6 +146,137 @@ namespace Programme.Tests.mellaNia
             Assert.IsTrue(journal.Any(l => l.Contains("ERREUR") && l.Contains("3760001000062 n'est pas un EAN valide")), string.Join("\n", journal));
             Assert.IsNull(Modele("TM-GILET", "no_modele"));
             Assert.AreEqual(0L, Lire("select count(*) from code where code = '3760001000062'"));
+        }
+
+        [TestMethod]
+        public void SaisieManuelle_ModeleEnAttente_CompleteDansImportManuel()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            o[TImp.Modele][OptionImportion.SaisieManuel].Donnee = TBool.True;
+            IModeleNew im;
+            List<string> journal = Importer(o, no, Fichier("TM-ECHARPE;Echarpe;PULL;LDN;Noir;U;3760001000078;8;19\n"), out im);
+            Assert.IsNull(Modele("TM-ECHARPE", "no_modele"), string.Join("\n", journal));
+            Assert.AreEqual(1, im.DicListeModele.Count);
+            string sf = Convert.ToString(Lire("insert into sous_famille (libelle, no_groupe_taxe, no_etiquette) values ('Accessoires', 1, 1) returning no_sous_famille"));
+
+            // l'utilisateur choisit la sous-famille, corrige le libellé et la couleur, puis importe
+            using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
+            using (global::Referencier.Importateur.ImportManuel f = new global::Referencier.Importateur.ImportManuel(im, o))
+            {
+                im.IExtracteur.SqlConnection = c;
+                f.Show();
+                System.Windows.Forms.Application.DoEvents();
+                Controle<AvTextBox.AvRechFile>(f, "avSousFamille").Choix = sf;
+                Controle<System.Windows.Forms.Control>(f, "vLibelleModele").Text = "Echarpe laine";
+                Controle<System.Windows.Forms.Control>(f, "avNiveau1").Text = "Anthracite";
+                Controle<System.Windows.Forms.Button>(f, "vImportation").PerformClick();
+                for (int n = 0; n < 200 && im.DicListeModele.Count > 0; n++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+            }
+            Assert.AreEqual(sf, Convert.ToString(Modele("TM-ECHARPE", "no_sous_famille")));
+            Assert.AreEqual("Echarpe laine", Modele("TM-ECHARPE", "libelle"));
+            Assert.AreEqual("anthracite", Lire("select n.libelle from modele m join critmod c using(no_modele) join niveau1 n using(no_niveau1) where m.code_modele = 'TM-ECHARPE'"));
+            Assert.AreEqual(2L, Lire("select count(*) from article a join critmod c using(no_critmod) join modele m using(no_modele) where m.code_modele = 'TM-ECHARPE'"));
+            Assert.AreEqual(0, im.DicListeModele.Count);
+        }
+
+        [TestMethod]
+        public void SaisieManuelle_DeuxCouleursMontreesEnsemble_GardentLeursPrix()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            o[TImp.Modele][OptionImportion.SaisieManuel].Donnee = TBool.True;
+            IModeleNew im;
+            Importer(o, no, Fichier("TM-GANT;Gant;PULL;LDN;Noir;U;3760001000092;8;19\nTM-GANT;Gant;PULL;LDN;Gris;U;3760001000115;9;21\n"), out im);
+            using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
+            using (global::Referencier.Importateur.ImportManuel f = new global::Referencier.Importateur.ImportManuel(im, o))
+            {
+                im.IExtracteur.SqlConnection = c;
+                f.Show();
+                System.Windows.Forms.Application.DoEvents();
+                Controle<System.Windows.Forms.Button>(f, "vImportation").PerformClick();
+                for (int n = 0; n < 200 && im.DicListeModele.Count > 0; n++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+            }
+            Assert.AreEqual("8,9", Lire("select string_agg(distinct a.pa_hc::text, ',') from article a join critmod c using(no_critmod) join modele m using(no_modele) where m.code_modele = 'TM-GANT'"));
+        }
+
+        [TestMethod]
+        public void ListeTemporaire_ModeleMisEnAttenteDansTmpmodele()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            IModeleNew im;
+            List<string> journal = Importer(o, no, Fichier("TM-CAPE;Cape;PULL;LDN;Bleu;U;3760001000122;30;79\n"), out im, true);
+            Assert.AreEqual(0, im.CptError, string.Join("\n", journal));
+            Assert.IsNull(Modele("TM-CAPE", "no_modele"));
+            Assert.AreEqual(_SousFamille, Convert.ToString(Lire("select no_classification from tmpmodele where modele like '%\"Code_Modele\":\"TM-CAPE\"%'")));
+        }
+
+        [TestMethod]
+        public void Photos_DuServeurEtDuDossier_EnSequence()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            o[TImp.Modele][ChampDImportation.Photo].Colonne = 10;
+            o[TImp.Modele][OptionImportion.SeparateurPhoto].Donnee = TSeparateur.Virgule;
+            string dossier = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "photos-" + Guid.NewGuid().ToString("N"))).FullName;
+            Photo(System.Drawing.Color.Red).Save(Path.Combine(dossier, "face.png"), System.Drawing.Imaging.ImageFormat.Png);
+            string local = Path.Combine(dossier, "dos.png");
+            Photo(System.Drawing.Color.Blue).Save(local, System.Drawing.Imaging.ImageFormat.Png);
+
+            // le serveur des photos sert les fichiers du dossier
+            string serveur = System.Configuration.ConfigurationManager.AppSettings["ServeurPhotos"];
+            using (System.Net.HttpListener http = new System.Net.HttpListener())
+            {
+                http.Prefixes.Add("http://" + serveur + "/");
+                http.Start();
+                System.Threading.Thread t = new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        while (http.IsListening)
+                        {
+                            System.Net.HttpListenerContext r = http.GetContext();
+                            string f = Path.Combine(dossier, Path.GetFileName(r.Request.Url.LocalPath));
+                            r.Response.StatusCode = File.Exists(f) ? 200 : 404;
+                            if (File.Exists(f))
+                                r.Response.OutputStream.Write(File.ReadAllBytes(f), 0, (int)new FileInfo(f).Length);
+                            r.Response.Close();
+                        }
+                    }
+                    catch (System.Net.HttpListenerException) { }
+                    catch (ObjectDisposedException) { }
+                }) { IsBackground = true };
+                t.Start();
+                IModeleNew im;
+                List<string> journal = Importer(o, no, Fichier("TM-BONNET;Bonnet;PULL;LDN;Rouge;U;3760001000085;5;15;http://" + serveur + "/face.png," + local + "\n"), out im);
+                http.Stop();
+                Assert.AreEqual(0, im.CptError, string.Join("\n", journal));
+            }
+            Assert.AreEqual(2L, Lire("select count(*) from critmod c join modele m using(no_modele) join listesequencephoto l using(no_sequencephoto) join photo p using(no_photo) where m.code_modele = 'TM-BONNET' and p.size > 0"));
+            Assert.AreEqual(1, Lire("select l.index from critmod c join modele m using(no_modele) join listesequencephoto l using(no_sequencephoto) join photo p using(no_photo) " +
+                "where m.code_modele = 'TM-BONNET' and p.md5 = md5(p.donnees) and l.no_photo = (select max(no_photo) from photo)"));
+        }
+
+        private static System.Drawing.Bitmap Photo(System.Drawing.Color Couleur)
+        {
+            System.Drawing.Bitmap b = new System.Drawing.Bitmap(40, 30);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b))
+                g.Clear(Couleur);
+            return b;
+        }
+
+        private static T Controle<T>(System.Windows.Forms.Form Fenetre, string Nom) where T : System.Windows.Forms.Control
+        {
+            return (T)Fenetre.Controls.Find(Nom, true).Single();
         }
     }
 }

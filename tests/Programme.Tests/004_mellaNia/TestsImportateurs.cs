@@ -8,6 +8,7 @@ using mellaNia.Importateur;
 using mellaNia.Utilitaire;
 using Npgsql;
 using RepGestionBase;
+using Referencier.Utilitaires;
 using TemplateObjet;
 using static Programme.Tests.mellaNia.DonneesEDI;
 
@@ -98,6 +99,30 @@ namespace Programme.Tests.mellaNia
         }
 
         [TestMethod]
+        public void FenetreInterface_EnregistreEtJournal_PuisLeFichierEstConnu()
+        {
+            string no;
+            OptionImp o = Profil(TImp.Niveau3, out no);
+            string f = Fichier("L;Lin\n");
+            DesignProgress.Traitment t = new DesignProgress.Traitment();
+            IEClient ie = new IEClient(t, null, "essai");
+            Extracteur e = new INiveau3(ie, null, o, no);
+            ie.SqlConnection = LienSGBDM.SGBDM.ListeConnexions.GetConnection(t);
+            try
+            {
+                Assert.IsFalse(e.ControleDuFichier(t, f));
+                e.Importer(f, t);
+                Assert.IsTrue(e.ControleDuFichier(t, f));
+            }
+            finally
+            {
+                LienSGBDM.SGBDM.ListeConnexions.Delock(ie.SqlConnection);
+            }
+            Assert.AreEqual("Lin", Lire("select libelle from ref_niveau3 where code_niveau3 = 'L' and no_param_referencier = " + no));
+            Assert.IsTrue(ie.GetULogInfo().Lignes.Any(l => l.Contains("Création de : L => Lin")));
+        }
+
+        [TestMethod]
         public void LigneSansChampObligatoire_ErreurAuJournal_RienNEstEcrit()
         {
             string no;
@@ -107,6 +132,19 @@ namespace Programme.Tests.mellaNia
             Assert.AreEqual(1, e.CptError);
             Assert.IsTrue(journal.Any(l => l.Contains("ERREUR") && l.Contains("Ligne 2") && l.Contains("Code Fournisseur")), string.Join("\n", journal));
             Assert.AreEqual(0L, Lire("select count(*) from ref_niveau2 where no_param_referencier = " + no));
+        }
+
+        [TestMethod]
+        public void Acquittements_MarquentLesCommandesDuTag()
+        {
+            string no;
+            OptionImp o = Profil(TImp.AcquittementCde, out no);
+            o[TImp.AcquittementCde][ChampDImportation.EnteteCde].Colonne = 1;
+            string cde = Convert.ToString(Lire("insert into entcde (no_entcde, tag) select coalesce(max(no_entcde), 0) + 1, 'acq-" + no + "' from entcde returning no_entcde"));
+            Extracteur e;
+            Importer(ie => new IAcquittementCde(ie, null, o, no), Fichier("ACQ-" + no + "\nINCONNU\n"), out e);
+            Assert.AreEqual(0, e.CptError);
+            Assert.AreEqual(true, Lire("select acquittement from entcde where no_entcde = " + cde));
         }
 
         [TestMethod]

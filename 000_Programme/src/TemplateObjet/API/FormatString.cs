@@ -75,6 +75,14 @@ namespace TemplateObjet.API
         }
 
         /// <summary>
+        /// Lignes d'un texte (fins de ligne \r\n, \n ou \r)
+        /// </summary>
+        public static string[] TransformIntoLines(string Texte)
+        {
+            return (Texte ?? "").Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
+        }
+
+        /// <summary>
         /// Vrai si le texte est un nombre entier
         /// </summary>
         public static bool IsEntier(string Texte)

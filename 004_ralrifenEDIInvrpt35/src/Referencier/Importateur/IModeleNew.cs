@@ -219,9 +219,9 @@ namespace mellaNia.Importateur
 		#endregion
 		public IModeleNew(IExtracteur IExtracteur, IParamsValues UserParams, OptionImp OptionImp, string No_Param_Referencier, string No_Collection, string No_Marque, string No_Saison, List<string> ListMagasin, bool ForcerMonnaies, string No_Monnaies) : base(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_Collection, ForcerMonnaies, No_Monnaies)
 		{
-			this._No_Saison = Convert.ToInt64(No_Saison);
+			this._No_Saison = Convert.ToInt64(No_Saison == "" ? null : No_Saison);
 			this._ListMagasin = ListMagasin.Select(x => Convert.ToInt64(x)).ToList();
-			this._No_Marque = Convert.ToInt64(No_Marque);
+			this._No_Marque = Convert.ToInt64(No_Marque == "" ? null : No_Marque);
 			this._RModele = new RModele(this, No_Marque);
 			this._Chemindetravail = IExtracteur.TmpPath + "import-photo";
 			if (!Directory.Exists(this._Chemindetravail))
@@ -3120,6 +3120,16 @@ namespace mellaNia.Importateur
 			public decimal? Pv = new decimal?(0m);
 			public decimal? PvHT = new decimal?(0m);
 			public int StockA;
+			/// <summary>
+			/// Copie indépendante du modèle (par son JSON), pour montrer plusieurs modèles à la fois sans les modifier
+			/// </summary>
+			public StuctureModele Copie()
+			{
+				using (MemoryStream m = new MemoryStream(Encoding.UTF8.GetBytes(this.ToJSON())))
+				{
+					return (StuctureModele)new DataContractJsonSerializer(typeof(StuctureModele)).ReadObject(m);
+				}
+			}
 		}
 		public class structureTaille
 		{
