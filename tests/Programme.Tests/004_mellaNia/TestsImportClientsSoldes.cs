@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Windows.Forms;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using mellaNia.Common;
 using mellaNia.Importateur;
@@ -13,6 +14,7 @@ using RepCommon;
 using RepGestionBase;
 using TemplateObjet;
 using TemplateObjet.ParamsControl;
+using InterfaceImportation = global::Referencier.Importateur.InterfaceImportation;
 using static Programme.Tests.mellaNia.DonneesEDI;
 using static Programme.Tests.mellaNia.TestsImportateurs;
 
@@ -117,6 +119,42 @@ namespace Programme.Tests.mellaNia
             string entete = string.Format("(select no_entinvbar from entinvbar where no_magasin = 1501 and libelle = '{0}')", Path.GetFileName(f));
             Assert.AreEqual(5, Lire("select qte from invcode where code = '3000000000011' and no_entinvbar = " + entete));
             Assert.AreEqual(2L, Lire("select count(*) from invcode where no_entinvbar = " + entete));
+        }
+
+        [TestMethod]
+        public void Fenetre_LicenceRefuseLesClientsEtLesInventaires_ChacunSonMessage()
+        {
+            using (InterfaceImportation f = new InterfaceImportation())
+            {
+                BindingFlags p = BindingFlags.NonPublic | BindingFlags.Instance;
+                string clients = Boite(() => typeof(InterfaceImportation).GetMethod("vImpClient_Click", p).Invoke(f, new object[] { null, EventArgs.Empty }));
+                StringAssert.StartsWith(clients, "Votre licence ne vous permet pas d'importer les clients.");
+                RadioButton inventaire = (RadioButton)typeof(InterfaceImportation).GetField("vRadioInventaire", p).GetValue(f);
+                StringAssert.StartsWith(Boite(() => inventaire.Checked = true), "L'import d'inventaires est disponible sur option");
+                Assert.IsFalse(inventaire.Checked);
+            }
+        }
+
+        /// <summary>
+        /// Exécute Action en fermant la première boîte de message qu'elle ouvre ; rend son texte (null : aucune)
+        /// </summary>
+        private static string Boite(Action Action)
+        {
+            string texte = null;
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                Form b = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType().Name.Contains("MessageBox"));
+                if (b == null)
+                    return;
+                t.Stop();
+                texte = (string)b.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
+                b.DialogResult = DialogResult.OK;
+            };
+            t.Start();
+            Action();
+            t.Stop();
+            return texte;
         }
 
         /// <summary>
