@@ -54,7 +54,7 @@ namespace Programme.Tests.Mailing
         /// <summary>
         /// Exécute Action et répond Reponse à la première boîte de message qu'elle ouvre ; rend son texte (null : aucune)
         /// </summary>
-        private static string Boite(Action Action, DialogResult Reponse = DialogResult.OK)
+        internal static string Boite(Action Action, DialogResult Reponse = DialogResult.OK)
         {
             string texte = null;
             Timer t = new Timer { Interval = 50 };

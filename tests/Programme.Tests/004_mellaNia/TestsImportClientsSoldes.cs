@@ -17,6 +17,7 @@ using TemplateObjet.ParamsControl;
 using InterfaceImportation = global::Referencier.Importateur.InterfaceImportation;
 using static Programme.Tests.mellaNia.DonneesEDI;
 using static Programme.Tests.mellaNia.TestsImportateurs;
+using static Programme.Tests.Mailing.TestsMailing;
 
 namespace Programme.Tests.mellaNia
 {
@@ -133,28 +134,6 @@ namespace Programme.Tests.mellaNia
                 StringAssert.StartsWith(Boite(() => inventaire.Checked = true), "L'import d'inventaires est disponible sur option");
                 Assert.IsFalse(inventaire.Checked);
             }
-        }
-
-        /// <summary>
-        /// Exécute Action en fermant la première boîte de message qu'elle ouvre ; rend son texte (null : aucune)
-        /// </summary>
-        private static string Boite(Action Action)
-        {
-            string texte = null;
-            Timer t = new Timer { Interval = 50 };
-            t.Tick += (s, e) =>
-            {
-                Form b = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType().Name.Contains("MessageBox"));
-                if (b == null)
-                    return;
-                t.Stop();
-                texte = (string)b.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
-                b.DialogResult = DialogResult.OK;
-            };
-            t.Start();
-            Action();
-            t.Stop();
-            return texte;
         }
 
         /// <summary>
