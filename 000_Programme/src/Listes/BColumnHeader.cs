@@ -50,10 +50,16 @@ namespace Listes
         /// </summary>
         public bool Cachee { get; private set; }
 
+        private int _Index;
+
         /// <summary>
-        /// Rang de la colonne dans la liste
+        /// Rang de la colonne dans la liste (dès qu'elle y est ajoutée)
         /// </summary>
-        public int Index { get; internal set; }
+        public int Index
+        {
+            get { return ListView != null && ListView.Columns.Contains(this) ? ListView.Columns.IndexOf(this) : _Index; }
+            internal set { _Index = value; }
+        }
 
         public void Cacher()
         {

@@ -20,7 +20,20 @@ namespace Listes
         public delegate void PSelectedIndexChanged(object sender, EventArgs e);
 
         public readonly List<BColumnHeader> Columns = new List<BColumnHeader>();
-        public BListViewItemCollection Items = new BListViewItemCollection();
+        private BListViewItemCollection _Items = new BListViewItemCollection();
+
+        /// <summary>
+        /// Lignes de la liste ; en donner de nouvelles les affiche
+        /// </summary>
+        public BListViewItemCollection Items
+        {
+            get { return _Items; }
+            set
+            {
+                _Items = value ?? new BListViewItemCollection();
+                Afficher();
+            }
+        }
 
         /// <summary>
         /// Contrôles de saisie des cellules : 0 est la zone de texte, les listes ajoutent les leurs

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 
 namespace LoadResources
 {
@@ -25,6 +26,16 @@ namespace LoadResources
         public static string StringFormat(IFormatProvider Provider, string Format, params object[] Args)
         {
             return string.Format(Provider, Translate(Format), Args);
+        }
+
+        /// <summary>
+        /// Image du pack d'icônes du programme ; le pack n'est pas reconstruit : une image transparente
+        /// de la taille que le nom indique (suffixe 16 ou 32, 16 sinon)
+        /// </summary>
+        public static Image GetImage(string Nom)
+        {
+            int Taille = Nom != null && Nom.EndsWith("32") ? 32 : 16;
+            return new Bitmap(Taille, Taille);
         }
 
         /// <summary>

@@ -13,5 +13,6 @@ namespace Parametre
         public string Categorie2 = "Catégorie 2";
         public string Categorie3 = "Catégorie 3";
         public string Categorie4 = "Catégorie 4";
+        public readonly ThemeUtilisateur Theme = new ThemeUtilisateur();
     }
 }

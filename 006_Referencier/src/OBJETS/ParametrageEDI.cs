@@ -50,7 +50,7 @@ namespace Referencier.EDI
                     if (_OldPreSelect != bListViewEDI.PreSelect || _OldPreColSelect != bListViewEDI.PreColSelect)
                     {
                         string sTitle = "";
-                        string s = _ConstructionEDI.ToolTip(bListViewEDI.Items[bListViewEDI.PreSelect], ref sTitle, bListViewEDI.PreColSelect);
+                        string s = _ConstructionEDI.ToolTip(bListViewEDI.Items[bListViewEDI.PreSelect], out sTitle, bListViewEDI.PreColSelect);
                         vTooltip1.ToolTipTitle = sTitle;
                         vTooltip1.Show(s, bListViewEDI.PanelPrincipal, bListViewEDI.PanelPrincipal.PointToClient(new Point(System.Windows.Forms.Control.MousePosition.X + 10, System.Windows.Forms.Control.MousePosition.Y + 10)), Int32.MaxValue);
                     }

@@ -29,12 +29,13 @@ namespace Referencier
         }
 
         /// <summary>
-        /// Entrées du module : la tâche automatisée d'exportation EDI
+        /// Entrées du module : la tâche automatisée d'exportation EDI, le paramétrage des fichiers EDI
         /// </summary>
         protected override PluginEntry[] GetEntries()
         {
             return new PluginEntry[] {
-                new PluginCronTache(LoadPack.Translate("Exportation EDI"), typeof(mellaNia.TacheCron.TacheCronExportEDI), "Referencier.Utilitaires.ArgsExportEDI, Referencier", LoadPack.Translate("Import - Export"), new CSTRights[] { CSTRights.Auto_OnlySuper })
+                new PluginCronTache(LoadPack.Translate("Exportation EDI"), typeof(mellaNia.TacheCron.TacheCronExportEDI), "Referencier.Utilitaires.ArgsExportEDI, Referencier", LoadPack.Translate("Import - Export"), new CSTRights[] { CSTRights.Auto_OnlySuper }),
+                new VFormPluginEntry("", LoadPack.Translate("&Referencier|Paramétrage &EDI"), "", typeof(EDI.ParametrageEDI), new CSTRights[] { CSTRights.System })
             };
         }
 

@@ -717,7 +717,7 @@ namespace Referencier.EDI
                         if ((obj as IBloque).GetKeyShort() == CleTest)
                         {
                             b.data[_IndexInfo].donnee = Champ.ToUpper();
-                            b.data[_IndexValue].Apparence = _StyleIconeNonSelect;
+                            b.data[_IndexValue].Apparence = _NextGenEDI.IsExport(e) ? _StyleIconeSelect : _StyleIconeNonSelect;
                             if (Haserror)
                                 b.data[_IndexInfo].Apparence = _StyleErreur;
                             else
