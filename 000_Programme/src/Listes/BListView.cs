@@ -143,6 +143,8 @@ namespace Listes
             Grille.CurrentCellDirtyStateChanged += (s, e) => { if (Grille.CurrentCell is DataGridViewCheckBoxCell) Grille.CommitEdit(DataGridViewDataErrorContexts.Commit); };
             Grille.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0 && e.ColumnIndex >= 0) Saisir(e.RowIndex, e.ColumnIndex); };
             Grille.CellClick += Grille_CellClick;
+            // un clic dans la grille est un clic sur la liste
+            Grille.CellClick += (s, e) => { if (e.RowIndex >= 0) OnClick(EventArgs.Empty); };
             Grille.CellMouseEnter += (s, e) => { PreSelect = LigneDe(e.RowIndex); PreColSelect = e.ColumnIndex < 0 ? -1 : _ColonnesGrille[e.ColumnIndex].Key.Index; };
             Grille.SelectionChanged += (s, e) => SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
             Grille.KeyDown += (s, e) =>
