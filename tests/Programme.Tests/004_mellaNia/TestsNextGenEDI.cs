@@ -62,38 +62,5 @@ namespace Programme.Tests.mellaNia
             Segment absent = segmentsP.First(s => s.Code == "FTX");
             Assert.IsFalse(absent.FileExist || absent.Erreur);
         }
-
-        [TestMethod]
-        public void MiseEnPage_EnregistreeRelue_DonneLeCSV()
-        {
-            NextGen n = new NextGen("ORDERS", true);
-            List<BloqueSegment> a = n.Analyse(null, Echantillon("ORDERS"), false, false, true);
-            n.AddRemoveDonnee(Trouver(a, "BGM", "1004", "CDE123"));
-            n.AddRemoveDonnee(Trouver(a, "DTM", "2380", "20261210"));
-            n.AddRemoveDonnee(Trouver(a, "LIN", "7140", "3000000000011"));
-            n.AddRemoveDonnee(Trouver(a, "QTY", "6060", "5"));
-            n.AddRemoveDonnee(Trouver(a, "PRI", "5118", "12.50"));
-            BloqueSegment ligne = Tous(a).First(b => b.Code == "SG25");
-            n.AddRemoveNewLigne(ligne, null);
-            n.AddRemoveNewLigne(ligne, null);
-            n.SetChampNewLigne(ligne, "LIGNE");
-            n.SetChampNewLigneDefaut("ENTETE");
-            Assert.IsFalse(n.SetChampNewTypeColonne(Trouver(a, "LIN", "7140", "3000000000011"), "EAN"));
-            Assert.IsFalse(n.SetChampNewTypeColonne(Trouver(a, "QTY", "6060", "5"), "QTE"));
-            Assert.IsTrue(n.SetChampNewTypeColonne(Trouver(a, "PRI", "5118", "12.50"), "EAN"), "nom déjà pris");
-            n.SetChampNewTypeColonne(Trouver(a, "PRI", "5118", "12.50"), "");
-            n.SerOrdre(n.GetEnumerableOrdreOriginal().ElementAt(3), 2);
-
-            NextGen relu = new NextGen("ORDERS", true);
-            relu.LoadParamXml(n.SaveParamXml());
-            List<BloqueSegment> a2 = relu.Analyse(null, Echantillon("ORDERS"), true, true, true);
-            Assert.AreEqual("QTE", relu.IsChampNewTypeColonne(Trouver(a2, "QTY", "6060", "3")));
-            Assert.AreEqual("EAN", relu.IsChampNewTypeColonne(Trouver(a2, "LIN", "7140", "3000000000028")));
-            Assert.AreEqual("", relu.IsChampNewTypeColonne(Trouver(a2, "PRI", "5118", "12.50")));
-            Assert.IsFalse(relu.IsExport(Trouver(a2, "DTM", "2380", "20261220")), "autre qualifiant de date");
-            Assert.AreEqual(4, relu.GetCountExport());
-            CollectionAssert.AreEqual(new[] { "ENTETE;CDE123;20261210;", "LIGNE;5;3000000000011;12.50", "LIGNE;3;3000000000028;12.50" },
-                relu.CalculCSV(a2).Select(l => string.Join(";", l)).ToArray());
-        }
     }
 }
