@@ -131,10 +131,6 @@ namespace Listes
         /// </summary>
         private readonly List<KeyValuePair<BColumnHeader, bool>> _ColonnesGrille = new List<KeyValuePair<BColumnHeader, bool>>();
 
-        /// <summary>
-        /// Ligne de la liste de chaque ligne affichée
-        /// </summary>
-        private readonly List<BListViewItem> _LignesGrille = new List<BListViewItem>();
 
         public BListView()
         {
@@ -197,7 +193,7 @@ namespace Listes
         /// </summary>
         public List<BListViewItem> GetMultiSelect()
         {
-            return Grille.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => _LignesGrille[r.Index]).ToList();
+            return Grille.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => (BListViewItem)r.Tag).ToList();
         }
 
         /// <summary>
@@ -208,9 +204,10 @@ namespace Listes
             get { return SelectionCourante; }
             set
             {
-                int r = value < 0 || value >= Items.Count ? -1 : _LignesGrille.IndexOf(Items[value]);
-                if (r >= 0)
-                    Grille.CurrentCell = Grille.Rows[r].Cells[Grille.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
+                DataGridViewRow r = value < 0 || value >= Items.Count ? null : Grille.Rows.Cast<DataGridViewRow>().FirstOrDefault(l => l.Tag == Items[value]);
+                DataGridViewColumn col = Grille.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible);
+                if (r != null && col != null)
+                    Grille.CurrentCell = r.Cells[col.Index];
             }
         }
 
@@ -253,9 +250,17 @@ namespace Listes
             Selected = Items.IndexOf(Item);
         }
 
+        /// <summary>
+        /// Ligne de la liste affichée à ce rang de la grille
+        /// </summary>
+        private BListViewItem Ligne(int RangGrille)
+        {
+            return (BListViewItem)Grille.Rows[RangGrille].Tag;
+        }
+
         private int LigneDe(int RangGrille)
         {
-            return RangGrille < 0 || RangGrille >= _LignesGrille.Count ? -1 : Items.IndexOf(_LignesGrille[RangGrille]);
+            return RangGrille < 0 || RangGrille >= Grille.Rows.Count ? -1 : Items.IndexOf(Ligne(RangGrille));
         }
 
         #region Affichage
@@ -267,6 +272,9 @@ namespace Listes
         protected internal void Afficher()
         {
             AnnuleSaisie();
+            // la ligne choisie et le défilement sont gardés d'un affichage à l'autre
+            BListViewItem choisie = Grille.CurrentRow?.Tag as BListViewItem;
+            int haut = Grille.FirstDisplayedScrollingRowIndex;
             Grille.CellValueChanged -= Grille_CellValueChanged;
             Grille.Rows.Clear();
             Grille.Columns.Clear();
@@ -288,18 +296,31 @@ namespace Listes
                 Grille.Columns.Add(t);
                 _ColonnesGrille.Add(new KeyValuePair<BColumnHeader, bool>(c, false));
             }
-            _LignesGrille.Clear();
             foreach (BListViewItem item in Items.Where(i => i.Visible))
             {
-                _LignesGrille.Add(item);
                 int r = Grille.Rows.Add(_ColonnesGrille.Select(k => k.Value ? (object)(item.data[k.Key.Index].Check == CheckState.Checked) : Texte(item, k.Key)).ToArray());
+                Grille.Rows[r].Tag = item;
                 AppliquerStyles(Grille.Rows[r], item);
             }
             Grille.CellValueChanged += Grille_CellValueChanged;
+            if (choisie != null && Items.Contains(choisie))
+                Selected = Items.IndexOf(choisie);
+            if (haut >= 0 && haut < Grille.Rows.Count)
+                Grille.FirstDisplayedScrollingRowIndex = haut;
             ApresConstructionListe?.Invoke(this, new EventBrowseArgs());
         }
 
         /// <summary>
+        /// Une liste encore jamais affichée montre au moins ses colonnes
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (Grille.Columns.Count == 0)
+                Afficher();
+        }
+
+                /// <summary>
         /// Texte d'une cellule : par procStyle s'il y en a un, les valeurs d'un tableau séparées d'espaces, mis en forme
         /// </summary>
         private string Texte(BListViewItem Item, BColumnHeader Colonne)
@@ -360,7 +381,7 @@ namespace Listes
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0 || TreeColumn == null || _ColonnesGrille[e.ColumnIndex].Key != TreeColumn)
                 return;
-            BListViewItem item = _LignesGrille[e.RowIndex];
+            BListViewItem item = Ligne(e.RowIndex);
             if (!Items.Any(i => i.Node == item))
                 return;
             item.Ferme = !item.Ferme;
@@ -388,7 +409,7 @@ namespace Listes
             if (!col.ColonneEdit || _ColonnesGrille[ColonneGrille].Value)
                 return;
             AnnuleSaisie();
-            BListViewItem item = _LignesGrille[RangGrille];
+            BListViewItem item = Ligne(RangGrille);
             EventArgsEdit e = new EventArgsEdit { Ligne = Items.IndexOf(item), Colonne = col.Index, Column = col, Valide = true };
             CanEditLine?.Invoke(this, e);
             EvColonneEdit?.Invoke(this, e);
@@ -552,7 +573,7 @@ namespace Listes
         {
             if (e.RowIndex < 0 || !_ColonnesGrille[e.ColumnIndex].Value)
                 return;
-            BListViewItem item = _LignesGrille[e.RowIndex];
+            BListViewItem item = Ligne(e.RowIndex);
             BColumnHeader col = _ColonnesGrille[e.ColumnIndex].Key;
             item.data[col.Index].Check = true.Equals(Grille.Rows[e.RowIndex].Cells[e.ColumnIndex].Value) ? CheckState.Checked : CheckState.Unchecked;
             EvCheckBoxChange?.Invoke(this, new EventArgsCheckBox { Items = { item } });

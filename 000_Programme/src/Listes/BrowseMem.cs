@@ -42,7 +42,6 @@ namespace Listes
                 AppelLigneParLigne?.Invoke(Liste, d, ligne);
                 return ligne;
             }).ToList());
-            Afficher();
         }
 
         public override void Rafraichir()
@@ -51,10 +50,17 @@ namespace Listes
         }
 
         /// <summary>
-        /// Applique les réglages de l'utilisateur
+        /// Applique les réglages de l'utilisateur (à l'ouverture)
         /// </summary>
         public virtual void UpdateIU(UserConfort UserConfort)
         {
+        }
+
+        protected override void OnLoad(System.EventArgs e)
+        {
+            base.OnLoad(e);
+            if (!DesignMode)
+                UpdateIU(new UserConfort());
         }
     }
 }
