@@ -9,3 +9,11 @@ namespace Listes.ExtensionMethode { }
 namespace Listes.Geolocalisation.Utilitaires.RechGeoloc { }
 namespace Listes.NSListeGeoloc { }
 namespace Templates.ExtensionMethode { }
+namespace Ixtano.Control { }
+namespace Filters { }
+namespace CronDesigner { }
+namespace RepClient.RepStockAlerte { }
+namespace Mouvements.Mvt { }
+namespace Parametre.Common { }
+namespace ralrifen_GestionStock.Object { }
+namespace ralrifen_GestionStock.Methodes { }

@@ -20,15 +20,6 @@ namespace VegaControl
             DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             FormattingEnabled = true;
             Format += (s, e) => { if (e.ListItem is Enum) e.Value = ((Enum)e.ListItem).ReturnDescription(); };
-            // dessinée par la liste elle-même quand elle l'est par son propriétaire (DrawMode)
-            DrawItem += (s, e) =>
-            {
-                e.DrawBackground();
-                if (e.Index >= 0)
-                    System.Windows.Forms.TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), e.Font, e.Bounds, e.ForeColor,
-                        System.Windows.Forms.TextFormatFlags.Left | System.Windows.Forms.TextFormatFlags.VerticalCenter);
-                e.DrawFocusRectangle();
-            };
         }
 
         public string Enumeration
