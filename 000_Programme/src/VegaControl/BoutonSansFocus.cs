@@ -10,6 +10,9 @@ namespace VegaControl
         public BoutonSansFocus()
         {
             SetStyle(ControlStyles.Selectable, false);
+            // police et fond à lui : le contrôle qui le porte peut donner les siens comme ceux du bouton
+            Font = System.Drawing.SystemFonts.DefaultFont;
+            BackColor = System.Drawing.SystemColors.Control;
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Referencier
         {
             return new PluginEntry[] {
                 new PluginCronTache(LoadPack.Translate("Exportation EDI"), typeof(mellaNia.TacheCron.TacheCronExportEDI), "Referencier.Utilitaires.ArgsExportEDI, Referencier", LoadPack.Translate("Import - Export"), new CSTRights[] { CSTRights.Auto_OnlySuper }),
-                new VFormPluginEntry("", LoadPack.Translate("&Referencier|Paramétrage &EDI"), "", typeof(EDI.ParametrageEDI), new CSTRights[] { CSTRights.System })
+                new VFormPluginEntry("", LoadPack.Translate("&Paramétrage") + "|" + LoadPack.Translate("&Référenciers") + "|" + LoadPack.Translate("Paramétrage &EDI"), "", typeof(EDI.ParametrageEDI), new CSTRights[] { CSTRights.System })
             };
         }
 
