@@ -34,3 +34,10 @@ namespace Templates.ExtensionMethode { }
 namespace ExtractionWindow { }
 namespace RepCommon.Browser.Items { }
 namespace mellaNia.Imports { }
+namespace Ixtano.Control { }
+namespace CronDesigner { }
+namespace RepClient.RepStockAlerte { }
+namespace Mouvements.Mvt { }
+namespace Parametre.Common { }
+namespace ralrifen_GestionStock.Object { }
+namespace ralrifen_GestionStock.Methodes { }

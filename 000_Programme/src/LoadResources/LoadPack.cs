@@ -39,6 +39,16 @@ namespace LoadResources
         }
 
         /// <summary>
+        /// Image du pack d'icônes du programme ; le pack n'est pas reconstruit : une image transparente
+        /// de la taille que le nom indique (suffixe 16 ou 32, 16 sinon)
+        /// </summary>
+        public static Image GetImage(string Nom)
+        {
+            int Taille = Nom != null && Nom.EndsWith("32") ? 32 : 16;
+            return new Bitmap(Taille, Taille);
+        }
+
+        /// <summary>
         /// Version du programme, en texte
         /// </summary>
         public static string ProductVersionToString()

@@ -29,7 +29,7 @@ namespace Referencier
         }
 
         /// <summary>
-        /// Entrées du module : les tâches automatisées d'exportation EDI, d'importation et des photos par dossier, la liste des référenciers, la fenêtre d'importation et les écrans de mappage
+        /// Entrées du module : les tâches automatisées d'exportation EDI, d'importation et des photos par dossier, la liste des référenciers, le paramétrage des fichiers EDI, la fenêtre d'importation et les écrans de mappage
         /// des codes des fournisseurs (titres des catégories et des niveaux repris du comportement local)
         /// </summary>
         protected override PluginEntry[] GetEntries()
@@ -54,7 +54,8 @@ namespace Referencier
                 new VFormPluginEntry("ParamCategorie", menu + LoadPack.Translate("Mappage des ma&gasins"), "", typeof(TableRef.RefMagasin), mappage),
                 new VFormPluginEntry("ParamCategorie", menu + LoadPack.Translate("Mappage des mar&ques"), "", typeof(TableRef.RefMarque), mappage),
                 new VFormPluginEntry("ParamCategorie", menu + LoadPack.Translate("Mappage des &saisons"), "", typeof(TableRef.RefSaison), mappage),
-                new VFormPluginEntry("ParamCategorie", menu + LoadPack.Translate("Mappage des sous-&familles"), "", typeof(TableRef.RefRFS), mappage)
+                new VFormPluginEntry("ParamCategorie", menu + LoadPack.Translate("Mappage des sous-&familles"), "", typeof(TableRef.RefRFS), mappage),
+                new VFormPluginEntry("", menu + LoadPack.Translate("Paramétrage &EDI"), "", typeof(EDI.ParametrageEDI), new CSTRights[] { CSTRights.System })
             };
         }
 
