@@ -26,11 +26,7 @@ namespace Referencier.Objects
             this.ControlSaisies.Add(new SText());
             this.ControlSaisies.Add(new SEnum<TBool>(typeof(TBool)));
             this.ControlSaisies.Add(new SEnum<TSeparateur>(typeof(TSeparateur)));
-#if SBOUTON
             this.ControlSaisies.Add(new SBouton());
-#else
-            this.ControlSaisies.Add(new ControlSaisie()); // place (5) du bouton des options, SBouton hors de la compilation
-#endif
             this.ControlSaisies.Add(new SEnum<TEncoding>(typeof(TEncoding)));
             this.ControlSaisies.Add(new SEnum<Common.TDate>(typeof(Common.TDate)));
             this.ControlSaisies.Add(new SEnum<NormeEDI>(typeof(NormeEDI)));

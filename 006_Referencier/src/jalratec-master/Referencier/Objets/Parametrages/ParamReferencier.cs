@@ -100,10 +100,8 @@ namespace Referencier.Parametrages
         {
             _MetierReferencier = MetierReferencier.LoadReferencier(new ContexteFrontEnd(LoadingTraitment), Convert.ToInt64(_Reference));
             _OptionImp = (OptionImp)OptionImp.LoadFromXML(_MetierReferencier.DonneeXml);
-#if SBOUTON
             Objects.SBouton s = (Objects.SBouton)vBOption.ControlSaisies[5];
             s.No_Param_Referencier =  _MetierReferencier.NoParamReferencier?.ToString();
-#endif
             return _MetierReferencier;
         }
 
