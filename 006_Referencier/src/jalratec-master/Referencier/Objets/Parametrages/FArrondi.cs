@@ -49,13 +49,13 @@ namespace Referencier.Parametrages
             // 
             this.controlArrondi1.Location = new System.Drawing.Point(12, 12);
             this.controlArrondi1.Name = "controlArrondi1";
-            this.controlArrondi1.Size = new System.Drawing.Size(380, 34);
+            this.controlArrondi1.Size = new System.Drawing.Size(460, 34);
             this.controlArrondi1.TabIndex = 0;
             // 
             // vOk
             // 
             this.vOk.ButtonTemplate = VegaControl.Templates.VButtonTemplateType.Valider;
-            this.vOk.Location = new System.Drawing.Point(236, 56);
+            this.vOk.Location = new System.Drawing.Point(316, 56);
             this.vOk.Name = "vOk";
             this.vOk.Size = new System.Drawing.Size(75, 23);
             this.vOk.TabIndex = 1;
@@ -64,7 +64,7 @@ namespace Referencier.Parametrages
             // vClose
             // 
             this.vClose.ButtonTemplate = VegaControl.Templates.VButtonTemplateType.Fermer;
-            this.vClose.Location = new System.Drawing.Point(317, 56);
+            this.vClose.Location = new System.Drawing.Point(397, 56);
             this.vClose.Name = "vClose";
             this.vClose.Size = new System.Drawing.Size(75, 23);
             this.vClose.TabIndex = 2;
@@ -74,7 +74,7 @@ namespace Referencier.Parametrages
             // 
             this.AcceptButton = this.vOk;
             this.CancelButton = this.vClose;
-            this.ClientSize = new System.Drawing.Size(404, 91);
+            this.ClientSize = new System.Drawing.Size(484, 91);
             this.Controls.Add(this.controlArrondi1);
             this.Controls.Add(this.vOk);
             this.Controls.Add(this.vClose);
