@@ -19,9 +19,15 @@ namespace RepGestionBase
     /// </summary>
     public class ContexteMetier : IDisposable
     {
-        public readonly DbConnection SqlConnection;
         public readonly ProgressTraitment ProgressTraitment;
         private readonly bool _ConnexionPropre;
+        private readonly Func<DbConnection> _Ouvrir;
+        private DbConnection _SqlConnection;
+
+        /// <summary>
+        /// Connexion à la base, ouverte à la première demande quand le contexte l'ouvre lui-même
+        /// </summary>
+        public DbConnection SqlConnection { get { return _SqlConnection ?? (_SqlConnection = _Ouvrir()); } }
 
         public ContexteMetier(DbConnection SqlConnection, ProgressTraitment ProgressTraitment) : this(SqlConnection, ProgressTraitment, false)
         {
@@ -29,9 +35,19 @@ namespace RepGestionBase
 
         protected ContexteMetier(DbConnection SqlConnection, ProgressTraitment ProgressTraitment, bool ConnexionPropre)
         {
-            this.SqlConnection = SqlConnection;
+            _SqlConnection = SqlConnection;
             this.ProgressTraitment = ProgressTraitment;
             _ConnexionPropre = ConnexionPropre;
+        }
+
+        /// <summary>
+        /// Contexte qui ouvre sa propre connexion à la première requête et la ferme quand on le libère
+        /// </summary>
+        protected ContexteMetier(Func<DbConnection> Ouvrir, ProgressTraitment ProgressTraitment)
+        {
+            _Ouvrir = Ouvrir;
+            this.ProgressTraitment = ProgressTraitment;
+            _ConnexionPropre = true;
         }
 
         public SUlog Logs { get { return ProgressTraitment.Logs; } }
@@ -284,7 +300,7 @@ namespace RepGestionBase
         public void Dispose()
         {
             if (_ConnexionPropre)
-                SqlConnection.Dispose();
+                _SqlConnection?.Dispose();
         }
     }
 }

@@ -29,6 +29,16 @@ namespace RepGestionBase
         }
 
         /// <summary>
+        /// Contexte qui ouvre sa propre connexion à la première requête (fermée quand on le libère)
+        /// </summary>
+        protected ContexteReplicateur(Func<DbConnection> Ouvrir, ProgressTraitment ProgressTraitment, string TmpExePath)
+            : base(Ouvrir, ProgressTraitment)
+        {
+            this.TmpExePath = TmpExePath;
+            Daemon = new VNWDaemon(TmpExePath, "");
+        }
+
+        /// <summary>
         /// Vrai sur le serveur central (TLR), d'après le paramètre TLR du programme
         /// </summary>
         public bool IsTLR { get { return global::Programme.Programme.TLR; } }
