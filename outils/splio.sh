@@ -5,15 +5,7 @@
 . outils/remplacant.sh
 SPLIO_ETAT=stubs/SplioApi/bin
 
-arreter_splio() {
-    local pid i
-    pid=$(cat $SPLIO_ETAT/splio.pid 2>/dev/null) || return 0
-    if grep -qa splio_api.py "/proc/$pid/cmdline" 2>/dev/null; then
-        kill "$pid"
-        for i in $(seq 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.1; done
-    fi
-    rm -f $SPLIO_ETAT/splio.pid
-}
+arreter_splio() { arreter_remplacant SplioApi splio_api.py; }
 
 # certificat du remplaçant (127.0.0.1 et localhost), approuvé dans le magasin de Mono de l'utilisateur
 certificat_splio() {
@@ -33,32 +25,14 @@ certificat_splio() {
 }
 
 demarrer_splio() {
-    local adresse hote port pid i
+    local adresse
     adresse=$(adresse_remplacant SplioAPI)
-    hote=${adresse%%:*}
-    port=${adresse##*:}
     certificat_splio
-    arreter_splio
-    if (exec 3<>"/dev/tcp/$hote/$port") 2>/dev/null; then
-        echo "le port $port de $hote est déjà pris : le remplaçant de Splio ne peut pas démarrer" >&2
-        return 1
-    fi
     : >$SPLIO_ETAT/requetes.log
-    nohup python3 stubs/SplioApi/splio_api.py --hote "$hote" --port "$port" --certificat $SPLIO_ETAT/cert.pem \
+    lancer_remplacant SplioApi splio_api.py "${adresse%%:*}" "${adresse##*:}" "de Splio" \
+        python3 stubs/SplioApi/splio_api.py --hote "${adresse%%:*}" --port "${adresse##*:}" --certificat $SPLIO_ETAT/cert.pem \
         --cle $SPLIO_ETAT/cle.pem --univers "$(adresse_remplacant SplioUnivers)" --cle-api "$(adresse_remplacant SplioCle)" \
-        --journal $SPLIO_ETAT/requetes.log >$SPLIO_ETAT/splio.log 2>&1 &
-    pid=$!
-    echo $pid >$SPLIO_ETAT/splio.pid
-    # arrêté à la sortie, après ce qu'un autre remplaçant y a déjà mis
-    [ -n "${REMPLACANT_GARDER:-}" ] || trap "$(trap -p EXIT | sed "s/^trap -- '\(.*\)' EXIT$/\1; /")arreter_splio" EXIT
-    for i in $(seq 50); do
-        kill -0 "$pid" 2>/dev/null || break
-        (exec 3<>"/dev/tcp/$hote/$port") 2>/dev/null && return 0
-        sleep 0.2
-    done
-    echo "le remplaçant de Splio ne répond pas sur $adresse" >&2
-    cat $SPLIO_ETAT/splio.log >&2
-    return 1
+        --journal $SPLIO_ETAT/requetes.log
 }
 
 if [ "${BASH_SOURCE[0]}" = "$0" ]; then
