@@ -65,7 +65,7 @@ namespace AvControl
             using (DbConnection c = global::Programme.Programme.NouvelleConnexion())
             using (DbCommand cmd = c.CreateCommand())
             {
-                cmd.CommandText = "SELECT CAST(no_magasin AS text), CAST(code_magasin AS text) || ' ' || nom FROM magasin ORDER BY code_magasin, nom";
+                cmd.CommandText = "SELECT CAST(no_magasin AS text), CAST(code_magasin AS text) || ' ' || coalesce(nom, '') FROM magasin ORDER BY code_magasin, nom";
                 using (DbDataReader r = cmd.ExecuteReader())
                     while (r.Read())
                         _Magasins.Items.Add(new Magasin { No = r.GetString(0), Nom = r.GetString(1) });

@@ -1,3 +1,4 @@
+using AvControl;
 using lansaVex;
 
 namespace Splio
@@ -8,7 +9,7 @@ namespace Splio
     public class Args10Mag : ArgsSplioBase<CronArgs10Mag>
     {
         private readonly DateSynchroTotale vSynchroTotal = new DateSynchroTotale();
-        private readonly ListeMagasins vMagasins = new ListeMagasins();
+        private readonly AvMultiMag vMagasins = new AvMultiMag { Width = 300, Height = 150 };
 
         public Args10Mag()
         {
@@ -18,13 +19,13 @@ namespace Splio
         protected override void Afficher()
         {
             vSynchroTotal.Date = _Options.SynchroTotal;
-            vMagasins.Charger(_Options.Magasins);
+            vMagasins.IncludeListMags(_Options.Magasins);
         }
 
         protected override void Lire()
         {
             _Options.SynchroTotal = vSynchroTotal.Date;
-            _Options.Magasins = vMagasins.Choisis;
+            _Options.Magasins = vMagasins.GetListMags();
         }
     }
 }

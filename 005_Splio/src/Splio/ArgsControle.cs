@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using AvControl;
 using lansaVex;
 using LoadResources;
 
@@ -13,7 +14,7 @@ namespace Splio
         private readonly CheckBox vTelNom = new CheckBox { Text = "Fusionner les clients d'un même téléphone, nom et prénom".Translate(), AutoSize = true };
         private readonly CheckBox vTelInvalide = new CheckBox { Text = "Invalider les téléphones en double".Translate(), AutoSize = true };
         private readonly DateSynchroTotale vSynchroTotal = new DateSynchroTotale();
-        private readonly ListeMagasins vMagasins = new ListeMagasins();
+        private readonly AvMultiMag vMagasins = new AvMultiMag { Width = 300, Height = 150 };
 
         public ArgsControle()
         {
@@ -26,7 +27,7 @@ namespace Splio
             vTelNom.Checked = _Options.TelNom;
             vTelInvalide.Checked = _Options.TelInvalide;
             vSynchroTotal.Date = _Options.SynchroTotal;
-            vMagasins.Charger(_Options.Magasins);
+            vMagasins.IncludeListMags(_Options.Magasins);
         }
 
         protected override void Lire()
@@ -35,7 +36,7 @@ namespace Splio
             _Options.TelNom = vTelNom.Checked;
             _Options.TelInvalide = vTelInvalide.Checked;
             _Options.SynchroTotal = vSynchroTotal.Date;
-            _Options.Magasins = vMagasins.Choisis;
+            _Options.Magasins = vMagasins.GetListMags();
         }
     }
 }

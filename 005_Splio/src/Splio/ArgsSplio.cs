@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using AvControl;
 using lansaVex;
 
 namespace Splio
@@ -11,7 +12,7 @@ namespace Splio
         private readonly TextBox vDSN = new TextBox { Width = 300 };
         private readonly TextBox vUnivers = new TextBox { Width = 150 };
         private readonly TextBox vCleAPI = new TextBox { Width = 300 };
-        private readonly ListeMagasins vMagasins = new ListeMagasins();
+        private readonly AvMultiMag vMagasins = new AvMultiMag { Width = 300, Height = 150 };
 
         public ArgsSplio()
         {
@@ -23,7 +24,7 @@ namespace Splio
             vDSN.Text = _Options.DSN;
             vUnivers.Text = _Options.Univers;
             vCleAPI.Text = _Options.CleAPI;
-            vMagasins.Charger(_Options.ListMagasin);
+            vMagasins.IncludeListMags(_Options.ListMagasin);
         }
 
         protected override void Lire()
@@ -31,7 +32,7 @@ namespace Splio
             _Options.DSN = vDSN.Text;
             _Options.Univers = vUnivers.Text;
             _Options.CleAPI = vCleAPI.Text;
-            _Options.ListMagasin = vMagasins.Choisis;
+            _Options.ListMagasin = vMagasins.GetListMags();
         }
     }
 }

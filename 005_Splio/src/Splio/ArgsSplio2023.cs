@@ -15,7 +15,7 @@ namespace Splio
         private readonly TextBox vEmailSubject = new TextBox { Width = 300 };
         private readonly DateSynchroTotale vSynchroTotal = new DateSynchroTotale();
         private readonly NumericUpDown vCouleur = new NumericUpDown { Minimum = 1, Maximum = 4, Width = 50 };
-        private readonly ListeMagasins vMagasins = new ListeMagasins();
+        private readonly AvMultiMag vMagasins = new AvMultiMag { Width = 300, Height = 150 };
 
         public ArgsSplio2023()
         {
@@ -30,7 +30,7 @@ namespace Splio
             vEmailSubject.Text = _Options.EmailSubject;
             vSynchroTotal.Date = _Options.SynchroTotal;
             vCouleur.Value = _Options.Couleur;
-            vMagasins.Charger(_Options.Magasins);
+            vMagasins.IncludeListMags(_Options.Magasins);
         }
 
         protected override void Lire()
@@ -40,7 +40,7 @@ namespace Splio
             _Options.EmailSubject = vEmailSubject.Text;
             _Options.SynchroTotal = vSynchroTotal.Date;
             _Options.Couleur = (int)vCouleur.Value;
-            _Options.Magasins = vMagasins.Choisis;
+            _Options.Magasins = vMagasins.GetListMags();
         }
     }
 }

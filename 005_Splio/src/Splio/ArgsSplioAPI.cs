@@ -25,7 +25,7 @@ namespace Splio
         private readonly FTPConfigurator vURL2 = new FTPConfigurator { Width = 840 };
         private readonly CheckBox vDeleteServeur = new CheckBox { Text = "Supprimer les listes noires de la source".Translate(), AutoSize = true };
         private readonly CheckBox vNonReTelechargement = new CheckBox { Text = "Ne pas retélécharger les anciens fichiers".Translate(), AutoSize = true };
-        private readonly ListeMagasins vMagasins = new ListeMagasins();
+        private readonly AvMultiMag vMagasins = new AvMultiMag { Width = 300, Height = 150 };
 
         private static NumericUpDown Numero() { return new NumericUpDown { Maximum = long.MaxValue, Width = 80 }; }
 
@@ -57,7 +57,7 @@ namespace Splio
             vURL2.URL = _Options.URL2;
             vDeleteServeur.Checked = _Options.DeleteServeur;
             vNonReTelechargement.Checked = _Options.NonReTelechargement;
-            vMagasins.Charger(_Options.ListMagasin);
+            vMagasins.IncludeListMags(_Options.ListMagasin);
         }
 
         protected override void Lire()
@@ -80,7 +80,7 @@ namespace Splio
             _Options.URL2 = vURL2.URL;
             _Options.DeleteServeur = vDeleteServeur.Checked;
             _Options.NonReTelechargement = vNonReTelechargement.Checked;
-            _Options.ListMagasin = vMagasins.Choisis;
+            _Options.ListMagasin = vMagasins.GetListMags();
         }
     }
 }
