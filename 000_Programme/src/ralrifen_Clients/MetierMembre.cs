@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using RepGestionBase;
 using RepGestionBase.Replication;
 using RepMetier;
+using TemplateObjet.API;
 using static RepCommon.Constantes;
 
 namespace ralrifen_Clients
@@ -119,8 +119,6 @@ namespace ralrifen_Clients
         #endregion
 
         #region Contrôle
-        private static readonly Regex _Mail = new Regex(@"^[^@\s;,]+@[^@\s;,]+\.[^@\s;,]+$");
-
         /// <summary>
         /// Erreurs qui empêchent d'écrire le membre : sans nom ni prénom, courriel invalide, jour et mois (et année) d'une
         /// date qui n'existe pas
@@ -131,7 +129,7 @@ namespace ralrifen_Clients
             if (Convert.ToString(_Membre["nom"]) == "" && Convert.ToString(_Membre["prenom"]) == "")
                 Erreurs.Add(ErreurNom);
             string mail = Convert.ToString(_Membre["mail"]);
-            if (mail != "" && !_Mail.IsMatch(mail))
+            if (mail != "" && !FormatString.IsMail(mail))
                 Erreurs.Add(ErreurMail);
             for (int i = 1; i <= 3; i++)
             {
