@@ -66,8 +66,6 @@ namespace RepGestionSQL
 
         public decimal GetDecimal(int i) { return IsDBNull(i) ? 0 : Convert.ToDecimal(_Valeurs[i], CultureInfo.InvariantCulture); }
 
-        public double GetDouble(int i) { return IsDBNull(i) ? 0 : Convert.ToDouble(_Valeurs[i], CultureInfo.InvariantCulture); }
-
         public DateTime GetDateTime(int i) { return IsDBNull(i) ? DateTime.MinValue : Convert.ToDateTime(_Valeurs[i], CultureInfo.InvariantCulture); }
 
         public bool GetBoolean(int i)
