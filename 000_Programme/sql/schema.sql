@@ -797,7 +797,7 @@ alter table entcde add column if not exists no_magasin bigint;
 alter table entcde add column if not exists no_fournisseur bigint;
 alter table entcde add column if not exists date_cde date;
 alter table entcde add column if not exists date_liv date;
-alter table entcde add column if not exists coef_pa numeric not null default 1;
+alter table entcde add column if not exists coef_pa numeric(9,3) not null default 1;
 alter table entcde add column if not exists typecde int not null default 0;
 alter table entcde add column if not exists no_monnaies bigint;
 create table if not exists detcde (
@@ -809,8 +809,8 @@ create table if not exists detcde (
     pa numeric not null default 0,
     pv numeric not null default 0
 );
-alter table entmvt add column if not exists coef_pa numeric not null default 1;
-alter table entmvt add column if not exists frais numeric not null default 0;
+alter table entmvt add column if not exists coef_pa numeric(9,3) not null default 1;
+alter table entmvt add column if not exists frais numeric(12,2) not null default 0;
 alter table entmvt add column if not exists no_monnaies bigint;
 alter table detmvt add column if not exists pa numeric not null default 0;
 alter table mvtmagasin add column if not exists no_magasin_e bigint;

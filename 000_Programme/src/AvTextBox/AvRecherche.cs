@@ -78,12 +78,19 @@ namespace AvTextBox
         public override string Text { get { return _Code.Text; } set { _Code.Text = value; } }
 
         /// <summary>
-        /// Clé de la ligne choisie ("" : aucune) ; la donner affiche son code et son libellé
+        /// Clé de la ligne choisie ("" : aucune) ; la donner affiche son code et son libellé et, si c'est une ligne de
+        /// la table, la valide (DataValidated) comme un code tapé
         /// </summary>
         public string Choix
         {
             get { return _Choix; }
-            set { Afficher(string.IsNullOrEmpty(value) ? null : Resoudre(value), value ?? ""); }
+            set
+            {
+                string[] ligne = string.IsNullOrEmpty(value) ? null : Resoudre(value);
+                Afficher(ligne, value ?? "");
+                if (ligne != null)
+                    DataValidated?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         /// <summary>

@@ -82,9 +82,11 @@ namespace DesignProgress
         private void Terminer(Exception Erreur)
         {
             bool traitee = false;
+            Form fenetre = GraphicsInvokeControl?.FindForm();
             TraitmentComplete?.Invoke(this, Erreur, ref traitee);
+            // la fin du traitement a pu fermer la fenêtre : le message s'affiche alors sans elle
             if (Erreur != null && !traitee)
-                MessageBox.Show(GraphicsInvokeControl?.FindForm(), Erreur.Message, "Erreur", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(fenetre == null || fenetre.IsDisposed ? null : fenetre, Erreur.Message, "Erreur", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>

@@ -143,10 +143,13 @@ namespace Listes
             Grille.CellClick += (s, e) => { if (e.RowIndex >= 0) OnClick(EventArgs.Empty); };
             Grille.CellMouseEnter += (s, e) => { PreSelect = LigneDe(e.RowIndex); PreColSelect = e.ColumnIndex < 0 ? -1 : _ColonnesGrille[e.ColumnIndex].Key.Index; };
             Grille.SelectionChanged += (s, e) => SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
+            // sous Mono, un clic ne donne pas le clavier à la grille (flèches, F2)
+            Grille.MouseDown += (s, e) => Grille.Focus();
+            // F2 : saisie de la cellule choisie, sinon de la première cellule de sa ligne qui s'ouvre à la saisie
             Grille.KeyDown += (s, e) =>
             {
-                if (e.KeyCode == Keys.F2 && Grille.CurrentCell != null)
-                    Saisir(Grille.CurrentCell.RowIndex, Grille.CurrentCell.ColumnIndex);
+                if (e.KeyCode == Keys.F2 && Grille.CurrentCell != null && !Saisir(Grille.CurrentCell.RowIndex, Grille.CurrentCell.ColumnIndex))
+                    Enumerable.Range(0, Grille.ColumnCount).Any(c => Saisir(Grille.CurrentCell.RowIndex, c));
             };
             foreach (ControlSaisie c in ControlSaisies)
                 Brancher(c);
@@ -311,13 +314,13 @@ namespace Listes
         }
 
         /// <summary>
-        /// Une liste encore jamais affichée montre au moins ses colonnes
+        /// Une liste affichée pour la première fois montre ses colonnes et ses lignes telles qu'elles sont alors (les
+        /// cases cochées après leur construction comprises)
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (Grille.Columns.Count == 0)
-                Afficher();
+            Afficher();
         }
 
                 /// <summary>
@@ -401,20 +404,21 @@ namespace Listes
         }
 
         /// <summary>
-        /// Commence la saisie d'une cellule : le contrôle de saisie de la colonne est posé sur elle
+        /// Commence la saisie d'une cellule : le contrôle de saisie de la colonne est posé sur elle (faux : la cellule ne
+        /// s'ouvre pas à la saisie)
         /// </summary>
-        private void Saisir(int RangGrille, int ColonneGrille)
+        private bool Saisir(int RangGrille, int ColonneGrille)
         {
             BColumnHeader col = _ColonnesGrille[ColonneGrille].Key;
             if (!col.ColonneEdit || _ColonnesGrille[ColonneGrille].Value)
-                return;
+                return false;
             AnnuleSaisie();
             BListViewItem item = Ligne(RangGrille);
             EventArgsEdit e = new EventArgsEdit { Ligne = Items.IndexOf(item), Colonne = col.Index, Column = col, Valide = true };
             CanEditLine?.Invoke(this, e);
             EvColonneEdit?.Invoke(this, e);
             if (!e.Valide)
-                return;
+                return false;
             ControlSaisie c = ControlSaisies[col.TypeSaisie];
             if (!c.EstBranche)
             {
@@ -432,6 +436,7 @@ namespace Listes
             c.Visible = true;
             c.BringToFront();
             c.SelectEdit(col, e.Ligne);
+            return true;
         }
 
         /// <summary>

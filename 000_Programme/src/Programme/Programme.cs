@@ -42,9 +42,23 @@ namespace Programme
             }
             if (args.Length > 0 && args[0] == "--cron")
                 return ExecutionTache.Cron(args.Skip(1).ToArray());
-            Application.EnableVisualStyles();
+            PreparerEcrans();
             Application.Run(new FenetrePrincipale());
             return 0;
+        }
+
+        /// <summary>
+        /// Prépare les écrans : styles, et une erreur levée par un écran (bouton, liste…) affichée sans arrêter le programme
+        /// </summary>
+        internal static void PreparerEcrans()
+        {
+            Application.EnableVisualStyles();
+            Application.ThreadException += ErreurEcran;
+        }
+
+        internal static void ErreurEcran(object sender, System.Threading.ThreadExceptionEventArgs e)
+        {
+            MessageBox.Show(e.Exception.Message, "Erreur", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>

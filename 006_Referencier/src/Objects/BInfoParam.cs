@@ -94,7 +94,7 @@ namespace Referencier.Objects
                 case Common.TypeParam.Montant:
                     return 12;
                 case Common.TypeParam.Texte:
-                    return 0;
+                    return 2;
             }
             return 0;
         }

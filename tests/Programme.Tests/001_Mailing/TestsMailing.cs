@@ -208,6 +208,12 @@ namespace Programme.Tests.Mailing
             StringAssert.Contains(Boite(valider.PerformClick), "pas assez de crédit");
             f.Dispose();
 
+            // crédit baissé sur la plateforme après l'ouverture : son refus est affiché
+            Credit(travail.credit_sms_prevu);
+            f = demande();
+            Credit(0);
+            StringAssert.Contains(Boite(() => { Champ<Button>(f, "vButtonTemplate2").PerformClick(); Attendre(() => f.IsDisposed); }), "crédit insuffisant");
+
             Credit(travail.credit_sms_prevu);
             f = demande();
             Assert.IsNull(Boite(Champ<Button>(f, "vButtonTemplate2").PerformClick));

@@ -1,14 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using mellaNia.Common;
 using mellaNia.TacheCron;
 using NetworkLayer.Utilitaires;
 using PlugIns;
 using ralrifen_Systeme.Utilitaire;
-using Referencier.Utilitaires;
 using TemplateObjet;
 using static Programme.Tests.mellaNia.DonneesEDI;
 
@@ -78,12 +76,12 @@ namespace Programme.Tests.mellaNia
             saisis.ListMagasin.Add(_Magasin);
             saisis.TypeFileImport.Add(new CronArgsImportation.ImportFile { TImp = TImp.Modele, TypeFile = "modeles-*.csv" });
             saisis.TypeFileImport.Add(new CronArgsImportation.ImportFile { TImp = TImp.Taille, TypeFile = "tailles-*.csv" });
-            ArgsImportations controle = new ArgsImportations();
-            controle.LoadFromString(saisis.ToXml());
-            // le référencier validé (comme tapé) règle les zones que ses types d'importation demandent
-            ((AvTextBox.AvRecherche)typeof(ArgsImportations).GetField("avReferencier", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controle)).Valider(_Referencier);
-            string parametres = controle.SaveToString();
-            Assert.AreNotEqual("", parametres);
+            // enregistrés, puis relus par la fenêtre de la tâche rouverte, qui les enregistre de nouveau
+            global::Programme.ExecutionTache.EnregistrerParametres(Tache.Titre, saisis.ToXml());
+            string parametres;
+            using (global::Programme.FenetreTache fenetre = new global::Programme.FenetreTache(Tache))
+                parametres = fenetre.Enregistrer();
+            Assert.IsNotNull(parametres);
 
             ProgressTraitment t = new ProgressTraitment();
             CronTache.CronTacheRunOutArgs r = global::Programme.ExecutionTache.Executer(Tache, parametres, t);

@@ -2,16 +2,19 @@ using System;
 using System.ComponentModel;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using AvTextBox;
 using Browse;
 using DesignProgress;
+using LienSGBDM.UIs;
 using mellaNia.Common;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Referencier.Parametrages;
 using Referencier.TableRef;
 using VegaControl;
+using static Programme.Tests.Mailing.TestsMailing;
 
 namespace Programme.Tests.Referencier
 {
@@ -154,6 +157,65 @@ namespace Programme.Tests.Referencier
                 browse.Effacer(new object[] { browse.Items[0].data[browse.Columns.Count].donnee });
                 browse.Rafraichir();
                 Assert.AreEqual(0, browse.Items.Count);
+            }
+        }
+
+        [TestMethod]
+        public void Referencier_OptionTexte_SaisieDansLaGrilleGardeeEtRelue()
+        {
+            long fournisseur = Convert.ToInt64(Sql("INSERT INTO fournisseur (nom) VALUES ('Photos essai') RETURNING no_fournisseur"));
+            ParamReferencier f = Fiche(null, "Profil photos", fournisseur);
+            Membre<AvComboBoxEnum>(f, "avTypeImport").SelectedItem = TImp.Modele;
+            // la cellule « Valeurs » de l'option saisie comme un double-clic la saisit, puis validée
+            Listes.BListView options = Membre<global::Referencier.Objects.BInfoParam>(f, "vBOption");
+            DataGridView grille = Membre<DataGridView>(options, "Grille");
+            DataGridViewRow ligne = grille.Rows.Cast<DataGridViewRow>().First(r => ((InfoParam)((object[])((Listes.BListViewItem)r.Tag).data[1].Donnee)[0]).OptionImportion == OptionImportion.CheminPhotos);
+            int colonne = grille.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "Valeurs").Index;
+            typeof(Listes.BListView).GetMethod("Saisir", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(options, new object[] { ligne.Index, colonne });
+            Membre<Listes.EditBoxSaisie>(options, "_Saisie").Edit.Text = "/srv/photos";
+            typeof(Listes.BListView).GetMethod("ValiderSaisie", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(options, null);
+            Assert.IsTrue(f.Enregistrer());
+            string no = Membre<ralrifen_GestionStock.Metier.Import.MetierReferencier>(f, "_MetierReferencier").NoParamReferencier.ToString();
+            Assert.AreEqual("/srv/photos", Membre<OptionImp>(Fiche(no), "_OptionImp")[TImp.Modele][OptionImportion.CheminPhotos].Donnee);
+        }
+
+        [TestMethod]
+        public void Referencier_ImportationDUnAutreXML_ErreurAfficheeParLeProgramme_ProfilInchange()
+        {
+            ParamReferencier f = Fiche(null);
+            string fichier = Path.Combine(Path.GetTempPath(), "autre_essai.xml");
+            File.WriteAllText(fichier, "<?xml version=\"1.0\"?>\n<Autre/>\n");
+            Membre<OpenFileDialog>(f, "openFileDialog1").FileName = fichier;
+            OptionImp avant = Membre<OptionImp>(f, "_OptionImp");
+            // l'erreur du bouton, rendue à la boucle des messages comme elle le fait, avec le gestionnaire du programme
+            Exception erreur = null;
+            try { Appeler(f, "openFileDialog1_FileOk", null, new CancelEventArgs()); }
+            catch (TargetInvocationException e) { erreur = e.InnerException; }
+            global::Programme.Programme.PreparerEcrans();
+            try
+            {
+                StringAssert.Contains(Boite(() => Application.OnThreadException(erreur)), "There is an error in XML document");
+            }
+            finally
+            {
+                Application.ThreadException -= global::Programme.Programme.ErreurEcran;
+            }
+            Assert.AreSame(avant, Membre<OptionImp>(f, "_OptionImp"));
+        }
+
+        [TestMethod]
+        public void FenetreImportation_FraisEtCoefficient_SansPlafondAuxDecimalesDeLaColonne()
+        {
+            using (global::Referencier.Importateur.InterfaceImportation f = new global::Referencier.Importateur.InterfaceImportation())
+            {
+                f.Show();
+                SchemaNumericUpDown frais = Membre<SchemaNumericUpDown>(f, "vFraisRec"), coef = Membre<SchemaNumericUpDown>(f, "vCoef_PaRec");
+                ((TabControl)frais.Parent.Parent).SelectedTab = (TabPage)frais.Parent;
+                Application.DoEvents();
+                frais.Value = 250.50m;
+                coef.Value = 2.09m;
+                Assert.AreEqual(250.50m.ToString("F2"), frais.Text);
+                Assert.AreEqual(2.090m.ToString("F3"), coef.Text);
             }
         }
     }

@@ -14,14 +14,15 @@ namespace RepGestionBase.Replication
         {
             using (DbCommand cmd = Connexion.CreateCommand())
             {
-                cmd.CommandText = "SELECT table_name, column_name, coalesce(character_maximum_length, 0) FROM information_schema.columns WHERE table_schema = current_schema()";
+                cmd.CommandText = "SELECT table_name, column_name, coalesce(character_maximum_length, 0), coalesce(numeric_precision, 0), coalesce(numeric_scale, 0) " +
+                    "FROM information_schema.columns WHERE table_schema = current_schema()";
                 using (DbDataReader r = cmd.ExecuteReader())
                     while (r.Read())
                     {
                         InfoTable t;
                         if (!TryGetValue(r.GetString(0), out t))
                             Add(r.GetString(0), t = new InfoTable(r.GetString(0)));
-                        t.Champs[r.GetString(1)] = new DescriptionChamp(r.GetString(1), Convert.ToInt32(r.GetValue(2)));
+                        t.Champs[r.GetString(1)] = new DescriptionChamp(r.GetString(1), Convert.ToInt32(r.GetValue(2)), Convert.ToInt32(r.GetValue(3)), Convert.ToInt32(r.GetValue(4)));
                     }
             }
         }
