@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
 using TemplateObjet.ParamsControl;
 
 namespace Parametre
@@ -10,8 +13,8 @@ namespace Parametre
     {
         public ComportementLocal LocalComportement { get; } = new ComportementLocal();
 
-        /// <summary>Paramètres nommés donnés par le paramétrage (vides sinon)</summary>
-        public readonly Dictionary<string, string> Valeurs = new Dictionary<string, string>();
+        /// <summary>Paramètres nommés donnés par le paramétrage : ceux du fichier de paramètres (vides sinon)</summary>
+        public readonly Dictionary<string, string> Valeurs = new[] { "IdentDefaut", "ParamsCarteDefaut" }.ToDictionary(n => n, n => ConfigurationManager.AppSettings[n] ?? "");
 
         /// <summary>
         /// Paramètre nommé ; les noms des catégories et des niveaux (ParamsClassNameCatN, ParamsClassNameNivN) sont ceux
@@ -32,8 +35,11 @@ namespace Parametre
         /// <summary>Licence du poste</summary>
         public IOLicence.Licence Licence { get { return LienSGBDM.SGBDM.Replicateur.CurrentLicence; } }
 
-        /// <summary>Paramètres nommés typés (sexe par défaut des clients importés…)</summary>
-        public readonly Dictionary<string, object> Objets = new Dictionary<string, object> { { "SexeDefaut", ralrifen_Clients.Sexe.Inconnue } };
+        /// <summary>Paramètres nommés typés (sexe par défaut des clients importés, du fichier de paramètres…)</summary>
+        public readonly Dictionary<string, object> Objets = new Dictionary<string, object>
+        {
+            { "SexeDefaut", Enum.TryParse(ConfigurationManager.AppSettings["SexeDefaut"], true, out ralrifen_Clients.Sexe s) ? s : ralrifen_Clients.Sexe.Inconnue }
+        };
 
         public object GetValue(string Nom)
         {

@@ -169,7 +169,10 @@ namespace mellaNia.Importateur
                 case TImp.Solde:
                     return new ISolde(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_Marque, ListMagasinSolde, DateDebS, DateFinS, ForcerMonnaies, No_Monnaies, Promo, TypeMagasin, TypeInternet, Code);
                 case TImp.Client:
-                    return new IClient(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_MagasinClient);
+                    // Vérification du spécifique, comme le bouton de la fenêtre
+                    if (LienSGBDM.SGBDM.Replicateur.CurrentLicence.ContainsAllSpecifics(new string[] { "ImpClient" }))
+                        return new IClient(IExtracteur, UserParams, OptionImp, No_Param_Referencier, No_MagasinClient);
+                    return null;
                 default:
                     return null;
             }

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using mellaNia.Common;
 using mellaNia.Importateur;
+using mellaNia.TacheCron;
 using mellaNia.Utilitaire;
 using Npgsql;
 using RepCommon;
@@ -80,6 +81,34 @@ namespace Programme.Tests.mellaNia
             Assert.AreEqual(0L, Lire("select count(*) from membre where mail in ('luc@exemple', 'lea@exemple.fr')"));
             Assert.IsTrue(journal.Any(l => l.Contains("Le courriel (luc@exemple) n'est pas valide")), string.Join("\n", journal));
             Assert.IsTrue(journal.Any(l => l.Contains("date du client") && l.Contains("n'existe pas")), string.Join("\n", journal));
+        }
+
+        [TestMethod]
+        public void Clients_TypeDeCarteInconnuOuAbsent_TypeParDefautDuFichierDeParametres()
+        {
+            // ParamsCarteDefaut = 2101 dans le fichier de paramètres des tests
+            Executer("insert into typecarte (no_typecarte, libelle) values (2101, 'Découverte') on conflict do nothing");
+            string no;
+            OptionImp o = Profil(TImp.Client, out no, ChampDImportation.Gencod, ChampDImportation.NomClient, ChampDImportation.email, ChampDImportation.TypeCarte);
+            Extracteur e;
+            List<string> journal = Importer(ie => new IClient(ie, Parametre.CurrentUser.Params, o, no, "1501"),
+                Fichier("C2101;Vidal;vidal@exemple.fr;Platine\nC2102;Morel;morel@exemple.fr;\n"), out e);
+            Assert.AreEqual(2L, Lire("select count(*) from carte where code in ('C2101', 'C2102') and no_typecarte = 2101"), string.Join("\n", journal));
+        }
+
+        [TestMethod]
+        public void Tache_LicenceRefuseLesClients_RienNEstImporte()
+        {
+            string no;
+            OptionImp o = Profil(TImp.Client, out no, ChampDImportation.NomClient, ChampDImportation.email, ChampDImportation.TypeCarte);
+            Executer(string.Format("update param_referencier set donneexml = '{0}' where no_param_referencier = {1}", o.ToXml().Replace("'", "''"), no));
+            string f = Fichier("Blanc;blanc@exemple.fr;Fidélité\n");
+            CronArgsImportation c = new CronArgsImportation { URL = new NetworkLayer.Utilitaires.VNWURL { Protocol = "file", Path = Path.GetDirectoryName(f) }, No_Param_Referencier = no, TypeImportations = TImp.Client };
+            c.TypeFileImport.Add(new CronArgsImportation.ImportFile { TImp = TImp.Client, TypeFile = Path.GetFileName(f) });
+            ProgressTraitment t = new ProgressTraitment();
+            Assert.IsTrue(global::Programme.ExecutionTache.Executer(global::Programme.ExecutionTache.Trouver("Importation automatique"), c.ToXml(), t).IsError);
+            StringAssert.Contains(string.Join("\n", t.Logs.Lignes), "Aucun importateur pour le type Client (ou option de la licence absente)");
+            Assert.AreEqual(0L, Lire("select count(*) from membre where mail = 'blanc@exemple.fr'"));
         }
 
         [TestMethod]
