@@ -5,6 +5,6 @@ namespace logger
     /// </summary>
     public static class Erreur
     {
-        public const int ChampObligatoire = 16777300;
+        public const int ChampObligatoire = 16777319;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using mellaNia.Common;
 using mellaNia.Importateur;
@@ -134,6 +135,22 @@ namespace Programme.Tests.mellaNia
                 im.Enregistrement(t);
             }
             Assert.AreEqual(_Marque, Convert.ToString(Modele("TM-VESTE", "no_marque")), string.Join("\n", t.Logs.Lignes));
+        }
+
+        [TestMethod]
+        public void ErreursDuPremierCommit_SousFamilleManquanteEtReferencierSansMarque_ParLeurTexte()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            IModeleNew im;
+            List<string> journal = Importer(o, no, Fichier("TM-SSF;Sans sous-famille;;LDN;Rouge;S;3760001000061;10;20\n"), out im);
+            Assert.IsTrue(journal.Any(l => l.Contains("Ligne 1 : Le champ Sous-Famille est obligatoire")), string.Join("\n", journal));
+            // la fenêtre d'importation, au choix d'un référencier dont le fournisseur n'a aucune marque
+            using (global::Referencier.Importateur.InterfaceImportation f = new global::Referencier.Importateur.InterfaceImportation())
+            {
+                AvTextBox.AvRecherche referencier = (AvTextBox.AvRecherche)f.GetType().GetField("avReferencier", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                Assert.AreEqual("Référencier introuvable, ou son fournisseur n'a aucune marque", Mailing.TestsMailing.Boite(() => referencier.Valider(no)));
+            }
         }
 
         [TestMethod]
