@@ -73,6 +73,8 @@ namespace Programme.Tests.Splio
             Assert.AreEqual("Alice", (string)alice["firstname"]);
             Assert.AreEqual("MARTIN", (string)alice["lastname"]);
             Assert.AreEqual("Lille", Champ(e["stores18"]["91"], "Ville"));
+            // jourouverture 2 : ouvert le lundi seulement
+            Assert.AreEqual("Lundi", Champ(e["stores18"]["91"], "Jours d'ouverture"));
             Assert.AreEqual("alice@exemple.fr", (string)e["orders18"]["9001"]["customer"]);
             Assert.AreEqual("3700000000017", (string)e["orders18"]["9001"]["products"][0]["extid"]);
             // Chloé, cliente d'un magasin sans code, n'est pas envoyée : sa vente est refusée (client inconnu)

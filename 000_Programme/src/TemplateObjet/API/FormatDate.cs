@@ -16,18 +16,19 @@ namespace TemplateObjet.API
         }
 
         /// <summary>
-        /// Jours de la semaine en drapeaux (jours d'ouverture d'un magasin)
+        /// Jours de la semaine en drapeaux (jours d'ouverture d'un magasin, magasin.jourouverture : bit 1 dimanche,
+        /// 2 lundi… comme le lisent les tâches Splio)
         /// </summary>
         [Flags]
         public enum JourBase
         {
-            Lundi = 1,
-            Mardi = 2,
-            Mercredi = 4,
-            Jeudi = 8,
-            Vendredi = 16,
-            Samedi = 32,
-            Dimanche = 64,
+            Dimanche = 1,
+            Lundi = 2,
+            Mardi = 4,
+            Mercredi = 8,
+            Jeudi = 16,
+            Vendredi = 32,
+            Samedi = 64,
         }
     }
 }
