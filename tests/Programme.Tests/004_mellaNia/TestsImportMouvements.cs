@@ -206,6 +206,26 @@ namespace Programme.Tests.mellaNia
         }
 
         [TestMethod]
+        public void DisponibilitesEtColisage_ParLImportateurDeLaFenetre_TypeInconnuEnErreur()
+        {
+            string critmod = Ean.Substring(2).TrimStart('0');
+            string grille = Convert.ToString(Lire("insert into colisgrille (libelle) values ('Colis " + No + "') returning no_colisgrille"));
+            ParamsExtracteur p = new ParamsExtracteur { No_Param_Referencier = No };
+            OptionImp dispo = Profil(TImp.Disponibilite, ChampDImportation.Ean, ChampDImportation.TypeDispo, ChampDImportation.DateDispo, ChampDImportation.StockFounisseur);
+            Extracteur e;
+            Importer(ie => p.Creer(TImp.Disponibilite, ie, Parametre.CurrentUser.Params, dispo), Ean + ";Rupture;15/01/2027;12\n", out e);
+            Assert.AreEqual(0, e.CptError);
+            Assert.AreEqual("2|2027-01-15|12", Lire("select typedispo || '|' || datedispo || '|' || stockfourn from disponibilite where no_critmod = " + critmod));
+            Importer(ie => p.Creer(TImp.Colis, ie, Parametre.CurrentUser.Params, Profil(TImp.Colis, ChampDImportation.Ean, ChampDImportation.NomGrille)), Ean + ";Colis " + No + "\n", out e);
+            Assert.AreEqual(0, e.CptError);
+            Assert.AreEqual(grille, Convert.ToString(Lire("select no_colisgrille from critmod where no_critmod = " + critmod)));
+
+            List<string> journal = Importer(ie => p.Creer(TImp.Disponibilite, ie, Parametre.CurrentUser.Params, dispo), Ean + ";Perdu;15/01/2027;3\n", out e);
+            Assert.IsTrue(journal.Any(l => l.Contains("ERREUR") && l.Contains("type de disponibilité \"Perdu\" inconnu")), string.Join("\n", journal));
+            Assert.AreEqual(12, Lire("select stockfourn from disponibilite where no_critmod = " + critmod));
+        }
+
+        [TestMethod]
         public void CalculDuCoefficient_ValeursReprises()
         {
             using (global::Mouvements.Utilitaires.CalCulCoef f = new global::Mouvements.Utilitaires.CalCulCoef())
