@@ -38,7 +38,16 @@ namespace Programme.Tests.Referencier
 
         private static void Appeler(object Objet, string Methode, params object[] Args)
         {
-            Objet.GetType().GetMethod(Methode, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Objet, Args);
+            for (Type t = Objet.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethod(Methode, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (m != null)
+                {
+                    m.Invoke(Objet, Args);
+                    return;
+                }
+            }
+            throw new MissingMethodException(Objet.GetType().Name, Methode);
         }
 
         private static object Sql(string Requete)
@@ -171,9 +180,9 @@ namespace Programme.Tests.Referencier
             DataGridView grille = Membre<DataGridView>(options, "Grille");
             DataGridViewRow ligne = grille.Rows.Cast<DataGridViewRow>().First(r => ((InfoParam)((object[])((Listes.BListViewItem)r.Tag).data[1].Donnee)[0]).OptionImportion == OptionImportion.CheminPhotos);
             int colonne = grille.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "Valeurs").Index;
-            typeof(Listes.BListView).GetMethod("Saisir", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(options, new object[] { ligne.Index, colonne });
+            Appeler(options, "Saisir", ligne.Index, colonne);
             Membre<Listes.EditBoxSaisie>(options, "_Saisie").Edit.Text = "/srv/photos";
-            typeof(Listes.BListView).GetMethod("ValiderSaisie", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(options, null);
+            Appeler(options, "ValiderSaisie");
             Assert.IsTrue(f.Enregistrer());
             string no = Membre<ralrifen_GestionStock.Metier.Import.MetierReferencier>(f, "_MetierReferencier").NoParamReferencier.ToString();
             Assert.AreEqual("/srv/photos", Membre<OptionImp>(Fiche(no), "_OptionImp")[TImp.Modele][OptionImportion.CheminPhotos].Donnee);
