@@ -48,18 +48,20 @@ namespace DesignProgress
             // la fenêtre reste inactive pendant le travail : elle ne peut être fermée sous lui
             Form parent = Owner.FindForm();
             FenetreProgression f = new FenetreProgression(this);
+            // le retour passe par le fil de l'interface, non par la fenêtre, qui peut être détruite entre-temps
+            WindowsFormsSynchronizationContext ui = new WindowsFormsSynchronizationContext();
             Thread t = new Thread(() =>
             {
                 Exception erreur = Travailler();
-                // fenêtre fermée pendant le travail (une validation au départ du focus) : rien à lui rendre
-                if (Owner.IsDisposed || !Owner.IsHandleCreated)
-                    return;
-                Owner.BeginInvoke((Action)(() =>
+                ui.Post(_ =>
                 {
                     f.Close();
+                    // fenêtre fermée pendant le travail (une validation au départ du focus) : rien à lui rendre
+                    if (Owner.IsDisposed || !Owner.IsHandleCreated)
+                        return;
                     parent.Enabled = true;
                     Terminer(erreur);
-                }));
+                }, null);
             }) { IsBackground = true, Name = "Traitment" };
             parent.Enabled = false;
             f.Show(parent);

@@ -301,7 +301,7 @@ namespace Listes
             }
             foreach (BListViewItem item in Items.Where(i => i.Visible))
             {
-                int r = Grille.Rows.Add(_ColonnesGrille.Select(k => k.Value ? (object)(item.data[k.Key.Index].Check == CheckState.Checked) : Texte(item, k.Key)).ToArray());
+                int r = Grille.Rows.Add(Valeurs(item));
                 Grille.Rows[r].Tag = item;
                 AppliquerStyles(Grille.Rows[r], item);
             }
@@ -311,6 +311,32 @@ namespace Listes
             if (haut >= 0 && haut < Grille.Rows.Count)
                 Grille.FirstDisplayedScrollingRowIndex = haut;
             ApresConstructionListe?.Invoke(this, new EventBrowseArgs());
+        }
+
+        /// <summary>
+        /// Réécrit les cellules sans reconstruire la grille, qui garde sa ligne choisie et son défilement (la
+        /// reconstruction ne les rend pas sous Mono) ; des lignes ajoutées, ôtées ou masquées la font réafficher
+        /// </summary>
+        private void ReecrireCellules()
+        {
+            if (!Items.Where(i => i.Visible).SequenceEqual(Grille.Rows.Cast<DataGridViewRow>().Select(r => r.Tag as BListViewItem)))
+            {
+                Afficher();
+                return;
+            }
+            AnnuleSaisie();
+            Grille.CellValueChanged -= Grille_CellValueChanged;
+            foreach (DataGridViewRow r in Grille.Rows)
+            {
+                r.SetValues(Valeurs((BListViewItem)r.Tag));
+                AppliquerStyles(r, (BListViewItem)r.Tag);
+            }
+            Grille.CellValueChanged += Grille_CellValueChanged;
+        }
+
+        private object[] Valeurs(BListViewItem Item)
+        {
+            return _ColonnesGrille.Select(k => k.Value ? (object)(Item.data[k.Key.Index].Check == CheckState.Checked) : Texte(Item, k.Key)).ToArray();
         }
 
         /// <summary>
@@ -453,7 +479,7 @@ namespace Listes
             ValideChampSaisie?.Invoke(this, e);
             Items[e.Ligne].data[e.Colonne].donnee = c.Donnee;
             Retirer(c);
-            Afficher();
+            ReecrireCellules();
         }
 
         /// <summary>

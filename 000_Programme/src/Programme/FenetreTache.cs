@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using PlugIns;
@@ -35,6 +36,8 @@ namespace Programme
                 _Controle = (ICronConfControl)Activator.CreateInstance(t);
                 Control c = (Control)_Controle;
                 c.Dock = DockStyle.Fill;
+                // la fenêtre montre le contrôle à sa taille dessinée, au-dessus des boutons et du résultat
+                ClientSize = new Size(Math.Max(ClientSize.Width, c.Width), Math.Max(ClientSize.Height, c.Height + boutons.Height + Resultat.Height));
                 Controls.Add(c);
                 _Controle.LoadFromString(ExecutionTache.LireParametres(Entree.Titre));
             }

@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using AvTextBox;
 using Browse;
+using DesignProgress;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Npgsql;
 
@@ -71,6 +74,41 @@ namespace Programme.Tests.Controles
             browse.Effacer(new[] { browse.Items.First(i => (string)i.data[0].donnee == "ListeA").data[1].donnee });
             browse.Rafraichir();
             CollectionAssert.AreEqual(new[] { "ListeB" }, browse.Items.Select(i => (string)i.data[0].donnee).ToArray());
+        }
+
+        [TestMethod]
+        public void Traitment_FenetreFermeePendantLeTravail_FinSansErreurNiFenetreDeProgression()
+        {
+            Exception erreur = null;
+            UnhandledExceptionEventHandler h = (s, e) => erreur = (Exception)e.ExceptionObject;
+            AppDomain.CurrentDomain.UnhandledException += h;
+            try
+            {
+                ManualResetEventSlim fermee = new ManualResetEventSlim(), fini = new ManualResetEventSlim();
+                bool complete = false;
+                Form fenetre = new Form();
+                fenetre.Show();
+                Traitment t = new Traitment();
+                t.TraitmentProc += (s, st) => fermee.Wait(5000);
+                t.TraitmentComplete += (Traitment s, Exception e, ref bool traitee) => complete = true;
+                t.BeginExecute(fenetre);
+                // la fermeture valide un champ qui a lancé le traitement : la fenêtre part pendant le travail
+                fenetre.Close();
+                fenetre.Dispose();
+                fermee.Set();
+                for (int i = 0; i < 50 && Application.OpenForms.Cast<Form>().Any(f => f.Text == "Traitement en cours"); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Assert.IsFalse(Application.OpenForms.Cast<Form>().Any(f => f.Text == "Traitement en cours"), "la fenêtre de progression reste ouverte");
+                Assert.IsFalse(complete, "rien n'est rendu à une fenêtre fermée");
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.UnhandledException -= h;
+            }
+            Assert.IsNull(erreur);
         }
     }
 }
