@@ -40,7 +40,10 @@ namespace Programme.Tests.Mailing
 
         #region Aides
 
-        private static T Champ<T>(object Objet, string Nom)
+        /// <summary>
+        /// Champ privé d'un écran, cherché aussi dans ses classes de base
+        /// </summary>
+        internal static T Champ<T>(object Objet, string Nom)
         {
             for (Type t = Objet.GetType(); t != null; t = t.BaseType)
             {
@@ -49,6 +52,23 @@ namespace Programme.Tests.Mailing
                     return (T)f.GetValue(Objet);
             }
             throw new MissingFieldException(Objet.GetType().Name, Nom);
+        }
+
+        /// <summary>
+        /// Appelle une méthode privée d'un écran, cherchée aussi dans ses classes de base
+        /// </summary>
+        internal static void Appeler(object Objet, string Methode, params object[] Args)
+        {
+            for (Type t = Objet.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethod(Methode, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (m != null)
+                {
+                    m.Invoke(Objet, Args);
+                    return;
+                }
+            }
+            throw new MissingMethodException(Objet.GetType().Name, Methode);
         }
 
         /// <summary>

@@ -156,10 +156,9 @@ namespace Programme.Tests.mellaNia
         {
             using (InterfaceImportation f = new InterfaceImportation())
             {
-                BindingFlags p = BindingFlags.NonPublic | BindingFlags.Instance;
-                string clients = Boite(() => typeof(InterfaceImportation).GetMethod("vImpClient_Click", p).Invoke(f, new object[] { null, EventArgs.Empty }));
+                string clients = Boite(() => Appeler(f, "vImpClient_Click", null, EventArgs.Empty));
                 StringAssert.StartsWith(clients, "Votre licence ne vous permet pas d'importer les clients.");
-                RadioButton inventaire = (RadioButton)typeof(InterfaceImportation).GetField("vRadioInventaire", p).GetValue(f);
+                RadioButton inventaire = Champ<RadioButton>(f, "vRadioInventaire");
                 StringAssert.StartsWith(Boite(() => inventaire.Checked = true), "L'import d'inventaires est disponible sur option");
                 Assert.IsFalse(inventaire.Checked);
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using mellaNia.Common;
 using mellaNia.Importateur;
@@ -148,7 +147,7 @@ namespace Programme.Tests.mellaNia
             // la fenêtre d'importation, au choix d'un référencier dont le fournisseur n'a aucune marque
             using (global::Referencier.Importateur.InterfaceImportation f = new global::Referencier.Importateur.InterfaceImportation())
             {
-                AvTextBox.AvRecherche referencier = (AvTextBox.AvRecherche)f.GetType().GetField("avReferencier", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                AvTextBox.AvRecherche referencier = Mailing.TestsMailing.Champ<AvTextBox.AvRecherche>(f, "avReferencier");
                 Assert.AreEqual("Référencier introuvable, ou son fournisseur n'a aucune marque", Mailing.TestsMailing.Boite(() => referencier.Valider(no)));
             }
         }

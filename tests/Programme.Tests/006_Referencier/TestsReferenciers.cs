@@ -25,31 +25,6 @@ namespace Programme.Tests.Referencier
     [TestClass]
     public class TestsReferenciers
     {
-        private static T Membre<T>(object Objet, string Nom)
-        {
-            for (Type t = Objet.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(Nom, BindingFlags.NonPublic | BindingFlags.Instance);
-                if (f != null)
-                    return (T)f.GetValue(Objet);
-            }
-            throw new MissingFieldException(Objet.GetType().Name, Nom);
-        }
-
-        private static void Appeler(object Objet, string Methode, params object[] Args)
-        {
-            for (Type t = Objet.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(Methode, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-                if (m != null)
-                {
-                    m.Invoke(Objet, Args);
-                    return;
-                }
-            }
-            throw new MissingMethodException(Objet.GetType().Name, Methode);
-        }
-
         private static object Sql(string Requete)
         {
             using (DbConnection c = global::Programme.Programme.NouvelleConnexion())
@@ -67,16 +42,16 @@ namespace Programme.Tests.Referencier
             new FenetreRecord(f);
             f.Ouvrir(Reference, null);
             if (Libelle != null)
-                Membre<TextBox>(f, "vTextLibelle").Text = Libelle;
+                Champ<TextBox>(f, "vTextLibelle").Text = Libelle;
             if (Fournisseur != null)
-                Membre<AvRechFile>(f, "avFournisseur").NextGenChoix = Fournisseur;
-            Membre<AvComboBoxEnum>(f, "avTypeImport").SelectedItem = TImp.Commande;
+                Champ<AvRechFile>(f, "avFournisseur").NextGenChoix = Fournisseur;
+            Champ<AvComboBoxEnum>(f, "avTypeImport").SelectedItem = TImp.Commande;
             return f;
         }
 
         private static InfoImportation Commande(ParamReferencier f)
         {
-            return Membre<OptionImp>(f, "_OptionImp")[TImp.Commande];
+            return Champ<OptionImp>(f, "_OptionImp")[TImp.Commande];
         }
 
         [TestMethod]
@@ -85,27 +60,27 @@ namespace Programme.Tests.Referencier
             long fournisseur = Convert.ToInt64(Sql("INSERT INTO fournisseur (nom) VALUES ('Tissages essai') RETURNING no_fournisseur"));
             ParamReferencier f = Fiche(null, "Profil essai", fournisseur);
             // grilles des champs et des options du type choisi : ce sont les objets du profil
-            InfoChamp ean = Membre<global::Referencier.Objects.BInfoChamp>(f, "vBChamps").Liste.Find(c => c.TypeChamp == ChampDImportation.Ean);
+            InfoChamp ean = Champ<global::Referencier.Objects.BInfoChamp>(f, "vBChamps").Liste.Find(c => c.TypeChamp == ChampDImportation.Ean);
             ean.Colonne = 3;
-            Membre<global::Referencier.Objects.BInfoParam>(f, "vBOption").Liste.Find(p => p.OptionImportion == OptionImportion.TagCle).Donnee = TBool.True;
+            Champ<global::Referencier.Objects.BInfoParam>(f, "vBOption").Liste.Find(p => p.OptionImportion == OptionImportion.TagCle).Donnee = TBool.True;
             // filtres du champ
             using (FiltreChamp filtre = new FiltreChamp())
             {
                 filtre.LoadData(ean);
-                Membre<CheckBox>(filtre, "vFiltre").Checked = true;
-                var conversions = Membre<global::Referencier.Objects.BFiltres>(filtre, "bFilter").Liste;
+                Champ<CheckBox>(filtre, "vFiltre").Checked = true;
+                var conversions = Champ<global::Referencier.Objects.BFiltres>(filtre, "bFilter").Liste;
                 conversions[0].ChampBrut = "A-12";
                 conversions[0].ChampFiltrer = "12";
-                Membre<global::Referencier.Objects.BSuppFiltre>(filtre, "bFiltreSupp").Liste[0].Filtre = "-X";
-                Membre<global::Referencier.Objects.BSuppFiltre>(filtre, "bFiltreSupp").Items.Add(new Listes.BListViewItem(new object[] { "", null }));
+                Champ<global::Referencier.Objects.BSuppFiltre>(filtre, "bFiltreSupp").Liste[0].Filtre = "-X";
+                Champ<global::Referencier.Objects.BSuppFiltre>(filtre, "bFiltreSupp").Items.Add(new Listes.BListViewItem(new object[] { "", null }));
                 Appeler(filtre, "vOk_Click", null, EventArgs.Empty);
             }
             Assert.IsTrue(f.Enregistrer());
-            string no = Membre<ralrifen_GestionStock.Metier.Import.MetierReferencier>(f, "_MetierReferencier").NoParamReferencier.ToString();
+            string no = Champ<ralrifen_GestionStock.Metier.Import.MetierReferencier>(f, "_MetierReferencier").NoParamReferencier.ToString();
 
             ParamReferencier relu = Fiche(no);
-            Assert.AreEqual("Profil essai", Membre<TextBox>(relu, "vTextLibelle").Text);
-            Assert.AreEqual(fournisseur, Membre<AvRechFile>(relu, "avFournisseur").NextGenChoix);
+            Assert.AreEqual("Profil essai", Champ<TextBox>(relu, "vTextLibelle").Text);
+            Assert.AreEqual(fournisseur, Champ<AvRechFile>(relu, "avFournisseur").NextGenChoix);
             InfoChamp eanRelu = Commande(relu)[ChampDImportation.Ean];
             Assert.AreEqual(3, eanRelu.Colonne);
             Assert.IsTrue(eanRelu.Filtre);
@@ -118,14 +93,14 @@ namespace Programme.Tests.Referencier
             using (ListeReferencier liste = new ListeReferencier())
             {
                 liste.Show();
-                BrowseSQL browse = Membre<BrowseSQL>(liste, "browse");
+                BrowseSQL browse = Champ<BrowseSQL>(liste, "browse");
                 browse.Selected = browse.Items.FindIndex(i => Convert.ToString(i.data[browse.Columns.Count].donnee) == no);
                 Traitment t = new Traitment();
                 t.ContextDatas = new object[] { fichier };
                 Appeler(liste, "traitement_TraitmentProc", t, t.Stats);
             }
             ParamReferencier importe = Fiche(null);
-            Membre<OpenFileDialog>(importe, "openFileDialog1").FileName = fichier;
+            Champ<OpenFileDialog>(importe, "openFileDialog1").FileName = fichier;
             Appeler(importe, "openFileDialog1_FileOk", null, new CancelEventArgs());
             Assert.AreEqual(3, Commande(importe)[ChampDImportation.Ean].Colonne);
             Assert.AreEqual("12", Commande(importe)[ChampDImportation.Ean].InfoFiltres[0].ChampFiltrer);
@@ -150,13 +125,13 @@ namespace Programme.Tests.Referencier
             {
                 ecran.Filtre(referencier.ToString());
                 ecran.Show();
-                BrowseSQL browse = Membre<BrowseSQL>(ecran, "browse");
-                DataRef contexte = Membre<DataRef>(ecran, "_DataRef");
+                BrowseSQL browse = Champ<BrowseSQL>(ecran, "browse");
+                DataRef contexte = Champ<DataRef>(ecran, "_DataRef");
                 SaisieRef fiche = new SaisieRef();
                 new FenetreRecord(fiche);
                 fiche.Ouvrir(null, contexte);
-                Membre<TextBox>(fiche, "vCode").Text = "MB01";
-                Membre<AvRechFile>(fiche, "avRef").NextGenChoix = marque;
+                Champ<TextBox>(fiche, "vCode").Text = "MB01";
+                Champ<AvRechFile>(fiche, "avRef").NextGenChoix = marque;
                 Assert.IsTrue(fiche.Enregistrer());
                 browse.Rafraichir();
                 Assert.AreEqual(1, browse.Items.Count);
@@ -174,18 +149,18 @@ namespace Programme.Tests.Referencier
         {
             long fournisseur = Convert.ToInt64(Sql("INSERT INTO fournisseur (nom) VALUES ('Photos essai') RETURNING no_fournisseur"));
             ParamReferencier f = Fiche(null, "Profil photos", fournisseur);
-            Membre<AvComboBoxEnum>(f, "avTypeImport").SelectedItem = TImp.Modele;
+            Champ<AvComboBoxEnum>(f, "avTypeImport").SelectedItem = TImp.Modele;
             // la cellule « Valeurs » de l'option saisie comme un double-clic la saisit, puis validée
-            Listes.BListView options = Membre<global::Referencier.Objects.BInfoParam>(f, "vBOption");
-            DataGridView grille = Membre<DataGridView>(options, "Grille");
+            Listes.BListView options = Champ<global::Referencier.Objects.BInfoParam>(f, "vBOption");
+            DataGridView grille = Champ<DataGridView>(options, "Grille");
             DataGridViewRow ligne = grille.Rows.Cast<DataGridViewRow>().First(r => ((InfoParam)((object[])((Listes.BListViewItem)r.Tag).data[1].Donnee)[0]).OptionImportion == OptionImportion.CheminPhotos);
             int colonne = grille.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "Valeurs").Index;
             Appeler(options, "Saisir", ligne.Index, colonne);
-            Membre<Listes.EditBoxSaisie>(options, "_Saisie").Edit.Text = "/srv/photos";
+            Champ<Listes.EditBoxSaisie>(options, "_Saisie").Edit.Text = "/srv/photos";
             Appeler(options, "ValiderSaisie");
             Assert.IsTrue(f.Enregistrer());
-            string no = Membre<ralrifen_GestionStock.Metier.Import.MetierReferencier>(f, "_MetierReferencier").NoParamReferencier.ToString();
-            Assert.AreEqual("/srv/photos", Membre<OptionImp>(Fiche(no), "_OptionImp")[TImp.Modele][OptionImportion.CheminPhotos].Donnee);
+            string no = Champ<ralrifen_GestionStock.Metier.Import.MetierReferencier>(f, "_MetierReferencier").NoParamReferencier.ToString();
+            Assert.AreEqual("/srv/photos", Champ<OptionImp>(Fiche(no), "_OptionImp")[TImp.Modele][OptionImportion.CheminPhotos].Donnee);
         }
 
         [TestMethod]
@@ -194,8 +169,8 @@ namespace Programme.Tests.Referencier
             ParamReferencier f = Fiche(null);
             string fichier = Path.Combine(Path.GetTempPath(), "autre_essai.xml");
             File.WriteAllText(fichier, "<?xml version=\"1.0\"?>\n<Autre/>\n");
-            Membre<OpenFileDialog>(f, "openFileDialog1").FileName = fichier;
-            OptionImp avant = Membre<OptionImp>(f, "_OptionImp");
+            Champ<OpenFileDialog>(f, "openFileDialog1").FileName = fichier;
+            OptionImp avant = Champ<OptionImp>(f, "_OptionImp");
             // l'erreur du bouton, rendue à la boucle des messages comme elle le fait, avec le gestionnaire du programme
             Exception erreur = null;
             try { Appeler(f, "openFileDialog1_FileOk", null, new CancelEventArgs()); }
@@ -209,7 +184,7 @@ namespace Programme.Tests.Referencier
             {
                 Application.ThreadException -= global::Programme.Programme.ErreurEcran;
             }
-            Assert.AreSame(avant, Membre<OptionImp>(f, "_OptionImp"));
+            Assert.AreSame(avant, Champ<OptionImp>(f, "_OptionImp"));
         }
 
         [TestMethod]
@@ -218,7 +193,7 @@ namespace Programme.Tests.Referencier
             using (global::Referencier.Importateur.InterfaceImportation f = new global::Referencier.Importateur.InterfaceImportation())
             {
                 f.Show();
-                SchemaNumericUpDown frais = Membre<SchemaNumericUpDown>(f, "vFraisRec"), coef = Membre<SchemaNumericUpDown>(f, "vCoef_PaRec");
+                SchemaNumericUpDown frais = Champ<SchemaNumericUpDown>(f, "vFraisRec"), coef = Champ<SchemaNumericUpDown>(f, "vCoef_PaRec");
                 ((TabControl)frais.Parent.Parent).SelectedTab = (TabPage)frais.Parent;
                 Application.DoEvents();
                 frais.Value = 250.50m;
