@@ -86,7 +86,7 @@ namespace AvTextBox
             get { return _Choix; }
             set
             {
-                string[] ligne = string.IsNullOrEmpty(value) ? null : Resoudre(value);
+                string[] ligne = string.IsNullOrEmpty(value) ? null : ResoudreCle(value);
                 Afficher(ligne, value ?? "");
                 if (ligne != null)
                     DataValidated?.Invoke(this, EventArgs.Empty);
@@ -143,6 +143,17 @@ namespace AvTextBox
         }
 
         /// <summary>
+        /// Ligne dont la clé est Cle, sinon celle que trouve Resoudre
+        /// </summary>
+        private string[] ResoudreCle(string Cle)
+        {
+            string[] r = Requete();
+            if (r == null || string.IsNullOrWhiteSpace(Cle))
+                return null;
+            return Lire(string.Format("AND CAST({0} AS text) = @t", r[0]), Cle.Trim()).FirstOrDefault() ?? Resoudre(Cle);
+        }
+
+        /// <summary>
         /// Lignes proposées : {clé, code, libellé}, par libellé
         /// </summary>
         public List<string[]> Lignes()
@@ -175,12 +186,13 @@ namespace AvTextBox
         #endregion
 
         /// <summary>
-        /// Cherche la ligne du code tapé : trouvée, elle devient le choix (DataValidated) ; sinon le choix est vidé
+        /// Cherche la ligne du code tapé (ou prend Ligne, choisie dans la liste) : trouvée, elle devient le choix
+        /// (DataValidated) ; sinon le choix est vidé
         /// </summary>
-        internal void Valider(string Texte)
+        internal void Valider(string Texte, string[] Ligne = null)
         {
             string ancien = _Choix;
-            string[] ligne = Resoudre(Texte);
+            string[] ligne = Ligne ?? Resoudre(Texte);
             Afficher(ligne, "");
             if (ligne == null)
                 _Code.Text = Texte;
@@ -226,7 +238,7 @@ namespace AvTextBox
                 remplir();
                 if (f.ShowDialog(FindForm()) != DialogResult.OK || l.SelectedItems.Count == 0)
                     return;
-                Valider(((string[])l.SelectedItems[0].Tag)[0]);
+                Valider("", (string[])l.SelectedItems[0].Tag);
             }
         }
     }

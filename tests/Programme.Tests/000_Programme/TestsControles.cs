@@ -46,8 +46,8 @@ namespace Programme.Tests.Controles
         [TestMethod]
         public void AvRecherche_LaMarqueTapeeNEstTrouveeQueParmiCellesDuFournisseur()
         {
-            Executer("delete from lienfourmarque where no_marque in (977, 978); delete from marque where no_marque in (977, 978);"
-                + "insert into marque(no_marque, nom) values (977, 'Alpha'), (978, 'Beta'); insert into lienfourmarque values (977, 9), (977, 8), (978, 8)");
+            Executer("delete from lienfourmarque where no_marque in (977, 978, 979); delete from marque where no_marque in (977, 978, 979);"
+                + "insert into marque(no_marque, nom) values (977, 'Alpha'), (978, 'Beta'), (979, '977'); insert into lienfourmarque values (977, 9), (977, 8), (978, 8), (979, 9)");
             // réglages de la marque de la fenêtre d'importation, restreinte au fournisseur du référencier
             AvRecherche rech = new AvRecherche
             {
@@ -60,6 +60,9 @@ namespace Programme.Tests.Controles
             Assert.AreEqual("977", rech.Choix);
             rech.Valider("Beta");
             Assert.AreEqual("", rech.Choix);
+            // la clé donnée par le programme l'emporte sur le code égal d'une autre marque
+            rech.Choix = "977";
+            Assert.AreEqual("Alpha", rech.Text);
         }
 
         [TestMethod]
