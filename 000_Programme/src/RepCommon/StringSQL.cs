@@ -37,12 +37,12 @@ namespace RepCommon
 
         public static string FormatSQLDate(DateTime Date)
         {
-            return Date.ToString("yyyy-MM-dd");
+            return Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         public static string FormatSQLDateTime(DateTime Date)
         {
-            return Date.ToString("yyyy-MM-dd HH:mm:ss.fff");
+            return Date.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace RepGestionSQL
             if (v == null || v is DBNull)
                 return null;
             if (v is DateTime)
-                return ((DateTime)v).ToString("yyyy-MM-dd HH:mm:ss.ffffff");
+                return ((DateTime)v).ToString("yyyy-MM-dd HH:mm:ss.ffffff", CultureInfo.InvariantCulture);
             return Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
