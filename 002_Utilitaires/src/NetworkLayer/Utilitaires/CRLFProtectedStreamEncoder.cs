@@ -132,7 +132,7 @@ namespace NetworkLayer.Utilitaires {
                 _ReadBufferValidLen = 0;
             }
             int DecodedPos = 0;
-            while (count > 0) {
+            while (count > 0 && DecodedPos == 0) {
                 int ReadLen = _ReadBuffer.Length - _ReadBufferValidLen;
                 if (ReadLen > 0) {
                     int len = BaseStream.Read(_ReadBuffer, _ReadBufferValidLen, ReadLen);
