@@ -54,6 +54,15 @@ namespace Programme.Tests.mellaNia
         }
 
         [TestMethod]
+        public void Commande_DateCourte_GardeeTelleQuelle()
+        {
+            Extracteur e;
+            List<string> lignes = Lire(string.Format(Commande, 14).Replace("DTM+2:20261215:102", "DTM+2:261215:101"), TImp.Commande, out e);
+            Assert.AreEqual(0, e.CptError);
+            StringAssert.Contains(lignes[0], "\"261215\"");
+        }
+
+        [TestMethod]
         public void Commande_CompteUNTFaux_Refuse()
         {
             Extracteur e;

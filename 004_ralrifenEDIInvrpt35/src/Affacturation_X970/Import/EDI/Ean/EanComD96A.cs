@@ -427,34 +427,34 @@ namespace mellaNia.EDI
                                         {
                                             case "2":
                                                 BuffChamp.DateLiv = LigneEdi.Segments[1].ChampSegments[1].Champ;
-                                                if (BuffChamp.DateLiv.Length > 2)
+                                                if (BuffChamp.DateLiv.Length > 8)
                                                     BuffChamp.DateLiv = BuffChamp.DateLiv.Substring(0, 8);
                                                 break;
                                             case "171":
                                                 BuffChamp.DateBon  = LigneEdi.Segments[1].ChampSegments[1].Champ;
-                                                if (BuffChamp.DateBon.Length > 2)
+                                                if (BuffChamp.DateBon.Length > 8)
                                                     BuffChamp.DateBon = BuffChamp.DateBon.Substring(0, 8);
                                                 break;
                                             case "11":
                                                 BuffChamp.DateBon  = LigneEdi.Segments[1].ChampSegments[1].Champ;
-                                                if (BuffChamp.DateBon.Length > 2)
+                                                if (BuffChamp.DateBon.Length > 8)
                                                     BuffChamp.DateBon = BuffChamp.DateBon.Substring(0, 8);
                                                 break;
                                             case "69":
                                                 BuffChamp.DateLiv = LigneEdi.Segments[1].ChampSegments[1].Champ;
-                                                if (BuffChamp.DateLiv.Length > 2)
+                                                if (BuffChamp.DateLiv.Length > 8)
                                                     BuffChamp.DateLiv = BuffChamp.DateLiv.Substring(0, 8);
                                                 break;
                                             case "137":
-                                                if (BuffChamp.DateLiv.Length > 2)
+                                                if (BuffChamp.DateLiv.Length > 8)
                                                     BuffChamp.DateLiv = BuffChamp.DateLiv.Substring(0, 8);
                                                 BuffChamp.DateBon = LigneEdi.Segments[1].ChampSegments[1].Champ;
-                                                if (BuffChamp.DateBon.Length > 2)
+                                                if (BuffChamp.DateBon.Length > 8)
                                                     BuffChamp.DateBon = BuffChamp.DateBon.Substring(0, 8);
                                                 break;
                                             case "63":
                                                 BuffChamp.DateLiv = LigneEdi.Segments[1].ChampSegments[1].Champ;
-                                                if (BuffChamp.DateLiv.Length > 2)
+                                                if (BuffChamp.DateLiv.Length > 8)
                                                     BuffChamp.DateLiv = BuffChamp.DateLiv.Substring(0, 8);
                                                 break;
                                         }
