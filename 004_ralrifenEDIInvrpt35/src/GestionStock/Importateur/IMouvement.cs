@@ -96,7 +96,7 @@ namespace mellaNia.Importateur
         /// </summary>
         protected decimal PrixAchat(decimal Coef)
         {
-            if (_InfoImportation[ChampDImportation.PrixAchat_HT_Remise].Actif)
+            if (_InfoImportation[ChampDImportation.PrixAchat_HT_Remise].Actif && _InfoImportation[ChampDImportation.PrixAchat_HT_Remise].Champ != "")
                 return Numerique(ChampDImportation.PrixAchat_HT_Remise, 0);
             return Math.Round(Numerique(ChampDImportation.PA, 0) * Coef, 2);
         }
