@@ -228,6 +228,8 @@ namespace mellaNia.NextGenEDI
             string Texte;
             try { Texte = new UTF8Encoding(false, true).GetString(Octets); }
             catch (DecoderFallbackException) { Texte = Encoding.GetEncoding("ISO-8859-1").GetString(Octets); }
+            if (Texte.Length > 0 && Texte[0] == '\uFEFF')
+                Texte = Texte.Substring(1);
 
             char Composant = ':', Element = '+', Liberateur = '?', Fin = '\'';
             int Debut = 0;

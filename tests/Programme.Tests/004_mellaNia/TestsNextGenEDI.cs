@@ -62,5 +62,15 @@ namespace Programme.Tests.mellaNia
             Segment absent = segmentsP.First(s => s.Code == "FTX");
             Assert.IsFalse(absent.FileExist || absent.Erreur);
         }
+
+        [TestMethod]
+        public void Analyse_FichierAvecMarqueUtf8_CommeSansMarque()
+        {
+            string f = Path.Combine(Path.GetTempPath(), "bom-" + Guid.NewGuid().ToString("N") + ".edi");
+            File.WriteAllBytes(f, new byte[] { 0xEF, 0xBB, 0xBF }.Concat(File.ReadAllBytes(Echantillon("ORDERS"))).ToArray());
+            BloqueSegment message = new NextGen("ORDERS", true).Analyse(null, f, false, false, true).Single(b => b.Code == "ORDERS");
+            Assert.IsFalse(message.Erreur, message.MessageErreur);
+            Assert.AreEqual(20, Tous(message.Segments).OfType<Segment>().Count(s => !s.Erreur));
+        }
     }
 }
