@@ -113,6 +113,23 @@ namespace Programme.Tests.mellaNia
         }
 
         [TestMethod]
+        public void ModeleAuxDeuxDeclinaisonsSemblables_Signale_LesAutresModelesImportes()
+        {
+            string no;
+            OptionImp o = Profil(out no);
+            IModeleNew im;
+            Importer(o, no, Fichier("TM-JUPE;Jupe;PULL;LDN;Prune;S;3760001000160;15;39\n"), out im);
+            // la déclinaison en double : mêmes niveaux (le niveau 2 vide est celui de la base neuve, que d'autres tests vident)
+            Executer("insert into niveau2 (no_niveau2, libelle) values (16384, '') on conflict do nothing;" +
+                "insert into critmod (no_modele, no_niveau1, no_niveau2, no_niveau3, no_niveau4) select no_modele, no_niveau1, no_niveau2, no_niveau3, no_niveau4 " +
+                "from critmod join modele using(no_modele) where code_modele = 'TM-JUPE'");
+            List<string> journal = Importer(o, no, Fichier("TM-JUPE;Jupe;PULL;LDN;Prune;M;3760001000177;15;39\nTM-JUPE;Jupe;PULL;LDN;Prune;L;3760001000191;15;39\n" +
+                "TM-ROBE;Robe;PULL;LDN;Prune;U;3760001000184;25;69\n"), out im);
+            Assert.IsTrue(journal.Any(l => l.Contains("Des modèles de type") && l.Contains("impossible de déterminer le bon")), string.Join("\n", journal));
+            Assert.IsNotNull(Modele("TM-ROBE", "no_modele"), string.Join("\n", journal));
+        }
+
+        [TestMethod]
         public void MarqueSansCorrespondance_MappageDemande_PuisModeleImporte()
         {
             string no;

@@ -1532,10 +1532,6 @@ namespace mellaNia.Importateur
 							stModele.ProprieteCritmod = array;
 						}
 					});
-					if (numberCritere > 1)
-					{
-						throw new UEG_Exception(16777325, new object[0]);
-					}
 					if (numberCritere == 1)
 					{
 						flag = this._ControleModification(contextemetier, stModele.No_CritMod.Value, stModele);
@@ -1953,12 +1949,15 @@ namespace mellaNia.Importateur
 							if (image == null)
 							{
 								HttpWebRequest httpWebRequest = WebRequest.Create(current2) as HttpWebRequest;
-								httpWebRequest.AllowAutoRedirect = false;
-								using (HttpWebResponse httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse)
+								if (httpWebRequest != null)
 								{
-									if (httpWebResponse.StatusCode != HttpStatusCode.OK)
+									httpWebRequest.AllowAutoRedirect = false;
+									using (HttpWebResponse httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse)
 									{
-										continue;
+										if (httpWebResponse.StatusCode != HttpStatusCode.OK)
+										{
+											continue;
+										}
 									}
 								}
 								WebClient webClient2 = new WebClient();
