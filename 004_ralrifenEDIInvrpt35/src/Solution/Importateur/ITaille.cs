@@ -101,7 +101,7 @@ namespace mellaNia.Importateur
             if (_DicBase.ContainsKey(zz) == false && _DicBase2.ContainsKey(oInfo.Code_Fournisseur) == false)
             {
                 {
-                    _DicBase2.Add(zz, true);
+                    _DicBase2.Add(oInfo.Code_Fournisseur, true);
                     _DicBase.Add(zz, oInfo);
                     oInfo.DonneeSup = this.ImportSuite(Source, Cpt, Ligne);
                 }
