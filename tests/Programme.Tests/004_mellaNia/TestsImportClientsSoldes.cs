@@ -135,6 +135,22 @@ namespace Programme.Tests.mellaNia
         }
 
         [TestMethod]
+        public void Soldes_RechercheParModele_ChaqueCouleurGardeSaDeclinaison()
+        {
+            Executer("insert into modele (no_modele, code_modele, no_marque) values (1511, 'SOLDE-M', 16384);" +
+                "insert into critmod (no_critmod, no_modele) values (1511, 1511), (1512, 1511);" +
+                "insert into article (no_article, no_critmod, no_libtaille, no_magasin) values (15111, 1511, 1, 1501), (15121, 1512, 1, 1501)");
+            string no;
+            OptionImp o = Profil(TImp.Solde, out no, ChampDImportation.Code_modele, ChampDImportation.P);
+            o[TImp.Solde][OptionImportion.RechercheModele].Donnee = TBool.True;
+            Extracteur e;
+            List<string> journal = Importer(ie => new ISolde(ie, Parametre.CurrentUser.Params, o, no, "16384", new List<string> { "1501" },
+                new DateTime(2027, 6, 23), new DateTime(2027, 7, 20), false, "", false, true, false, "ETE"), Fichier("SOLDE-M;40\n"), out e);
+            Assert.AreEqual(0, e.CptError, string.Join("\n", journal));
+            Assert.AreEqual("15111-1511,15121-1512", Lire("select string_agg(no_article || '-' || no_critmod, ',' order by no_article) from soldeligne where no_article in (15111, 15121)"));
+        }
+
+        [TestMethod]
         public void Inventaire_LicenceRefusee_PuisCodesBarresDerriereLeControle()
         {
             string no;

@@ -269,16 +269,18 @@ namespace mellaNia.Importateur
                         NewLigneSolde.No_CritMod = _No_CritMod;
                         cle = String.Format("'{0}-{1}-{2}-{3}-{4}-{5}", NewLigneSolde.No_Magasin, NewLigneSolde.No_CritMod, NewLigneSolde.Promo, NewLigneSolde.TypeInternet, NewLigneSolde.TypeMagasin, NewLigneSolde.Code_Promo);
 
+                        LigneSolde LigneCritMod;
                         if (!_DicLignes.ContainsKey(cle))
                         {
-                            _DicLignes.Add(cle, NewLigneSolde);
+                            LigneCritMod = CopieLigne(NewLigneSolde);
+                            _DicLignes.Add(cle, LigneCritMod);
                         }
                         else
                         {
-                            NewLigneSolde = _DicLignes[cle];
+                            LigneCritMod = _DicLignes[cle];
                         }
 
-                        AddTaille(Reader, NewLigneSolde, gencod, _No_Article, _No_LibTaille);
+                        AddTaille(Reader, LigneCritMod, gencod, _No_Article, _No_LibTaille);
 
                         Reader.ContextReturnData = new object[] { _No_CritMod, _No_LibTaille, _No_Article };
                     }
@@ -291,6 +293,21 @@ namespace mellaNia.Importateur
                     return;
                 }
             }            
+        }
+
+        private static LigneSolde CopieLigne(LigneSolde Modele)
+        {
+            LigneSolde Copie = new LigneSolde();
+            Copie.Promo = Modele.Promo;
+            Copie.TypeInternet = Modele.TypeInternet;
+            Copie.No_CritMod = Modele.No_CritMod;
+            Copie.No_Magasin = Modele.No_Magasin;
+            Copie.DateDebut = Modele.DateDebut;
+            Copie.DateFin = Modele.DateFin;
+            Copie.TypeMagasin = Modele.TypeMagasin;
+            Copie.Code_Promo = Modele.Code_Promo;
+            Copie.Magasin = Modele.Magasin;
+            return Copie;
         }
 
         private void AddTaille(ProgressTraitment Source, LigneSolde lignesolde, string gencod, string No_Article, string No_LibTaille)
