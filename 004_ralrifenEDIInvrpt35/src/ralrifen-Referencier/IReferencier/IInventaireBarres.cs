@@ -109,7 +109,7 @@ namespace mellaNia.Importateur
 			}
 			_ImportBase.Date = _Date;
 			_ImportBase.Libelle = _Libelle;
-			Signature = _ImportBase.Code_Barres + "-" + _ImportBase.No_Magasin;
+			Signature = _ImportBase.Code_Barres + "-" + _ImportBase.No_Magasin + "-" + _ImportBase.Date.Ticks + "-" + _ImportBase.Libelle;
 			if (!_DicBase.ContainsKey(Signature))
 			{
 				_DicBase.Add(Signature, _ImportBase);
