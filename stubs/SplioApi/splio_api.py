@@ -4,7 +4,7 @@
 #    contact, product, store, order, lists, fields, blacklist ;
 #  - Marketing Automation API ailleurs : POST authenticate {"api_key"} -> {"token"}, puis « Authorization: bearer
 #    <jeton> » sur chaque requête (sinon 401) : data/contacts (clé : e-mail ou champ ID_POLARIS), subscribe,
-#    data/v1|v2/products|stores|orders, data/orders (DELETE), lists, fields, blacklist.
+#    data/v1/products|stores|orders, data/orders (DELETE), lists, fields, blacklist.
 # Il garde en mémoire, d'après les requêtes reçues, contacts, magasins, produits, ventes, listes et abonnements ;
 # ce qu'il ne tient pas : 404 {"code":"404"}. Chaque requête est écrite dans le journal (--journal) avec son corps ;
 # GET /_etat rend tout l'état gardé (lecture de ce que le remplaçant a reçu). Lancé par outils/splio.sh.
@@ -135,7 +135,7 @@ class Gestion(BaseHTTPRequestHandler):
                 etat["contacts"].remove(c)
                 return self.repondre(200, {})
         tables = {"products": "products", "stores": "stores", "orders": "orders"}
-        if len(s) >= 3 and s[0] == "data" and s[1] in ("v1", "v2") and s[2] in tables:
+        if len(s) >= 3 and s[0] == "data" and s[1] == "v1" and s[2] in tables:
             t = etat[tables[s[2]]]
             if len(s) == 3 and m == "POST":
                 cle = str(corps.get("external_id"))

@@ -193,9 +193,16 @@ namespace lansaVex
         public bool GetBlackList(string ID)
         {
             var InitRequest = GetHttp("blacklist/" + HttpUtility.UrlEncode(ID), "GET");
-            using (var resp = InitRequest.GetResponse() as HttpWebResponse)
+            try
             {
-                return resp.StatusCode == HttpStatusCode.OK;
+                using (var resp = InitRequest.GetResponse() as HttpWebResponse)
+                {
+                    return resp.StatusCode == HttpStatusCode.OK;
+                }
+            }
+            catch (WebException ex) when ((ex.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.NotFound)
+            {
+                return false;
             }
             
         }
@@ -294,7 +301,7 @@ namespace lansaVex
             HttpWebRequest InitRequest;
             if (ID != null)
             {
-                InitRequest = GetHttp("data/v2/stores/" + HttpUtility.UrlEncode(ID), "PATCH");
+                InitRequest = GetHttp("data/v1/stores/" + HttpUtility.UrlEncode(ID), "PATCH");
                 Store.external_id = null;
             }
             else
