@@ -122,9 +122,9 @@ namespace lansaVex
             {
                 if (ID == null)
                     ID = Contact.email;
-                return Envoyer(Contact, "/contact/" + HttpUtility.UrlEncode(ID), "PUT");
+                return Envoyer(Contact, "contact/" + HttpUtility.UrlEncode(ID), "PUT");
             }
-            return Envoyer(Contact, "/contact", "POST");
+            return Envoyer(Contact, "contact", "POST");
         }
 
         public lists[] GetLists()
@@ -148,9 +148,16 @@ namespace lansaVex
         public bool GetBlackList(string ID)
         {
             HttpWebRequest requete = CreerRequete("blacklist/" + HttpUtility.UrlEncode(ID), "GET");
-            using (HttpWebResponse reponse = requete.GetResponse() as HttpWebResponse)
+            try
             {
-                return reponse.StatusCode == HttpStatusCode.OK;
+                using (HttpWebResponse reponse = requete.GetResponse() as HttpWebResponse)
+                {
+                    return reponse.StatusCode == HttpStatusCode.OK;
+                }
+            }
+            catch (WebException ex) when ((ex.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.NotFound)
+            {
+                return false;
             }
         }
 
@@ -167,8 +174,8 @@ namespace lansaVex
         public Product SetProduct(Product Product, string ID = null)
         {
             if (ID != null)
-                return Envoyer(Product, "/product/" + HttpUtility.UrlEncode(ID), "PUT");
-            return Envoyer(Product, "/product", "POST");
+                return Envoyer(Product, "product/" + HttpUtility.UrlEncode(ID), "PUT");
+            return Envoyer(Product, "product", "POST");
         }
 
         public Store GetStore(string ID)
@@ -179,8 +186,8 @@ namespace lansaVex
         public Store SetStore(Store Store, string ID = null)
         {
             if (ID != null)
-                return Envoyer(Store, "/store/" + HttpUtility.UrlEncode(ID), "PUT");
-            return Envoyer(Store, "/store", "POST");
+                return Envoyer(Store, "store/" + HttpUtility.UrlEncode(ID), "PUT");
+            return Envoyer(Store, "store", "POST");
         }
 
         public Order GetOrder(string ID)
@@ -191,8 +198,8 @@ namespace lansaVex
         public Order SetOrder(Order Order, string ID = null)
         {
             if (ID != null)
-                return Envoyer(Order, "/order/" + HttpUtility.UrlEncode(ID), "PUT");
-            return Envoyer(Order, "/order", "POST");
+                return Envoyer(Order, "order/" + HttpUtility.UrlEncode(ID), "PUT");
+            return Envoyer(Order, "order", "POST");
         }
 
         [DataContract]
