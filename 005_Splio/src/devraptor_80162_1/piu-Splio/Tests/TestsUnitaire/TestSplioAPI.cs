@@ -104,7 +104,7 @@ namespace TestsUnitaire
                 else
                 {
                     contact.lastname = "test3";
-                    contact = _Splio.SetContact(contact, "1");
+                    contact = _Splio.SetContact(contact, "2");
                 }
             }
             catch (Exception ex)
