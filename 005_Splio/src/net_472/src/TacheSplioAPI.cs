@@ -478,6 +478,7 @@ namespace lansaVex
                                     SplioUIAPI.Contact.ToTitreCSV(fileContact);
                                 }
 
+                                int indexChamp = 0; // erreurs web consécutives, tous clients confondus
                                 try
                                 {
                                     ctx2.SQLReader(string.Format(
@@ -503,7 +504,6 @@ namespace lansaVex
                                 delegate (SQLReaderResult data)
                                 {
 
-                                    int indexChamp = 0;
                                     SplioUIAPI.Contact CSPlus = null;
 
                                     try
