@@ -688,7 +688,7 @@ namespace Referencier.EDI
             else if (o is BloqueSegment)
             {
                 BloqueSegment Segment = (BloqueSegment)Item.data[_TailleLigne - 1].donnee;
-                _NextGenEDI.AddRemoveNewLigne(Segment, (string)Item.data[_IndexInfo].donnee);
+                _NextGenEDI.AddRemoveNewLigne(Segment, (string)Item.data[_IndexValue].donnee);
             }
         }
         /// <summary>
