@@ -14,7 +14,7 @@ namespace logger
             { (int)enErrorCode.NonImplemente, "Non pris en charge" },
             { Erreur.ChampObligatoire, "Le champ {0} est obligatoire" },
             // fenêtre d'importation et paramétrage de l'importation automatique, au choix du référencier
-            { 16777320, "Référencier introuvable, ou son fournisseur n'a aucune marque" },
+            { 16777320, "Référencier introuvable" },
             { 16777322, "Le profil du référencier est illisible" },
         };
 

@@ -154,18 +154,21 @@ namespace Programme.Tests.mellaNia
         }
 
         [TestMethod]
-        public void ErreursDuPremierCommit_SousFamilleManquanteEtReferencierSansMarque_ParLeurTexte()
+        public void SousFamilleManquante_ParSonTexte_ReferencierSansMarque_OptionsChargees()
         {
             string no;
             OptionImp o = Profil(out no);
             IModeleNew im;
             List<string> journal = Importer(o, no, Fichier("TM-SSF;Sans sous-famille;;LDN;Rouge;S;3760001000061;10;20\n"), out im);
             Assert.IsTrue(journal.Any(l => l.Contains("Ligne 1 : Le champ Sous-Famille est obligatoire")), string.Join("\n", journal));
-            // la fenêtre d'importation, au choix d'un référencier dont le fournisseur n'a aucune marque
+            // la fenêtre d'importation, au choix d'un référencier dont le fournisseur n'a aucune marque : son profil se charge
+            Executer(string.Format("update param_referencier set donneexml = '{0}' where no_param_referencier = {1}", o.ToXml().Replace("'", "''"), no));
             using (global::Referencier.Importateur.InterfaceImportation f = new global::Referencier.Importateur.InterfaceImportation())
             {
                 AvTextBox.AvRecherche referencier = Mailing.TestsMailing.Champ<AvTextBox.AvRecherche>(f, "avReferencier");
-                Assert.AreEqual("Référencier introuvable, ou son fournisseur n'a aucune marque", Mailing.TestsMailing.Boite(() => referencier.Valider(no)));
+                Assert.IsNull(Mailing.TestsMailing.Boite(() => referencier.Valider(no)));
+                Assert.IsNotNull(Mailing.TestsMailing.Champ<OptionImp>(f, "_OptionImp"));
+                Assert.AreEqual(0, Mailing.TestsMailing.Champ<int>(f, "_NombreMarque"));
             }
         }
 

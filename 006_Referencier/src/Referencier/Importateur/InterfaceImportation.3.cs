@@ -293,11 +293,11 @@ namespace Referencier.Importateur
 			string noParam = (string)((object[])Source.ContextDatas)[0];
 			SQLDirectReader Reader = new SQLDirectReader(SGBDM.ListeConnexions, 
 				string.Format(
-				"SELECT pr.donneexml, count(m.no_marque), min(m.no_marque), pr.no_fournisseur, pr.libelle " +
+				"SELECT pr.donneexml, count(mr.no_marque), min(mr.no_marque), pr.no_fournisseur, pr.libelle " +
 				"FROM param_referencier AS pr " +
 				"LEFT JOIN lienfourmarque AS m ON(m.no_fournisseur  = pr.no_fournisseur ) " +
-				"LEFT JOIN marque AS mr ON(mr.no_marque = m.no_marque)  " +
-				"WHERE pr.no_param_referencier = '{0}' AND mr.quarantaine = 0 " +
+				"LEFT JOIN marque AS mr ON(mr.no_marque = m.no_marque AND mr.quarantaine = 0)  " +
+				"WHERE pr.no_param_referencier = '{0}' " +
 				"GROUP BY pr.donneexml, pr.no_fournisseur, pr.libelle"
 				, 
 				(noParam == null ? null : noParam.Replace("'", "''"))
