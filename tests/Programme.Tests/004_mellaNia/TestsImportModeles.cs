@@ -228,20 +228,33 @@ namespace Programme.Tests.mellaNia
             o[TImp.Modele][OptionImportion.SaisieManuel].Donnee = TBool.True;
             IModeleNew im;
             Importer(o, no, Fichier("TM-GANT;Gant;PULL;LDN;Noir;U;3760001000092;8;19\nTM-GANT;Gant;PULL;LDN;Gris;U;3760001000115;9;21\n"), out im);
+            ImporterDansImportManuel(im, o);
+            Assert.AreEqual("8,9", Lire("select string_agg(distinct a.pa_hc::text, ',') from article a join critmod c using(no_critmod) join modele m using(no_modele) where m.code_modele = 'TM-GANT'"));
+
+            // une taille sans prix, la dernière : le modèle à prix unique garde le prix des autres tailles
+            Importer(o, no, Fichier("TM-BAS;Bas;PULL;LDN;Noir;S;3760001000139;4;9\nTM-BAS;Bas;PULL;LDN;Noir;M;3760001000146;0;0\n"), out im);
+            ImporterDansImportManuel(im, o);
+            Assert.AreEqual("4", Lire("select string_agg(distinct a.pa_hc::text, ',') from article a join critmod c using(no_critmod) join modele m using(no_modele) where m.code_modele = 'TM-BAS'"));
+        }
+
+        /// <summary>
+        /// Ouvre les modèles en suspens dans ImportManuel, clique « Importation » et attend leur enregistrement
+        /// </summary>
+        private static void ImporterDansImportManuel(IModeleNew Import, OptionImp Profil)
+        {
             using (NpgsqlConnection c = global::Programme.Programme.NouvelleConnexion())
-            using (global::Referencier.Importateur.ImportManuel f = new global::Referencier.Importateur.ImportManuel(im, o))
+            using (global::Referencier.Importateur.ImportManuel f = new global::Referencier.Importateur.ImportManuel(Import, Profil))
             {
-                im.IExtracteur.SqlConnection = c;
+                Import.IExtracteur.SqlConnection = c;
                 f.Show();
                 System.Windows.Forms.Application.DoEvents();
                 Controle<System.Windows.Forms.Button>(f, "vImportation").PerformClick();
-                for (int n = 0; n < 200 && im.DicListeModele.Count > 0; n++)
+                for (int n = 0; n < 200 && Import.DicListeModele.Count > 0; n++)
                 {
                     System.Windows.Forms.Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
                 }
             }
-            Assert.AreEqual("8,9", Lire("select string_agg(distinct a.pa_hc::text, ',') from article a join critmod c using(no_critmod) join modele m using(no_modele) where m.code_modele = 'TM-GANT'"));
         }
 
         [TestMethod]

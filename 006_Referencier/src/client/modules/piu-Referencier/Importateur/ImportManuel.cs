@@ -204,6 +204,7 @@ namespace Referencier.Importateur
 				_AffichageSaisie(Parametre.CurrentUser.Params.LocalComportement.UCategorie4, vPanelCat4);
 				_AffichageSaisie(Parametre.CurrentUser.Params.LocalComportement.UCollection, vPanelCol);
 				_AffichageSaisie(Parametre.CurrentUser.Params.LocalComportement.USaison, vPanelSaison);
+				vPanelMarque.Visible = true;
 				StuctureModele stuctureModele = null;
 				if (_ListeModele.Count > 1)
 				{
@@ -364,8 +365,14 @@ namespace Referencier.Importateur
 							flag3 = true;
 							break;
 						}
-						num = value3.PCF.GetValueOrDefault();
-						num2 = value3.Pv.GetValueOrDefault();
+						if (num == -1m || value3.PCF.GetValueOrDefault() != decimal.Zero)
+						{
+							num = value3.PCF.GetValueOrDefault();
+						}
+						if (num2 == -1m || value3.Pv.GetValueOrDefault() != decimal.Zero)
+						{
+							num2 = value3.Pv.GetValueOrDefault();
+						}
 					}
 					stuctureModele.Pm = (flag3 || stuctureModele.Pm);
 					if (!stuctureModele.Pm)
