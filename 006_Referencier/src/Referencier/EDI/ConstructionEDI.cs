@@ -768,7 +768,7 @@ namespace Referencier.EDI
 
                 BListViewItem Item = ListViewDonnee.Items[ListViewDonnee.PreSelect];
 
-                if (Item.data[_IndexValue].Apparence != 4)
+                if (Item.data[_IndexValue].Apparence != _StyleIconeVide)
                 {
                     IBloque i = Item.data[_TailleLigne - 1].donnee as IBloque;
 
