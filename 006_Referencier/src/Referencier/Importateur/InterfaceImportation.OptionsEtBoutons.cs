@@ -311,11 +311,11 @@ namespace Referencier.Importateur
 		{
 			if (Error == null)
 			{
-				_OptionImp = (OptionImp)((object[])Source.ContextReturnDatas)[0];
-				_NombreMarque = (int)((object[])Source.ContextReturnDatas)[1];
-				_MarqueSiUnique = (string)((object[])Source.ContextReturnDatas)[2];
-				_No_Fournisseur = (string)((object[])Source.ContextReturnDatas)[3];
-				nom = (string)((object[])Source.ContextReturnDatas)[4];
+				_OptionImp = (OptionImp)Source.ContextReturnDatas[0];
+				_NombreMarque = (int)Source.ContextReturnDatas[1];
+				_MarqueSiUnique = (string)Source.ContextReturnDatas[2];
+				_No_Fournisseur = (string)Source.ContextReturnDatas[3];
+				nom = (string)Source.ContextReturnDatas[4];
 				
 				avMarque.Filtre = _No_Fournisseur;
 				
