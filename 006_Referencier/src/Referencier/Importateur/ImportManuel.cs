@@ -167,8 +167,8 @@ namespace Referencier.Importateur
 			{
 				_ConstructionListe(_IModele.DicListeModele);
 			}
-			AvRControlNumerique item = new AvRControlNumerique();
-			listePrix.ControlSaisies.Add(item);
+			AvRControlNumerique saisieNumerique = new AvRControlNumerique();
+			listePrix.ControlSaisies.Add(saisieNumerique);
 		}
 
 		/// <summary>
@@ -205,7 +205,7 @@ namespace Referencier.Importateur
 				_AffichageSaisie(Parametre.CurrentUser.Params.LocalComportement.UCollection, vPanelCol);
 				_AffichageSaisie(Parametre.CurrentUser.Params.LocalComportement.USaison, vPanelSaison);
 				vPanelMarque.Visible = true;
-				StuctureModele stuctureModele = null;
+				StuctureModele modeleCommun = null;
 				if (_ListeModele.Count > 1)
 				{
 					listePrix.SaisieBox = true;
@@ -215,88 +215,88 @@ namespace Referencier.Importateur
 					vPanelN3.Visible = false;
 					vPanelN4.Visible = false;
 					List<StuctureModele> listeModele = _ListeModele;
-					bool flag = true;
-					bool flag2 = false;
-					Dictionary<string, structureTaille> dictionary = null;
-					foreach (StuctureModele item in listeModele)
+					bool memeCodeModele = true;
+					bool pmDivergents = false;
+					Dictionary<string, structureTaille> taillesParNom = null;
+					foreach (StuctureModele modele in listeModele)
 					{
-						if (stuctureModele != null)
+						if (modeleCommun != null)
 						{
-							if (dictionary == null)
+							if (taillesParNom == null)
 							{
-								dictionary = new Dictionary<string, structureTaille>();
-								foreach (structureTaille value in stuctureModele._Tailles.Values)
+								taillesParNom = new Dictionary<string, structureTaille>();
+								foreach (structureTaille taille in modeleCommun._Tailles.Values)
 								{
-									if (!dictionary.ContainsKey(value.Taille.ToLower()))
+									if (!taillesParNom.ContainsKey(taille.Taille.ToLower()))
 									{
-										dictionary.Add(value.Taille.ToLower(), value);
+										taillesParNom.Add(taille.Taille.ToLower(), taille);
 									}
 								}
 							}
-							if (stuctureModele.Marque.No != item.Marque.No)
+							if (modeleCommun.Marque.No != modele.Marque.No)
 							{
-								stuctureModele.Marque.No = null;
+								modeleCommun.Marque.No = null;
 							}
-							if (stuctureModele.Classification.No != item.Classification.No)
+							if (modeleCommun.Classification.No != modele.Classification.No)
 							{
-								stuctureModele.Classification.No = null;
+								modeleCommun.Classification.No = null;
 							}
-							if (stuctureModele.Collection.No != item.Collection.No)
+							if (modeleCommun.Collection.No != modele.Collection.No)
 							{
-								stuctureModele.Collection.No = null;
+								modeleCommun.Collection.No = null;
 							}
-							if (stuctureModele.Saison.No != item.Saison.No)
+							if (modeleCommun.Saison.No != modele.Saison.No)
 							{
-								stuctureModele.Saison.No = null;
+								modeleCommun.Saison.No = null;
 							}
-							if (stuctureModele.Categorie1.No != item.Categorie1.No)
+							if (modeleCommun.Categorie1.No != modele.Categorie1.No)
 							{
-								stuctureModele.Categorie1.No = null;
+								modeleCommun.Categorie1.No = null;
 							}
-							if (stuctureModele.Categorie2.No != item.Categorie2.No)
+							if (modeleCommun.Categorie2.No != modele.Categorie2.No)
 							{
-								stuctureModele.Categorie2.No = null;
+								modeleCommun.Categorie2.No = null;
 							}
-							if (stuctureModele.Categorie3.No != item.Categorie3.No)
+							if (modeleCommun.Categorie3.No != modele.Categorie3.No)
 							{
-								stuctureModele.Categorie3.No = null;
+								modeleCommun.Categorie3.No = null;
 							}
-							if (stuctureModele.Categorie4.No != item.Categorie4.No)
+							if (modeleCommun.Categorie4.No != modele.Categorie4.No)
 							{
-								stuctureModele.Categorie4.No = null;
+								modeleCommun.Categorie4.No = null;
 							}
-							if (stuctureModele.LibelleModele != item.LibelleModele)
+							if (modeleCommun.LibelleModele != modele.LibelleModele)
 							{
-								stuctureModele.LibelleModele = "";
+								modeleCommun.LibelleModele = "";
 							}
-							if (stuctureModele.Code_Modele != item.Code_Modele)
+							if (modeleCommun.Code_Modele != modele.Code_Modele)
 							{
-								flag = false;
+								memeCodeModele = false;
 							}
-							if (!flag2)
+							if (!pmDivergents)
 							{
-								if (stuctureModele.Pm != item.Pm)
+								if (modeleCommun.Pm != modele.Pm)
 								{
-									stuctureModele._Tailles.Clear();
-									flag2 = true;
+									modeleCommun._Tailles.Clear();
+									pmDivergents = true;
 								}
 								else
 								{
-									foreach (structureTaille value2 in item._Tailles.Values)
+									foreach (structureTaille taille in modele._Tailles.Values)
 									{
-										if (!dictionary.ContainsKey(value2.Taille.ToLower()))
+										if (!taillesParNom.ContainsKey(taille.Taille.ToLower()))
 										{
-											dictionary.Add(value2.Taille.ToLower(), value2);
+											taillesParNom.Add(taille.Taille.ToLower(), taille);
 											continue;
 										}
-										if (dictionary[value2.Taille.ToLower()].PCF != value2.PCF)
+										if (taillesParNom[taille.Taille.ToLower()].PCF != taille.PCF)
 										{
-											dictionary[value2.Taille.ToLower()].PCF = 0m;
-											dictionary[value2.Taille.ToLower()].PA_Reel = 0m;
+											taillesParNom[taille.Taille.ToLower()].PCF = 0m;
+											taillesParNom[taille.Taille.ToLower()].PA_Reel = 0m;
 										}
-										if (dictionary[value2.Taille.ToLower()].Pv != value2.Pv)
+										if (taillesParNom[taille.Taille.ToLower()].Pv != taille.Pv)
 										{
-											dictionary[value2.Taille.ToLower()].Pv = 0m;
+											taillesParNom[taille.Taille.ToLower()].Pv = 0m;
 										}
 									}
 								}
@@ -304,10 +304,10 @@ namespace Referencier.Importateur
 						}
 						else
 						{
-							stuctureModele = item.Copie();
+							modeleCommun = modele.Copie();
 						}
 					}
-					if (flag)
+					if (memeCodeModele)
 					{
 						_AffichageSaisie(Parametre.CurrentUser.Params.LocalComportement.ULibModeles, vPanelLibMod);
 					}
@@ -325,7 +325,7 @@ namespace Referencier.Importateur
 					_AffichageSaisie(Parametre.CurrentUser.Params.LocalComportement.UNiveau4, vPanelN4);
 					_AffichageSaisie(Parametre.CurrentUser.Params.LocalComportement.ULibCritere, vPanelLibCrit);
 					_AffichageSaisie(Parametre.CurrentUser.Params.LocalComportement.ULibModeles, vPanelLibMod);
-					stuctureModele = _ListeModele[0];
+					modeleCommun = _ListeModele[0];
 				}
 				else if (_ListeModele.Count == 0)
 				{
@@ -337,84 +337,84 @@ namespace Referencier.Importateur
 					return;
 				}
 				_ActiveModif = false;
-				vLibelleModele.Text = stuctureModele.LibelleModele;
-				vLibelleCritere.Text = stuctureModele.LibelleCritere;
-				avSousFamille.Choix = Convert.ToString(stuctureModele.Classification.No);
-				avSaison.Choix = Convert.ToString(stuctureModele.Saison.No);
-				avCollection.Choix = Convert.ToString(stuctureModele.Collection.No);
-				avCat1.Choix = Convert.ToString(stuctureModele.Categorie1.No);
-				avCat2.Choix = Convert.ToString(stuctureModele.Categorie2.No);
-				avCat3.Choix = Convert.ToString(stuctureModele.Categorie3.No);
-				avCat4.Choix = Convert.ToString(stuctureModele.Categorie4.No);
-				avMarque.Choix = Convert.ToString(stuctureModele.Marque.No);
-				avNiveau1.Text = FormatString.Style(stuctureModele.Niveau1.LibellePolaris);
-				avNiveau2.Text = FormatString.Style(stuctureModele.Niveau2.LibellePolaris);
-				avNiveau3.Text = FormatString.Style(stuctureModele.Niveau3.LibellePolaris);
-				avNiveau4.Text = FormatString.Style(stuctureModele.Niveau4.LibellePolaris);
+				vLibelleModele.Text = modeleCommun.LibelleModele;
+				vLibelleCritere.Text = modeleCommun.LibelleCritere;
+				avSousFamille.Choix = Convert.ToString(modeleCommun.Classification.No);
+				avSaison.Choix = Convert.ToString(modeleCommun.Saison.No);
+				avCollection.Choix = Convert.ToString(modeleCommun.Collection.No);
+				avCat1.Choix = Convert.ToString(modeleCommun.Categorie1.No);
+				avCat2.Choix = Convert.ToString(modeleCommun.Categorie2.No);
+				avCat3.Choix = Convert.ToString(modeleCommun.Categorie3.No);
+				avCat4.Choix = Convert.ToString(modeleCommun.Categorie4.No);
+				avMarque.Choix = Convert.ToString(modeleCommun.Marque.No);
+				avNiveau1.Text = FormatString.Style(modeleCommun.Niveau1.LibellePolaris);
+				avNiveau2.Text = FormatString.Style(modeleCommun.Niveau2.LibellePolaris);
+				avNiveau3.Text = FormatString.Style(modeleCommun.Niveau3.LibellePolaris);
+				avNiveau4.Text = FormatString.Style(modeleCommun.Niveau4.LibellePolaris);
 				listePrix.BeginUpdate();
 				try
 				{
 					listePrix.Items.Clear();
-					decimal num = -1m;
-					decimal num2 = -1m;
-					bool flag3 = false;
-					foreach (structureTaille value3 in stuctureModele._Tailles.Values)
+					decimal prixAchatUnique = -1m;
+					decimal prixVenteUnique = -1m;
+					bool prixDifferents = false;
+					foreach (structureTaille taille in modeleCommun._Tailles.Values)
 					{
-						if (!(num == -1m) && ((num != value3.PCF && num != decimal.Zero && value3.PCF != decimal.Zero) || (num2 != value3.Pv && num2 != decimal.Zero && value3.Pv != decimal.Zero)))
+						if (!(prixAchatUnique == -1m) && ((prixAchatUnique != taille.PCF && prixAchatUnique != decimal.Zero && taille.PCF != decimal.Zero) || (prixVenteUnique != taille.Pv && prixVenteUnique != decimal.Zero && taille.Pv != decimal.Zero)))
 						{
-							flag3 = true;
+							prixDifferents = true;
 							break;
 						}
-						if (num == -1m || value3.PCF.GetValueOrDefault() != decimal.Zero)
+						if (prixAchatUnique == -1m || taille.PCF.GetValueOrDefault() != decimal.Zero)
 						{
-							num = value3.PCF.GetValueOrDefault();
+							prixAchatUnique = taille.PCF.GetValueOrDefault();
 						}
-						if (num2 == -1m || value3.Pv.GetValueOrDefault() != decimal.Zero)
+						if (prixVenteUnique == -1m || taille.Pv.GetValueOrDefault() != decimal.Zero)
 						{
-							num2 = value3.Pv.GetValueOrDefault();
+							prixVenteUnique = taille.Pv.GetValueOrDefault();
 						}
 					}
-					stuctureModele.Pm = (flag3 || stuctureModele.Pm);
-					if (!stuctureModele.Pm)
+					modeleCommun.Pm = (prixDifferents || modeleCommun.Pm);
+					if (!modeleCommun.Pm)
 					{
-						foreach (structureTaille value4 in stuctureModele._Tailles.Values)
+						foreach (structureTaille taille in modeleCommun._Tailles.Values)
 						{
-							value4.PCF = num;
-							value4.PA_Reel = num;
-							value4.Pv = num2;
+							taille.PCF = prixAchatUnique;
+							taille.PA_Reel = prixAchatUnique;
+							taille.Pv = prixVenteUnique;
 						}
-						BListViewItem bListViewItem = new BListViewItem(4);
-						bListViewItem.data[0].donnee = "";
-						bListViewItem.data[1].donnee = num;
-						bListViewItem.data[3].donnee = num2;
-						if (num != decimal.Zero)
+						BListViewItem lignePrix = new BListViewItem(4);
+						lignePrix.data[0].donnee = "";
+						lignePrix.data[1].donnee = prixAchatUnique;
+						lignePrix.data[3].donnee = prixVenteUnique;
+						if (prixAchatUnique != decimal.Zero)
 						{
-							bListViewItem.data[2].donnee = num2 / num;
+							lignePrix.data[2].donnee = prixVenteUnique / prixAchatUnique;
 						}
 						else
 						{
-							bListViewItem.data[2].donnee = decimal.Zero;
+							lignePrix.data[2].donnee = decimal.Zero;
 						}
-						listePrix.Items.Add(bListViewItem);
+						listePrix.Items.Add(lignePrix);
 						bTaille.Cacher();
 					}
 					else
 					{
-						foreach (structureTaille value5 in stuctureModele._Tailles.Values)
+						foreach (structureTaille taille in modeleCommun._Tailles.Values)
 						{
-							BListViewItem bListViewItem2 = new BListViewItem(4);
-							bListViewItem2.data[0].donnee = value5.Taille;
-							bListViewItem2.data[1].donnee = value5.PCF;
-							bListViewItem2.data[3].donnee = value5.Pv;
-							if (value5.PCF != decimal.Zero)
+							BListViewItem lignePrix = new BListViewItem(4);
+							lignePrix.data[0].donnee = taille.Taille;
+							lignePrix.data[1].donnee = taille.PCF;
+							lignePrix.data[3].donnee = taille.Pv;
+							if (taille.PCF != decimal.Zero)
 							{
-								bListViewItem2.data[2].donnee = value5.Pv / value5.PCF;
+								lignePrix.data[2].donnee = taille.Pv / taille.PCF;
 							}
 							else
 							{
-								bListViewItem2.data[2].donnee = decimal.Zero;
+								lignePrix.data[2].donnee = decimal.Zero;
 							}
-							listePrix.Items.Add(bListViewItem2);
+							listePrix.Items.Add(lignePrix);
 						}
 						bTaille.Montrer();
 					}
@@ -467,34 +467,34 @@ namespace Referencier.Importateur
 					}
 					else
 					{
-						Dictionary<StuctureModele, StuctureModele> dictionary = new Dictionary<StuctureModele, StuctureModele>();
-						foreach (BListViewItem item in multiSelect)
+						Dictionary<StuctureModele, StuctureModele> modelesChoisis = new Dictionary<StuctureModele, StuctureModele>();
+						foreach (BListViewItem ligne in multiSelect)
 						{
-							object donnee2 = item.data[1].donnee;
-							if (donnee2 is List<StuctureModele>)
+							object donneeLigne = ligne.data[1].donnee;
+							if (donneeLigne is List<StuctureModele>)
 							{
-								foreach (StuctureModele item2 in donnee2 as List<StuctureModele>)
+								foreach (StuctureModele modele in donneeLigne as List<StuctureModele>)
 								{
-									if (!dictionary.ContainsKey(item2))
+									if (!modelesChoisis.ContainsKey(modele))
 									{
-										dictionary.Add(item2, item2);
+										modelesChoisis.Add(modele, modele);
 									}
 								}
 							}
 							else
 							{
-								if (!(donnee2 is StuctureModele))
+								if (!(donneeLigne is StuctureModele))
 								{
 									continue;
 								}
-								StuctureModele stuctureModele = donnee2 as StuctureModele;
-								if (!dictionary.ContainsKey(stuctureModele))
+								StuctureModele modele = donneeLigne as StuctureModele;
+								if (!modelesChoisis.ContainsKey(modele))
 								{
-									dictionary.Add(stuctureModele, stuctureModele);
+									modelesChoisis.Add(modele, modele);
 								}
 							}
 						}
-						_ListeModele.AddRange(dictionary.Values);
+						_ListeModele.AddRange(modelesChoisis.Values);
 					}
 					_AffichageSaisie();
 					return;
@@ -513,9 +513,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif && _ListeModele.Count == 1)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Niveau3 = new GroupRef { LibelleFourn = avNiveau3.Text.ToLower(), LibellePolaris = avNiveau3.Text.ToLower() };
+					modele.Niveau3 = new GroupRef { LibelleFourn = avNiveau3.Text.ToLower(), LibellePolaris = avNiveau3.Text.ToLower() };
 				}
 			}
 		}
@@ -524,9 +524,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif && _ListeModele.Count == 1)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Niveau2 = new GroupRef { LibelleFourn = avNiveau2.Text.ToLower(), LibellePolaris = avNiveau2.Text.ToLower() };
+					modele.Niveau2 = new GroupRef { LibelleFourn = avNiveau2.Text.ToLower(), LibellePolaris = avNiveau2.Text.ToLower() };
 				}
 			}
 		}
@@ -535,9 +535,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif && _ListeModele.Count == 1)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Niveau1 = new GroupRef { LibelleFourn = avNiveau1.Text.ToLower(), LibellePolaris = avNiveau1.Text.ToLower() };
+					modele.Niveau1 = new GroupRef { LibelleFourn = avNiveau1.Text.ToLower(), LibellePolaris = avNiveau1.Text.ToLower() };
 				}
 			}
 		}
@@ -546,9 +546,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.LibelleCritere = vLibelleCritere.Text.ToLower();
+					modele.LibelleCritere = vLibelleCritere.Text.ToLower();
 				}
 			}
 		}
@@ -557,16 +557,16 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.LibelleModele = vLibelleModele.Text;
+					modele.LibelleModele = vLibelleModele.Text;
 				}
 			}
 		}
 
 		private void listePrix_ValideChampSaisie(object sender, EventArgsEdit e)
 		{
-			bool flag = true;
+			bool actualiserLigne = true;
 			int col = e.Colonne;
 			if (col != 1)
 			{
@@ -577,13 +577,13 @@ namespace Referencier.Importateur
 						return;
 					}
 					{
-						foreach (StuctureModele item in _ListeModele)
+						foreach (StuctureModele modele in _ListeModele)
 						{
-							foreach (structureTaille value in item._Tailles.Values)
+							foreach (structureTaille taille in modele._Tailles.Values)
 							{
-								if (!item.Pm || Convert.ToString(listePrix.Items[e.Ligne].data[0].donnee).ToLower() == value.Taille.ToLower())
+								if (!modele.Pm || Convert.ToString(listePrix.Items[e.Ligne].data[0].donnee).ToLower() == taille.Taille.ToLower())
 								{
-									value.Pv = Convert.ToDecimal(e.ControlSaisie.Donnee);
+									taille.Pv = Convert.ToDecimal(e.ControlSaisie.Donnee);
 								}
 							}
 						}
@@ -591,18 +591,18 @@ namespace Referencier.Importateur
 					}
 				}
 				{
-					foreach (StuctureModele item2 in _ListeModele)
+					foreach (StuctureModele modele in _ListeModele)
 					{
-						foreach (structureTaille value2 in item2._Tailles.Values)
+						foreach (structureTaille taille in modele._Tailles.Values)
 						{
-							if (!item2.Pm || Convert.ToString(listePrix.Items[e.Ligne].data[0].donnee).ToLower() == value2.Taille.ToLower())
+							if (!modele.Pm || Convert.ToString(listePrix.Items[e.Ligne].data[0].donnee).ToLower() == taille.Taille.ToLower())
 							{
-								value2.Pv = _Arrondi.Round(value2.PCF.GetValueOrDefault() * Convert.ToDecimal(e.ControlSaisie.Donnee), Parametre.CurrentUser.Params.LocalComportement.TailleDecimal);
-								if (flag)
+								taille.Pv = _Arrondi.Round(taille.PCF.GetValueOrDefault() * Convert.ToDecimal(e.ControlSaisie.Donnee), Parametre.CurrentUser.Params.LocalComportement.TailleDecimal);
+								if (actualiserLigne)
 								{
-									listePrix.Items[e.Ligne].data[3].donnee = value2.Pv;
+									listePrix.Items[e.Ligne].data[3].donnee = taille.Pv;
 									listePrix.Invalidate();
-									flag = false;
+									actualiserLigne = false;
 								}
 							}
 						}
@@ -610,27 +610,27 @@ namespace Referencier.Importateur
 					return;
 				}
 			}
-			foreach (StuctureModele item3 in _ListeModele)
+			foreach (StuctureModele modele in _ListeModele)
 			{
 				{
-					foreach (structureTaille value3 in item3._Tailles.Values)
+					foreach (structureTaille taille in modele._Tailles.Values)
 					{
-						if (!item3.Pm || Convert.ToString(listePrix.Items[e.Ligne].data[0].donnee).ToLower() == value3.Taille.ToLower())
+						if (!modele.Pm || Convert.ToString(listePrix.Items[e.Ligne].data[0].donnee).ToLower() == taille.Taille.ToLower())
 						{
-							value3.PCF = Convert.ToDecimal(e.ControlSaisie.Donnee);
-							value3.PA_Reel = Convert.ToDecimal(e.ControlSaisie.Donnee);
-							if (flag)
+							taille.PCF = Convert.ToDecimal(e.ControlSaisie.Donnee);
+							taille.PA_Reel = Convert.ToDecimal(e.ControlSaisie.Donnee);
+							if (actualiserLigne)
 							{
-								if (value3.PCF != decimal.Zero)
+								if (taille.PCF != decimal.Zero)
 								{
-									listePrix.Items[e.Ligne].data[2].donnee = value3.Pv / value3.PCF;
+									listePrix.Items[e.Ligne].data[2].donnee = taille.Pv / taille.PCF;
 								}
 								else
 								{
 									listePrix.Items[e.Ligne].data[2].donnee = decimal.Zero;
 								}
 								listePrix.Invalidate();
-								flag = false;
+								actualiserLigne = false;
 							}
 						}
 					}
@@ -641,63 +641,63 @@ namespace Referencier.Importateur
 
 		private void vImportation_Click(object sender, EventArgs e)
 		{
-			foreach (StuctureModele item in _ListeModele)
+			foreach (StuctureModele modele in _ListeModele)
 			{
 				if (vPanelRFS.Visible)
 				{
-					item.Classification.No = _No(avSousFamille.Choix);
+					modele.Classification.No = _No(avSousFamille.Choix);
 				}
 				if (vPanelN1.Visible)
 				{
-					item.Niveau1 = new GroupRef { LibelleFourn = avNiveau1.Text.ToLower(), LibellePolaris = avNiveau1.Text.ToLower() };
+					modele.Niveau1 = new GroupRef { LibelleFourn = avNiveau1.Text.ToLower(), LibellePolaris = avNiveau1.Text.ToLower() };
 				}
 				if (vPanelN2.Visible)
 				{
-					item.Niveau2 = new GroupRef { LibelleFourn = avNiveau2.Text.ToLower(), LibellePolaris = avNiveau2.Text.ToLower() };
+					modele.Niveau2 = new GroupRef { LibelleFourn = avNiveau2.Text.ToLower(), LibellePolaris = avNiveau2.Text.ToLower() };
 				}
 				if (vPanelN3.Visible)
 				{
-					item.Niveau3 = new GroupRef { LibelleFourn = avNiveau3.Text.ToLower(), LibellePolaris = avNiveau3.Text.ToLower() };
+					modele.Niveau3 = new GroupRef { LibelleFourn = avNiveau3.Text.ToLower(), LibellePolaris = avNiveau3.Text.ToLower() };
 				}
 				if (vPanelN4.Visible)
 				{
-					item.Niveau4 = new GroupRef { LibelleFourn = avNiveau4.Text.ToLower(), LibellePolaris = avNiveau4.Text.ToLower() };
+					modele.Niveau4 = new GroupRef { LibelleFourn = avNiveau4.Text.ToLower(), LibellePolaris = avNiveau4.Text.ToLower() };
 				}
 				if (vPanelCat1.Visible)
 				{
-					item.Categorie1.No = _No(avCat1.Choix);
+					modele.Categorie1.No = _No(avCat1.Choix);
 				}
 				if (vPanelCat2.Visible)
 				{
-					item.Categorie2.No = _No(avCat2.Choix);
+					modele.Categorie2.No = _No(avCat2.Choix);
 				}
 				if (vPanelCat3.Visible)
 				{
-					item.Categorie3.No = _No(avCat3.Choix);
+					modele.Categorie3.No = _No(avCat3.Choix);
 				}
 				if (vPanelCat4.Visible)
 				{
-					item.Categorie4.No = _No(avCat4.Choix);
+					modele.Categorie4.No = _No(avCat4.Choix);
 				}
 				if (vPanelCol.Visible)
 				{
-					item.Collection.No = _No(avCollection.Choix);
+					modele.Collection.No = _No(avCollection.Choix);
 				}
 				if (vPanelSaison.Visible)
 				{
-					item.Saison.No = _No(avSaison.Choix);
+					modele.Saison.No = _No(avSaison.Choix);
 				}
 				if (vPanelMarque.Visible)
 				{
-					item.Marque.No = _No(avMarque.Choix);
+					modele.Marque.No = _No(avMarque.Choix);
 				}
 				if (vPanelLibMod.Visible)
 				{
-					item.LibelleModele = vLibelleModele.Text;
+					modele.LibelleModele = vLibelleModele.Text;
 				}
 				if (vPanelLibCrit.Visible)
 				{
-					item.LibelleCritere = vLibelleCritere.Text.ToLower();
+					modele.LibelleCritere = vLibelleCritere.Text.ToLower();
 				}
 			}
 			Traitment traitment = new Traitment();
@@ -713,11 +713,11 @@ namespace Referencier.Importateur
 				_IModele.IExtracteur.SqlConnection = SGBDM.ListeConnexions.GetConnection(Source);
 				try
 				{
-					foreach (StuctureModele item in _ListeModele)
+					foreach (StuctureModele modele in _ListeModele)
 					{
 						try
 						{
-							_IModele.RechercheExistant(_IModele.IExtracteur.CreateContexteMetier(Source), item, true);
+							_IModele.RechercheExistant(_IModele.IExtracteur.CreateContexteMetier(Source), modele, true);
 						}
 						catch
 						{
@@ -742,17 +742,17 @@ namespace Referencier.Importateur
 			{
 				return;
 			}
-			List<string> list = new List<string>();
-			foreach (KeyValuePair<string, StuctureModele> item3 in _IModele.DicListeModele)
+			List<string> clesImportees = new List<string>();
+			foreach (KeyValuePair<string, StuctureModele> paire in _IModele.DicListeModele)
 			{
-				if (item3.Value.DejaImporter)
+				if (paire.Value.DejaImporter)
 				{
-					list.Add(item3.Key);
+					clesImportees.Add(paire.Key);
 				}
 			}
-			foreach (string item4 in list)
+			foreach (string cle in clesImportees)
 			{
-				_IModele.DicListeModele.Remove(item4);
+				_IModele.DicListeModele.Remove(cle);
 			}
 			_ConstructionListe(_IModele.DicListeModele);
 			if (_IModele.DicListeModele.Count == 0)
@@ -769,53 +769,53 @@ namespace Referencier.Importateur
 
 		private void _ConstructionListe(Dictionary<string, StuctureModele> InfoImport)
 		{
-			string text = "";
-			List<string> list = new List<string>();
-			foreach (string key in InfoImport.Keys)
+			string codeModelePrecedent = "";
+			List<string> cles = new List<string>();
+			foreach (string cle in InfoImport.Keys)
 			{
-				list.Add(key);
+				cles.Add(cle);
 			}
-			list.Sort();
+			cles.Sort();
 			listeImport.BeginUpdate();
 			try
 			{
 				listeImport.Items.Clear();
 				BListViewItemCollection items = listeImport.Items;
-				BListViewItem bListViewItem = null;
-				List<StuctureModele> list2 = null;
-				foreach (string item3 in list)
+				BListViewItem ligneModele = null;
+				List<StuctureModele> modelesDuCode = null;
+				foreach (string cle in cles)
 				{
-					StuctureModele stuctureModele = InfoImport[item3];
-					if (text != stuctureModele.Code_Modele.ToLower())
+					StuctureModele modele = InfoImport[cle];
+					if (codeModelePrecedent != modele.Code_Modele.ToLower())
 					{
-						list2 = new List<StuctureModele>();
-						bListViewItem = new BListViewItem(string.Format("{0} {1} {2}", stuctureModele.Code_Modele.ToUpper(), FormatString.Style(stuctureModele.LibelleModele), FormatString.SansChaineVide(new string[4]
+						modelesDuCode = new List<StuctureModele>();
+						ligneModele = new BListViewItem(string.Format("{0} {1} {2}", modele.Code_Modele.ToUpper(), FormatString.Style(modele.LibelleModele), FormatString.SansChaineVide(new string[4]
 						{
-							FormatString.Style(stuctureModele.Categorie1.LibelleFourn),
-							FormatString.Style(stuctureModele.Categorie2.LibelleFourn),
-							FormatString.Style(stuctureModele.Categorie3.LibelleFourn),
-							FormatString.Style(stuctureModele.Categorie4.LibelleFourn)
-						})), list2);
-						items.AddTree(bListViewItem);
-						text = stuctureModele.Code_Modele.ToLower();
+							FormatString.Style(modele.Categorie1.LibelleFourn),
+							FormatString.Style(modele.Categorie2.LibelleFourn),
+							FormatString.Style(modele.Categorie3.LibelleFourn),
+							FormatString.Style(modele.Categorie4.LibelleFourn)
+						})), modelesDuCode);
+						items.AddTree(ligneModele);
+						codeModelePrecedent = modele.Code_Modele.ToLower();
 					}
 					else
 					{
-						list2 = (bListViewItem.data[1].donnee as List<StuctureModele>);
+						modelesDuCode = (ligneModele.data[1].donnee as List<StuctureModele>);
 					}
-					list2.Add(stuctureModele);
-					BListViewItem item = new BListViewItem(string.Format("{0} {1}", FormatString.SansChaineVide(new string[4]
+					modelesDuCode.Add(modele);
+					BListViewItem ligneCritere = new BListViewItem(string.Format("{0} {1}", FormatString.SansChaineVide(new string[4]
 					{
-						FormatString.Style(stuctureModele.Niveau1.LibellePolaris),
-						FormatString.Style(stuctureModele.Niveau2.LibellePolaris),
-						FormatString.Style(stuctureModele.Niveau3.LibellePolaris),
-						FormatString.Style(stuctureModele.Niveau4.LibellePolaris)
-					}), FormatString.Style(stuctureModele.LibelleCritere)), stuctureModele);
-					items.AddTree(item, bListViewItem, false);
-					foreach (structureTaille value in stuctureModele._Tailles.Values)
+						FormatString.Style(modele.Niveau1.LibellePolaris),
+						FormatString.Style(modele.Niveau2.LibellePolaris),
+						FormatString.Style(modele.Niveau3.LibellePolaris),
+						FormatString.Style(modele.Niveau4.LibellePolaris)
+					}), FormatString.Style(modele.LibelleCritere)), modele);
+					items.AddTree(ligneCritere, ligneModele, false);
+					foreach (structureTaille taille in modele._Tailles.Values)
 					{
-						BListViewItem item2 = new BListViewItem(string.Format("{0} [{1}] PA = {2:n} PV = {3:n}", value.Taille.ToUpper(), value.Gencod, value.PCF, value.Pv), value);
-						items.AddTree(item2, item, false);
+						BListViewItem ligneTaille = new BListViewItem(string.Format("{0} [{1}] PA = {2:n} PV = {3:n}", taille.Taille.ToUpper(), taille.Gencod, taille.PCF, taille.Pv), taille);
+						items.AddTree(ligneTaille, ligneCritere, false);
 					}
 				}
 			}
@@ -834,9 +834,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Marque.No = _No(avMarque.Choix);
+					modele.Marque.No = _No(avMarque.Choix);
 				}
 			}
 		}
@@ -845,9 +845,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Categorie1.No = _No(avCat1.Choix);
+					modele.Categorie1.No = _No(avCat1.Choix);
 				}
 			}
 		}
@@ -856,9 +856,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Categorie2.No = _No(avCat2.Choix);
+					modele.Categorie2.No = _No(avCat2.Choix);
 				}
 			}
 		}
@@ -867,9 +867,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Categorie3.No = _No(avCat3.Choix);
+					modele.Categorie3.No = _No(avCat3.Choix);
 				}
 			}
 		}
@@ -878,9 +878,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Categorie4.No = _No(avCat4.Choix);
+					modele.Categorie4.No = _No(avCat4.Choix);
 				}
 			}
 		}
@@ -889,9 +889,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Collection.No = _No(avCollection.Choix);
+					modele.Collection.No = _No(avCollection.Choix);
 				}
 			}
 		}
@@ -900,9 +900,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Saison.No = _No(avSaison.Choix);
+					modele.Saison.No = _No(avSaison.Choix);
 				}
 			}
 		}
@@ -911,9 +911,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Classification.No = _No(avSousFamille.Choix);
+					modele.Classification.No = _No(avSousFamille.Choix);
 				}
 			}
 		}
@@ -922,9 +922,9 @@ namespace Referencier.Importateur
 		{
 			if (_ActiveModif && _ListeModele.Count == 1)
 			{
-				foreach (StuctureModele item in _ListeModele)
+				foreach (StuctureModele modele in _ListeModele)
 				{
-					item.Niveau4 = new GroupRef { LibelleFourn = avNiveau4.Text.ToLower(), LibellePolaris = avNiveau4.Text.ToLower() };
+					modele.Niveau4 = new GroupRef { LibelleFourn = avNiveau4.Text.ToLower(), LibellePolaris = avNiveau4.Text.ToLower() };
 				}
 			}
 		}
