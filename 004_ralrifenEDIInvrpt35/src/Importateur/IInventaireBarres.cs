@@ -54,10 +54,10 @@ namespace mellaNia.Importateur
 		protected override void Import(ProgressTraitment Source, int Cpt, string Ligne)
 		{
 			_ImportBase _ImportBase = new _ImportBase();
-			InfoChamp value = _InfoImportation[ChampDImportation.Ean];
-			if (value.Actif)
+			InfoChamp champEan = _InfoImportation[ChampDImportation.Ean];
+			if (champEan.Actif)
 			{
-				if (value.Champ != "")
+				if (champEan.Champ != "")
 				{
 					_ImportBase.Code_Barres = GencodBis(Ligne);
 				}
@@ -70,10 +70,10 @@ namespace mellaNia.Importateur
 			{
 				throw new UEG_Exception(16777319, LoadPack.Translate("Code barres"));
 			}
-			InfoChamp value2 = _InfoImportation[ChampDImportation.Qte];
-			if (value2.Actif)
+			InfoChamp champQte = _InfoImportation[ChampDImportation.Qte];
+			if (champQte.Actif)
 			{
-				_ImportBase.Qte = value2.ChampInt;
+				_ImportBase.Qte = champQte.ChampInt;
 			}
 			else
 			{
@@ -81,12 +81,12 @@ namespace mellaNia.Importateur
 			}
 			string Signature = "";
 			DescriptionChamp description = _IExtracteur.InfoTables.ReturnObject("ref_magasin").Champs.ReturnObject("code_magasin");
-			InfoChamp value3 = _InfoImportation[ChampDImportation.Magasin];
-			if (value3.Actif)
+			InfoChamp champMagasin = _InfoImportation[ChampDImportation.Magasin];
+			if (champMagasin.Actif)
 			{
 				if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 				{
-					_ImportBase.No_Magasin = _CalculNo(Source, ALaBonneTaille(value3.Champ, description), _ErrNoMagasin, _RMagasin, ref _OpenMagasin, ref _ImportBase.Magasin, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
+					_ImportBase.No_Magasin = _CalculNo(Source, ALaBonneTaille(champMagasin.Champ, description), _ErrNoMagasin, _RMagasin, ref _OpenMagasin, ref _ImportBase.Magasin, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
 					if (_ImportBase.No_Magasin == "")
 					{
 						_IExtracteur.SendToReplicateur(Source, _Instructions);
@@ -96,7 +96,7 @@ namespace mellaNia.Importateur
 				}
 				else
 				{
-					_ImportBase.No_Magasin = NoMagasin(Source, ALaBonneTaille(value3.Champ, description));
+					_ImportBase.No_Magasin = NoMagasin(Source, ALaBonneTaille(champMagasin.Champ, description));
 					if (_ImportBase.No_Magasin == "")
 					{
 						return;
@@ -144,52 +144,52 @@ namespace mellaNia.Importateur
 
 		protected override void TraitmentEntete(ProgressTraitment Source, string Ligne)
 		{
-			bool flag = true;
+			bool importerLigne = true;
 			if (_InfoImportation[ChampDImportation.TagEnteteInv]?.Actif ?? false)
 			{
 				if (_InfoImportation[ChampDImportation.TagEnteteInv].Champ == _InfoImportation[OptionImportion.TagEnteteInv].String.ToLower())
 				{
-					flag = false;
-					InfoChamp infoChamp = _InfoImportation[ChampDImportation.DateInv];
-					if (infoChamp.Actif)
+					importerLigne = false;
+					InfoChamp champDate = _InfoImportation[ChampDImportation.DateInv];
+					if (champDate.Actif)
 					{
-						_Date = DeFormatDate(infoChamp.Champ, OptionImportion.TypeDate);
+						_Date = DeFormatDate(champDate.Champ, OptionImportion.TypeDate);
 					}
-					InfoChamp value = _InfoImportation[ChampDImportation.Magasin];
-					if (value.Actif)
+					InfoChamp champMagasin = _InfoImportation[ChampDImportation.Magasin];
+					if (champMagasin.Actif)
 					{
 						DescriptionChamp description = _IExtracteur.InfoTables.ReturnObject("ref_magasin").Champs.ReturnObject("code_magasin");
 						if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 						{
 							string Signature = "";
-							_No_Magasin = _CalculNo(Source, ALaBonneTaille(value.Champ, description), _ErrNoMagasin, _RMagasin, ref _OpenMagasin, ref value.Champ, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
+							_No_Magasin = _CalculNo(Source, ALaBonneTaille(champMagasin.Champ, description), _ErrNoMagasin, _RMagasin, ref _OpenMagasin, ref champMagasin.Champ, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
 						}
 						else
 						{
-							_No_Magasin = NoMagasin(Source, ALaBonneTaille(value.Champ, description));
+							_No_Magasin = NoMagasin(Source, ALaBonneTaille(champMagasin.Champ, description));
 						}
 					}
 				}
 			}
 			else
 			{
-				InfoChamp infoChamp2 = _InfoImportation[ChampDImportation.DateInv];
-				if (infoChamp2.Actif)
+				InfoChamp champDate = _InfoImportation[ChampDImportation.DateInv];
+				if (champDate.Actif)
 				{
-					_Date = DeFormatDate(infoChamp2.Champ, OptionImportion.TypeDate);
+					_Date = DeFormatDate(champDate.Champ, OptionImportion.TypeDate);
 				}
-				InfoChamp value2 = _InfoImportation[ChampDImportation.Magasin];
-				if (value2.Actif)
+				InfoChamp champMagasin = _InfoImportation[ChampDImportation.Magasin];
+				if (champMagasin.Actif)
 				{
-					DescriptionChamp description2 = _IExtracteur.InfoTables.ReturnObject("ref_magasin").Champs.ReturnObject("code_magasin");
+					DescriptionChamp description = _IExtracteur.InfoTables.ReturnObject("ref_magasin").Champs.ReturnObject("code_magasin");
 					if (_InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 					{
-						string Signature2 = "";
-						_No_Magasin = _CalculNo(Source, ALaBonneTaille(value2.Champ, description2), _ErrNoMagasin, _RMagasin, ref _OpenMagasin, ref value2.Champ, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature2);
+						string Signature = "";
+						_No_Magasin = _CalculNo(Source, ALaBonneTaille(champMagasin.Champ, description), _ErrNoMagasin, _RMagasin, ref _OpenMagasin, ref champMagasin.Champ, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref Signature);
 					}
 					else
 					{
-						_No_Magasin = NoMagasin(Source, ALaBonneTaille(value2.Champ, description2));
+						_No_Magasin = NoMagasin(Source, ALaBonneTaille(champMagasin.Champ, description));
 					}
 				}
 			}
@@ -197,23 +197,23 @@ namespace mellaNia.Importateur
 			{
 				if (_InfoImportation[ChampDImportation.TagLibelleInv].Champ == _InfoImportation[OptionImportion.TagLibelleInv].String.ToLower())
 				{
-					flag = false;
-					InfoChamp infoChamp3 = _InfoImportation[ChampDImportation.LibelleInv];
-					if (infoChamp3.Actif)
+					importerLigne = false;
+					InfoChamp champLibelle = _InfoImportation[ChampDImportation.LibelleInv];
+					if (champLibelle.Actif)
 					{
-						_Libelle = infoChamp3.Champ;
+						_Libelle = champLibelle.Champ;
 					}
 				}
 			}
 			else
 			{
-				InfoChamp infoChamp4 = _InfoImportation[ChampDImportation.LibelleInv];
-				if (infoChamp4.Actif)
+				InfoChamp champLibelle = _InfoImportation[ChampDImportation.LibelleInv];
+				if (champLibelle.Actif)
 				{
-					_Libelle = infoChamp4.Champ;
+					_Libelle = champLibelle.Champ;
 				}
 			}
-			if (flag)
+			if (importerLigne)
 			{
 				Import(Source, 0, Ligne);
 			}
@@ -225,49 +225,49 @@ namespace mellaNia.Importateur
 			Source.Stats.AddStep(new ProgressStep(LoadPack.Translate("Importation d'inventaire par code barres"), LoadPack.Translate("Ecriture dans la base"), Dependant: true));
 			Source.Stats.ChangeToStep(0, _DicBase.Count);
 			Source.Stats.Invalidate();
-			InfoTable infoTable = _IExtracteur.InfoTables.ReturnObject("entinvbar");
-			InfoTable infoTable2 = _IExtracteur.InfoTables.ReturnObject("invcode");
-			_ = infoTable.Champs.ReturnObject("libelle");
-			DescriptionChamp description = infoTable2.Champs.ReturnObject("code");
+			InfoTable tableEntete = _IExtracteur.InfoTables.ReturnObject("entinvbar");
+			InfoTable tableCodes = _IExtracteur.InfoTables.ReturnObject("invcode");
+			_ = tableEntete.Champs.ReturnObject("libelle");
+			DescriptionChamp description = tableCodes.Champs.ReturnObject("code");
 			string Instruction_No = "";
 			Instructions Instructions = new Instructions();
 			string libelle = "";
 			string no_Magasin = "";
 			DateTime date = DateTime.MinValue;
-			List<_ImportBase> list = new List<_ImportBase>();
-			list.AddRange(_DicBase.Values);
-			list.Sort(delegate(_ImportBase x, _ImportBase y)
+			List<_ImportBase> lignes = new List<_ImportBase>();
+			lignes.AddRange(_DicBase.Values);
+			lignes.Sort(delegate(_ImportBase x, _ImportBase y)
 			{
-				int num = x.No_Magasin.CompareTo(y.No_Magasin);
-				if (num == 0)
+				int comparaison = x.No_Magasin.CompareTo(y.No_Magasin);
+				if (comparaison == 0)
 				{
-					num = x.Date.CompareTo(y.Date);
-					if (num == 0)
+					comparaison = x.Date.CompareTo(y.Date);
+					if (comparaison == 0)
 					{
-						num = x.Libelle.CompareTo(y.Libelle);
+						comparaison = x.Libelle.CompareTo(y.Libelle);
 					}
 				}
-				return num;
+				return comparaison;
 			});
-			foreach (_ImportBase item in list)
+			foreach (_ImportBase ligne in lignes)
 			{
-				item.Code_Barres = ALaBonneTaille(item.Code_Barres, description);
-				if (libelle != item.Libelle || no_Magasin != item.No_Magasin || date != item.Date)
+				ligne.Code_Barres = ALaBonneTaille(ligne.Code_Barres, description);
+				if (libelle != ligne.Libelle || no_Magasin != ligne.No_Magasin || date != ligne.Date)
 				{
-					libelle = item.Libelle;
-					no_Magasin = item.No_Magasin;
-					date = item.Date;
+					libelle = ligne.Libelle;
+					no_Magasin = ligne.No_Magasin;
+					date = ligne.Date;
 					Instruction_No = "";
 				}
 				if (Instruction_No == "")
 				{
-					Instruction instruction = GestionBase.Add.EntInvBar(item.Libelle, "%nil%", item.No_Magasin, item.Date, item.Code_Barres, item.Qte);
-					IExtracteur.Message(LoadPack.StringFormat("Création de : {0}", item.Libelle));
+					Instruction instruction = GestionBase.Add.EntInvBar(ligne.Libelle, "%nil%", ligne.No_Magasin, ligne.Date, ligne.Code_Barres, ligne.Qte);
+					IExtracteur.Message(LoadPack.StringFormat("Création de : {0}", ligne.Libelle));
 					Instruction_No = _IExtracteur.SendToReplicateur(Source, instruction).ReturnNo_Interne("entinvbar");
 				}
 				else
 				{
-					Instructions.Add(GestionBase.Add.InvCode(item.Code_Barres, item.Qte, Instruction_No));
+					Instructions.Add(GestionBase.Add.InvCode(ligne.Code_Barres, ligne.Qte, Instruction_No));
 					if (Instructions.Count > 20)
 					{
 						_IExtracteur.SendToReplicateur(Source, Instructions);
