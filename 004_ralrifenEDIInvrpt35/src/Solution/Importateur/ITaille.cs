@@ -97,12 +97,12 @@ namespace mellaNia.Importateur
             {
                 throw new UEG_Exception(Erreur.ChampObligatoire, LoadPack.Translate("Code Polaris"));
             }
-            string zz = string.Format("{0}-{1}", oInfo.Code_Fournisseur, oInfo.Code_Polaris);
-            if (_DicBase.ContainsKey(zz) == false && _DicBase2.ContainsKey(oInfo.Code_Fournisseur) == false)
+            string cleFournisseurPolaris = string.Format("{0}-{1}", oInfo.Code_Fournisseur, oInfo.Code_Polaris);
+            if (_DicBase.ContainsKey(cleFournisseurPolaris) == false && _DicBase2.ContainsKey(oInfo.Code_Fournisseur) == false)
             {
                 {
                     _DicBase2.Add(oInfo.Code_Fournisseur, true);
-                    _DicBase.Add(zz, oInfo);
+                    _DicBase.Add(cleFournisseurPolaris, oInfo);
                     oInfo.DonneeSup = this.ImportSuite(Source, Cpt, Ligne);
                 }
             }
