@@ -289,18 +289,18 @@ namespace mellaNia.Importateur
 			DescriptionChamp descrnivea3 = inforniv3.Champs.ReturnObject("libelle");
 			DescriptionChamp descrnivea4 = inforniv4.Champs.ReturnObject("libelle");
 			DescriptionChamp descrt = infolibtaille.Champs.ReturnObject("libelle");
-			string value;
-			value = this.Gencod(Ligne, false);
-			string value2 = this.GencodBis(Ligne);
-			if (value == "")
+			string gencod;
+			gencod = this.Gencod(Ligne, false);
+			string gencodBis = this.GencodBis(Ligne);
+			if (gencod == "")
 			{
-				value = value2;
-				value2 = "";
+				gencod = gencodBis;
+				gencodBis = "";
 			}
-			InfoChamp value3 = this._InfoImportation[ChampDImportation.Code_modele];
-			if (value3.Actif)
+			InfoChamp champCodeModele = this._InfoImportation[ChampDImportation.Code_modele];
+			if (champCodeModele.Actif)
 			{
-				stModele.Code_Modele = this.ALaBonneTaille(value3.Champ, descrmod);
+				stModele.Code_Modele = this.ALaBonneTaille(champCodeModele.Champ, descrmod);
 				key += stModele.Code_Modele;
 			}
 			else
@@ -310,42 +310,42 @@ namespace mellaNia.Importateur
 					LoadPack.Translate("Modèles")
 				});
 			}
-			string text = "";
-			InfoChamp value4 = this._InfoImportation[ChampDImportation.libelleRFS];
-			if (value4.Actif)
+			string libelleRFS = "";
+			InfoChamp champLibelleRFS = this._InfoImportation[ChampDImportation.libelleRFS];
+			if (champLibelleRFS.Actif)
 			{
-				text = value4.Champ;
+				libelleRFS = champLibelleRFS.Champ;
 			}
-			InfoChamp value5 = this._InfoImportation[ChampDImportation.libelleRFS2];
-			if (value5.Actif)
+			InfoChamp champLibelleRFS2 = this._InfoImportation[ChampDImportation.libelleRFS2];
+			if (champLibelleRFS2.Actif)
 			{
-				text = text + ";" + value5.Champ;
+				libelleRFS = libelleRFS + ";" + champLibelleRFS2.Champ;
 			}
-			InfoChamp value6 = this._InfoImportation[ChampDImportation.libelleRFS3];
-			if (value6.Actif)
+			InfoChamp champLibelleRFS3 = this._InfoImportation[ChampDImportation.libelleRFS3];
+			if (champLibelleRFS3.Actif)
 			{
-				text = text + ";" + value6.Champ;
+				libelleRFS = libelleRFS + ";" + champLibelleRFS3.Champ;
 			}
-			InfoChamp value7 = this._InfoImportation[ChampDImportation.libelleRFS4];
-			if (value7.Actif)
+			InfoChamp champLibelleRFS4 = this._InfoImportation[ChampDImportation.libelleRFS4];
+			if (champLibelleRFS4.Actif)
 			{
-				text = text + ";" + value7.Champ;
+				libelleRFS = libelleRFS + ";" + champLibelleRFS4.Champ;
 			}
-			stModele.LibelleRFS = text;
+			stModele.LibelleRFS = libelleRFS;
 			if (this._InfoImportation[OptionImportion.RFSPolaris].TBool == TBool.True)
 			{
-				InfoChamp value8 = this._InfoImportation[ChampDImportation.Groupe3];
-				if (value8.Actif)
+				InfoChamp champGroupe3 = this._InfoImportation[ChampDImportation.Groupe3];
+				if (champGroupe3.Actif)
 				{
-					int num = 0;
-					string text2 = this.GroupeRFS(ref num, descrfam.Taille);
-					value8.Champ = text2;
+					int nbChampsRFS = 0;
+					string groupeRFS = this.GroupeRFS(ref nbChampsRFS, descrfam.Taille);
+					champGroupe3.Champ = groupeRFS;
 					if (this._InfoImportation[OptionImportion.AutoCreateRFS].TBool == TBool.True)
 					{
-                        value8.Champ = MetierClassification.CreateClassification(contextemetier, this._InfoImportation[OptionImportion.ChaineRFS].String, this._InfoImportation[OptionImportion.ChaineLibelleRFS].String, text2, text, this._InfoImportation[OptionImportion.ConstructionLibelleRFS].String);
+                        champGroupe3.Champ = MetierClassification.CreateClassification(contextemetier, this._InfoImportation[OptionImportion.ChaineRFS].String, this._InfoImportation[OptionImportion.ChaineLibelleRFS].String, groupeRFS, libelleRFS, this._InfoImportation[OptionImportion.ConstructionLibelleRFS].String);
 					}
-					stModele.Classification.LibelleFourn = value8.Champ.Trim().ToLower();
-					stModele.Classification.No = this._CalculNo(contextemetier, value8.Champ, this._ErrNoSous_Famille, this._RSousFamilleNormal, ref this._OpenSous_Famille, ref stModele.Classification.LibellePolaris, "ref_sous_famille", "code_sous_famille", LoadPack.Translate("Le code RFS fournisseur ({0}) n'est pas défini"), ref key, null);
+					stModele.Classification.LibelleFourn = champGroupe3.Champ.Trim().ToLower();
+					stModele.Classification.No = this._CalculNo(contextemetier, champGroupe3.Champ, this._ErrNoSous_Famille, this._RSousFamilleNormal, ref this._OpenSous_Famille, ref stModele.Classification.LibellePolaris, "ref_sous_famille", "code_sous_famille", LoadPack.Translate("Le code RFS fournisseur ({0}) n'est pas défini"), ref key, null);
 				}
 				else
 				{
@@ -357,44 +357,44 @@ namespace mellaNia.Importateur
 			}
 			else
 			{
-				int count = 0;
-				string text3 = this.GroupeRFS(ref count, descrfam.Taille);
-				stModele.RFS_Original = text3.Trim().ToLower();
-				if (text3 != "")
+				int nbChampsRFS = 0;
+				string groupeRFS = this.GroupeRFS(ref nbChampsRFS, descrfam.Taille);
+				stModele.RFS_Original = groupeRFS.Trim().ToLower();
+				if (groupeRFS != "")
 				{
-					stModele.Classification.No = this._CalculNo(contextemetier, text3, this._ErrNoSous_Famille, this._RSousFamille, ref this._OpenSous_Famille, ref stModele.Classification.LibelleFourn, "ref_sous_famille", "code_sous_famille", LoadPack.Translate("Le code RFS fournisseur ({0}) n'est pas défini"), ref key, this._DicInstruction);
+					stModele.Classification.No = this._CalculNo(contextemetier, groupeRFS, this._ErrNoSous_Famille, this._RSousFamille, ref this._OpenSous_Famille, ref stModele.Classification.LibelleFourn, "ref_sous_famille", "code_sous_famille", LoadPack.Translate("Le code RFS fournisseur ({0}) n'est pas défini"), ref key, this._DicInstruction);
 					if (this._InfoImportation[OptionImportion.AutoRFS].TBool == TBool.True && !stModele.Classification.No.HasValue)
 					{
-						string text4 = "";
+						string requeteSousFamille = "";
 						if (this._InfoImportation[OptionImportion.RechercheModele].TBool == TBool.True)
 						{
-							string str = "";
-							text4 = string.Format("SELECT distinct m.no_sous_famille FROM article AS a LEFT JOIN critmod AS cm ON(cm.no_critmod = a.no_critmod) LEFT JOIN modele AS m ON(m.no_modele = cm.no_modele) LEFT JOIN libtaille AS lt ON(lt.no_libtaille = a.no_libtaille) LEFT JOIN niveau1 AS n1 ON(cm.no_niveau1 = n1.no_niveau1) LEFT JOIN niveau2 AS n2 ON(cm.no_niveau2 = n2.no_niveau2) LEFT JOIN niveau3 AS n3 ON(cm.no_niveau3 = n3.no_niveau3) LEFT JOIN niveau4 AS n4 ON(cm.no_niveau4 = n4.no_niveau4) WHERE {0}", this._RModele.RetourWhere(Source, Cpt, Ligne, ref str, true));
+							string gencodLigne = "";
+							requeteSousFamille = string.Format("SELECT distinct m.no_sous_famille FROM article AS a LEFT JOIN critmod AS cm ON(cm.no_critmod = a.no_critmod) LEFT JOIN modele AS m ON(m.no_modele = cm.no_modele) LEFT JOIN libtaille AS lt ON(lt.no_libtaille = a.no_libtaille) LEFT JOIN niveau1 AS n1 ON(cm.no_niveau1 = n1.no_niveau1) LEFT JOIN niveau2 AS n2 ON(cm.no_niveau2 = n2.no_niveau2) LEFT JOIN niveau3 AS n3 ON(cm.no_niveau3 = n3.no_niveau3) LEFT JOIN niveau4 AS n4 ON(cm.no_niveau4 = n4.no_niveau4) WHERE {0}", this._RModele.RetourWhere(Source, Cpt, Ligne, ref gencodLigne, true));
 						}
 						else
 						{
-							text4 = string.Format("SELECT distinct m.no_sous_famille FROM code AS c LEFT JOIN critcode AS cc ON(cc.no_code = c.no_code) LEFT JOIN article AS a ON(a.no_critmod = cc.no_critmod AND a.no_libtaille = cc.no_libtaille ) LEFT JOIN critmod AS cm ON(cm.no_critmod = cc.no_critmod) LEFT JOIN modele AS m ON(m.no_modele = cm.no_modele) WHERE c.code = '{0}' AND {1}", StringSQL.AddSlash(value), RepCommon.ConditionCode.RetourWhereArticle("c"));
+							requeteSousFamille = string.Format("SELECT distinct m.no_sous_famille FROM code AS c LEFT JOIN critcode AS cc ON(cc.no_code = c.no_code) LEFT JOIN article AS a ON(a.no_critmod = cc.no_critmod AND a.no_libtaille = cc.no_libtaille ) LEFT JOIN critmod AS cm ON(cm.no_critmod = cc.no_critmod) LEFT JOIN modele AS m ON(m.no_modele = cm.no_modele) WHERE c.code = '{0}' AND {1}", StringSQL.AddSlash(gencod), RepCommon.ConditionCode.RetourWhereArticle("c"));
 						}
-						long? num2 = (long?)contextemetier.SQLReader(text4);
-						if (num2 != null && num2 != 16384L && this._DicInstruction.ContainsKey(text3))
+						long? noSousFamilleTrouve = (long?)contextemetier.SQLReader(requeteSousFamille);
+						if (noSousFamilleTrouve != null && noSousFamilleTrouve != 16384L && this._DicInstruction.ContainsKey(groupeRFS))
 						{
-							Field field = this._DicInstruction[text3].Fields.ReturnObject("no_sous_famille");
-							if (field != null)
+							Field champNoSousFamille = this._DicInstruction[groupeRFS].Fields.ReturnObject("no_sous_famille");
+							if (champNoSousFamille != null)
 							{
-								if (field.Value != string.Format("{0}", num2))
+								if (champNoSousFamille.Value != string.Format("{0}", noSousFamilleTrouve))
 								{
-									this._IExtracteur.Warning(string.Format("AutoMappage différent pour Rfs : {0}", text3));
+									this._IExtracteur.Warning(string.Format("AutoMappage différent pour Rfs : {0}", groupeRFS));
 								}
 							}
 							else
 							{
-								this._DicInstruction[text3].Fields.Add(new Field("no_sous_famille", num2));
-								this._IExtracteur.Message(string.Format("AutoMappage Rfs : {0}", text3));
+								this._DicInstruction[groupeRFS].Fields.Add(new Field("no_sous_famille", noSousFamilleTrouve));
+								this._IExtracteur.Message(string.Format("AutoMappage Rfs : {0}", groupeRFS));
 							}
 						}
 					}
 				}
-				else if (count != 0)
+				else if (nbChampsRFS != 0)
 				{
 					throw new UEG_Exception(16777319, new object[]
 					{
@@ -402,124 +402,124 @@ namespace mellaNia.Importateur
 					});
 				}
 			}
-			InfoChamp value9 = this._InfoImportation[ChampDImportation.Marque];
-			if (value9.Actif)
+			InfoChamp champMarque = this._InfoImportation[ChampDImportation.Marque];
+			if (champMarque.Actif)
 			{
-				stModele.Marque.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value9.Champ, descrmar), this._ErrNoMarque, this._RMarque, ref this._OpenMarque, ref stModele.Marque.LibelleFourn, "ref_marque", "code_marque", LoadPack.Translate("Le code marque ({0}) n'est pas défini"), ref key, null);
+				stModele.Marque.No = this._CalculNo(contextemetier, this.ALaBonneTaille(champMarque.Champ, descrmar), this._ErrNoMarque, this._RMarque, ref this._OpenMarque, ref stModele.Marque.LibelleFourn, "ref_marque", "code_marque", LoadPack.Translate("Le code marque ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
 				stModele.Marque.No = new long?(this._No_Marque);
 			}
-			InfoChamp value10 = this._InfoImportation[ChampDImportation.Collection];
-			if (value10.Actif)
+			InfoChamp champCollection = this._InfoImportation[ChampDImportation.Collection];
+			if (champCollection.Actif)
 			{
-				bool flag = true;
+				bool collectionACalculer = true;
 				if (this._InfoImportation[OptionImportion.CreationCollection].TBool == TBool.True)
 				{
-					long? num3 = MetierCollection.AutoCreateCollection(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCollection].String, value10.Champ, this._InfoImportation[OptionImportion.ConstructionCollectionDateDebut].String, this._CacheCollection);
-					if (num3.HasValue)
+					long? noCollectionCreee = MetierCollection.AutoCreateCollection(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCollection].String, champCollection.Champ, this._InfoImportation[OptionImportion.ConstructionCollectionDateDebut].String, this._CacheCollection);
+					if (noCollectionCreee.HasValue)
 					{
-						stModele.Collection.No = new long?(num3.Value);
-						flag = false;
+						stModele.Collection.No = new long?(noCollectionCreee.Value);
+						collectionACalculer = false;
 					}
 				}
-				if (flag)
+				if (collectionACalculer)
 				{
-					stModele.Collection.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value10.Champ, descrcollec), this._ErrNoCollection, this._RCollection, ref this._OpenCollection, ref stModele.Collection.LibelleFourn, "ref_collection", "code_collection", LoadPack.Translate("Le code collection ({0}) n'est pas défini"), ref keyphoto, null);
+					stModele.Collection.No = this._CalculNo(contextemetier, this.ALaBonneTaille(champCollection.Champ, descrcollec), this._ErrNoCollection, this._RCollection, ref this._OpenCollection, ref stModele.Collection.LibelleFourn, "ref_collection", "code_collection", LoadPack.Translate("Le code collection ({0}) n'est pas défini"), ref keyphoto, null);
 				}
 			}
 			else
 			{
 				stModele.Collection.No = new long?(Convert.ToInt64(this._No_Collection));
 			}
-			InfoChamp value11 = this._InfoImportation[ChampDImportation.Saison];
-			if (value11.Actif)
+			InfoChamp champSaison = this._InfoImportation[ChampDImportation.Saison];
+			if (champSaison.Actif)
 			{
-				stModele.Saison.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value11.Champ, descrsaison), this._ErrNoSaison, this._RSaison, ref this._OpenSaison, ref stModele.Saison.LibelleFourn, "ref_saison", "code_saison", LoadPack.Translate("Le code saison ({0}) n'est pas défini"), ref keyphoto, null);
+				stModele.Saison.No = this._CalculNo(contextemetier, this.ALaBonneTaille(champSaison.Champ, descrsaison), this._ErrNoSaison, this._RSaison, ref this._OpenSaison, ref stModele.Saison.LibelleFourn, "ref_saison", "code_saison", LoadPack.Translate("Le code saison ({0}) n'est pas défini"), ref keyphoto, null);
 			}
 			else
 			{
 				stModele.Saison.No = new long?(this._No_Saison);
 			}
-			InfoChamp value12 = this._InfoImportation[ChampDImportation.Categorie1];
-			if (value12.Actif && value12.Champ != "")
+			InfoChamp champCategorie1 = this._InfoImportation[ChampDImportation.Categorie1];
+			if (champCategorie1.Actif && champCategorie1.Champ != "")
 			{
 				if (this._InfoImportation[OptionImportion.CreationCategorie1].TBool == TBool.True)
 				{
-					string text5 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie1].String, value10.Champ, this._InfoImportation[OptionImportion.Constructioncategorie1DateDebut].String, this._CacheCategorie1);
-					if (text5 != null)
+					string libelleCategorie1 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie1].String, champCollection.Champ, this._InfoImportation[OptionImportion.Constructioncategorie1DateDebut].String, this._CacheCategorie1);
+					if (libelleCategorie1 != null)
 					{
-						value12.Champ = text5.ToString();
+						champCategorie1.Champ = libelleCategorie1.ToString();
 					}
 				}
-				stModele.Categorie1.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value12.Champ, descrcat1), this._ErrNoCategorie1, this._RCat1, ref this._OpenCategorie1, ref stModele.Categorie1.LibelleFourn, "ref_categorie1", "code_categorie1", LoadPack.Translate("Le code categorie1 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie1.No = this._CalculNo(contextemetier, this.ALaBonneTaille(champCategorie1.Champ, descrcat1), this._ErrNoCategorie1, this._RCat1, ref this._OpenCategorie1, ref stModele.Categorie1.LibelleFourn, "ref_categorie1", "code_categorie1", LoadPack.Translate("Le code categorie1 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
 				stModele.Categorie1.No = new long?(16384L);
 			}
-			InfoChamp value13 = this._InfoImportation[ChampDImportation.Categorie2];
-			if (value13.Actif && value13.Champ != "")
+			InfoChamp champCategorie2 = this._InfoImportation[ChampDImportation.Categorie2];
+			if (champCategorie2.Actif && champCategorie2.Champ != "")
 			{
 				if (this._InfoImportation[OptionImportion.CreationCategorie2].TBool == TBool.True)
 				{
-					string text6 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie2].String, value10.Champ, this._InfoImportation[OptionImportion.Constructioncategorie2DateDebut].String, this._CacheCategorie2);
-					if (text6 != null)
+					string libelleCategorie2 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie2].String, champCollection.Champ, this._InfoImportation[OptionImportion.Constructioncategorie2DateDebut].String, this._CacheCategorie2);
+					if (libelleCategorie2 != null)
 					{
-						value13.Champ = text6.ToString();
+						champCategorie2.Champ = libelleCategorie2.ToString();
 					}
 				}
-				stModele.Categorie2.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value13.Champ, descrcat2), this._ErrNoCategorie2, this._RCat2, ref this._OpenCategorie2, ref stModele.Categorie2.LibelleFourn, "ref_categorie2", "code_categorie2", LoadPack.Translate("Le code categorie2 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie2.No = this._CalculNo(contextemetier, this.ALaBonneTaille(champCategorie2.Champ, descrcat2), this._ErrNoCategorie2, this._RCat2, ref this._OpenCategorie2, ref stModele.Categorie2.LibelleFourn, "ref_categorie2", "code_categorie2", LoadPack.Translate("Le code categorie2 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
 				stModele.Categorie2.No = new long?(16384L);
 			}
-			InfoChamp value14 = this._InfoImportation[ChampDImportation.Categorie3];
-			if (value14.Actif && value14.Champ != "")
+			InfoChamp champCategorie3 = this._InfoImportation[ChampDImportation.Categorie3];
+			if (champCategorie3.Actif && champCategorie3.Champ != "")
 			{
 				if (this._InfoImportation[OptionImportion.CreationCategorie3].TBool == TBool.True)
 				{
-					string text7 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie3].String, value10.Champ, this._InfoImportation[OptionImportion.Constructioncategorie3DateDebut].String, this._CacheCategorie3);
-					if (text7 != null)
+					string libelleCategorie3 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie3].String, champCollection.Champ, this._InfoImportation[OptionImportion.Constructioncategorie3DateDebut].String, this._CacheCategorie3);
+					if (libelleCategorie3 != null)
 					{
-						value14.Champ = text7.ToString();
+						champCategorie3.Champ = libelleCategorie3.ToString();
 					}
 				}
-				stModele.Categorie3.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value14.Champ, descrcat3), this._ErrNoCategorie3, this._RCat3, ref this._OpenCategorie3, ref stModele.Categorie3.LibelleFourn, "ref_categorie3", "code_categorie3", LoadPack.Translate("Le code categorie3 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie3.No = this._CalculNo(contextemetier, this.ALaBonneTaille(champCategorie3.Champ, descrcat3), this._ErrNoCategorie3, this._RCat3, ref this._OpenCategorie3, ref stModele.Categorie3.LibelleFourn, "ref_categorie3", "code_categorie3", LoadPack.Translate("Le code categorie3 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
 				stModele.Categorie3.No = new long?(16384L);
 			}
-			InfoChamp value15 = this._InfoImportation[ChampDImportation.Categorie4];
-			if (value15.Actif && value15.Champ != "")
+			InfoChamp champCategorie4 = this._InfoImportation[ChampDImportation.Categorie4];
+			if (champCategorie4.Actif && champCategorie4.Champ != "")
 			{
 				if (this._InfoImportation[OptionImportion.CreationCategorie4].TBool == TBool.True)
 				{
-					string text8 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie4].String, value10.Champ, this._InfoImportation[OptionImportion.Constructioncategorie4DateDebut].String, this._CacheCategorie4);
-					if (text8 != null)
+					string libelleCategorie4 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleCategorie4].String, champCollection.Champ, this._InfoImportation[OptionImportion.Constructioncategorie4DateDebut].String, this._CacheCategorie4);
+					if (libelleCategorie4 != null)
 					{
-						value15.Champ = text8.ToString();
+						champCategorie4.Champ = libelleCategorie4.ToString();
 					}
 				}
-				stModele.Categorie4.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value15.Champ, descrcat4), this._ErrNoCategorie4, this._RCat4, ref this._OpenCategorie4, ref stModele.Categorie4.LibelleFourn, "ref_categorie4", "code_categorie4", LoadPack.Translate("Le code categorie4 ({0}) n'est pas défini"), ref key, null);
+				stModele.Categorie4.No = this._CalculNo(contextemetier, this.ALaBonneTaille(champCategorie4.Champ, descrcat4), this._ErrNoCategorie4, this._RCat4, ref this._OpenCategorie4, ref stModele.Categorie4.LibelleFourn, "ref_categorie4", "code_categorie4", LoadPack.Translate("Le code categorie4 ({0}) n'est pas défini"), ref key, null);
 			}
 			else
 			{
 				stModele.Categorie4.No = new long?(16384L);
 			}
-			InfoChamp value16 = this._InfoImportation[ChampDImportation.Magasin];
-			if (value16.Actif)
+			InfoChamp champMagasin = this._InfoImportation[ChampDImportation.Magasin];
+			if (champMagasin.Actif)
 			{
 				if (this._InfoImportation[OptionImportion.MagasinPolaris].TBool == TBool.False)
 				{
-					stModele.Magasin.No = this._CalculNo(contextemetier, this.ALaBonneTaille(value16.Champ, descrmag), this._ErrNoMagasin, this._RMagasin, ref this._OpenMagasin, ref stModele.Magasin.LibelleFourn, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref key, null);
+					stModele.Magasin.No = this._CalculNo(contextemetier, this.ALaBonneTaille(champMagasin.Champ, descrmag), this._ErrNoMagasin, this._RMagasin, ref this._OpenMagasin, ref stModele.Magasin.LibelleFourn, "ref_magasin", "code_magasin", LoadPack.Translate("Le code magasin ({0}) n'est pas défini"), ref key, null);
 				}
 				else
 				{
-					stModele.Magasin.No = this.NoMagasin(contextemetier, this.ALaBonneTaille(value16.Champ, descrmag));
+					stModele.Magasin.No = this.NoMagasin(contextemetier, this.ALaBonneTaille(champMagasin.Champ, descrmag));
 					if (!stModele.Magasin.No.HasValue)
 					{
 						return;
@@ -527,183 +527,183 @@ namespace mellaNia.Importateur
 				}
 				key = key + "-" + stModele.Magasin.No.Value;
 			}
-			InfoChamp value17 = this._InfoImportation[ChampDImportation.LibModele];
-			if (value17.Actif)
+			InfoChamp champLibModele = this._InfoImportation[ChampDImportation.LibModele];
+			if (champLibModele.Actif)
 			{
-				stModele.LibelleModele = this.ALaBonneTaille(FormatString.SansChaineVide(value17.Champ.Split(new char[]
+				stModele.LibelleModele = this.ALaBonneTaille(FormatString.SansChaineVide(champLibModele.Champ.Split(new char[]
 				{
 					' '
 				})), descrlibmod);
 			}
-			InfoChamp value18 = this._InfoImportation[ChampDImportation.CodeDouane];
-			if (value18.Actif)
+			InfoChamp champCodeDouane = this._InfoImportation[ChampDImportation.CodeDouane];
+			if (champCodeDouane.Actif)
 			{
-				stModele.CodeDouane = this.ALaBonneTaille(FormatString.SansChaineVide(value18.Champ.Split(new char[]
+				stModele.CodeDouane = this.ALaBonneTaille(FormatString.SansChaineVide(champCodeDouane.Champ.Split(new char[]
 				{
 					' '
 				})), descrcd);
 			}
-			InfoChamp value19 = this._InfoImportation[ChampDImportation.PaysOrigine];
-			if (value19.Actif)
+			InfoChamp champPaysOrigine = this._InfoImportation[ChampDImportation.PaysOrigine];
+			if (champPaysOrigine.Actif)
 			{
-				stModele.Pays = this._Pays(contextemetier, value19.Champ);
+				stModele.Pays = this._Pays(contextemetier, champPaysOrigine.Champ);
 			}
-			InfoChamp value20 = this._InfoImportation[ChampDImportation.LibCrit];
-			if (value20.Actif)
+			InfoChamp champLibCritere = this._InfoImportation[ChampDImportation.LibCrit];
+			if (champLibCritere.Actif)
 			{
-				stModele.LibelleCritere = this.ALaBonneTaille(FormatString.SansChaineVide(value20.Champ.Split(new char[]
+				stModele.LibelleCritere = this.ALaBonneTaille(FormatString.SansChaineVide(champLibCritere.Champ.Split(new char[]
 				{
 					' '
 				})), descrpm);
 			}
-			InfoChamp value21 = this._InfoImportation[ChampDImportation.ZoneModele];
-			if (value21.Actif)
+			InfoChamp champZoneModele = this._InfoImportation[ChampDImportation.ZoneModele];
+			if (champZoneModele.Actif)
 			{
-				stModele.ZoneModele = this.ALaBonneTaille(value21.Champ, descrzonemod);
+				stModele.ZoneModele = this.ALaBonneTaille(champZoneModele.Champ, descrzonemod);
 			}
-			InfoChamp value22 = this._InfoImportation[ChampDImportation.ZoneCritmod];
-			if (value22.Actif)
+			InfoChamp champZoneCritmod = this._InfoImportation[ChampDImportation.ZoneCritmod];
+			if (champZoneCritmod.Actif)
 			{
-				stModele.ZoneCritmod = this.ALaBonneTaille(value22.Champ, descrzonac);
+				stModele.ZoneCritmod = this.ALaBonneTaille(champZoneCritmod.Champ, descrzonac);
 			}
-			InfoChamp value23 = this._InfoImportation[ChampDImportation.TagCritMod];
-			if (value23.Actif)
+			InfoChamp champTagCritmod = this._InfoImportation[ChampDImportation.TagCritMod];
+			if (champTagCritmod.Actif)
 			{
-				stModele.TagCritere = this.ALaBonneTaille(value23.Champ, descrtag);
+				stModele.TagCritere = this.ALaBonneTaille(champTagCritmod.Champ, descrtag);
 			}
-			InfoChamp value24 = this._InfoImportation[ChampDImportation.Niveau1];
-			if (value24.Actif)
+			InfoChamp champNiveau1 = this._InfoImportation[ChampDImportation.Niveau1];
+			if (champNiveau1.Actif)
 			{
 				if (this._InfoImportation[OptionImportion.CreationNiveau1].TBool == TBool.True)
 				{
-					string text9 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau1].String, value10.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau1DateDebut].String, this._CacheNiveau1);
-					if (text9 != null)
+					string libelleNiveau1 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau1].String, champCollection.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau1DateDebut].String, this._CacheNiveau1);
+					if (libelleNiveau1 != null)
 					{
-						value24.Champ = text9.ToString();
+						champNiveau1.Champ = libelleNiveau1.ToString();
 					}
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv1].TBool == TBool.False)
 				{
-					stModele.Niveau1.LibellePolaris = stModele.Niveau1.LibelleFourn = this.ALaBonneTaille(value24.Champ, descrnivea1);
+					stModele.Niveau1.LibellePolaris = stModele.Niveau1.LibelleFourn = this.ALaBonneTaille(champNiveau1.Champ, descrnivea1);
 					key = key + "-" + stModele.Niveau1.LibelleFourn;
 				}
-				else if (value24.Champ != "")
+				else if (champNiveau1.Champ != "")
 				{
-					stModele.Niveau1.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value24.Champ, descrnivea1), this._ErrNiveau1, this._RNiv1, ref this._OpenNiveau1, ref stModele.Niveau1.LibellePolaris, "ref_niveau1", "code_niveau1", LoadPack.Translate("Le code niveau1 ({0}) n'est pas défini"), ref key, null);
+					stModele.Niveau1.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(champNiveau1.Champ, descrnivea1), this._ErrNiveau1, this._RNiv1, ref this._OpenNiveau1, ref stModele.Niveau1.LibellePolaris, "ref_niveau1", "code_niveau1", LoadPack.Translate("Le code niveau1 ({0}) n'est pas défini"), ref key, null);
 				}
 			}
-			InfoChamp value25 = this._InfoImportation[ChampDImportation.Niveau2];
-			if (value25.Actif)
+			InfoChamp champNiveau2 = this._InfoImportation[ChampDImportation.Niveau2];
+			if (champNiveau2.Actif)
 			{
 				if (this._InfoImportation[OptionImportion.CreationNiveau2].TBool == TBool.True)
 				{
-					string text10 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau2].String, value10.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau2DateDebut].String, this._CacheNiveau2);
-					if (text10 != null)
+					string libelleNiveau2 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau2].String, champCollection.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau2DateDebut].String, this._CacheNiveau2);
+					if (libelleNiveau2 != null)
 					{
-						value25.Champ = text10.ToString();
+						champNiveau2.Champ = libelleNiveau2.ToString();
 					}
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv2].TBool == TBool.False)
 				{
-					stModele.Niveau2.LibellePolaris = stModele.Niveau2.LibelleFourn = this.ALaBonneTaille(value25.Champ, descrnivea2);
+					stModele.Niveau2.LibellePolaris = stModele.Niveau2.LibelleFourn = this.ALaBonneTaille(champNiveau2.Champ, descrnivea2);
 					key = key + "-" + stModele.Niveau2.LibelleFourn;
 				}
-				else if (value25.Champ != "")
+				else if (champNiveau2.Champ != "")
 				{
-					stModele.Niveau2.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value25.Champ, descrnivea2), this._ErrNiveau2, this._RNiv2, ref this._OpenNiveau2, ref stModele.Niveau2.LibellePolaris, "ref_niveau2", "code_niveau2", LoadPack.Translate("Le code niveau2 ({0}) n'est pas défini"), ref key, null);
+					stModele.Niveau2.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(champNiveau2.Champ, descrnivea2), this._ErrNiveau2, this._RNiv2, ref this._OpenNiveau2, ref stModele.Niveau2.LibellePolaris, "ref_niveau2", "code_niveau2", LoadPack.Translate("Le code niveau2 ({0}) n'est pas défini"), ref key, null);
 				}
 			}
-			InfoChamp value26 = this._InfoImportation[ChampDImportation.Niveau3];
-			if (value26.Actif)
+			InfoChamp champNiveau3 = this._InfoImportation[ChampDImportation.Niveau3];
+			if (champNiveau3.Actif)
 			{
 				if (this._InfoImportation[OptionImportion.CreationNiveau3].TBool == TBool.True)
 				{
-					string text11 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau3].String, value10.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau3DateDebut].String, this._CacheNiveau3);
-					if (text11 != null)
+					string libelleNiveau3 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau3].String, champCollection.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau3DateDebut].String, this._CacheNiveau3);
+					if (libelleNiveau3 != null)
 					{
-						value26.Champ = text11.ToString();
+						champNiveau3.Champ = libelleNiveau3.ToString();
 					}
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv3].TBool == TBool.False)
 				{
-					stModele.Niveau3.LibellePolaris = stModele.Niveau3.LibelleFourn = this.ALaBonneTaille(value26.Champ, descrnivea3);
+					stModele.Niveau3.LibellePolaris = stModele.Niveau3.LibelleFourn = this.ALaBonneTaille(champNiveau3.Champ, descrnivea3);
 					key = key + "-" + stModele.Niveau3.LibelleFourn;
 				}
-				else if (value26.Champ != "")
+				else if (champNiveau3.Champ != "")
 				{
-					stModele.Niveau3.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value26.Champ, descrnivea3), this._ErrNiveau3, this._RNiv3, ref this._OpenNiveau3, ref stModele.Niveau3.LibellePolaris, "ref_niveau3", "code_niveau3", LoadPack.Translate("Le code niveau3 ({0}) n'est pas défini"), ref key, null);
+					stModele.Niveau3.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(champNiveau3.Champ, descrnivea3), this._ErrNiveau3, this._RNiv3, ref this._OpenNiveau3, ref stModele.Niveau3.LibellePolaris, "ref_niveau3", "code_niveau3", LoadPack.Translate("Le code niveau3 ({0}) n'est pas défini"), ref key, null);
 				}
 			}
-			InfoChamp value27 = this._InfoImportation[ChampDImportation.Niveau4];
-			if (value27.Actif)
+			InfoChamp champNiveau4 = this._InfoImportation[ChampDImportation.Niveau4];
+			if (champNiveau4.Actif)
 			{
 				if (this._InfoImportation[OptionImportion.CreationNiveau4].TBool == TBool.True)
 				{
-					string text12 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau4].String, value10.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau4DateDebut].String, this._CacheNiveau4);
-					if (text12 != null)
+					string libelleNiveau4 = MetierCategorie.AutoLibelle(contextemetier, this._InfoImportation[OptionImportion.ConstructionLibelleNiveau4].String, champCollection.Champ, this._InfoImportation[OptionImportion.ConstructionNiveau4DateDebut].String, this._CacheNiveau4);
+					if (libelleNiveau4 != null)
 					{
-						value27.Champ = text12.ToString();
+						champNiveau4.Champ = libelleNiveau4.ToString();
 					}
 				}
 				if (this._InfoImportation[OptionImportion.CodeNiv4].TBool == TBool.False)
 				{
-					stModele.Niveau4.LibellePolaris = stModele.Niveau4.LibelleFourn = this.ALaBonneTaille(value27.Champ, descrnivea4);
+					stModele.Niveau4.LibellePolaris = stModele.Niveau4.LibelleFourn = this.ALaBonneTaille(champNiveau4.Champ, descrnivea4);
 					key = key + "-" + stModele.Niveau4.LibelleFourn;
 				}
-				else if (value27.Champ != "")
+				else if (champNiveau4.Champ != "")
 				{
-					stModele.Niveau4.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value27.Champ, descrnivea4), this._ErrNiveau4, this._RNiv4, ref this._OpenNiveau4, ref stModele.Niveau4.LibellePolaris, "ref_niveau4", "code_niveau4", LoadPack.Translate("Le code niveau4 ({0}) n'est pas défini"), ref key, null);
+					stModele.Niveau4.LibelleFourn = this._CalculLibelle(contextemetier, this.ALaBonneTaille(champNiveau4.Champ, descrnivea4), this._ErrNiveau4, this._RNiv4, ref this._OpenNiveau4, ref stModele.Niveau4.LibellePolaris, "ref_niveau4", "code_niveau4", LoadPack.Translate("Le code niveau4 ({0}) n'est pas défini"), ref key, null);
 				}
 			}
-			InfoChamp value28 = this._InfoImportation[ChampDImportation.NomGrille];
-			if (value28.Actif)
+			InfoChamp champNomGrille = this._InfoImportation[ChampDImportation.NomGrille];
+			if (champNomGrille.Actif)
 			{
-				stModele.GrilleCollis.LibelleFourn = value28.Champ;
+				stModele.GrilleCollis.LibelleFourn = champNomGrille.Champ;
 			}
-			InfoChamp value29 = this._InfoImportation[ChampDImportation.Vrac];
-			if (value29.Actif)
+			InfoChamp champVrac = this._InfoImportation[ChampDImportation.Vrac];
+			if (champVrac.Actif)
 			{
-				stModele.Vrac = value29.ChampBool;
+				stModele.Vrac = champVrac.ChampBool;
 			}
-			InfoChamp value30 = this._InfoImportation[ChampDImportation.Indice];
-			if (value30.Actif)
+			InfoChamp champIndice = this._InfoImportation[ChampDImportation.Indice];
+			if (champIndice.Actif)
 			{
-				stModele.Indices = value30.Champ;
+				stModele.Indices = champIndice.Champ;
 			}
-			InfoChamp value31 = this._InfoImportation[ChampDImportation.Poids];
-			if (value31.Actif)
+			InfoChamp champPoids = this._InfoImportation[ChampDImportation.Poids];
+			if (champPoids.Actif)
 			{
-				stModele.Poids = value31.Champ;
+				stModele.Poids = champPoids.Champ;
 			}
-			InfoChamp value32 = this._InfoImportation[ChampDImportation.Largeur];
-			if (value32.Actif)
+			InfoChamp champLargeur = this._InfoImportation[ChampDImportation.Largeur];
+			if (champLargeur.Actif)
 			{
-				stModele.Largeurs = value32.Champ;
+				stModele.Largeurs = champLargeur.Champ;
 			}
-			InfoChamp value33 = this._InfoImportation[ChampDImportation.Hauteur];
-			if (value33.Actif)
+			InfoChamp champHauteur = this._InfoImportation[ChampDImportation.Hauteur];
+			if (champHauteur.Actif)
 			{
-				stModele.Hauteurs = value33.Champ;
+				stModele.Hauteurs = champHauteur.Champ;
 			}
-			InfoChamp value34 = this._InfoImportation[ChampDImportation.Longueur];
-			if (value34.Actif)
+			InfoChamp champLongueur = this._InfoImportation[ChampDImportation.Longueur];
+			if (champLongueur.Actif)
 			{
-				stModele.Longueurs = value34.Champ;
+				stModele.Longueurs = champLongueur.Champ;
 			}
-			InfoChamp value35 = this._InfoImportation[ChampDImportation.ecotaxe];
-			if (value35.Actif)
+			InfoChamp champEcotaxe = this._InfoImportation[ChampDImportation.ecotaxe];
+			if (champEcotaxe.Actif)
 			{
-				stModele.Ecotaxe = value35.ChampNumeric;
+				stModele.Ecotaxe = champEcotaxe.ChampNumeric;
 			}
-			InfoChamp value36 = this._InfoImportation[ChampDImportation.MCodeRef];
-			if (value36.Actif)
+			InfoChamp champMCodeRef = this._InfoImportation[ChampDImportation.MCodeRef];
+			if (champMCodeRef.Actif)
 			{
-				stModele.MCodeReg = new int?(value36.ChampInt);
+				stModele.MCodeReg = new int?(champMCodeRef.ChampInt);
 			}
-			InfoChamp value37 = this._InfoImportation[ChampDImportation.CCodeRef];
-			if (value37.Actif)
+			InfoChamp champCCodeRef = this._InfoImportation[ChampDImportation.CCodeRef];
+			if (champCCodeRef.Actif)
 			{
-				stModele.CCodeReg = new int?(value37.ChampInt);
+				stModele.CCodeReg = new int?(champCCodeRef.ChampInt);
 			}
 			if ((TBool)this._InfoImportation[OptionImportion.TypeDePrix].Donnee == TBool.True)
 			{
@@ -713,10 +713,10 @@ namespace mellaNia.Importateur
 			for (int i = 1; i <= 20; i++)
 			{
 				DescriptionChamp descrpcrit = infocrit.Champs.ReturnObject("propriete" + i.ToString());
-				InfoChamp value38 = this._InfoImportation[(ChampDImportation)Enum.Parse(typeof(ChampDImportation), "CritPropriete" + i.ToString())];
-				if (value38.Actif)
+				InfoChamp champProprieteCritmod = this._InfoImportation[(ChampDImportation)Enum.Parse(typeof(ChampDImportation), "CritPropriete" + i.ToString())];
+				if (champProprieteCritmod.Actif)
 				{
-					stModele.ProprieteCritmod[i - 1] = this.ALaBonneTaille(FormatString.SansChaineVide(value38.Champ.Split(new char[]
+					stModele.ProprieteCritmod[i - 1] = this.ALaBonneTaille(FormatString.SansChaineVide(champProprieteCritmod.Champ.Split(new char[]
 					{
 						' '
 					})), descrpcrit);
@@ -726,19 +726,19 @@ namespace mellaNia.Importateur
 			for (int j = 1; j <= 40; j++)
 			{
 				DescriptionChamp descrpmod = infomod.Champs.ReturnObject("propriete" + j.ToString());
-				InfoChamp value39 = this._InfoImportation[(ChampDImportation)Enum.Parse(typeof(ChampDImportation), "ModPropriete" + j.ToString())];
-				if (value39.Actif)
+				InfoChamp champProprieteModele = this._InfoImportation[(ChampDImportation)Enum.Parse(typeof(ChampDImportation), "ModPropriete" + j.ToString())];
+				if (champProprieteModele.Actif)
 				{
-					stModele.ProprieteModele[j - 1] = this.ALaBonneTaille(FormatString.SansChaineVide(value39.Champ.Split(new char[]
+					stModele.ProprieteModele[j - 1] = this.ALaBonneTaille(FormatString.SansChaineVide(champProprieteModele.Champ.Split(new char[]
 					{
 						' '
 					})), descrpmod);
 				}
 			}
-			InfoChamp value40 = this._InfoImportation[ChampDImportation.Photo];
-			if (value40.Actif)
+			InfoChamp champPhoto = this._InfoImportation[ChampDImportation.Photo];
+			if (champPhoto.Actif)
 			{
-				stModele.CheminDeLaPhoto = value40.Champ;
+				stModele.CheminDeLaPhoto = champPhoto.Champ;
 			}
 			if (!this._DicListeModele.ContainsKey(key))
 			{
@@ -748,124 +748,124 @@ namespace mellaNia.Importateur
 			{
 				stModele = this._DicListeModele[key];
 			}
-			string text13 = stModele.Code_Modele.Replace("'", "''");
+			string cleGrille = stModele.Code_Modele.Replace("'", "''");
 			if (this._InfoImportation[OptionImportion.CrontroleMarque].TBool == TBool.False)
 			{
-				text13 = text13 + "-" + stModele.Marque.LibelleFourn;
+				cleGrille = cleGrille + "-" + stModele.Marque.LibelleFourn;
 			}
 			if (this._InfoImportation[OptionImportion.CrontroleCat1].TBool == TBool.False)
 			{
-				text13 = text13 + "-" + stModele.Categorie1.LibelleFourn;
+				cleGrille = cleGrille + "-" + stModele.Categorie1.LibelleFourn;
 			}
 			if (this._InfoImportation[OptionImportion.CrontroleCat2].TBool == TBool.False)
 			{
-				text13 = text13 + "-" + stModele.Categorie2.LibelleFourn;
+				cleGrille = cleGrille + "-" + stModele.Categorie2.LibelleFourn;
 			}
 			if (this._InfoImportation[OptionImportion.CrontroleCat3].TBool == TBool.False)
 			{
-				text13 = text13 + "-" + stModele.Categorie3.LibelleFourn;
+				cleGrille = cleGrille + "-" + stModele.Categorie3.LibelleFourn;
 			}
 			if (this._InfoImportation[OptionImportion.CrontroleCat4].TBool == TBool.False)
 			{
-				text13 = text13 + "-" + stModele.Categorie4.LibelleFourn;
+				cleGrille = cleGrille + "-" + stModele.Categorie4.LibelleFourn;
 			}
 			if (this._InfoImportation[OptionImportion.CrontroleRFS].TBool == TBool.False)
 			{
-				text13 = text13 + "-" + stModele.RFS_Original;
+				cleGrille = cleGrille + "-" + stModele.RFS_Original;
 			}
-			stModele.clegrille = text13 = text13.ToLower();
-			if (!this._DicGrille.ContainsKey(text13))
+			stModele.clegrille = cleGrille = cleGrille.ToLower();
+			if (!this._DicGrille.ContainsKey(cleGrille))
 			{
-				this._DicGrille.Add(text13, new StuctureGrille());
-				this._DicGrille[text13].clegrille = text13;
-				this._DicGrille[text13].RFS_Original = stModele.RFS_Original;
-				this._DicGrille[text13].LibelleRFS = stModele.LibelleRFS;
-				this._DicGrille[text13].Count = 1;
+				this._DicGrille.Add(cleGrille, new StuctureGrille());
+				this._DicGrille[cleGrille].clegrille = cleGrille;
+				this._DicGrille[cleGrille].RFS_Original = stModele.RFS_Original;
+				this._DicGrille[cleGrille].LibelleRFS = stModele.LibelleRFS;
+				this._DicGrille[cleGrille].Count = 1;
 				if (this._AModifier(stModele.Classification.No))
 				{
-					this._DicGrille[text13].no_rfs = new long?(stModele.Classification.No.Value);
+					this._DicGrille[cleGrille].no_rfs = new long?(stModele.Classification.No.Value);
 				}
 			}
 			else
 			{
-				this._DicGrille[text13].Count++;
+				this._DicGrille[cleGrille].Count++;
 			}
-			string text14 = value;
+			string cleTaille = gencod;
 			Arrondi pvarrondi = this.GetArrondi();
-			structureTaille structureTaille = new structureTaille();
-			InfoChamp value41 = this._InfoImportation[ChampDImportation.Taille];
-			if (value41.Actif)
+			structureTaille taille = new structureTaille();
+			InfoChamp champTaille = this._InfoImportation[ChampDImportation.Taille];
+			if (champTaille.Actif)
 			{
 				string textarticle = "";
 				if (this._InfoImportation[OptionImportion.CodeTaille].TBool == TBool.False)
 				{
-					structureTaille.Taille = this.ALaBonneTaille(value41.Champ, descrt).Trim().ToLower();
+					taille.Taille = this.ALaBonneTaille(champTaille.Champ, descrt).Trim().ToLower();
 				}
-				else if (value41.Champ != "")
+				else if (champTaille.Champ != "")
 				{
-					string value42 = "";
-					InfoChamp value43 = this._InfoImportation[ChampDImportation.Code_Grille];
-					if (value43.Actif)
+					string codeTaille = "";
+					InfoChamp champCodeGrille = this._InfoImportation[ChampDImportation.Code_Grille];
+					if (champCodeGrille.Actif)
 					{
-						value42 = value43.Champ + "-" + value41.Champ;
+						codeTaille = champCodeGrille.Champ + "-" + champTaille.Champ;
 					}
 					else
 					{
-						value42 = value41.Champ;
+						codeTaille = champTaille.Champ;
 					}
-					structureTaille.Taille = this._CalculLibelle(contextemetier, this.ALaBonneTaille(value42, descrt), this._ErrTaille, this._RTaille, ref this._OpenTaille, ref structureTaille.Taille, "ref_taille", "code_taille", LoadPack.Translate("Le code taille ({0}) n'est pas défini"), ref textarticle, null).Trim().ToLower();
+					taille.Taille = this._CalculLibelle(contextemetier, this.ALaBonneTaille(codeTaille, descrt), this._ErrTaille, this._RTaille, ref this._OpenTaille, ref taille.Taille, "ref_taille", "code_taille", LoadPack.Translate("Le code taille ({0}) n'est pas défini"), ref textarticle, null).Trim().ToLower();
 				}
-				if (structureTaille.Taille == "")
+				if (taille.Taille == "")
 				{
-					structureTaille.Taille = this.ALaBonneTaille(LoadPack.Translate("tu"), descrt);
+					taille.Taille = this.ALaBonneTaille(LoadPack.Translate("tu"), descrt);
 				}
 			}
 			else
 			{
-				structureTaille.Taille = this.ALaBonneTaille(LoadPack.Translate("tu"), descrt);
+				taille.Taille = this.ALaBonneTaille(LoadPack.Translate("tu"), descrt);
 			}
-			InfoChamp value44 = this._InfoImportation[ChampDImportation.Libellefour];
-			if (value44.Actif)
+			InfoChamp champLibelleFour = this._InfoImportation[ChampDImportation.Libellefour];
+			if (champLibelleFour.Actif)
 			{
-				structureTaille.TailleFour = this.ALaBonneTaille(value44.Champ, descrt);
+				taille.TailleFour = this.ALaBonneTaille(champLibelleFour.Champ, descrt);
 			}
 			if (!this._InfoImportation[ChampDImportation.Gencod].Actif && this._InfoImportation[OptionImportion.RechercheModele].TBool == TBool.True)
 			{
-				text14 = structureTaille.Taille;
+				cleTaille = taille.Taille;
 			}
-			if (text14 != "")
+			if (cleTaille != "")
 			{
-				if (!stModele._Tailles.ContainsKey(text14))
+				if (!stModele._Tailles.ContainsKey(cleTaille))
 				{
-					this._DicGrille[text13].AddTaille(structureTaille.Taille);
-					structureTaille.Gencod = value;
-					structureTaille.GencodBis = value2;
-					InfoChamp value45 = this._InfoImportation[ChampDImportation.PA];
-					if (value45.Actif)
+					this._DicGrille[cleGrille].AddTaille(taille.Taille);
+					taille.Gencod = gencod;
+					taille.GencodBis = gencodBis;
+					InfoChamp champPA = this._InfoImportation[ChampDImportation.PA];
+					if (champPA.Actif)
 					{
 						try
 						{
-							structureTaille.PCF = new decimal?(value45.ChampNumeric);
+							taille.PCF = new decimal?(champPA.ChampNumeric);
 						}
 						catch
 						{
-							structureTaille.PCF = new decimal?(0m);
+							taille.PCF = new decimal?(0m);
 							this.MessageErr(LoadPack.StringFormat("Pas de prix d'achats catalogue pour le modèle : {0}", new object[]
 							{
 								stModele.Code_Modele
 							}));
 						}
 					}
-					InfoChamp value46 = this._InfoImportation[ChampDImportation.PA_Reel];
-					if (value46.Actif)
+					InfoChamp champPAReel = this._InfoImportation[ChampDImportation.PA_Reel];
+					if (champPAReel.Actif)
 					{
 						try
 						{
-							structureTaille.PA_Reel = new decimal?(value46.ChampNumeric);
+							taille.PA_Reel = new decimal?(champPAReel.ChampNumeric);
 						}
 						catch
 						{
-							structureTaille.PA_Reel = new decimal?(0m);
+							taille.PA_Reel = new decimal?(0m);
 							this.MessageErr(LoadPack.StringFormat("Pas de prix d'achats réel pour le modèle : {0}", new object[]
 							{
 								stModele.Code_Modele
@@ -874,34 +874,34 @@ namespace mellaNia.Importateur
 					}
 					else
 					{
-						structureTaille.PA_Reel = structureTaille.PCF;
+						taille.PA_Reel = taille.PCF;
 					}
-					InfoChamp value47 = this._InfoImportation[ChampDImportation.PV];
-					if (value47.Actif)
+					InfoChamp champPV = this._InfoImportation[ChampDImportation.PV];
+					if (champPV.Actif)
 					{
 						try
 						{
-							structureTaille.Pv = new decimal?(value47.ChampNumeric);
+							taille.Pv = new decimal?(champPV.ChampNumeric);
 						}
 						catch
 						{
-							structureTaille.Pv = new decimal?(0m);
+							taille.Pv = new decimal?(0m);
 							this.MessageErr(LoadPack.StringFormat("Pas de prix de ventes pour le modèle : {0}", new object[]
 							{
 								stModele.Code_Modele
 							}));
 						}
 					}
-					InfoChamp value48 = this._InfoImportation[ChampDImportation.PVHT];
-					if (value48.Actif)
+					InfoChamp champPVHT = this._InfoImportation[ChampDImportation.PVHT];
+					if (champPVHT.Actif)
 					{
 						try
 						{
-							structureTaille.PvHT = new decimal?(value48.ChampNumeric);
+							taille.PvHT = new decimal?(champPVHT.ChampNumeric);
 						}
 						catch
 						{
-							structureTaille.PvHT = new decimal?(0m);
+							taille.PvHT = new decimal?(0m);
 							this.MessageErr(LoadPack.StringFormat("Pas de prix de ventes HT pour le modèle : {0}", new object[]
 							{
 								stModele.Code_Modele
@@ -910,127 +910,127 @@ namespace mellaNia.Importateur
 					}
 					if ((TBool)this._InfoImportation[OptionImportion.TypeDePrix].Donnee == TBool.True)
 					{
-						structureTaille.PCF = structureTaille.PCF / (decimal)coeffarrondi;
-						structureTaille.PA_Reel = structureTaille.PA_Reel / (decimal)coeffarrondi;
-						structureTaille.Pv = structureTaille.Pv / (decimal)coeffarrondi;
-						structureTaille.PvHT = structureTaille.PvHT / (decimal)coeffarrondi;
+						taille.PCF = taille.PCF / (decimal)coeffarrondi;
+						taille.PA_Reel = taille.PA_Reel / (decimal)coeffarrondi;
+						taille.Pv = taille.Pv / (decimal)coeffarrondi;
+						taille.PvHT = taille.PvHT / (decimal)coeffarrondi;
 					}
-					structureTaille.Pv = new decimal?(this.GetPV(structureTaille.Pv.Value, pvarrondi));
-					structureTaille.PvHT = new decimal?(this.GetPV(structureTaille.PvHT.Value, pvarrondi));
-					if (structureTaille.Pv == 0m && structureTaille.PvHT != 0m)
+					taille.Pv = new decimal?(this.GetPV(taille.Pv.Value, pvarrondi));
+					taille.PvHT = new decimal?(this.GetPV(taille.PvHT.Value, pvarrondi));
+					if (taille.Pv == 0m && taille.PvHT != 0m)
 					{
-						structureTaille.Pv = structureTaille.PvHT;
+						taille.Pv = taille.PvHT;
 					}
-					else if (structureTaille.PvHT == 0m && structureTaille.Pv != 0m)
+					else if (taille.PvHT == 0m && taille.Pv != 0m)
 					{
-						structureTaille.PvHT = structureTaille.Pv;
+						taille.PvHT = taille.Pv;
 					}
-					InfoChamp value49 = this._InfoImportation[ChampDImportation.StockAlert];
-					if (value49.Actif)
+					InfoChamp champStockAlerte = this._InfoImportation[ChampDImportation.StockAlert];
+					if (champStockAlerte.Actif)
 					{
 						try
 						{
-							structureTaille.StockA = new int?(value49.ChampInt);
+							taille.StockA = new int?(champStockAlerte.ChampInt);
 						}
 						catch
 						{
-							structureTaille.StockA = new int?(0);
+							taille.StockA = new int?(0);
 						}
 					}
-					InfoChamp value50 = this._InfoImportation[ChampDImportation.TypeDispo];
-					InfoChamp value51 = this._InfoImportation[ChampDImportation.StockFounisseur];
-					InfoChamp value52 = this._InfoImportation[ChampDImportation.DateDispo];
-					InfoChamp value53 = this._InfoImportation[ChampDImportation.TypeDispoPack];
-					InfoChamp value54 = this._InfoImportation[ChampDImportation.DateDispoPack];
-					InfoChamp value55 = this._InfoImportation[ChampDImportation.DateMEP];
+					InfoChamp champTypeDispo = this._InfoImportation[ChampDImportation.TypeDispo];
+					InfoChamp champStockFournisseur = this._InfoImportation[ChampDImportation.StockFounisseur];
+					InfoChamp champDateDispo = this._InfoImportation[ChampDImportation.DateDispo];
+					InfoChamp champTypeDispoPack = this._InfoImportation[ChampDImportation.TypeDispoPack];
+					InfoChamp champDateDispoPack = this._InfoImportation[ChampDImportation.DateDispoPack];
+					InfoChamp champDateMEP = this._InfoImportation[ChampDImportation.DateMEP];
 					if (this._InfoImportation[ChampDImportation.VracTaille].Actif)
 					{
-						structureTaille.VracTaille = this._InfoImportation[ChampDImportation.VracTaille].ChampBool;
+						taille.VracTaille = this._InfoImportation[ChampDImportation.VracTaille].ChampBool;
 					}
 					else
 					{
-						structureTaille.VracTaille = true;
+						taille.VracTaille = true;
 					}
-					if (value50.Actif)
+					if (champTypeDispo.Actif)
 					{
-						structureTaille.TypeDispo = (MetierDisponibilite.TypeDispo)value50.ChampInt;
+						taille.TypeDispo = (MetierDisponibilite.TypeDispo)champTypeDispo.ChampInt;
 					}
 					else
 					{
-						structureTaille.TypeDispo = (MetierDisponibilite.TypeDispo)(-1);
+						taille.TypeDispo = (MetierDisponibilite.TypeDispo)(-1);
 					}
-					if (value53.Actif)
+					if (champTypeDispoPack.Actif)
 					{
-						structureTaille.TypeDispoPack = (MetierDisponibilite.TypeDispo)value53.ChampInt;
+						taille.TypeDispoPack = (MetierDisponibilite.TypeDispo)champTypeDispoPack.ChampInt;
 					}
 					else
 					{
-						structureTaille.TypeDispoPack = (MetierDisponibilite.TypeDispo)(-1);
+						taille.TypeDispoPack = (MetierDisponibilite.TypeDispo)(-1);
 					}
-					if (value51.Actif)
+					if (champStockFournisseur.Actif)
 					{
-						structureTaille.StockFourn = new int?(value51.ChampInt);
+						taille.StockFourn = new int?(champStockFournisseur.ChampInt);
 					}
-					if (value52.Actif && value52.Champ != "")
+					if (champDateDispo.Actif && champDateDispo.Champ != "")
 					{
-						structureTaille.DateDispo = new DateTime?(this.DeFormatDate(value52.Champ, OptionImportion.TypeDate));
+						taille.DateDispo = new DateTime?(this.DeFormatDate(champDateDispo.Champ, OptionImportion.TypeDate));
 					}
-					if (value54.Actif && value54.Champ != "")
+					if (champDateDispoPack.Actif && champDateDispoPack.Champ != "")
 					{
-						structureTaille.DateDispoPack = new DateTime?(this.DeFormatDate(value54.Champ, OptionImportion.TypeDate));
+						taille.DateDispoPack = new DateTime?(this.DeFormatDate(champDateDispoPack.Champ, OptionImportion.TypeDate));
 					}
-					if (value55.Actif && value55.Champ != "")
+					if (champDateMEP.Actif && champDateMEP.Champ != "")
 					{
-						structureTaille.DateMEP = new DateTime?(this.DeFormatDate(value55.Champ, OptionImportion.TypeDate));
+						taille.DateMEP = new DateTime?(this.DeFormatDate(champDateMEP.Champ, OptionImportion.TypeDate));
 					}
-					stModele._Tailles.Add(text14, structureTaille);
+					stModele._Tailles.Add(cleTaille, taille);
 				}
 				else if ((TBool)this._InfoImportation[OptionImportion.DoubleLigne].Donnee == TBool.True)
 				{
-					structureTaille = stModele._Tailles[text14];
+					taille = stModele._Tailles[cleTaille];
 					switch (Cpt)
 					{
 						case 0:
 							{
-								InfoChamp value56 = this._InfoImportation[ChampDImportation.PA];
-								if (value56.Actif)
+								InfoChamp champPA = this._InfoImportation[ChampDImportation.PA];
+								if (champPA.Actif)
 								{
-									structureTaille.PCF = new decimal?(value56.ChampNumeric);
-									structureTaille.PA_Reel = new decimal?(value56.ChampNumeric);
+									taille.PCF = new decimal?(champPA.ChampNumeric);
+									taille.PA_Reel = new decimal?(champPA.ChampNumeric);
 								}
 								if ((TBool)this._InfoImportation[OptionImportion.TypeDePrix].Donnee == TBool.True)
 								{
-									structureTaille.PCF = structureTaille.PCF / (decimal)coeffarrondi;
-									structureTaille.PA_Reel = structureTaille.PA_Reel / (decimal)coeffarrondi;
+									taille.PCF = taille.PCF / (decimal)coeffarrondi;
+									taille.PA_Reel = taille.PA_Reel / (decimal)coeffarrondi;
 								}
 								break;
 							}
 						case 1:
 							{
-								InfoChamp value57 = this._InfoImportation[ChampDImportation.PV];
-								if (value57.Actif)
+								InfoChamp champPV = this._InfoImportation[ChampDImportation.PV];
+								if (champPV.Actif)
 								{
-									structureTaille.Pv = new decimal?(value57.ChampNumeric);
+									taille.Pv = new decimal?(champPV.ChampNumeric);
 								}
-								InfoChamp value58 = this._InfoImportation[ChampDImportation.PVHT];
-								if (value58.Actif)
+								InfoChamp champPVHT = this._InfoImportation[ChampDImportation.PVHT];
+								if (champPVHT.Actif)
 								{
-									structureTaille.PvHT = new decimal?(value58.ChampNumeric);
+									taille.PvHT = new decimal?(champPVHT.ChampNumeric);
 								}
 								if ((TBool)this._InfoImportation[OptionImportion.TypeDePrix].Donnee == TBool.True)
 								{
-									structureTaille.Pv = structureTaille.Pv / (decimal)coeffarrondi;
-									structureTaille.PvHT = structureTaille.PvHT / (decimal)coeffarrondi;
+									taille.Pv = taille.Pv / (decimal)coeffarrondi;
+									taille.PvHT = taille.PvHT / (decimal)coeffarrondi;
 								}
-								structureTaille.Pv = new decimal?(this.GetPV(structureTaille.Pv.Value, pvarrondi));
-								structureTaille.PvHT = new decimal?(this.GetPV(structureTaille.PvHT.Value, pvarrondi));
-								if (structureTaille.Pv == 0m && structureTaille.PvHT != 0m)
+								taille.Pv = new decimal?(this.GetPV(taille.Pv.Value, pvarrondi));
+								taille.PvHT = new decimal?(this.GetPV(taille.PvHT.Value, pvarrondi));
+								if (taille.Pv == 0m && taille.PvHT != 0m)
 								{
-									structureTaille.Pv = structureTaille.PvHT;
+									taille.Pv = taille.PvHT;
 								}
-								else if (structureTaille.PvHT == 0m && structureTaille.Pv != 0m)
+								else if (taille.PvHT == 0m && taille.Pv != 0m)
 								{
-									structureTaille.PvHT = structureTaille.Pv;
+									taille.PvHT = taille.Pv;
 								}
 								break;
 							}
@@ -1040,24 +1040,24 @@ namespace mellaNia.Importateur
 				{
 					this.MessageDebug(LoadPack.StringFormat("Seconde entrée pour le gencod/taille ({0})", new object[]
 					{
-						text14
+						cleTaille
 					}));
 				}
 				if (stModele.PCF == 0m)
 				{
-					stModele.PCF = structureTaille.PCF;
+					stModele.PCF = taille.PCF;
 				}
 				if (stModele.PA_Reel == 0m)
 				{
-					stModele.PA_Reel = structureTaille.PA_Reel;
+					stModele.PA_Reel = taille.PA_Reel;
 				}
 				if (stModele.Pv == 0m)
 				{
-					stModele.Pv = structureTaille.Pv;
+					stModele.Pv = taille.Pv;
 				}
 				if (stModele.PvHT == 0m)
 				{
-					stModele.PvHT = structureTaille.PvHT;
+					stModele.PvHT = taille.PvHT;
 				}
 			}
 		}
