@@ -1075,61 +1075,61 @@ namespace mellaNia.Importateur
 				this.Fournisseur.LibelleFourn = data.DataReader.GetString(1);
 			}
 			);
-			InfoChamp value = this._InfoImportation[ChampDImportation.Magasin];
-			InfoChamp value2 = this._InfoImportation[ChampDImportation.Collection];
-			InfoChamp value3 = this._InfoImportation[ChampDImportation.Saison];
-			InfoChamp value4 = this._InfoImportation[ChampDImportation.Marque];
-			InfoChamp value5 = this._InfoImportation[ChampDImportation.Categorie1];
-			InfoChamp value6 = this._InfoImportation[ChampDImportation.Categorie2];
-			InfoChamp value7 = this._InfoImportation[ChampDImportation.Categorie3];
-			InfoChamp value8 = this._InfoImportation[ChampDImportation.Categorie4];
-			Dictionary<string, long> dictionary = new Dictionary<string, long>();
-			Dictionary<string, long> dictionary2 = new Dictionary<string, long>();
-			foreach (StuctureGrille current in this._DicGrille.Values)
+			InfoChamp champMagasin = this._InfoImportation[ChampDImportation.Magasin];
+			InfoChamp champCollection = this._InfoImportation[ChampDImportation.Collection];
+			InfoChamp champSaison = this._InfoImportation[ChampDImportation.Saison];
+			InfoChamp champMarque = this._InfoImportation[ChampDImportation.Marque];
+			InfoChamp champCategorie1 = this._InfoImportation[ChampDImportation.Categorie1];
+			InfoChamp champCategorie2 = this._InfoImportation[ChampDImportation.Categorie2];
+			InfoChamp champCategorie3 = this._InfoImportation[ChampDImportation.Categorie3];
+			InfoChamp champCategorie4 = this._InfoImportation[ChampDImportation.Categorie4];
+			Dictionary<string, long> cacheNoRFS = new Dictionary<string, long>();
+			Dictionary<string, long> cacheRefRFS = new Dictionary<string, long>();
+			foreach (StuctureGrille grille in this._DicGrille.Values)
 			{
-				if (!current.no_rfs.HasValue)
+				if (!grille.no_rfs.HasValue)
 				{
-					if (dictionary.ContainsKey(current.RFS_Original))
+					if (cacheNoRFS.ContainsKey(grille.RFS_Original))
 					{
-						current.no_rfs = new long?(dictionary[current.RFS_Original]);
+						grille.no_rfs = new long?(cacheNoRFS[grille.RFS_Original]);
 					}
 					else
 					{
 						long? no_rfs = default(long?);
-						if (this._InfoImportation[OptionImportion.RFSPolaris].TBool == TBool.False && current.RFS_Original != "")
+						if (this._InfoImportation[OptionImportion.RFSPolaris].TBool == TBool.False && grille.RFS_Original != "")
 						{
-							no_rfs = (long?)contextemetier.SQLReader(string.Format(this._RSousFamille, StringSQL.AddSlash(current.RFS_Original), this._No_Param_Referencier));
+							no_rfs = (long?)contextemetier.SQLReader(string.Format(this._RSousFamille, StringSQL.AddSlash(grille.RFS_Original), this._No_Param_Referencier));
 						}
 						if (!this._AModifier(no_rfs))
 						{
-							current.no_rfs = new long?(16384L);
+							grille.no_rfs = new long?(16384L);
 						}
 						else
 						{
-                            current.no_rfs = no_rfs;
+                            grille.no_rfs = no_rfs;
 						}
-						dictionary.Add(current.RFS_Original, current.no_rfs.Value);
+						cacheNoRFS.Add(grille.RFS_Original, grille.no_rfs.Value);
 					}
 				}
 			}
 			if (this._InfoImportation[OptionImportion.GroupeTaille].String != "" || this._InfoImportation[OptionImportion.GroupPays].String != "")
 			{
-				List<StuctureGrille> list = new List<StuctureGrille>();
-				list.AddRange(this._DicGrille.Values);
-				list.Sort((StuctureGrille x, StuctureGrille y) => -x.Tailles.Count.CompareTo(y.Tailles.Count));
-				Dictionary<long, string> dictionary3 = new Dictionary<long, string>();
-				foreach (StuctureGrille structureGrille in list)
+				List<StuctureGrille> grillesTriees = new List<StuctureGrille>();
+				grillesTriees.AddRange(this._DicGrille.Values);
+				grillesTriees.Sort((StuctureGrille x, StuctureGrille y) => -x.Tailles.Count.CompareTo(y.Tailles.Count));
+				Dictionary<long, string> coderefParRFS = new Dictionary<long, string>();
+				foreach (StuctureGrille structureGrille in grillesTriees)
 				{
 					if (!structureGrille.no_rfs.HasValue)
 					{
 						structureGrille.no_rfs = new long?(16384L);
 					}
-					if (!dictionary3.ContainsKey(structureGrille.no_rfs.Value))
+					if (!coderefParRFS.ContainsKey(structureGrille.no_rfs.Value))
 					{
-						string text = (string)contextemetier.SQLReader(string.Format("SELECT t_coderef FROM classification where no_classification = {0}", structureGrille.no_rfs));
-						dictionary3.Add(structureGrille.no_rfs.Value, text);
+						string coderefLu = (string)contextemetier.SQLReader(string.Format("SELECT t_coderef FROM classification where no_classification = {0}", structureGrille.no_rfs));
+						coderefParRFS.Add(structureGrille.no_rfs.Value, coderefLu);
 					}
-					string coderef = dictionary3[structureGrille.no_rfs.Value];
+					string coderef = coderefParRFS[structureGrille.no_rfs.Value];
 					string groupeTaille = this.getGroupeTaille(coderef);
 					structureGrille.groupeclassification = groupeTaille;
 					if (groupeTaille != "" && !this._DiclibelleGrille.ContainsKey(groupeTaille))
@@ -1138,166 +1138,166 @@ namespace mellaNia.Importateur
 					}
 				}
 			}
-			List<StuctureModele> list2 = new List<StuctureModele>();
-			foreach (StuctureModele current2 in this._DicListeModele.Values)
+			List<StuctureModele> modelesValides = new List<StuctureModele>();
+			foreach (StuctureModele stModele in this._DicListeModele.Values)
 			{
 				Source.CancelCheck();
-				bool flag = false;
-				if (!this._AModifier(current2.Classification.No))
+				bool enErreur = false;
+				if (!this._AModifier(stModele.Classification.No))
 				{
-					current2.Classification.LibelleFourn = current2.Classification.LibelleFourn.Trim();
-					if (dictionary.ContainsKey(current2.Classification.LibelleFourn))
+					stModele.Classification.LibelleFourn = stModele.Classification.LibelleFourn.Trim();
+					if (cacheNoRFS.ContainsKey(stModele.Classification.LibelleFourn))
 					{
-						current2.Classification.No = new long?(dictionary[current2.Classification.LibelleFourn]);
-						long? no = current2.Classification.No;
-						long num = 16384L;
-						if (no.GetValueOrDefault() == num && no.HasValue)
+						stModele.Classification.No = new long?(cacheNoRFS[stModele.Classification.LibelleFourn]);
+						long? noClassification = stModele.Classification.No;
+						long noDefaut = 16384L;
+						if (noClassification.GetValueOrDefault() == noDefaut && noClassification.HasValue)
 						{
-							this.ReadNo_Ref_Sous_Famille(contextemetier, dictionary2, current2);
+							this.ReadNo_Ref_Sous_Famille(contextemetier, cacheRefRFS, stModele);
 						}
 					}
 					else
 					{
-						if (this._InfoImportation[OptionImportion.RFSPolaris].TBool == TBool.False && current2.Classification.LibelleFourn != "")
+						if (this._InfoImportation[OptionImportion.RFSPolaris].TBool == TBool.False && stModele.Classification.LibelleFourn != "")
 						{
-							current2.Classification.No = (long?)contextemetier.SQLReader(string.Format(this._RSousFamille, StringSQL.AddSlash(current2.Classification.LibelleFourn), this._No_Param_Referencier));
+							stModele.Classification.No = (long?)contextemetier.SQLReader(string.Format(this._RSousFamille, StringSQL.AddSlash(stModele.Classification.LibelleFourn), this._No_Param_Referencier));
 						}
-						if (!this._AModifier(current2.Classification.No))
+						if (!this._AModifier(stModele.Classification.No))
 						{
-							current2.Classification.No = new long?(16384L);
-							this.ReadNo_Ref_Sous_Famille(contextemetier, dictionary2, current2);
+							stModele.Classification.No = new long?(16384L);
+							this.ReadNo_Ref_Sous_Famille(contextemetier, cacheRefRFS, stModele);
 						}
-						dictionary.Add(current2.Classification.LibelleFourn, current2.Classification.No.Value);
+						cacheNoRFS.Add(stModele.Classification.LibelleFourn, stModele.Classification.No.Value);
 					}
 				}
-				if (!this._AModifier(current2.Magasin.No) && value.Actif)
+				if (!this._AModifier(stModele.Magasin.No) && champMagasin.Actif)
 				{
-					current2.Magasin.No = this.NoMagasin(contextemetier, current2.Magasin.LibelleFourn);
-					if (!this._AModifier(current2.Magasin.No))
+					stModele.Magasin.No = this.NoMagasin(contextemetier, stModele.Magasin.LibelleFourn);
+					if (!this._AModifier(stModele.Magasin.No))
 					{
 						this.MessageErr(LoadPack.StringFormat("Le code magasin ({0}) n'est pas défini pour le modèle {1}", new object[]
 						{
-							current2.Magasin.LibelleFourn,
-							this.CodageModele(current2)
+							stModele.Magasin.LibelleFourn,
+							this.CodageModele(stModele)
 						}));
-						flag = true;
+						enErreur = true;
 					}
 				}
-				if (!this._AModifier(current2.Collection.No) && value2.Actif)
+				if (!this._AModifier(stModele.Collection.No) && champCollection.Actif)
 				{
-					current2.Collection.No = (long?)contextemetier.SQLReader(string.Format(this._RCollection, StringSQL.AddSlash(current2.Collection.LibelleFourn), this._No_Param_Referencier));
-					if (!this._AModifier(current2.Collection.No))
+					stModele.Collection.No = (long?)contextemetier.SQLReader(string.Format(this._RCollection, StringSQL.AddSlash(stModele.Collection.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(stModele.Collection.No))
 					{
 						this.MessageErr(LoadPack.StringFormat("Le code collection ({0}) n'est pas défini pour le modèle {1}", new object[]
 						{
-							current2.Collection.LibelleFourn,
-							this.CodageModele(current2)
+							stModele.Collection.LibelleFourn,
+							this.CodageModele(stModele)
 						}));
-						flag = true;
+						enErreur = true;
 					}
 				}
-				if (!this._AModifier(current2.Saison.No) && value3.Actif)
+				if (!this._AModifier(stModele.Saison.No) && champSaison.Actif)
 				{
-					current2.Saison.No = (long?)contextemetier.SQLReader(string.Format(this._RSaison, StringSQL.AddSlash(current2.Saison.LibelleFourn), this._No_Param_Referencier));
-					if (!this._AModifier(current2.Saison.No))
+					stModele.Saison.No = (long?)contextemetier.SQLReader(string.Format(this._RSaison, StringSQL.AddSlash(stModele.Saison.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(stModele.Saison.No))
 					{
 						this.MessageErr(LoadPack.StringFormat("Le code saison ({0}) n'est pas défini pour le modèle {1}", new object[]
 						{
-							current2.Saison.LibelleFourn,
-							this.CodageModele(current2)
+							stModele.Saison.LibelleFourn,
+							this.CodageModele(stModele)
 						}));
-						flag = true;
+						enErreur = true;
 					}
 				}
-				if (!this._AModifier(current2.Marque.No) && value4.Actif)
+				if (!this._AModifier(stModele.Marque.No) && champMarque.Actif)
 				{
-					current2.Marque.No = (long?)contextemetier.SQLReader(string.Format(this._RMarque, StringSQL.AddSlash(current2.Marque.LibelleFourn), this._No_Param_Referencier));
-					if (!this._AModifier(current2.Marque.No))
+					stModele.Marque.No = (long?)contextemetier.SQLReader(string.Format(this._RMarque, StringSQL.AddSlash(stModele.Marque.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(stModele.Marque.No))
 					{
 						this.MessageErr(LoadPack.StringFormat("Le code marque ({0}) n'est pas défini pour le modèle {1}", new object[]
 						{
-							current2.Marque.LibelleFourn,
-							this.CodageModele(current2)
+							stModele.Marque.LibelleFourn,
+							this.CodageModele(stModele)
 						}));
-						flag = true;
+						enErreur = true;
 					}
 				}
-				if (!this._AModifier(current2.Categorie1.No) && value5.Actif)
+				if (!this._AModifier(stModele.Categorie1.No) && champCategorie1.Actif)
 				{
-					current2.Categorie1.No = (long?)contextemetier.SQLReader(string.Format(this._RCat1, StringSQL.AddSlash(current2.Categorie1.LibelleFourn), this._No_Param_Referencier));
-					if (!this._AModifier(current2.Categorie1.No))
+					stModele.Categorie1.No = (long?)contextemetier.SQLReader(string.Format(this._RCat1, StringSQL.AddSlash(stModele.Categorie1.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(stModele.Categorie1.No))
 					{
 						this.MessageErr(LoadPack.StringFormat("Le code categorie1 ({0}) n'est pas défini pour le modèle {1}", new object[]
 						{
-							current2.Categorie1.LibelleFourn,
-							this.CodageModele(current2)
+							stModele.Categorie1.LibelleFourn,
+							this.CodageModele(stModele)
 						}));
-						flag = true;
+						enErreur = true;
 					}
 				}
-				if (!this._AModifier(current2.Categorie2.No) && value6.Actif)
+				if (!this._AModifier(stModele.Categorie2.No) && champCategorie2.Actif)
 				{
-					current2.Categorie2.No = (long?)contextemetier.SQLReader(string.Format(this._RCat2, StringSQL.AddSlash(current2.Categorie2.LibelleFourn), this._No_Param_Referencier));
-					if (!this._AModifier(current2.Categorie2.No))
+					stModele.Categorie2.No = (long?)contextemetier.SQLReader(string.Format(this._RCat2, StringSQL.AddSlash(stModele.Categorie2.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(stModele.Categorie2.No))
 					{
 						this.MessageErr(LoadPack.StringFormat("Le code categorie2 ({0}) n'est pas défini pour le modèle {1}", new object[]
 						{
-							current2.Categorie2.LibelleFourn,
-							this.CodageModele(current2)
+							stModele.Categorie2.LibelleFourn,
+							this.CodageModele(stModele)
 						}));
-						flag = true;
+						enErreur = true;
 					}
 				}
-				if (!this._AModifier(current2.Categorie3.No) && value7.Actif)
+				if (!this._AModifier(stModele.Categorie3.No) && champCategorie3.Actif)
 				{
-					current2.Categorie3.No = (long?)contextemetier.SQLReader(string.Format(this._RCat3, StringSQL.AddSlash(current2.Categorie3.LibelleFourn), this._No_Param_Referencier));
-					if (!this._AModifier(current2.Categorie3.No))
+					stModele.Categorie3.No = (long?)contextemetier.SQLReader(string.Format(this._RCat3, StringSQL.AddSlash(stModele.Categorie3.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(stModele.Categorie3.No))
 					{
 						this.MessageErr(LoadPack.StringFormat("Le code categorie3 ({0}) n'est pas défini pour le modèle {1}", new object[]
 						{
-							current2.Categorie3.LibelleFourn,
-							this.CodageModele(current2)
+							stModele.Categorie3.LibelleFourn,
+							this.CodageModele(stModele)
 						}));
-						flag = true;
+						enErreur = true;
 					}
 				}
-				if (!this._AModifier(current2.Categorie4.No) && value8.Actif)
+				if (!this._AModifier(stModele.Categorie4.No) && champCategorie4.Actif)
 				{
-					current2.Categorie4.No = (long?)contextemetier.SQLReader(string.Format(this._RCat4, StringSQL.AddSlash(current2.Categorie4.LibelleFourn), this._No_Param_Referencier));
-					if (!this._AModifier(current2.Categorie4.No))
+					stModele.Categorie4.No = (long?)contextemetier.SQLReader(string.Format(this._RCat4, StringSQL.AddSlash(stModele.Categorie4.LibelleFourn), this._No_Param_Referencier));
+					if (!this._AModifier(stModele.Categorie4.No))
 					{
 						this.MessageErr(LoadPack.StringFormat("Le code categorie4 ({0}) n'est pas défini pour le modèle {1}", new object[]
 						{
-							current2.Categorie4.LibelleFourn,
-							this.CodageModele(current2)
+							stModele.Categorie4.LibelleFourn,
+							this.CodageModele(stModele)
 						}));
-						flag = true;
+						enErreur = true;
 					}
 				}
-				if (!flag)
+				if (!enErreur)
 				{
-					list2.Add(current2);
+					modelesValides.Add(stModele);
 				}
 			}
-			list2.Sort((StuctureModele x, StuctureModele y) => -x._Tailles.Count.CompareTo(y._Tailles.Count));
-			foreach (StuctureModele current3 in list2)
+			modelesValides.Sort((StuctureModele x, StuctureModele y) => -x._Tailles.Count.CompareTo(y._Tailles.Count));
+			foreach (StuctureModele stModele in modelesValides)
 			{
 				Source.Stats.CurrentNbMade++;
-				this.RechercheExistant(contextemetier, current3, false);
+				this.RechercheExistant(contextemetier, stModele, false);
 			}
 			if (this.IExtracteur.Graphique)
 			{
-				List<string> list3 = new List<string>();
-				foreach (KeyValuePair<string, StuctureModele> current4 in this._DicListeModele)
+				List<string> clesDejaImportees = new List<string>();
+				foreach (KeyValuePair<string, StuctureModele> paireModele in this._DicListeModele)
 				{
-					if (current4.Value.DejaImporter)
+					if (paireModele.Value.DejaImporter)
 					{
-						list3.Add(current4.Key);
+						clesDejaImportees.Add(paireModele.Key);
 					}
 				}
-				foreach (string current5 in list3)
+				foreach (string cle in clesDejaImportees)
 				{
-					this._DicListeModele.Remove(current5);
+					this._DicListeModele.Remove(cle);
 				}
 			}
 			this._IExtracteur.SendToReplicateur(Source, AddControlFile());
@@ -1305,49 +1305,49 @@ namespace mellaNia.Importateur
 		}
 		private string getGroupeTaille(string coderef)
 		{
-			string text = this._InfoImportation[OptionImportion.GroupPays].String.Trim().ToLower();
+			string groupe = this._InfoImportation[OptionImportion.GroupPays].String.Trim().ToLower();
 			Regex regex = new Regex(this._InfoImportation[OptionImportion.GroupeTaille].String);
 			if (regex.IsMatch(coderef))
 			{
 				foreach (Match match in regex.Matches(coderef))
 				{
 					GroupCollection groups = match.Groups;
-					string text2 = "groupeclassification";
-					if (groups[text2].Value != "")
+					string nomGroupe = "groupeclassification";
+					if (groups[nomGroupe].Value != "")
 					{
-						if (text != "")
+						if (groupe != "")
 						{
-							text += "-";
+							groupe += "-";
 						}
-						text += groups[text2].Value;
+						groupe += groups[nomGroupe].Value;
 						break;
 					}
 				}
 			}
-			return text;
+			return groupe;
 		}
 		private string getLibelleGrilleRFS(string libelleRFS)
 		{
-			string text = this._InfoImportation[OptionImportion.GroupPays].String.Trim().ToLower();
+			string libelleGrille = this._InfoImportation[OptionImportion.GroupPays].String.Trim().ToLower();
 			Regex regex = new Regex(this._InfoImportation[OptionImportion.ConstructionLibelleGrille].String);
 			if (regex.IsMatch(libelleRFS))
 			{
 				foreach (Match match in regex.Matches(libelleRFS))
 				{
 					GroupCollection groups = match.Groups;
-					string text2 = "libellegrille";
-					if (groups[text2].Value != "")
+					string nomGroupe = "libellegrille";
+					if (groups[nomGroupe].Value != "")
 					{
-						if (text != "")
+						if (libelleGrille != "")
 						{
-							text += "-";
+							libelleGrille += "-";
 						}
-						text += groups[text2].Value;
+						libelleGrille += groups[nomGroupe].Value;
 						break;
 					}
 				}
 			}
-			return text;
+			return libelleGrille;
 		}
 		private void ReadNo_Ref_Sous_Famille(ContexteMetier contextemetier, Dictionary<string, long> cacherefrfs, StuctureModele stModele)
 		{
