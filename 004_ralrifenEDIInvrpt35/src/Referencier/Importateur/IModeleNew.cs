@@ -1369,45 +1369,45 @@ namespace mellaNia.Importateur
 		}
 		public void RechercheExistant(ContexteMetier contextemetier, StuctureModele stModele, bool Force = false)
 		{
-			List<string> list = new List<string>();
-			foreach (structureTaille structureTaille in stModele._Tailles.Values)
+			List<string> listeGencod = new List<string>();
+			foreach (structureTaille taille in stModele._Tailles.Values)
 			{
-				if (list.IndexOf(structureTaille.Gencod) < 0)
+				if (listeGencod.IndexOf(taille.Gencod) < 0)
 				{
-					list.Add(structureTaille.Gencod);
+					listeGencod.Add(taille.Gencod);
 				}
-				if (structureTaille.GencodBis != "" && list.IndexOf(structureTaille.GencodBis) < 0)
+				if (taille.GencodBis != "" && listeGencod.IndexOf(taille.GencodBis) < 0)
 				{
-					list.Add(structureTaille.GencodBis);
+					listeGencod.Add(taille.GencodBis);
 				}
 			}
-			List<long> list2 = null;
+			List<long> critmodsParGencod = null;
 			if (this._InfoImportation[OptionImportion.RechercheModele].TBool == TBool.False)
 			{
-				TTypeDeCode tTypeDeCode = TTypeDeCode.Feed;
+				TTypeDeCode typeDeCode = TTypeDeCode.Feed;
 				if (this._InfoImportation[OptionImportion.CodePolaris].TBool == TBool.True)
 				{
-					tTypeDeCode = TTypeDeCode.Polaris;
+					typeDeCode = TTypeDeCode.Polaris;
 				}
 				else if (this._InfoImportation[OptionImportion.CodeBizarre].TBool == TBool.True)
 				{
-					tTypeDeCode = TTypeDeCode.WeirdEanOrDun;
+					typeDeCode = TTypeDeCode.WeirdEanOrDun;
 				}
-				list2 = contextemetier.SqlList<long>(string.Format("SELECT DISTINCT cc.no_critmod FROM code AS co LEFT JOIN critcode AS cc ON(cc.no_code = co.no_code) LEFT JOIN critmod AS c ON(c.no_critmod = cc.no_critmod) LEFT JOIN modele AS m ON(m.no_modele = c.no_modele) WHERE co.code IN({0}) AND co.type = '{1}'", StringSQL.GenerationINCote(list), (int)tTypeDeCode), new object[0]);
+				critmodsParGencod = contextemetier.SqlList<long>(string.Format("SELECT DISTINCT cc.no_critmod FROM code AS co LEFT JOIN critcode AS cc ON(cc.no_code = co.no_code) LEFT JOIN critmod AS c ON(c.no_critmod = cc.no_critmod) LEFT JOIN modele AS m ON(m.no_modele = c.no_modele) WHERE co.code IN({0}) AND co.type = '{1}'", StringSQL.GenerationINCote(listeGencod), (int)typeDeCode), new object[0]);
 			}
 			else
 			{
-				list2 = new List<long>();
+				critmodsParGencod = new List<long>();
 			}
-			bool flag = false;
-			InfoChamp value = this._InfoImportation[ChampDImportation.StockAlert];
-			if (list2.Count == 1)
+			bool modifModele = false;
+			InfoChamp champStockAlerte = this._InfoImportation[ChampDImportation.StockAlert];
+			if (critmodsParGencod.Count == 1)
 			{
-				flag = this._ControleModification(contextemetier, list2[0], stModele);
+				modifModele = this._ControleModification(contextemetier, critmodsParGencod[0], stModele);
 			}
 			else
 			{
-				if (list2.Count > 1)
+				if (critmodsParGencod.Count > 1)
 				{
 					this.MessageErr(LoadPack.StringFormat("Critère en double sur la lecture par gencod : ({0}) ", new object[]
 					{
@@ -1415,36 +1415,36 @@ namespace mellaNia.Importateur
 					}));
 					return;
 				}
-				string str = string.Format("m.code_modele = '{0}'", stModele.Code_Modele.Replace("'", "''"));
+				string conditionModele = string.Format("m.code_modele = '{0}'", stModele.Code_Modele.Replace("'", "''"));
 				if (this._AModifier(stModele.Marque.No) && this._InfoImportation[OptionImportion.CrontroleMarque].TBool == TBool.False)
 				{
-					str += string.Format(" AND m.No_Marque = '{0}'", stModele.Marque.No);
+					conditionModele += string.Format(" AND m.No_Marque = '{0}'", stModele.Marque.No);
 				}
 				if (this._AModifier(stModele.Categorie1.No) && this._InfoImportation[OptionImportion.CrontroleCat1].TBool == TBool.False)
 				{
-					str += string.Format(" AND m.no_categorie1 = '{0}'", stModele.Categorie1.No);
+					conditionModele += string.Format(" AND m.no_categorie1 = '{0}'", stModele.Categorie1.No);
 				}
 				if (this._AModifier(stModele.Categorie2.No) && this._InfoImportation[OptionImportion.CrontroleCat2].TBool == TBool.False)
 				{
-					str += string.Format(" AND m.no_categorie2 = '{0}'", stModele.Categorie2.No);
+					conditionModele += string.Format(" AND m.no_categorie2 = '{0}'", stModele.Categorie2.No);
 				}
 				if (this._AModifier(stModele.Categorie3.No) && this._InfoImportation[OptionImportion.CrontroleCat3].TBool == TBool.False)
 				{
-					str += string.Format(" AND m.no_categorie3 = '{0}'", stModele.Categorie3.No);
+					conditionModele += string.Format(" AND m.no_categorie3 = '{0}'", stModele.Categorie3.No);
 				}
 				if (this._AModifier(stModele.Categorie4.No) && this._InfoImportation[OptionImportion.CrontroleCat4].TBool == TBool.False)
 				{
-					str += string.Format(" AND m.no_categorie4 = '{0}'", stModele.Categorie4.No);
+					conditionModele += string.Format(" AND m.no_categorie4 = '{0}'", stModele.Categorie4.No);
 				}
 				if (this._AModifier(stModele.Classification.No) && this._InfoImportation[OptionImportion.CrontroleRFS].TBool == TBool.False)
 				{
-					str += string.Format(" AND m.no_sous_famille = '{0}'", stModele.Classification.No);
+					conditionModele += string.Format(" AND m.no_sous_famille = '{0}'", stModele.Classification.No);
 				}
 				int numberModele = 0;
-				StringBuilder stringBuilder = new StringBuilder();
+				StringBuilder colonnesProprietesModele = new StringBuilder();
 				for (int i = 1; i <= 40; i++)
 				{
-					stringBuilder.Append(", propriete" + i.ToString());
+					colonnesProprietesModele.Append(", propriete" + i.ToString());
 				}
 				long? no_Categorie = default(long?);
 				long? no_Categorie2 = default(long?);
@@ -1455,7 +1455,7 @@ namespace mellaNia.Importateur
 				string libelle = "";
 				long? no_grille_taille = default(long?);
 				string[] ProprieteModele = new string[40];
-				contextemetier.SQLReader(string.Format("SELECT m.no_categorie1, m.no_categorie2, m.no_categorie3, m.no_categorie4, m.no_sous_famille, m.no_modele, m.libelle, m.no_grille_taille{1} FROM modele AS m WHERE {0}", str, stringBuilder.ToString()), delegate(SQLReaderResult data)
+				contextemetier.SQLReader(string.Format("SELECT m.no_categorie1, m.no_categorie2, m.no_categorie3, m.no_categorie4, m.no_sous_famille, m.no_modele, m.libelle, m.no_grille_taille{1} FROM modele AS m WHERE {0}", conditionModele, colonnesProprietesModele.ToString()), delegate(SQLReaderResult data)
 				{
 					numberModele++;
 					if (numberModele == 1)
@@ -1489,31 +1489,31 @@ namespace mellaNia.Importateur
 					}
 					stModele.No_Modele = no_Modele;
 					stModele.No_Grille_Taille = no_grille_taille;
-					StringBuilder stringBuilder2 = new StringBuilder();
-					StringBuilder stringBuilder3 = new StringBuilder();
+					StringBuilder requeteCritere = new StringBuilder();
+					StringBuilder colonnesProprietesCritere = new StringBuilder();
 					for (int k = 1; k <= 20; k++)
 					{
-						stringBuilder3.Append(", c.propriete" + k.ToString());
+						colonnesProprietesCritere.Append(", c.propriete" + k.ToString());
 					}
-					stringBuilder2.AppendFormat("SELECT c.no_critmod, c.no_saison, c.no_collection, c.libelle, c.tag, c.zonage{1} FROM critmod AS c LEFT JOIN niveau1 AS n1 USING(no_niveau1) LEFT JOIN niveau2 AS n2 USING(no_niveau2) LEFT JOIN niveau3 AS n3 USING(no_niveau3) LEFT JOIN niveau4 AS n4 USING(no_niveau4) WHERE c.no_modele = '{0}'", stModele.No_Modele, stringBuilder3.ToString());
+					requeteCritere.AppendFormat("SELECT c.no_critmod, c.no_saison, c.no_collection, c.libelle, c.tag, c.zonage{1} FROM critmod AS c LEFT JOIN niveau1 AS n1 USING(no_niveau1) LEFT JOIN niveau2 AS n2 USING(no_niveau2) LEFT JOIN niveau3 AS n3 USING(no_niveau3) LEFT JOIN niveau4 AS n4 USING(no_niveau4) WHERE c.no_modele = '{0}'", stModele.No_Modele, colonnesProprietesCritere.ToString());
 					if (this._InfoImportation[OptionImportion.CrontroleNiv1].TBool == TBool.False)
 					{
-						stringBuilder2.AppendFormat(" AND n1.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau1.LibelleFourn));
+						requeteCritere.AppendFormat(" AND n1.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau1.LibelleFourn));
 					}
 					if (this._InfoImportation[OptionImportion.CrontroleNiv2].TBool == TBool.False)
 					{
-						stringBuilder2.AppendFormat(" AND n2.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau2.LibelleFourn));
+						requeteCritere.AppendFormat(" AND n2.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau2.LibelleFourn));
 					}
 					if (this._InfoImportation[OptionImportion.CrontroleNiv3].TBool == TBool.False)
 					{
-						stringBuilder2.AppendFormat(" AND n3.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau3.LibelleFourn));
+						requeteCritere.AppendFormat(" AND n3.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau3.LibelleFourn));
 					}
 					if (this._InfoImportation[OptionImportion.CrontroleNiv4].TBool == TBool.False)
 					{
-						stringBuilder2.AppendFormat(" AND n4.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau4.LibelleFourn));
+						requeteCritere.AppendFormat(" AND n4.libelle = '{0}' ", StringSQL.AddSlash(stModele.Niveau4.LibelleFourn));
 					}
 					int numberCritere = 0;
-					contextemetier.SQLReader(stringBuilder2.ToString(), delegate(SQLReaderResult data)
+					contextemetier.SQLReader(requeteCritere.ToString(), delegate(SQLReaderResult data)
 					{
 						numberCritere++;
 						stModele.No_CritMod = new long?(data.DataReader.GetInt64(0));
@@ -1524,18 +1524,18 @@ namespace mellaNia.Importateur
 							stModele.LibelleCritere = data.DataReader.GetString(3);
 							stModele.TagCritere = data.DataReader.GetString(4);
 							stModele.ZoneCritmod = data.DataReader.GetString(5);
-							string[] array = new string[20];
+							string[] proprietesCritmod = new string[20];
 							for (int l = 1; l <= 20; l++)
 							{
-								array[l - 1] = data.DataReader.GetString(5 + l);
+								proprietesCritmod[l - 1] = data.DataReader.GetString(5 + l);
 							}
-							stModele.ProprieteCritmod = array;
+							stModele.ProprieteCritmod = proprietesCritmod;
 						}
 					});
 					if (numberCritere == 1)
 					{
-						flag = this._ControleModification(contextemetier, stModele.No_CritMod.Value, stModele);
-						if (this._ControlGencod(contextemetier, list, stModele) && !flag && !value.Actif)
+						modifModele = this._ControleModification(contextemetier, stModele.No_CritMod.Value, stModele);
+						if (this._ControlGencod(contextemetier, listeGencod, stModele) && !modifModele && !champStockAlerte.Actif)
 						{
 							return;
 						}
@@ -1558,31 +1558,31 @@ namespace mellaNia.Importateur
 					return;
 				}
 			}
-			int num2 = 0;
+			int nbObligatoiresManquants = 0;
 			if (contextemetier.UserParams.LocalComportement.USous_Famille == 1 && !this._AModifier(stModele.Classification.No))
 			{
-				num2++;
+				nbObligatoiresManquants++;
 			}
 			if (contextemetier.UserParams.LocalComportement.UCategorie1 == 1 && !this._AModifier(stModele.Categorie1.No))
 			{
-				num2++;
+				nbObligatoiresManquants++;
 			}
 			if (contextemetier.UserParams.LocalComportement.UCategorie2 == 1 && !this._AModifier(stModele.Categorie2.No))
 			{
-				num2++;
+				nbObligatoiresManquants++;
 			}
 			if (contextemetier.UserParams.LocalComportement.UCategorie3 == 1 && !this._AModifier(stModele.Categorie3.No))
 			{
-				num2++;
+				nbObligatoiresManquants++;
 			}
 			if (contextemetier.UserParams.LocalComportement.UCategorie4 == 1 && !this._AModifier(stModele.Categorie4.No))
 			{
-				num2++;
+				nbObligatoiresManquants++;
 			}
 			this._CalculPhoto(contextemetier, stModele);
-			long? no = stModele.Classification.No;
-			long num = 16384L;
-			if (no.GetValueOrDefault() == num && no.HasValue && stModele.No_Modele.HasValue)
+			long? noClassification = stModele.Classification.No;
+			long noDefaut = 16384L;
+			if (noClassification.GetValueOrDefault() == noDefaut && noClassification.HasValue && stModele.No_Modele.HasValue)
 			{
 				string code_rfs = "";
 				contextemetier.SQLReader(string.Format("SELECT code_sous_famille\r\nFROM  ref_rfs_modele \r\nLEFT JOIN ref_sous_famille USING(no_ref_sous_famille)\r\nWHERE no_modele = '{0}' and code_sous_famille is not null", stModele.No_Modele), delegate(SQLReaderResult data)
@@ -1597,11 +1597,11 @@ namespace mellaNia.Importateur
 			}
 			if (stModele.No_CritMod.HasValue)
 			{
-				this._Enregistre(contextemetier, stModele, flag);
+				this._Enregistre(contextemetier, stModele, modifModele);
 				stModele.DejaImporter = true;
 				return;
 			}
-			if (num2 == 0 && (this._InfoImportation[OptionImportion.SaisieManuel].TBool == TBool.False | Force))
+			if (nbObligatoiresManquants == 0 && (this._InfoImportation[OptionImportion.SaisieManuel].TBool == TBool.False | Force))
 			{
 				this._Enregistre(contextemetier, stModele, true);
 			}
@@ -1621,38 +1621,38 @@ namespace mellaNia.Importateur
 		private Instruction InstTempModele(StuctureModele StuctureModele, string groupe)
 		{
 			StuctureModele.Fournisseur = this.Fournisseur;
-			long? no = StuctureModele.Classification.No;
-			long? no2 = StuctureModele.Fournisseur.No;
-			List<Field> list = new List<Field>
+			long? noClassification = StuctureModele.Classification.No;
+			long? noFournisseur = StuctureModele.Fournisseur.No;
+			List<Field> champs = new List<Field>
 			{
 				new Field("modele", StuctureModele.ToJSON()),
 				new Field("dateinsert", DateTime.Now),
 				new Field("dateModification", DateTime.Now),
 				new Field("groupinsert", groupe),
-				new Field("no_fournisseur", no2.HasValue ? new long?(no2.Value) : null),
-				new Field("no_classification", no.HasValue ? new long?(no.Value) : null),
+				new Field("no_fournisseur", noFournisseur.HasValue ? new long?(noFournisseur.Value) : null),
+				new Field("no_classification", noClassification.HasValue ? new long?(noClassification.Value) : null),
 			};
 			if (StuctureModele.No_CritMod.HasValue)
 			{
-				list.Add(new Field("no_critmod", StuctureModele.No_CritMod));
+				champs.Add(new Field("no_critmod", StuctureModele.No_CritMod));
 			}
-			return new InsInsertMagic("tmpmodele", list.ToArray());
+			return new InsInsertMagic("tmpmodele", champs.ToArray());
 		}
 		private bool _ControleModification(ContexteMetier contextemetier, long no_critmod, StuctureModele stModele)
 		{
-			StringBuilder stringBuilder = new StringBuilder();
+			StringBuilder colonnesProprietesModele = new StringBuilder();
 			for (int i = 1; i <= 40; i++)
 			{
-				stringBuilder.Append(", m.propriete" + i.ToString());
+				colonnesProprietesModele.Append(", m.propriete" + i.ToString());
 			}
-			StringBuilder stringBuilder2 = new StringBuilder();
+			StringBuilder colonnesProprietesCritere = new StringBuilder();
 			for (int j = 1; j <= 20; j++)
 			{
-				stringBuilder2.Append(", c.propriete" + j.ToString());
+				colonnesProprietesCritere.Append(", c.propriete" + j.ToString());
 			}
 			bool isnull = false;
 			long? no_colisgrille = default(long?);
-			contextemetier.SQLReader(string.Format("SELECT c.no_collection, c.no_saison, c.libelle, m.code_modele, m.libelle, m.no_sous_famille, m.no_categorie1, m.no_categorie2, m.no_categorie3, m.no_categorie4, n1.libelle, n2.libelle, n3.libelle, n4.libelle, m.no_grille_taille, c.pm, m.no_modele, c.no_critmod, c.no_sequencephoto, c.tag, c.vrac, c.no_colisgrille, m.encombrement, m.poids, m.volume, m.ecotaxeht, c.zonage, m.zonage, m.codedouane, m.no_pays, polaris_unaccent(COALESCE(p.pays, '')), n1.no_niveau1, n2.no_niveau2, n3.no_niveau3, n4.no_niveau4{1}{2}  FROM critmod AS c LEFT JOIN modele AS m ON(m.no_modele = c.no_modele) LEFT JOIN pays as p USING(no_pays) LEFT JOIN niveau1 AS n1 ON(n1.no_niveau1 = c.no_niveau1) LEFT JOIN niveau2 AS n2 ON(n2.no_niveau2 = c.no_niveau2) LEFT JOIN niveau3 AS n3 ON(n3.no_niveau3 = c.no_niveau3) LEFT JOIN niveau4 AS n4 ON(n4.no_niveau4 = c.no_niveau4) WHERE c.no_critmod = '{0}'", no_critmod, stringBuilder.ToString(), stringBuilder2.ToString()), delegate(SQLReaderResult data)
+			contextemetier.SQLReader(string.Format("SELECT c.no_collection, c.no_saison, c.libelle, m.code_modele, m.libelle, m.no_sous_famille, m.no_categorie1, m.no_categorie2, m.no_categorie3, m.no_categorie4, n1.libelle, n2.libelle, n3.libelle, n4.libelle, m.no_grille_taille, c.pm, m.no_modele, c.no_critmod, c.no_sequencephoto, c.tag, c.vrac, c.no_colisgrille, m.encombrement, m.poids, m.volume, m.ecotaxeht, c.zonage, m.zonage, m.codedouane, m.no_pays, polaris_unaccent(COALESCE(p.pays, '')), n1.no_niveau1, n2.no_niveau2, n3.no_niveau3, n4.no_niveau4{1}{2}  FROM critmod AS c LEFT JOIN modele AS m ON(m.no_modele = c.no_modele) LEFT JOIN pays as p USING(no_pays) LEFT JOIN niveau1 AS n1 ON(n1.no_niveau1 = c.no_niveau1) LEFT JOIN niveau2 AS n2 ON(n2.no_niveau2 = c.no_niveau2) LEFT JOIN niveau3 AS n3 ON(n3.no_niveau3 = c.no_niveau3) LEFT JOIN niveau4 AS n4 ON(n4.no_niveau4 = c.no_niveau4) WHERE c.no_critmod = '{0}'", no_critmod, colonnesProprietesModele.ToString(), colonnesProprietesCritere.ToString()), delegate(SQLReaderResult data)
 			{
 				if (this._InfoImportation[OptionImportion.ForceModele].TBool == TBool.False)
 				{
@@ -1678,16 +1678,16 @@ namespace mellaNia.Importateur
 					stModele.Vrac = data.DataReader.GetBoolean(20);
 					stModele.Indices = data.DataReader.GetString(22);
 					stModele.Poids = data.DataReader.GetString(23);
-					int[] array = null;
+					int[] dimensions = null;
 					if (!data.DataReader.IsDBNull(24))
 					{
-						array = (int[])data.DataReader.GetValue(24);
+						dimensions = (int[])data.DataReader.GetValue(24);
 					}
-					if (array != null)
+					if (dimensions != null)
 					{
-						stModele.Longueurs = Convert.ToString(array[0]);
-						stModele.Largeurs = Convert.ToString(array[1]);
-						stModele.Hauteurs = Convert.ToString(array[2]);
+						stModele.Longueurs = Convert.ToString(dimensions[0]);
+						stModele.Largeurs = Convert.ToString(dimensions[1]);
+						stModele.Hauteurs = Convert.ToString(dimensions[2]);
 					}
 					else
 					{
@@ -1737,14 +1737,14 @@ namespace mellaNia.Importateur
 					{
 						stModele.ModifModele = true;
 					}
-					int[] array2 = null;
+					int[] dimensions = null;
 					if (!data.DataReader.IsDBNull(24))
 					{
-						array2 = (int[])data.DataReader.GetValue(24);
+						dimensions = (int[])data.DataReader.GetValue(24);
 					}
 					else
 					{
-						array2 = new int[3];
+						dimensions = new int[3];
 					}
 					if (stModele.Niveau1.LibellePolaris == data.DataReader.GetString(10))
 					{
@@ -1763,9 +1763,9 @@ namespace mellaNia.Importateur
 						stModele.Niveau4.No = new long?(data.DataReader.GetInt64(34));
 					}
 					stModele.ModifCritmod = (stModele.LibelleCritere != data.DataReader.GetString(2) || stModele.TagCritere != data.DataReader.GetString(19) || stModele.Collection.No != data.DataReader.GetInt64(0) || stModele.Saison.No != data.DataReader.GetInt64(1) || stModele.Niveau1.LibellePolaris != data.DataReader.GetString(10) || stModele.Niveau2.LibellePolaris != data.DataReader.GetString(11) || stModele.Niveau3.LibellePolaris != data.DataReader.GetString(12) || stModele.Niveau4.LibellePolaris != data.DataReader.GetString(13) || stModele.Vrac != data.DataReader.GetBoolean(20) || stModele.Indices != data.DataReader.GetString(22) || stModele.Poids != data.DataReader.GetString(23) || stModele.ZoneCritmod != data.DataReader.GetString(26));
-					if (array2 != null)
+					if (dimensions != null)
 					{
-						stModele.ModifCritmod = (stModele.ModifCritmod || stModele.Longueurs != Convert.ToString(array2[0]) || stModele.Largeurs != Convert.ToString(array2[1]) || stModele.Hauteurs != Convert.ToString(array2[2]));
+						stModele.ModifCritmod = (stModele.ModifCritmod || stModele.Longueurs != Convert.ToString(dimensions[0]) || stModele.Largeurs != Convert.ToString(dimensions[1]) || stModele.Hauteurs != Convert.ToString(dimensions[2]));
 					}
 					for (int n = 1; n <= 20; n++)
 					{
@@ -1773,12 +1773,12 @@ namespace mellaNia.Importateur
 					}
 					if (this._InfoImportation[ChampDImportation.ecotaxe].Actif)
 					{
-						decimal result = 0m;
+						decimal ecotaxeLue = 0m;
 						if (!data.DataReader.IsDBNull(25))
 						{
-							result = data.DataReader.GetDecimal(25);
+							ecotaxeLue = data.DataReader.GetDecimal(25);
 						}
-						stModele.ModifModele = (stModele.ModifModele || result != stModele.Ecotaxe);
+						stModele.ModifModele = (stModele.ModifModele || ecotaxeLue != stModele.Ecotaxe);
 					}
 					else
 					{
@@ -1814,9 +1814,9 @@ namespace mellaNia.Importateur
 			{
 				if (!isnull)
 				{
-					long? no = stModele.GrilleCollis.No;
-					long? no2 = no_colisgrille;
-					modifCritmod = !(no.GetValueOrDefault() == no2.GetValueOrDefault() && no.HasValue == no2.HasValue);
+					long? noColisGrilleImport = stModele.GrilleCollis.No;
+					long? noColisGrilleBase = no_colisgrille;
+					modifCritmod = !(noColisGrilleImport.GetValueOrDefault() == noColisGrilleBase.GetValueOrDefault() && noColisGrilleImport.HasValue == noColisGrilleBase.HasValue);
 				}
 				else
 				{
