@@ -1852,66 +1852,66 @@ namespace mellaNia.Importateur
 							return;
 						}
 					}
-					string text = this._InfoImportation[OptionImportion.CheminPhotos].String.TrimEnd(new char[]
+					string cheminPhotos = this._InfoImportation[OptionImportion.CheminPhotos].String.TrimEnd(new char[]
 					{
 						'\\',
 						'/'
 					}) + "/";
-					if (text == "/")
+					if (cheminPhotos == "/")
 					{
-						text = "";
+						cheminPhotos = "";
 					}
-					List<string> list = LecteurFile.AvSplit(stModele.CheminDeLaPhoto, (TSeparateur)this._InfoImportation[OptionImportion.SeparateurPhoto].Donnee);
+					List<string> listePhotos = LecteurFile.AvSplit(stModele.CheminDeLaPhoto, (TSeparateur)this._InfoImportation[OptionImportion.SeparateurPhoto].Donnee);
 					if (this._InfoImportation[OptionImportion.PhotoGarant].TBool == TBool.True)
 					{
-						foreach (KeyValuePair<string, structureTaille> current in stModele._Tailles)
+						foreach (KeyValuePair<string, structureTaille> paireTaille in stModele._Tailles)
 						{
-							string text2 = this._InfoImportation[OptionImportion.CheminPhotos].String.Trim();
+							string urlRecherche = this._InfoImportation[OptionImportion.CheminPhotos].String.Trim();
 							if (stModele.CheminDeLaPhoto == "")
 							{
-								text2 += current.Value.Gencod;
+								urlRecherche += paireTaille.Value.Gencod;
 							}
 							else
 							{
-								text2 += stModele.CheminDeLaPhoto;
+								urlRecherche += stModele.CheminDeLaPhoto;
 							}
 							try
 							{
 								WebClient webClient = new WebClient();
-								using (Stream stream = webClient.OpenRead(text2))
+								using (Stream stream = webClient.OpenRead(urlRecherche))
 								{
 									RecherPhotoWeb recherPhotoWeb = new DataContractJsonSerializer(typeof(RecherPhotoWeb)).ReadObject(stream) as RecherPhotoWeb;
 									if (recherPhotoWeb != null)
 									{
-										list.Clear();
-										this.AddPhoto(recherPhotoWeb.result.P1, list);
-										this.AddPhoto(recherPhotoWeb.result.P2, list);
-										this.AddPhoto(recherPhotoWeb.result.P3, list);
-										this.AddPhoto(recherPhotoWeb.result.P4, list);
-										this.AddPhoto(recherPhotoWeb.result.P5, list);
-										this.AddPhoto(recherPhotoWeb.result.P6, list);
-										this.AddPhoto(recherPhotoWeb.result.P7, list);
-										this.AddPhoto(recherPhotoWeb.result.P8, list);
-										this.AddPhoto(recherPhotoWeb.result.P9, list);
+										listePhotos.Clear();
+										this.AddPhoto(recherPhotoWeb.result.P1, listePhotos);
+										this.AddPhoto(recherPhotoWeb.result.P2, listePhotos);
+										this.AddPhoto(recherPhotoWeb.result.P3, listePhotos);
+										this.AddPhoto(recherPhotoWeb.result.P4, listePhotos);
+										this.AddPhoto(recherPhotoWeb.result.P5, listePhotos);
+										this.AddPhoto(recherPhotoWeb.result.P6, listePhotos);
+										this.AddPhoto(recherPhotoWeb.result.P7, listePhotos);
+										this.AddPhoto(recherPhotoWeb.result.P8, listePhotos);
+										this.AddPhoto(recherPhotoWeb.result.P9, listePhotos);
 									}
 								}
-								if (list.Count == 1)
+								if (listePhotos.Count == 1)
 								{
-									string text3 = list[0];
-									int num = text3.IndexOf("-");
-									if (num >= 0)
+									string premierePhoto = listePhotos[0];
+									int positionTiret = premierePhoto.IndexOf("-");
+									if (positionTiret >= 0)
 									{
-										string text4 = text3.Substring(0, num + 1);
-										string text5 = text3.Substring(num + 3, text3.Length - num - 3);
-										int num2 = Convert.ToInt32(text3.Substring(num + 1, 2));
-										list.Clear();
-										for (int i = num2; i < 31; i++)
+										string debutNom = premierePhoto.Substring(0, positionTiret + 1);
+										string finNom = premierePhoto.Substring(positionTiret + 3, premierePhoto.Length - positionTiret - 3);
+										int numeroDepart = Convert.ToInt32(premierePhoto.Substring(positionTiret + 1, 2));
+										listePhotos.Clear();
+										for (int i = numeroDepart; i < 31; i++)
 										{
-											list.Add(string.Format("{0}{1:d02}{2}", text4, i, text5));
+											listePhotos.Add(string.Format("{0}{1:d02}{2}", debutNom, i, finNom));
 										}
-										for (int j = 1; j < num2; j++)
+										for (int j = 1; j < numeroDepart; j++)
 										{
-											list.Add(string.Format("{0}{1:d02}{2}", text4, j, text5));
+											listePhotos.Add(string.Format("{0}{1:d02}{2}", debutNom, j, finNom));
 										}
 									}
 								}
@@ -1920,35 +1920,35 @@ namespace mellaNia.Importateur
 							{
 								this.MessageErr("Erreur de lecture de web : " + ex.ToString());
 							}
-							if (list.Count > 0 || stModele.CheminDeLaPhoto != "")
+							if (listePhotos.Count > 0 || stModele.CheminDeLaPhoto != "")
 							{
 								break;
 							}
 						}
 					}
-					foreach (string current2 in list)
+					foreach (string sourcePhoto in listePhotos)
 					{
 						Image image = null;
-						string text6 = text + current2;
-						if (current2.IndexOf("http://") == 0 || current2.IndexOf("https://") == 0 || current2.IndexOf("ftp://") == 0 || current2.IndexOf("ftps://") == 0)
+						string fichierPhoto = cheminPhotos + sourcePhoto;
+						if (sourcePhoto.IndexOf("http://") == 0 || sourcePhoto.IndexOf("https://") == 0 || sourcePhoto.IndexOf("ftp://") == 0 || sourcePhoto.IndexOf("ftps://") == 0)
 						{
-							Uri uri = new Uri(current2);
-							text6 = this._Chemindetravail + "/" + this.NomFichierLocal(stModele.Code_Modele + "-" + new FileInfo(uri.LocalPath).Name);
-							if (File.Exists(text6))
+							Uri uri = new Uri(sourcePhoto);
+							fichierPhoto = this._Chemindetravail + "/" + this.NomFichierLocal(stModele.Code_Modele + "-" + new FileInfo(uri.LocalPath).Name);
+							if (File.Exists(fichierPhoto))
 							{
 								try
 								{
-									image = Image.FromFile(text6, true);
+									image = Image.FromFile(fichierPhoto, true);
 								}
 								catch
 								{
 									image = null;
-									File.Delete(text6);
+									File.Delete(fichierPhoto);
 								}
 							}
 							if (image == null)
 							{
-								HttpWebRequest httpWebRequest = WebRequest.Create(current2) as HttpWebRequest;
+								HttpWebRequest httpWebRequest = WebRequest.Create(sourcePhoto) as HttpWebRequest;
 								if (httpWebRequest != null)
 								{
 									httpWebRequest.AllowAutoRedirect = false;
@@ -1960,22 +1960,22 @@ namespace mellaNia.Importateur
 										}
 									}
 								}
-								WebClient webClient2 = new WebClient();
+								WebClient clientTelechargement = new WebClient();
 								try
 								{
-									webClient2.DownloadFile(current2, text6);
+									clientTelechargement.DownloadFile(sourcePhoto, fichierPhoto);
 								}
 								catch
 								{
 									continue;
 								}
-								if (!File.Exists(text6))
+								if (!File.Exists(fichierPhoto))
 								{
 									continue;
 								}
 								try
 								{
-									image = Image.FromFile(text6);
+									image = Image.FromFile(fichierPhoto);
 								}
 								catch
 								{
@@ -1985,13 +1985,13 @@ namespace mellaNia.Importateur
 						}
 						if (image == null)
 						{
-							if (!File.Exists(text6))
+							if (!File.Exists(fichierPhoto))
 							{
 								continue;
 							}
 							try
 							{
-								image = Image.FromFile(text6);
+								image = Image.FromFile(fichierPhoto);
 							}
 							catch
 							{
@@ -1999,25 +1999,25 @@ namespace mellaNia.Importateur
 							}
 						}
 						LoadPack.RetailImg(image, contextemetier.UserParams.LocalComportement.DiaporamaInsertClientPhotoMaxSize);
-						_Photo item = new _Photo
+						_Photo photo = new _Photo
 						{
-							NamePhoto = text6,
-							PhotoBytes = LoadPack.HiResSaveImg(image, MetierSequencePhoto.GetImageFormat(text6), null)
+							NamePhoto = fichierPhoto,
+							PhotoBytes = LoadPack.HiResSaveImg(image, MetierSequencePhoto.GetImageFormat(fichierPhoto), null)
 						};
-						item.Md5 = Md5Hash.HexaHash(item.PhotoBytes);
-						stModele.Photos.Add(item);
+						photo.Md5 = Md5Hash.HexaHash(photo.PhotoBytes);
+						stModele.Photos.Add(photo);
 					}
 					if (stModele.No_CritMod.HasValue)
 					{
-						StringBuilder stringBuilder = new StringBuilder();
-						stringBuilder.Append("SELECT p.md5, p.size, lsp.index ");
-						stringBuilder.Append("FROM sequencephoto AS sp ");
-						stringBuilder.Append("LEFT JOIN listesequencephoto AS lsp ON(lsp.no_sequencephoto = sp.no_sequencephoto) ");
-						stringBuilder.Append("LEFT JOIN photo AS p ON(lsp.no_photo = p.no_photo) ");
-						stringBuilder.AppendFormat("WHERE sp.no_sequencephoto IN(SELECT no_sequencephoto FROM critmod WHERE no_critmod = '{0}') ", stModele.No_CritMod);
-						stringBuilder.Append("ORDER BY lsp.index");
+						StringBuilder requetePhotos = new StringBuilder();
+						requetePhotos.Append("SELECT p.md5, p.size, lsp.index ");
+						requetePhotos.Append("FROM sequencephoto AS sp ");
+						requetePhotos.Append("LEFT JOIN listesequencephoto AS lsp ON(lsp.no_sequencephoto = sp.no_sequencephoto) ");
+						requetePhotos.Append("LEFT JOIN photo AS p ON(lsp.no_photo = p.no_photo) ");
+						requetePhotos.AppendFormat("WHERE sp.no_sequencephoto IN(SELECT no_sequencephoto FROM critmod WHERE no_critmod = '{0}') ", stModele.No_CritMod);
+						requetePhotos.Append("ORDER BY lsp.index");
 						bool test = true;
-						contextemetier.SQLReader(stringBuilder.ToString(), delegate(SQLReaderResult data)
+						contextemetier.SQLReader(requetePhotos.ToString(), delegate(SQLReaderResult data)
 						{
 							if (stModele.ModifPhoto)
 							{
@@ -2049,21 +2049,21 @@ namespace mellaNia.Importateur
 						stModele.ModifPhoto = true;
 					}
 				}
-				catch (Exception ex2)
+				catch (Exception exPhoto)
 				{
-					this.MessageErr("Erreur de lecture de photo : " + ex2.ToString());
+					this.MessageErr("Erreur de lecture de photo : " + exPhoto.ToString());
 				}
 			}
 		}
 		private string NomFichierLocal(string nom)
 		{
 			char[] invalides = Path.GetInvalidFileNameChars();
-			StringBuilder stringBuilder = new StringBuilder(nom.Length);
+			StringBuilder nomNettoye = new StringBuilder(nom.Length);
 			foreach (char c in nom)
 			{
-				stringBuilder.Append(Array.IndexOf(invalides, c) >= 0 ? '_' : c);
+				nomNettoye.Append(Array.IndexOf(invalides, c) >= 0 ? '_' : c);
 			}
-			return stringBuilder.ToString();
+			return nomNettoye.ToString();
 		}
 		private void AddPhoto(IModeleNew.PhotoWeb p1, List<string> list)
 		{
@@ -2074,45 +2074,45 @@ namespace mellaNia.Importateur
 		}
 		private bool _ControlGencod(ContexteMetier contextemetier, List<string> listegencod, StuctureModele stModele)
 		{
-			string text = "";
+			string magasins = "";
 			if (stModele.Magasin.No.HasValue)
 			{
-				text = stModele.Magasin.No.Value.ToString();
+				magasins = stModele.Magasin.No.Value.ToString();
 			}
 			else
 			{
-				text = StringSQL.GenerationIN(this._ListMagasin);
+				magasins = StringSQL.GenerationIN(this._ListMagasin);
 			}
-			if (text == "")
+			if (magasins == "")
 			{
 				throw new UEG_Exception(16777326, new object[0]);
 			}
-			TTypeDeCode tTypeDeCode = TTypeDeCode.Feed;
+			TTypeDeCode typeDeCode = TTypeDeCode.Feed;
 			if (this._InfoImportation[OptionImportion.CodePolaris].TBool == TBool.True)
 			{
-				tTypeDeCode = TTypeDeCode.Polaris;
+				typeDeCode = TTypeDeCode.Polaris;
 			}
 			else if (this._InfoImportation[OptionImportion.CodeBizarre].TBool == TBool.True)
 			{
-				tTypeDeCode = TTypeDeCode.WeirdEanOrDun;
+				typeDeCode = TTypeDeCode.WeirdEanOrDun;
 			}
 			else if (this._InfoImportation[OptionImportion.CodeDoublon].TBool == TBool.True)
 			{
-				tTypeDeCode = TTypeDeCode.DoublonsAutorises;
+				typeDeCode = TTypeDeCode.DoublonsAutorises;
 			}
 			bool doublonSupport = this._InfoImportation[OptionImportion.CodeDoublon].TBool == TBool.True;
 			Dictionary<string, int> enregistrement = new Dictionary<string, int>();
 			int nberreur = 0;
-			contextemetier.SQLReader(string.Format("SELECT co.code, cc.no_libtaille, lt.libelle, a.no_article, cc.no_critmod FROM code AS co LEFT JOIN critcode AS cc ON(cc.no_code = co.no_code) LEFT JOIN libtaille AS lt ON(lt.no_libtaille = cc.no_libtaille) LEFT JOIN article AS a ON(a.no_critmod = cc.no_critmod AND a.no_libtaille = cc.no_libtaille AND a.no_magasin IN({2})) WHERE co.code IN({0}) AND co.type = '{1}'", StringSQL.GenerationINCote(listegencod), (int)tTypeDeCode, text), delegate(SQLReaderResult data)
+			contextemetier.SQLReader(string.Format("SELECT co.code, cc.no_libtaille, lt.libelle, a.no_article, cc.no_critmod FROM code AS co LEFT JOIN critcode AS cc ON(cc.no_code = co.no_code) LEFT JOIN libtaille AS lt ON(lt.no_libtaille = cc.no_libtaille) LEFT JOIN article AS a ON(a.no_critmod = cc.no_critmod AND a.no_libtaille = cc.no_libtaille AND a.no_magasin IN({2})) WHERE co.code IN({0}) AND co.type = '{1}'", StringSQL.GenerationINCote(listegencod), (int)typeDeCode, magasins), delegate(SQLReaderResult data)
 			{
-				string text2 = data.DataReader.GetString(0).Trim();
-				if (stModele._Tailles.ContainsKey(text2))
+				string code = data.DataReader.GetString(0).Trim();
+				if (stModele._Tailles.ContainsKey(code))
 				{
-					if (!enregistrement.ContainsKey(text2))
+					if (!enregistrement.ContainsKey(code))
 					{
-						enregistrement.Add(text2, 0);
+						enregistrement.Add(code, 0);
 					}
-					enregistrement[text2]++;
+					enregistrement[code]++;
 					if (data.DataReader.IsDBNull(3))
 					{
 						nberreur++;
@@ -2132,9 +2132,9 @@ namespace mellaNia.Importateur
 				}
 			}
 			);
-			foreach (int current in enregistrement.Values)
+			foreach (int nbOccurrences in enregistrement.Values)
 			{
-				if (current != this._ListMagasin.Count)
+				if (nbOccurrences != this._ListMagasin.Count)
 				{
 					nberreur++;
 				}
