@@ -2194,10 +2194,10 @@ namespace mellaNia.Importateur
 						return null;
 					}
 					MetierGrilleTaille metierGrilleTaille = MetierGrilleTaille.LoadFromGrilleTaille(contextemetier, No_Grille_Taille.Value.ToString());
-					decimal num = metierGrilleTaille.IndiceCompatibilite(contextemetier, listetaille, false, new List<long>(), true);
-					if (num < 0.45m)
+					decimal indiceCompatibilite = metierGrilleTaille.IndiceCompatibilite(contextemetier, listetaille, false, new List<long>(), true);
+					if (indiceCompatibilite < 0.45m)
 					{
-						this.MessageErr(string.Format("Indice de compatibilité de grille de taille trop faible sur {0} : {2} :\n {1:n2}. La grille ne sera pas complétée", codeagemodele, num, codagegrille));
+						this.MessageErr(string.Format("Indice de compatibilité de grille de taille trop faible sur {0} : {2} :\n {1:n2}. La grille ne sera pas complétée", codeagemodele, indiceCompatibilite, codagegrille));
 						return null;
 					}
 					if (metierGrilleTaille.GetGrilleTailleLibelle() == "")
@@ -2238,12 +2238,12 @@ namespace mellaNia.Importateur
 				{
 					if (!this.DicGroupMetierGT.ContainsKey(groupedetaille))
 					{
-						List<MetierGrilleTaille> list = new List<MetierGrilleTaille>();
-						foreach (long current in contextemetier.SqlList<long>(string.Format("SELECT no_grille_taille FROM grille_taille as gt1 WHERE COALESCE(gt1.groupeclassification, '') = '{0}' and gt1.quarantaine = 0", groupedetaille), new object[0]))
+						List<MetierGrilleTaille> grillesDuGroupe = new List<MetierGrilleTaille>();
+						foreach (long noGrille in contextemetier.SqlList<long>(string.Format("SELECT no_grille_taille FROM grille_taille as gt1 WHERE COALESCE(gt1.groupeclassification, '') = '{0}' and gt1.quarantaine = 0", groupedetaille), new object[0]))
 						{
-							list.Add(MetierGrilleTaille.LoadFromGrilleTaille(contextemetier, current));
+							grillesDuGroupe.Add(MetierGrilleTaille.LoadFromGrilleTaille(contextemetier, noGrille));
 						}
-						this.DicGroupMetierGT.Add(groupedetaille, list);
+						this.DicGroupMetierGT.Add(groupedetaille, grillesDuGroupe);
 					}
 					List<long> prioritegrille = new List<long>();
 					if (no_rfs.HasValue && no_rfs != 16384L)
@@ -2262,33 +2262,33 @@ namespace mellaNia.Importateur
 						}
 						);
 					}
-					decimal num2 = -1000m;
-					MetierGrilleTaille metierGrilleTaille2 = null;
-					foreach (MetierGrilleTaille current2 in this.DicGroupMetierGT[groupedetaille])
+					decimal meilleurIndice = -1000m;
+					MetierGrilleTaille meilleureGrille = null;
+					foreach (MetierGrilleTaille grille in this.DicGroupMetierGT[groupedetaille])
 					{
-						decimal num3 = current2.IndiceCompatibilite(contextemetier, listetaille, this._InfoImportation[OptionImportion.CreerGrille].TBool == TBool.True, prioritegrille, false);
-						if (num2 < num3)
+						decimal indiceGrille = grille.IndiceCompatibilite(contextemetier, listetaille, this._InfoImportation[OptionImportion.CreerGrille].TBool == TBool.True, prioritegrille, false);
+						if (meilleurIndice < indiceGrille)
 						{
-							num2 = num3;
-							metierGrilleTaille2 = current2;
+							meilleurIndice = indiceGrille;
+							meilleureGrille = grille;
 						}
 					}
 					if (this._InfoImportation[OptionImportion.CreerGrille].TBool == TBool.False)
 					{
-						if (num2 < 0.45m && (listetaille.Count > 5 || num2 <= 0m))
+						if (meilleurIndice < 0.45m && (listetaille.Count > 5 || meilleurIndice <= 0m))
 						{
-							MetierGrilleTaille metierGrilleTaille3 = new MetierGrilleTaille(contextemetier.UserParams);
-							metierGrilleTaille3.SetGrilleTailleLibelle(this.GetNomGrille(contextemetier, groupedetaille, ref this._CptNomTaille));
-							metierGrilleTaille3.SetGrilleTailleGroupeClassification(groupedetaille);
+							MetierGrilleTaille nouvelleGrille = new MetierGrilleTaille(contextemetier.UserParams);
+							nouvelleGrille.SetGrilleTailleLibelle(this.GetNomGrille(contextemetier, groupedetaille, ref this._CptNomTaille));
+							nouvelleGrille.SetGrilleTailleGroupeClassification(groupedetaille);
 							try
 							{
-								metierGrilleTaille3.CompleteGrille(contextemetier, listetaille, this.IExtracteur.GetLog());
-								metierGrilleTaille2 = metierGrilleTaille3;
+								nouvelleGrille.CompleteGrille(contextemetier, listetaille, this.IExtracteur.GetLog());
+								meilleureGrille = nouvelleGrille;
 								this.DicGroupMetierGT.Clear();
 							}
-							catch (Exception ex2)
+							catch (Exception exCreation)
 							{
-								this.MessageErr(string.Format("Erreur sur {0} : {2} :\n {1}", codeagemodele, ex2.ToString(), codagegrille));
+								this.MessageErr(string.Format("Erreur sur {0} : {2} :\n {1}", codeagemodele, exCreation.ToString(), codagegrille));
 							}
 						}
 						else
@@ -2302,28 +2302,28 @@ namespace mellaNia.Importateur
 								}));
 								return null;
 							}
-							MetierGrilleTaille metierGrilleTaille4 = metierGrilleTaille2;
-							if (metierGrilleTaille4.GetGrilleTailleLibelle() == "")
+							MetierGrilleTaille grilleACompleter = meilleureGrille;
+							if (grilleACompleter.GetGrilleTailleLibelle() == "")
 							{
-								metierGrilleTaille4.SetGrilleTailleLibelle(this.GetNomGrille(contextemetier, groupedetaille, ref this._CptNomTaille));
+								grilleACompleter.SetGrilleTailleLibelle(this.GetNomGrille(contextemetier, groupedetaille, ref this._CptNomTaille));
 							}
 							try
 							{
-								metierGrilleTaille4.CompleteGrille(contextemetier, listetaille, this.IExtracteur.GetLog());
+								grilleACompleter.CompleteGrille(contextemetier, listetaille, this.IExtracteur.GetLog());
 							}
-							catch (Exception ex3)
+							catch (Exception exCompletion)
 							{
-								this.MessageErr(string.Format("Erreur sur {0} : {2} :\n {1}", codeagemodele, ex3.ToString(), codagegrille));
+								this.MessageErr(string.Format("Erreur sur {0} : {2} :\n {1}", codeagemodele, exCompletion.ToString(), codagegrille));
 							}
 						}
 					}
 					else
 					{
-						if (num2 < 0.45m)
+						if (meilleurIndice < 0.45m)
 						{
-							this.MessageErr(string.Format("Indice de compatibilité de grille de taille est trop faible sur {0} : {2} :\n {1:n2}. L'utilisation de cette grille de taille est hasardeuse.", codeagemodele, num2, codagegrille));
+							this.MessageErr(string.Format("Indice de compatibilité de grille de taille est trop faible sur {0} : {2} :\n {1:n2}. L'utilisation de cette grille de taille est hasardeuse.", codeagemodele, meilleurIndice, codagegrille));
 						}
-						if (num2 <= 0m)
+						if (meilleurIndice <= 0m)
 						{
 							this.MessageErr(LoadPack.StringFormat("Grille introuvable : {0} : {1}", new object[]
 							{
@@ -2333,7 +2333,7 @@ namespace mellaNia.Importateur
 							return null;
 						}
 					}
-					No_Grille_Taille = new long?(metierGrilleTaille2.GetGrilleTailleNoGrilleTaille());
+					No_Grille_Taille = new long?(meilleureGrille.GetGrilleTailleNoGrilleTaille());
 				}
 			}
 			return No_Grille_Taille;
@@ -2363,28 +2363,28 @@ namespace mellaNia.Importateur
 			Dictionary<long?, Dictionary<string, IModeleNew._ITaille>> listGrille = new Dictionary<long?, Dictionary<string, IModeleNew._ITaille>>();
 			contextemetier.SQLReader(string.Format("SELECT lt.libelle, lt.ordre, lt.no_grille_taille, lt.no_libtaille, g.libelle \r\nFROM libtaille AS lt\r\nLEFT JOIN grille_taille AS g ON(g.no_grille_taille = lt.no_grille_taille)\r\nWHERE g.quarantaine = 0 and lt.quarantaine = 0 AND lt.libelle <> '.' AND lt.libelle <> '?'\r\nORDER BY lt.no_grille_taille, lt.ordre", new object[0]), delegate(SQLReaderResult data)
 			{
-				Dictionary<string, IModeleNew._ITaille> dictionary = null;
-				long i = data.DataReader.GetInt64(2);
-				if (listGrille.ContainsKey(i))
+				Dictionary<string, IModeleNew._ITaille> taillesGrille = null;
+				long noGrille = data.DataReader.GetInt64(2);
+				if (listGrille.ContainsKey(noGrille))
 				{
-					dictionary = listGrille[i];
+					taillesGrille = listGrille[noGrille];
 				}
 				else
 				{
-					dictionary = new Dictionary<string, IModeleNew._ITaille>();
-					listGrille.Add(i, dictionary);
+					taillesGrille = new Dictionary<string, IModeleNew._ITaille>();
+					listGrille.Add(noGrille, taillesGrille);
 				}
-				string text = data.DataReader.GetString(0).Trim().ToLower();
-				if (!dictionary.ContainsKey(text))
+				string libelleTaille = data.DataReader.GetString(0).Trim().ToLower();
+				if (!taillesGrille.ContainsKey(libelleTaille))
 				{
-					IModeleNew._ITaille item = new IModeleNew._ITaille
+					IModeleNew._ITaille taille = new IModeleNew._ITaille
 					{
-						Libelle = text,
+						Libelle = libelleTaille,
 						Ordre = data.DataReader.GetInt32(1),
 						No_LibTaille = data.DataReader.GetString(3),
 						LibelleGrille = data.DataReader.GetString(4)
 					};
-					dictionary.Add(text, item);
+					taillesGrille.Add(libelleTaille, taille);
 				}
 			}
 			);
@@ -2398,17 +2398,17 @@ namespace mellaNia.Importateur
 			this.ForceChampsDefaut(ref stModele.Categorie2.No);
 			this.ForceChampsDefaut(ref stModele.Categorie3.No);
 			this.ForceChampsDefaut(ref stModele.Categorie4.No);
-			HashSet<string> hashSet = new HashSet<string>();
-			List<string> list = new List<string>();
-			foreach (string current in this._DicGrille[stModele.clegrille].Tailles)
+			HashSet<string> taillesVues = new HashSet<string>();
+			List<string> listeTailles = new List<string>();
+			foreach (string libelleTaille in this._DicGrille[stModele.clegrille].Tailles)
 			{
-				if (!hashSet.Contains(current.Trim().ToLower()))
+				if (!taillesVues.Contains(libelleTaille.Trim().ToLower()))
 				{
-					list.Add(current.Trim().ToLower());
-					hashSet.Add(current.Trim().ToLower());
+					listeTailles.Add(libelleTaille.Trim().ToLower());
+					taillesVues.Add(libelleTaille.Trim().ToLower());
 				}
 			}
-			stModele.No_Grille_Taille = this.GestionTaille(contextemetier, stModele.No_Grille_Taille, list, this.CodageModele(stModele), this.CodageGrille(stModele), this._DicGrille[stModele.clegrille].groupeclassification, this._DicGrille[stModele.clegrille].no_rfs, Convert.ToInt64(stModele.Marque.No));
+			stModele.No_Grille_Taille = this.GestionTaille(contextemetier, stModele.No_Grille_Taille, listeTailles, this.CodageModele(stModele), this.CodageGrille(stModele), this._DicGrille[stModele.clegrille].groupeclassification, this._DicGrille[stModele.clegrille].no_rfs, Convert.ToInt64(stModele.Marque.No));
 			if (stModele.No_Grille_Taille == null)
 			{
 				return;
@@ -2427,9 +2427,9 @@ namespace mellaNia.Importateur
 			}
 			string no_etiquette = "";
 			string no_taxe = "";
-			long? no = stModele.Classification.No;
-			long value = 16384L;
-			if (no.GetValueOrDefault() != value || !no.HasValue)
+			long? noClassification = stModele.Classification.No;
+			long noDefaut = 16384L;
+			if (noClassification.GetValueOrDefault() != noDefaut || !noClassification.HasValue)
 			{
 				contextemetier.SQLReader(string.Format("SELECT no_groupe_taxe, no_etiquette FROM sous_famille WHERE no_sous_famille = '{0}'", stModele.Classification.No), delegate(SQLReaderResult data)
 				{
@@ -2521,13 +2521,13 @@ namespace mellaNia.Importateur
 			}
 			if (this._InfoImportation[OptionImportion.PASurTTC].TBool == TBool.True)
 			{
-				decimal d = (decimal)contextemetier.SQLReader(string.Format("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = {0} AND date_debut <= '{1}' AND date_fin >= '{1}' and ordre = 1 LIMIT 1", no_taxe, StringSQL.FormatSQLDate(DateTime.UtcNow)));
+				decimal tauxTaxe = (decimal)contextemetier.SQLReader(string.Format("SELECT taux FROM groupe_taxe LEFT JOIN taxe USING(no_groupe_taxe) LEFT JOIN tauxtaxe USING(no_taxe) WHERE no_groupe_taxe = {0} AND date_debut <= '{1}' AND date_fin >= '{1}' and ordre = 1 LIMIT 1", no_taxe, StringSQL.FormatSQLDate(DateTime.UtcNow)));
 				foreach (structureTaille taillePrix in stModele._Tailles.Values)
 				{
-					decimal value2 = Math.Round(taillePrix.PCF.Value * d / (d + decimal.One), 2);
-					decimal value3 = Math.Round((taillePrix.PCF.Value - value2) * (decimal)Convert.ToInt32(this._InfoImportation[OptionImportion.P100Pa].Donnee) / 100m, 2);
-					taillePrix.PA_Reel = new decimal?(value3);
-					taillePrix.PCF = new decimal?(value3);
+					decimal partTaxe = Math.Round(taillePrix.PCF.Value * tauxTaxe / (tauxTaxe + decimal.One), 2);
+					decimal prixAchatCalcule = Math.Round((taillePrix.PCF.Value - partTaxe) * (decimal)Convert.ToInt32(this._InfoImportation[OptionImportion.P100Pa].Donnee) / 100m, 2);
+					taillePrix.PA_Reel = new decimal?(prixAchatCalcule);
+					taillePrix.PCF = new decimal?(prixAchatCalcule);
 				}
 			}
 			if (stModele.ZoneCritmod != "" && critmod.Zonage != stModele.ZoneCritmod)
@@ -2573,9 +2573,9 @@ namespace mellaNia.Importateur
 				{
 					MetierSequencePhoto metierSequencePhoto = new MetierSequencePhoto(contextemetier.UserParams);
 					metierSequencePhoto.SetOldNoSequencePhoto(stModele.No_SequencePhoto);
-					foreach (_Photo current in stModele.Photos)
+					foreach (_Photo photo in stModele.Photos)
 					{
-						metierSequencePhoto.AddPhoto(current.NamePhoto, typeMedia);
+						metierSequencePhoto.AddPhoto(photo.NamePhoto, typeMedia);
 					}
 					try
 					{
@@ -2596,25 +2596,25 @@ namespace mellaNia.Importateur
 					}
 				}
 			}
-			decimal d2 = -1m;
-			decimal d3 = -1m;
-			decimal d4 = -1m;
-			decimal d5 = -1m;
-			TTypeDeCode tTypeDeCode = TTypeDeCode.Feed;
+			decimal pcfPrecedent = -1m;
+			decimal pvPrecedent = -1m;
+			decimal pvhtPrecedent = -1m;
+			decimal paReelPrecedent = -1m;
+			TTypeDeCode typeDeCode = TTypeDeCode.Feed;
 			if (this._InfoImportation[OptionImportion.CodePolaris].TBool == TBool.True)
 			{
-				tTypeDeCode = TTypeDeCode.Polaris;
+				typeDeCode = TTypeDeCode.Polaris;
 			}
 			else if (this._InfoImportation[OptionImportion.CodeBizarre].TBool == TBool.True)
 			{
-				tTypeDeCode = TTypeDeCode.WeirdEanOrDun;
+				typeDeCode = TTypeDeCode.WeirdEanOrDun;
 			}
 			else if (this._InfoImportation[OptionImportion.CodeDoublon].TBool == TBool.True)
 			{
-				tTypeDeCode = TTypeDeCode.DoublonsAutorises;
+				typeDeCode = TTypeDeCode.DoublonsAutorises;
 			}
 			bool noCode;
-			if (tTypeDeCode == TTypeDeCode.Polaris)
+			if (typeDeCode == TTypeDeCode.Polaris)
 			{
 				noCode = false;
 			}
@@ -2622,7 +2622,7 @@ namespace mellaNia.Importateur
 			{
 				noCode = (this._InfoImportation[OptionImportion.NotCodeMove].TBool == TBool.False);
 			}
-			MetierGencod metierGencod = modele.AddGencod(contextemetier, true, noCode, tTypeDeCode);
+			MetierGencod metierGencod = modele.AddGencod(contextemetier, true, noCode, typeDeCode);
 			if (!grilles.ContainsKey(stModele.No_Grille_Taille))
 			{
 				this.MessageErr(LoadPack.StringFormat("La grille de taille du modèle est en quarantaine : {0}", new object[]
@@ -2631,46 +2631,46 @@ namespace mellaNia.Importateur
 				}));
 				return;
 			}
-			Dictionary<string, IModeleNew._ITaille> dictionary = grilles[stModele.No_Grille_Taille];
-			foreach (structureTaille current2 in stModele._Tailles.Values)
+			Dictionary<string, IModeleNew._ITaille> taillesGrille = grilles[stModele.No_Grille_Taille];
+			foreach (structureTaille taille in stModele._Tailles.Values)
 			{
-				if (dictionary.ContainsKey(current2.Taille))
+				if (taillesGrille.ContainsKey(taille.Taille))
 				{
-					if (current2.Gencod.IndexOf("_auto_") >= 0)
+					if (taille.Gencod.IndexOf("_auto_") >= 0)
 					{
-						long num = 0L;
-						if (dictionary[current2.Taille].No_LibTaille != "" && stModele.No_CritMod.HasValue)
+						long nbCodesExistants = 0L;
+						if (taillesGrille[taille.Taille].No_LibTaille != "" && stModele.No_CritMod.HasValue)
 						{
-							num = Convert.ToInt64(contextemetier.SQLReader(string.Format("SELECT count(*) FROM code AS c LEFT JOIN critcode AS cc ON(cc.no_code = c.no_code) WHERE cc.no_libtaille = {0} and cc.no_critmod = {1} AND c.type = {2}", dictionary[current2.Taille].No_LibTaille, stModele.No_CritMod, 1)));
+							nbCodesExistants = Convert.ToInt64(contextemetier.SQLReader(string.Format("SELECT count(*) FROM code AS c LEFT JOIN critcode AS cc ON(cc.no_code = c.no_code) WHERE cc.no_libtaille = {0} and cc.no_critmod = {1} AND c.type = {2}", taillesGrille[taille.Taille].No_LibTaille, stModele.No_CritMod, 1)));
 						}
-						if (num == 0L)
+						if (nbCodesExistants == 0L)
 						{
-							string text = this._InfoImportation[OptionImportion.DebutGencod].String;
-							text = text.PadRight(12, '_') + "<key>";
-							metierGencod.AddGencodAutoCalcul(critmod, modele.GetTaille(Convert.ToInt64(dictionary[current2.Taille].No_LibTaille)), text);
+							string masqueGencod = this._InfoImportation[OptionImportion.DebutGencod].String;
+							masqueGencod = masqueGencod.PadRight(12, '_') + "<key>";
+							metierGencod.AddGencodAutoCalcul(critmod, modele.GetTaille(Convert.ToInt64(taillesGrille[taille.Taille].No_LibTaille)), masqueGencod);
 							ModifModele = true;
 						}
 					}
-					else if (current2.Gencod != "")
+					else if (taille.Gencod != "")
 					{
-						long? no_Code = metierGencod.AddGencod(critmod, modele.GetTaille(Convert.ToInt64(dictionary[current2.Taille].No_LibTaille)), current2.Gencod).No_Code;
+						long? no_Code = metierGencod.AddGencod(critmod, modele.GetTaille(Convert.ToInt64(taillesGrille[taille.Taille].No_LibTaille)), taille.Gencod).No_Code;
 						if (!no_Code.HasValue)
 						{
 							ModifModele = true;
 						}
 					}
-					if (current2.GencodBis != "")
+					if (taille.GencodBis != "")
 					{
-						long? no_Code = metierGencod.AddGencod(critmod, modele.GetTaille(Convert.ToInt64(dictionary[current2.Taille].No_LibTaille)), current2.GencodBis).No_Code;
+						long? no_Code = metierGencod.AddGencod(critmod, modele.GetTaille(Convert.ToInt64(taillesGrille[taille.Taille].No_LibTaille)), taille.GencodBis).No_Code;
 						if (!no_Code.HasValue)
 						{
 							ModifModele = true;
 						}
 					}
 				}
-				if (d2 != -1m)
+				if (pcfPrecedent != -1m)
 				{
-					if (!(current2.PCF == d2 && current2.Pv == d3 && current2.PA_Reel == d5 && current2.PvHT == d4))
+					if (!(taille.PCF == pcfPrecedent && taille.Pv == pvPrecedent && taille.PA_Reel == paReelPrecedent && taille.PvHT == pvhtPrecedent))
 					{
 						if (!stModele.No_CritMod.HasValue)
 						{
@@ -2685,10 +2685,10 @@ namespace mellaNia.Importateur
 						}
 					}
 				}
-				d2 = current2.PCF.Value;
-				d3 = current2.Pv.Value;
-				d4 = current2.PvHT.Value;
-				d5 = current2.PA_Reel.Value;
+				pcfPrecedent = taille.PCF.Value;
+				pvPrecedent = taille.Pv.Value;
+				pvhtPrecedent = taille.PvHT.Value;
+				paReelPrecedent = taille.PA_Reel.Value;
 			}
 			List<long> listMagasins;
 			if (stModele.Magasin.No.HasValue)
@@ -2700,8 +2700,8 @@ namespace mellaNia.Importateur
 			{
 				listMagasins = this._ListMagasin;
 			}
-			bool flag = false;
-			foreach (long current3 in listMagasins)
+			bool articleAjoute = false;
+			foreach (long noMagasin in listMagasins)
 			{
 				Dictionary<string, int> dictailleexiste = new Dictionary<string, int>();
 				decimal pa = default(decimal);
@@ -2719,7 +2719,7 @@ namespace mellaNia.Importateur
 						decimal r_pv = default(decimal);
 						decimal r_pamp = default(decimal);
 						decimal r_pvht = default(decimal);
-						contextemetier.SQLReader(string.Format("SELECT a.pa_hc, a.pa, a.pva, a.pamp, a.pvaht FROM article AS a WHERE a.no_critmod = '{0}' AND a.no_magasin = '{1}' LIMIT 1", stModele.No_CritMod, current3), delegate(SQLReaderResult data)
+						contextemetier.SQLReader(string.Format("SELECT a.pa_hc, a.pa, a.pva, a.pamp, a.pvaht FROM article AS a WHERE a.no_critmod = '{0}' AND a.no_magasin = '{1}' LIMIT 1", stModele.No_CritMod, noMagasin), delegate(SQLReaderResult data)
 						{
 							test = true;
 							r_pcf = data.DataReader.GetDecimal(0);
@@ -2738,7 +2738,7 @@ namespace mellaNia.Importateur
 							pa_mp = r_pamp;
 						}
 					}
-					contextemetier.SQLReader(string.Format("SELECT DISTINCT a.no_libtaille, a.qsm FROM article AS a WHERE a.no_critmod = '{0}' AND a.no_magasin = '{1}'", stModele.No_CritMod, current3), delegate(SQLReaderResult data)
+					contextemetier.SQLReader(string.Format("SELECT DISTINCT a.no_libtaille, a.qsm FROM article AS a WHERE a.no_critmod = '{0}' AND a.no_magasin = '{1}'", stModele.No_CritMod, noMagasin), delegate(SQLReaderResult data)
 					{
 						dictailleexiste.Add(data.DataReader.GetString(0), data.DataReader.GetInt32(1));
 					}
@@ -2754,26 +2754,26 @@ namespace mellaNia.Importateur
 						pvht = taille.PvHT.Value;
 						pa_mp = taille.PA_Reel.Value;
 					}
-					if (dictionary.ContainsKey(taille.Taille))
+					if (taillesGrille.ContainsKey(taille.Taille))
 					{
-						if (dictailleexiste.ContainsKey(dictionary[taille.Taille].No_LibTaille))
+						if (dictailleexiste.ContainsKey(taillesGrille[taille.Taille].No_LibTaille))
 						{
 							if (this._InfoImportation[ChampDImportation.StockAlert].Actif)
 							{
-								int num4 = dictailleexiste[dictionary[taille.Taille].No_LibTaille];
+								int stockAlerteExistant = dictailleexiste[taillesGrille[taille.Taille].No_LibTaille];
 								int? stockA = taille.StockA;
-								if (!(num4 == stockA.GetValueOrDefault() && stockA.HasValue))
+								if (!(stockAlerteExistant == stockA.GetValueOrDefault() && stockA.HasValue))
 								{
-									Instruction item = new InsUpdateConditionMagic("article", new Field[]
+									Instruction majStockAlerte = new InsUpdateConditionMagic("article", new Field[]
 									{
 										new Field("qsm", stockA.HasValue ? new long?((long)stockA.Value) : null)
 									}, "no_critmod = {0} AND no_libtaille = {1} AND no_magasin = {2}", new Field[]
 									{
 										new Field("no_critmod", stModele.No_CritMod),
-										new Field("no_libtaille", dictionary[taille.Taille].No_LibTaille),
-										new Field("no_magasin", current3)
+										new Field("no_libtaille", taillesGrille[taille.Taille].No_LibTaille),
+										new Field("no_magasin", noMagasin)
 									});
-									instructions.Add(item);
+									instructions.Add(majStockAlerte);
 								}
 							}
 							if (stModele.Pm || !ModifModele)
@@ -2783,33 +2783,33 @@ namespace mellaNia.Importateur
 						}
 						if (this._ForcerMonnaies && !test)
 						{
-							MetierMonnaiesParites metierMonnaiesParites;
-							MetierMonnaiesParites metierMonnaiesParites2;
+							MetierMonnaiesParites monnaieSource;
+							MetierMonnaiesParites monnaieCible;
 							if ((TBool)this._InfoImportation[OptionImportion.Inversermonnaies].Donnee == TBool.False)
 							{
-								metierMonnaiesParites = this.RetourMonnaiesMagasin(contextemetier, current3);
-								metierMonnaiesParites2 = this._MetierMonnaiesParites;
+								monnaieSource = this.RetourMonnaiesMagasin(contextemetier, noMagasin);
+								monnaieCible = this._MetierMonnaiesParites;
 							}
 							else
 							{
-								metierMonnaiesParites2 = this.RetourMonnaiesMagasin(contextemetier, current3);
-								metierMonnaiesParites = this._MetierMonnaiesParites;
+								monnaieCible = this.RetourMonnaiesMagasin(contextemetier, noMagasin);
+								monnaieSource = this._MetierMonnaiesParites;
 							}
-							pa_hc = metierMonnaiesParites.ToConvert(pa_hc, metierMonnaiesParites2, this._UserParams.LocalComportement.TailleDecimal);
-							pa = metierMonnaiesParites.ToConvert(pa, metierMonnaiesParites2, this._UserParams.LocalComportement.TailleDecimal);
+							pa_hc = monnaieSource.ToConvert(pa_hc, monnaieCible, this._UserParams.LocalComportement.TailleDecimal);
+							pa = monnaieSource.ToConvert(pa, monnaieCible, this._UserParams.LocalComportement.TailleDecimal);
 							if ((TBool)this._InfoImportation[OptionImportion.ChangementMonnaisPA].Donnee == TBool.False)
 							{
-								pv = arrondi.Round(metierMonnaiesParites.ToConvert(pv, metierMonnaiesParites2, this._UserParams.LocalComportement.TailleDecimal), this._UserParams.LocalComportement.TailleDecimal);
-								pvht = arrondi.Round(metierMonnaiesParites.ToConvert(pvht, metierMonnaiesParites2, this._UserParams.LocalComportement.TailleDecimal), this._UserParams.LocalComportement.TailleDecimal);
+								pv = arrondi.Round(monnaieSource.ToConvert(pv, monnaieCible, this._UserParams.LocalComportement.TailleDecimal), this._UserParams.LocalComportement.TailleDecimal);
+								pvht = arrondi.Round(monnaieSource.ToConvert(pvht, monnaieCible, this._UserParams.LocalComportement.TailleDecimal), this._UserParams.LocalComportement.TailleDecimal);
 							}
-							pa_mp = metierMonnaiesParites.ToConvert(pa_mp, metierMonnaiesParites2, this._UserParams.LocalComportement.TailleDecimal);
+							pa_mp = monnaieSource.ToConvert(pa_mp, monnaieCible, this._UserParams.LocalComportement.TailleDecimal);
 						}
-						TClassTable rClassTable = critmod.AddArticle(contextemetier, Convert.ToInt64(current3), Convert.ToInt64(dictionary[taille.Taille].No_LibTaille), new decimal?(pa_hc), new decimal?(pa), new decimal?(pv), new decimal?(pvht));
+						TClassTable ligneArticle = critmod.AddArticle(contextemetier, Convert.ToInt64(noMagasin), Convert.ToInt64(taillesGrille[taille.Taille].No_LibTaille), new decimal?(pa_hc), new decimal?(pa), new decimal?(pv), new decimal?(pvht));
 						if (this._InfoImportation[ChampDImportation.StockAlert].Actif)
 						{
-							rClassTable["qsm"] = taille.StockA;
+							ligneArticle["qsm"] = taille.StockA;
 						}
-						flag = true;
+						articleAjoute = true;
 						if (pv == 0m && pvht == 0m)
 						{
 							this.MessageErr(LoadPack.StringFormat("La taille ({0}) pour le modèle ({1}) a un prix de vente à 0", taille.Taille, this.CodageModele(stModele)));
@@ -2821,7 +2821,7 @@ namespace mellaNia.Importateur
 					}
 				}
 			}
-			EventHandler<ContexteMetier.ContextEventCommitArgs> value4 = delegate(object sender, ContexteMetier.ContextEventCommitArgs e)
+			EventHandler<ContexteMetier.ContextEventCommitArgs> surCloture = delegate(object sender, ContexteMetier.ContextEventCommitArgs e)
 			{
 				stModele.No_CritMod = critmod.No_CritMod;
 				stModele.No_Modele = modele.GetModeleNoModele();
@@ -2831,28 +2831,28 @@ namespace mellaNia.Importateur
 					this.DispoModele(contextemetier, stModele, grilles);
 				}
 			};
-			contextemetier.Transaction(true).EvCloture += value4;
+			contextemetier.Transaction(true).EvCloture += surCloture;
 			try
 			{
-				Instructions instructions2 = new Instructions();
-				if (ModifModele | flag)
+				Instructions instructionsAEnvoyer = new Instructions();
+				if (ModifModele | articleAjoute)
 				{
-					this._IExtracteur.Message(LoadPack.StringFormat("{1} de : {0}", this.CodageModele(stModele), flag ? "Importation" : "Modification"));
+					this._IExtracteur.Message(LoadPack.StringFormat("{1} de : {0}", this.CodageModele(stModele), articleAjoute ? "Importation" : "Modification"));
 					modele.Sauvegarde(contextemetier, true);
 					if (modele.GetPrincipalMagicField("no_modele") != null && stModele.Classification.No.HasValue)
 					{
-						InstInsertLienMagic item2 = new InstInsertLienMagic("ref_rfs_modele", new Field[]
+						InstInsertLienMagic lienRFSModele = new InstInsertLienMagic("ref_rfs_modele", new Field[]
 						{
 							new Field("no_ref_sous_famille", stModele.No_Ref_Sous_Famille),
 							modele.GetPrincipalMagicField("no_modele")
 						}, false);
-						instructions2.Add(item2);
+						instructionsAEnvoyer.Add(lienRFSModele);
 					}
 				}
-				instructions2.Add(instructions);
-				if (instructions2.Count > 0)
+				instructionsAEnvoyer.Add(instructions);
+				if (instructionsAEnvoyer.Count > 0)
 				{
-					contextemetier.SendToReplicateur(instructions2, RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
+					contextemetier.SendToReplicateur(instructionsAEnvoyer, RepPriorities.HigestWaitGUI, JobTypes.Data, null, false);
 				}
 				contextemetier.Commit();
 			}
@@ -2860,13 +2860,13 @@ namespace mellaNia.Importateur
 			{
 				contextemetier.RollBack();
 			}
-			catch (Exception ex2)
+			catch (Exception exImportation)
 			{
 				this.MessageErr(LoadPack.StringFormat("Erreur d'importation de : {0}", new object[]
 				{
 					this.CodageModele(stModele)
 				}));
-				this.IExtracteur.WriteException(ex2);
+				this.IExtracteur.WriteException(exImportation);
 				contextemetier.RollBack();
 			}
 		}
@@ -2874,13 +2874,13 @@ namespace mellaNia.Importateur
 		{
 			if (ListGrille != null && ListGrille.ContainsKey(stModele.No_Grille_Taille.Value))
 			{
-				Dictionary<string, IModeleNew._ITaille> dictionary = ListGrille[stModele.No_Grille_Taille.Value];
+				Dictionary<string, IModeleNew._ITaille> taillesGrille = ListGrille[stModele.No_Grille_Taille.Value];
 				MetierDisponibilite metierDisponibilite = MetierDisponibilite.LoadFromCritmod(contextemetier, stModele.No_CritMod.Value, true);
-				foreach (structureTaille current in stModele._Tailles.Values)
+				foreach (structureTaille taille in stModele._Tailles.Values)
 				{
-					if (dictionary.ContainsKey(current.Taille))
+					if (taillesGrille.ContainsKey(taille.Taille))
 					{
-						metierDisponibilite.AddDispo(Convert.ToInt64(dictionary[current.Taille].No_LibTaille), current.TypeDispo, current.DateDispo, current.StockFourn.Value, current.TypeDispoPack, current.DateDispoPack, current.DateMEP, current.VracTaille, current.TailleFour);
+						metierDisponibilite.AddDispo(Convert.ToInt64(taillesGrille[taille.Taille].No_LibTaille), taille.TypeDispo, taille.DateDispo, taille.StockFourn.Value, taille.TypeDispoPack, taille.DateDispoPack, taille.DateMEP, taille.VracTaille, taille.TailleFour);
 					}
 				}
 				metierDisponibilite.Sauvegarde(contextemetier, true);
@@ -2921,18 +2921,18 @@ namespace mellaNia.Importateur
 		}
 		private string CodageGrille(StuctureModele StuctureModele)
 		{
-			StringBuilder stringBuilder = new StringBuilder();
-			int num = 0;
-			foreach (structureTaille current in StuctureModele._Tailles.Values)
+			StringBuilder codage = new StringBuilder();
+			int nbTailles = 0;
+			foreach (structureTaille taille in StuctureModele._Tailles.Values)
 			{
-				if (num > 0)
+				if (nbTailles > 0)
 				{
-					stringBuilder.Append(", ");
+					codage.Append(", ");
 				}
-				stringBuilder.Append(current.Taille.ToUpper());
-				num++;
+				codage.Append(taille.Taille.ToUpper());
+				nbTailles++;
 			}
-			return stringBuilder.ToString();
+			return codage.ToString();
 		}
 		private GroupRef _Pays(ContexteMetier ContexteMetier, string pays)
 		{
@@ -2981,40 +2981,40 @@ namespace mellaNia.Importateur
 			public string No_Grille_Taille = "";
 			public float Compare(List<string> tailles)
 			{
-				int num = 0;
-				bool value = this.IsPaire(tailles);
-				bool value2 = this.IsPaire(this.Tailles);
-				if (value != value2)
+				int nbCommunes = 0;
+				bool taillesPaires = this.IsPaire(tailles);
+				bool grillePaire = this.IsPaire(this.Tailles);
+				if (taillesPaires != grillePaire)
 				{
 					return 0f;
 				}
-				foreach (string current in tailles)
+				foreach (string taille in tailles)
 				{
-					if (this.Tailles.Contains(current))
+					if (this.Tailles.Contains(taille))
 					{
-						num++;
+						nbCommunes++;
 					}
 				}
-				return (float)num / (float)tailles.Count;
+				return (float)nbCommunes / (float)tailles.Count;
 			}
 			private bool IsPaire(List<string> tailles)
 			{
-				int num = 0;
+				int nbNonEntiers = 0;
 				if (tailles.Count == 1)
 				{
 					return false;
 				}
-				foreach (string current in tailles)
+				foreach (string taille in tailles)
 				{
-					if (!FormatString.IsEntier(current))
+					if (!FormatString.IsEntier(taille))
 					{
-						num++;
-						if (num > 1)
+						nbNonEntiers++;
+						if (nbNonEntiers > 1)
 						{
 							return false;
 						}
 					}
-					else if ((Convert.ToInt32(current) & 1) == 1)
+					else if ((Convert.ToInt32(taille) & 1) == 1)
 					{
 						return false;
 					}
@@ -3023,11 +3023,11 @@ namespace mellaNia.Importateur
 			}
 			public void Add(List<string> tailles)
 			{
-				foreach (string current in tailles)
+				foreach (string taille in tailles)
 				{
-					if (!this.Tailles.Contains(current))
+					if (!this.Tailles.Contains(taille))
 					{
-						this.Tailles.Add(current);
+						this.Tailles.Add(taille);
 					}
 				}
 			}
@@ -3072,16 +3072,16 @@ namespace mellaNia.Importateur
 				set
 				{
 					this._Tailles.Clear();
-					int num = 0;
-					foreach (structureTaille current in value)
+					int numeroAuto = 0;
+					foreach (structureTaille taille in value)
 					{
-						if (current.Gencod == "" || current.Gencod == null)
+						if (taille.Gencod == "" || taille.Gencod == null)
 						{
-							this._Tailles.Add("_auto_" + (num++).ToString(), current);
+							this._Tailles.Add("_auto_" + (numeroAuto++).ToString(), taille);
 						}
-						else if (!this._Tailles.ContainsKey(current.Gencod))
+						else if (!this._Tailles.ContainsKey(taille.Gencod))
 						{
-							this._Tailles.Add(current.Gencod, current);
+							this._Tailles.Add(taille.Gencod, taille);
 						}
 					}
 				}
@@ -3159,11 +3159,11 @@ namespace mellaNia.Importateur
 				set
 				{
 					this._CdeMagasins.Clear();
-					foreach (IModeleNew.CdeMagasin current in value)
+					foreach (IModeleNew.CdeMagasin cdeMagasin in value)
 					{
-						if (!this._CdeMagasins.ContainsKey(current.CodeMagasin.ToString()))
+						if (!this._CdeMagasins.ContainsKey(cdeMagasin.CodeMagasin.ToString()))
 						{
-							this._CdeMagasins.Add(current.CodeMagasin.ToString(), current);
+							this._CdeMagasins.Add(cdeMagasin.CodeMagasin.ToString(), cdeMagasin);
 						}
 					}
 				}
