@@ -86,7 +86,7 @@ namespace AvTextBox
             get { return _Choix; }
             set
             {
-                string[] ligne = string.IsNullOrEmpty(value) ? null : ResoudreCle(value);
+                string[] ligne = string.IsNullOrEmpty(value) ? null : Resoudre(value, true);
                 Afficher(ligne, value ?? "");
                 if (ligne != null)
                     DataValidated?.Invoke(this, EventArgs.Empty);
@@ -129,28 +129,17 @@ namespace AvTextBox
         }
 
         /// <summary>
-        /// Ligne dont le code (sans tenir compte de la casse) ou la clé est Texte : {clé, code, libellé}, null si aucune
+        /// Ligne dont le code (sans tenir compte de la casse) ou la clé est Texte : {clé, code, libellé}, null si aucune ;
+        /// le code tapé l'emporte sur une clé égale, sauf si ParCle (une clé donnée par le programme)
         /// </summary>
-        public string[] Resoudre(string Texte)
+        public string[] Resoudre(string Texte, bool ParCle = false)
         {
             string[] r = Requete();
             if (r == null || string.IsNullOrWhiteSpace(Texte))
                 return null;
             string t = Texte.Trim();
             List<string[]> lignes = Lire(string.Format("AND (lower(CAST({0} AS text)) = lower(@t) OR CAST({1} AS text) = @t)", r[1], r[0]), t);
-            // le code tapé l'emporte sur une clé égale
-            return lignes.FirstOrDefault(l => string.Equals(l[1], t, StringComparison.OrdinalIgnoreCase)) ?? lignes.FirstOrDefault();
-        }
-
-        /// <summary>
-        /// Ligne dont la clé est Cle, sinon celle que trouve Resoudre
-        /// </summary>
-        private string[] ResoudreCle(string Cle)
-        {
-            string[] r = Requete();
-            if (r == null || string.IsNullOrWhiteSpace(Cle))
-                return null;
-            return Lire(string.Format("AND CAST({0} AS text) = @t", r[0]), Cle.Trim()).FirstOrDefault() ?? Resoudre(Cle);
+            return lignes.FirstOrDefault(l => ParCle ? l[0] == t : string.Equals(l[1], t, StringComparison.OrdinalIgnoreCase)) ?? lignes.FirstOrDefault();
         }
 
         /// <summary>
