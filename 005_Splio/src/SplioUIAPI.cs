@@ -397,7 +397,7 @@ namespace lansaVex
 
         public void DeleteOrder(string ID)
         {
-            var InitRequest = GetHttp("data/orders/" + HttpUtility.UrlEncode(ID), "DELETE");
+            var InitRequest = GetHttp("data/v1/orders/" + HttpUtility.UrlEncode(ID), "DELETE");
             try
             {
                 using (var resp = InitRequest.GetResponse() as HttpWebResponse) { }

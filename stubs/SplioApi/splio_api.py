@@ -4,7 +4,7 @@
 #    contact, product, store, order, lists, fields, blacklist ;
 #  - Marketing Automation API ailleurs : POST authenticate {"api_key"} -> {"token"}, puis « Authorization: bearer
 #    <jeton> » sur chaque requête (sinon 401) : data/contacts (clé : e-mail ou champ ID_POLARIS), subscribe,
-#    data/v1/products|stores|orders, data/orders (DELETE), lists, fields, blacklist.
+#    data/v1/products|stores|orders, lists, fields, blacklist.
 # Il garde en mémoire, d'après les requêtes reçues, contacts, magasins, produits, ventes, listes et abonnements ;
 # ce qu'il ne tient pas : 404 {"code":"404"}. Chaque requête est écrite dans le journal (--journal) avec son corps ;
 # GET /_etat rend tout l'état gardé (lecture de ce que le remplaçant a reçu). Lancé par outils/splio.sh.
@@ -150,9 +150,10 @@ class Gestion(BaseHTTPRequestHandler):
                     return self.repondre(200, t[s[3]])
                 if m == "PATCH":
                     return self.repondre(200, fusion(t[s[3]], {k: v for k, v in corps.items() if k != "external_id"}))
+                if m == "DELETE":
+                    del t[s[3]]
+                    return self.repondre(200, {})
             return self.erreur(404)
-        if len(s) == 3 and s[:2] == ["data", "orders"] and m == "DELETE":
-            return self.repondre(200, {}) if etat["orders"].pop(s[2], None) is not None else self.erreur(404)
         return self.communs(m, s, "blacklist")
 
     def communs(self, m, s, noire):

@@ -119,6 +119,13 @@ namespace Programme.Tests.Splio
             Assert.AreEqual("9001", (string)e["orders"]["9001"]["contact_id"]);
             Assert.AreEqual(2, e["orders"]["9001"]["products"].Count());
             Assert.AreEqual("GAMMA", (string)e["products"]["123456"]["brand"]);
+
+            // Alice mise en quarantaine : son contact et sa vente sont retirés de Splio
+            DonneesEDI.Executer("update membre set quarantaine = 1, t_lastmodif = now() + interval '1 second' where no_membre = 9001");
+            t = new ProgressTraitment();
+            r = ExecuterTache("API Splio Marketing Automation V1.0", p, t);
+            Assert.IsFalse(r.IsError, r.Message + "\n" + Journal(t));
+            Assert.IsNull(Etat()["orders"]["9001"], Journal(t));
         }
 
         [TestMethod]
