@@ -413,7 +413,7 @@ namespace lansaVex
                             List<SplioUI.products> dicProduit = new List<SplioUI.products>();
 
                             int errorcount = 0; // erreurs web consécutives, toutes lignes confondues
-                            tctx.SQLReader(string.Format(@"SELECT l.no_ligvte, m.mail, ma.code_magasin, d.t_lastmodif, 
+                            tctx.SQLReader(string.Format(@"SELECT l.no_ligvte, m.mail, ma.code_magasin, date_trunc ('seconds', d.t_lastmodif), 
                                                          l.pvtttc - COALESCE((SELECT SUM(mr.rg) FROM modreg as mr LEFT JOIN reglement as r USING(no_reglement) WHERE mr.no_ligvte = l.no_ligvte and r.type_reg IN('ea', 'ra' )), 0),
                                                          COALESCE((SELECT SUM(tva) FROM detvte as d2 WHERE d2.no_ligvte = l.no_ligvte and d2.tva > 0), 0),
                                                          COALESCE((SELECT SUM(pvt) FROM detvte as d2 WHERE d2.no_ligvte = l.no_ligvte and d2.pvt > 0), 0), 
@@ -432,7 +432,6 @@ namespace lansaVex
                                 {
                                     timeex = data.DataReader.GetDateTime(3);
                                     ligvte = data.DataReader.GetString(0);
-                                    maxexecution();
                                     if (erreurclient.Contains(data.DataReader.GetString(1)))
                                         return;
 
@@ -494,6 +493,8 @@ namespace lansaVex
                                             }
                                             order = null;
                                         }
+                                        // limite de temps vérifiée une fois la vente précédente envoyée : la reprise part de cette vente
+                                        maxexecution();
 
 
 

@@ -1253,7 +1253,7 @@ namespace lansaVex
                                     {
                                         int idex = 0; // erreurs web consécutives, toutes lignes confondues
                                         ctx2.SQLReader(string.Format(
-                                                    @"SELECT l.no_ligvte, m.mail, ma.code_magasin, d.t_lastmodif, m.no_membre, 
+                                                    @"SELECT l.no_ligvte, m.mail, ma.code_magasin, date_trunc ('seconds', d.t_lastmodif), m.no_membre, 
                                                          COALESCE(l.pvtttc - l.pvtht, 0),
                                                          COALESCE(l.pvtttc, 0), 
                                                          COALESCE(l.remisettc, 0), 

@@ -76,6 +76,14 @@ insert into ligvte(no_ligvte, no_entvte, no_carte, pvtttc) select 9010 + i, 9010
         }
 
         /// <summary>
+        /// Vente d'Alice enregistrée après une exécution, dans la même seconde que la dernière vente envoyée
+        /// </summary>
+        public const string VenteDansLaMemeSeconde = @"
+insert into ligvte(no_ligvte, no_entvte, no_carte, pvtttc, pvtht, heureutc) values (9002, 9001, 9001, 50, 41.67, now());
+insert into detvte(no_detvte, no_ligvte, no_article, no_critmod, qt_vte, pv, pvt, pvtttc, tva, heure, t_lastmodif)
+    select 9004, 9002, 9001, 9001, 1, 50, 50, 50, 8.33, now(), max(t_lastmodif) from detvte where no_detvte between 9001 and 9003;";
+
+        /// <summary>
         /// Exécute la tâche Titre comme le programme : celles de lansaVex.PlugInfos (spécifique de licence « Splio »,
         /// module non chargé) depuis les entrées du module, les autres depuis le menu
         /// </summary>

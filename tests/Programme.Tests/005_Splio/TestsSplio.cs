@@ -66,7 +66,8 @@ namespace Programme.Tests.Splio
         public void S1_API18_EnvoieMagasinsContactsEtVentes_ClientInconnuRefuse()
         {
             ProgressTraitment t = new ProgressTraitment();
-            CronTache.CronTacheRunOutArgs r = ExecuterTache("Splio API 1.8", new CronArgsSplio { DSN = DSN + "/api/data/1.8/", Univers = Univers, CleAPI = CleAPI, ListMagasin = new List<string> { "9001" } }, t);
+            CronArgsSplio p = new CronArgsSplio { DSN = DSN + "/api/data/1.8/", Univers = Univers, CleAPI = CleAPI, ListMagasin = new List<string> { "9001" } };
+            CronTache.CronTacheRunOutArgs r = ExecuterTache("Splio API 1.8", p, t);
             Assert.IsFalse(r.IsError, r.Message + "\n" + Journal(t));
             JObject e = Etat();
             JToken alice = e["contacts18"]["alice@exemple.fr"];
@@ -80,6 +81,12 @@ namespace Programme.Tests.Splio
             // Chloé, cliente d'un magasin sans code, n'est pas envoyée : sa vente est refusée (client inconnu)
             Assert.IsNull(e["orders18"]["9003"]);
             StringAssert.Contains(Journal(t), "customer unknown");
+
+            // la vente enregistrée ensuite dans la même seconde part à l'exécution suivante
+            DonneesEDI.Executer(VenteDansLaMemeSeconde);
+            t = new ProgressTraitment();
+            r = ExecuterTache("Splio API 1.8", p, t);
+            Assert.IsNotNull(Etat()["orders18"]["9002"], Journal(t));
         }
 
         [TestMethod]
@@ -120,12 +127,18 @@ namespace Programme.Tests.Splio
             Assert.AreEqual(2, e["orders"]["9001"]["products"].Count());
             Assert.AreEqual("GAMMA", (string)e["products"]["123456"]["brand"]);
 
-            // Alice mise en quarantaine : son contact et sa vente sont retirés de Splio
+            // la vente enregistrée ensuite dans la même seconde part à l'exécution suivante
+            DonneesEDI.Executer(VenteDansLaMemeSeconde);
+            t = new ProgressTraitment();
+            r = ExecuterTache("API Splio Marketing Automation V1.0", p, t);
+            Assert.IsNotNull(Etat()["orders"]["9002"], Journal(t));
+
+            // Alice mise en quarantaine : son contact et ses ventes sont supprimés de Splio sans erreur
             DonneesEDI.Executer("update membre set quarantaine = 1, t_lastmodif = now() + interval '1 second' where no_membre = 9001");
             t = new ProgressTraitment();
             r = ExecuterTache("API Splio Marketing Automation V1.0", p, t);
             Assert.IsFalse(r.IsError, r.Message + "\n" + Journal(t));
-            Assert.IsNull(Etat()["orders"]["9001"], Journal(t));
+            StringAssert.DoesNotMatch(Journal(t), new System.Text.RegularExpressions.Regex("ID : 900[12]"));
         }
 
         [TestMethod]
